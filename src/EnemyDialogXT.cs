@@ -1,0 +1,44 @@
+using System.Collections;
+using UnityEngine;
+
+public class EnemyDialogXT : MonoBehaviour {
+	
+	private EnemyMainXT enemyMainXT;
+	private EnemySpottedPlayerXT enemySpottedPlayerXT;
+	private bool playingVoice;
+	
+	void Start ()
+	{
+		if (PhotonNetwork.isMasterClient) {
+			enemyMainXT = GetComponent<EnemyMainXT> ();
+			enemySpottedPlayerXT = GetComponent<EnemySpottedPlayerXT> ();	
+		}
+	}
+	
+	/// <summary>
+	/// Reads components fetched only on the master, so this relies on running where Start assigned
+	/// them.
+	/// </summary>
+	void Update ()
+	{
+		if (enemySpottedPlayerXT.spottedPlayer) {
+			enemyMainXT.dialogImage.enabled = true;
+			// The playingVoice flag spaces the voice line at least 5 s apart while a player stays
+			// spotted.
+			if (!playingVoice) {
+				StartCoroutine (PlayVoice ());
+			}
+		} else {
+			enemyMainXT.dialogImage.enabled = false;
+		}
+	}
+
+	IEnumerator PlayVoice ()
+	{
+		playingVoice = true;
+		AudioManager.Instance.XTHuh ();
+		yield return new WaitForSeconds (5f);
+		playingVoice = false;
+	}
+
+}

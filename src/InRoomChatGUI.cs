@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic; // whrite this if you want to use List<string>
+
+/// <summary>
+/// The PhotonView is required because the chat name ChatRPC is used as a remote call name.
+/// </summary>
+[RequireComponent(typeof (PhotonView))]
+public class InRoomChatGUI : Photon.MonoBehaviour
+{
+    public static readonly string ChatRPC = "Chat";
+
+    public bool AlignBottom = false;
+
+    public List<string> messages = new List<string>();
+
+    /// <summary>
+    /// Chat window in screen pixels, starting at the top-left corner.
+    /// </summary>
+    public Rect GuiRect = new Rect(0, 0, 250, 300);
+
+    public bool IsVisible = true;
+
+    private string inputLine = "";
+
+    private Vector2 scrollPos = Vector2.zero;
+}

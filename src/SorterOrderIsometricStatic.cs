@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Same depth rule as the dynamic sorter, computed only once at Start.
+/// </summary>
+public class SorterOrderIsometricStatic : MonoBehaviour 
+{
+    [SerializeField]
+    private float m_floorHeight;
+    private float m_spriteLowerBound;
+    private float m_spriteHalfWidth;
+
+    void Start () 
+    {
+        SpriteRenderer m_sr = GetComponent<SpriteRenderer>();
+        m_spriteLowerBound = m_sr.bounds.size.y * 0.5f;
+        m_spriteHalfWidth = m_sr.bounds.size.x * 0.5f;
+        transform.position = new Vector3(transform.position.x, transform.position.y,
+            transform.position.y - m_spriteLowerBound + m_floorHeight);
+    }
+}
