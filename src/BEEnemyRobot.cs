@@ -183,7 +183,7 @@ public class BEEnemyRobot : BEEnemyMain {
 
         if (PhotonNetwork.offlineMode) {
 			if (GameManager.Instance.gameModeCartridge == GameManager.GameModeCartridge.BE) {
-				KnockBack(20, 5);
+				KnockBack(20, 5f);
 					
 				isGrounded = false;
 				isDead = true;
@@ -202,7 +202,7 @@ public class BEEnemyRobot : BEEnemyMain {
 
             if (PhotonNetwork.isMasterClient) {
 				if (GameManager.Instance.gameModeCartridge == GameManager.GameModeCartridge.BE) {
-					KnockBack(20, 5);
+					KnockBack(20, 5f);
 					
 					isGrounded = false;
 					isDead = true;

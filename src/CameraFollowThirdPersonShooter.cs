@@ -43,7 +43,7 @@ public class CameraFollowThirdPersonShooter : CameraFollowMain {
 				newPositionThree.z = Mathf.SmoothDamp (
 					transform.position.z,
 					playerController.transform.position.z,
-					ref velocity.y,
+					ref velocity.z,
 					smooth);
 			} else {
 				newPositionThree.x = Mathf.SmoothDamp (
@@ -59,7 +59,7 @@ public class CameraFollowThirdPersonShooter : CameraFollowMain {
 				newPositionThree.z = Mathf.SmoothDamp (
 					transform.position.z,
 					playerController.transform.position.z,
-					ref velocity.y,
+					ref velocity.z,
 					smooth);
 			}
 		}

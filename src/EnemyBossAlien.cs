@@ -17,8 +17,6 @@ public class EnemyBossAlien : Enemy
 	float inputY;
 	
 	Rigidbody2D enemyRigidbody2D;
-    Vector3 vectorToTarget;
-	float angle;
 		
 	bool facingRight = true;
 

@@ -29,8 +29,6 @@ public class EnemyGhostForest : Enemy
 
 	private Rigidbody2D enemyRigidbody2D;
 
-    private Vector3 vectorToTarget;
-	private float angle;
 
 	private EnemyHealth enemyHealth;
 

@@ -25,8 +25,6 @@ public class EnemyRobot : Enemy
 	
 	private Rigidbody2D enemyRigidbody2D;
 	
-	private Vector3 vectorToTarget;
-	private float angle;
 	private EnemyHealth enemyHealth;
 	
 	private bool invokedDead;

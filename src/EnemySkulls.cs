@@ -33,9 +33,7 @@ public class EnemySkulls : Enemy
 
 	private Rigidbody2D enemyRigidbody2D;
 
-	private Vector3 vectorToTarget;
 
-	private float angle;
 
 	private EnemyHealth enemyHealth;
 

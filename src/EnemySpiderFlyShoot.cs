@@ -269,7 +269,7 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 
 		bulletGO.transform.position = weaponHead;
 		bulletGO.transform.rotation = Quaternion.Euler(new Vector3(0,0,angleToShoot));
-		bulletScript.SetVelocity(angleToShoot);
+		bulletScript.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
 		
 		AudioManager.Instance.BulletEnemyGhostHumanWeapon();
 	}

@@ -18,8 +18,6 @@ public class EnemyVertebralSkull : Enemy
 	private int enemiesLive = 1;	
 	private Rigidbody2D enemyRigidbody2D;
 	public Vector2 velocity = new Vector2(2f, 2f);
-	private Vector3 vectorToTarget;
-	private float angle;
 	private EnemyHealth enemyHealth;
 	private bool invokedDead;
 	private bool facingRight = true;  

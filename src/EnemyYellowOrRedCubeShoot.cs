@@ -375,7 +375,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
         // this shot's values.
         bullet.transform.position = weaponHead;
         bullet.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
-        bulletScript.SetVelocity(angleToShoot);
+        bulletScript.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
     }
 }

@@ -116,9 +116,9 @@ public class FogOfWar : MonoBehaviour
         FogTexture = new Texture2D(_width, _height, TextureFormat.ARGB32, false, false);
         Color black = new Color(0, 0, 0, 1);
 
-        for (int x = 0; x < 35*3; x++)
+        for (int x = 0; x < _width; x++)
         {
-            for (int y = 0; y < 15*3; y++)
+            for (int y = 0; y < _height; y++)
             {
                 FogTexture.SetPixel(x, y, black);
             }

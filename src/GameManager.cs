@@ -21,7 +21,8 @@ public class GameManager : Photon.MonoBehaviour {
 		FPAdventure,
 		TPAdventure,
 		BEBeatYourScore,
-		BROBeatYourScore
+		BROBeatYourScore,
+		Noob
 	};
 	public enum GameModeCartridge {
 		MS,

@@ -20,7 +20,11 @@ public class GameModeAdventure : GameModeBase
 
     public override void OnSetup()
     {
-
+        // The players outlive the level scenes, so they are spawned on the first map only.
+        if (PlayerManager.Instance.playersGO.Count == 0)
+        {
+            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
+        }
     }
 
     public override void OnTearDown()

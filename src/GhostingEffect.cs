@@ -40,7 +40,7 @@ public class GhostingEffect : MonoBehaviour
     {
         // The prefab is loaded from Resources on every spawn and handed to the "PathLogical" pool,
         // which may return a reused instance.
-        Transform ghosting = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GeneralGhostingSprite") as GameObject).transform, transform.position, Quaternion.Euler(rotationX, 0f, transform.rotation.z));
+        Transform ghosting = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GeneralGhostingSprite") as GameObject).transform, transform.position, Quaternion.Euler(rotationX, 0f, transform.eulerAngles.z));
         // A negative X scale mirrors the ghost to match the player's facing. It is set on every
         // spawn because a pooled instance keeps the scale from its last use.
         if (playerControllerBeatEmUp.facingRight)

@@ -23,4 +23,14 @@ public class InRoomChatGUI : Photon.MonoBehaviour
     private string inputLine = "";
 
     private Vector2 scrollPos = Vector2.zero;
+
+    /// <summary>
+    /// Called by name through ChatRPC on every client in the room, and adds the line to the shown
+    /// messages.
+    /// </summary>
+    [PunRPC]
+    public void Chat(string newLine)
+    {
+        messages.Add(newLine);
+    }
 }

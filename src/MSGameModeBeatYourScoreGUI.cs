@@ -7,7 +7,7 @@ public class MSGameModeBeatYourScoreGUI : MonoBehaviour
 {
     [Header("Characters Components")]
 	public GameObject[] characterSlot; // 0 1 2 3
-    public BECanvasHUDCharacterSlot[] beCanvasHUDCharacterSlot; // 0 1 2 3
+    public MSCanvasHUDCharacterSlot[] beCanvasHUDCharacterSlot; // 0 1 2 3
     public Sprite statusPadTransparent;
     public Sprite weaponDisarmed;
     public Sprite statusPadMoney;

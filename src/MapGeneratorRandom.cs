@@ -1213,7 +1213,7 @@ public class MapGeneratorRandom : MapGenerator {
     }
 
     /// <summary>
-    /// Only the master stores the seed in the current Adventure game mode. Other peers read it back
+    /// Only the master stores the seed in the current game mode. Other peers read it back
     /// through GetSeed.
     /// </summary>
     [PunRPC]
@@ -1227,8 +1227,20 @@ public class MapGeneratorRandom : MapGenerator {
 
     private void SetSeed(string seed)
     {
-        GameModeAdventure gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-        gameMode.SetSeed(seed);
+        switch (GameManager.Instance.gameModeType)
+        {
+            case GameManager.GameModeType.USBeatYourScore:
+            case GameManager.GameModeType.BEBeatYourScore:
+                ((GameModeBeatYourScore)GameModeManager.CurrentGameMode).SetSeed(seed);
+                break;
+            case GameManager.GameModeType.MSAdventure:
+            case GameManager.GameModeType.GBAdventure:
+            case GameManager.GameModeType.USAdventure:
+            case GameManager.GameModeType.XTAdventure:
+            case GameManager.GameModeType.BEAdventure:
+                ((GameModeAdventure)GameModeManager.CurrentGameMode).SetSeed(seed);
+                break;
+        }
     }
 
     /// <summary>

@@ -166,12 +166,12 @@ public class Obstacle : MonoBehaviour {
     public void Dead() {
 	    isDead = true;
         AudioManager.Instance.Explosion();
-        PathologicalGames.PoolManager.Pools["PathLogical"].Spawn((GameObject)Resources.Load("GeneralExplosionParticleSystem")
+        PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionParticleSystem"))
         .transform, transform.position, Quaternion.identity);
         // ** Check if Explosion Light is On    
         if (SettingsManager.Instance.ExplosionLight == 1) {   
             // The point light is spawned only when the ExplosionLight setting equals 1.
-            PathologicalGames.PoolManager.Pools["PathLogical"].Spawn((GameObject)Resources.Load("GeneralExplosionPointLight")
+            PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionPointLight"))
             .transform, transform.position, Quaternion.identity);
         }       
         CameraFollowMain.Instance.ShakeCameraExplosion();

@@ -587,8 +587,8 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 
 	public void Dead(bool enemyFacingRight)
 	{
-		this.animator.SetBool("IsDead", this.isDead);
 		this.isDead = true;
+		this.animator.SetBool("IsDead", this.isDead);
 		PauseMenuManager.Instance.canPause = false;
 
 		// Layer 11 and tag "Dead" drop the player from "Player" tag searches such as the HUD

@@ -214,7 +214,7 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
                 }
                 else
                 {
-                    photonView.RPC("AttackPunch", PhotonTargets.All);
+                    photonView.RPC("AttackPunchCoroutine", PhotonTargets.All);
                 }
             }
 
@@ -286,7 +286,7 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
                 }
                 else
                 {
-                    photonView.RPC("PunchCoroutine", PhotonTargets.All);
+                    photonView.RPC("AttackPunchCoroutine", PhotonTargets.All);
                 }
             }
 

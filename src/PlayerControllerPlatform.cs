@@ -414,6 +414,11 @@ public class PlayerControllerPlatform : PlayerController
         ShowCanvasGameOver();
     }
 
+    void MusicGameOver()
+    {
+        AudioManager.Instance.GameOver();
+    }
+
     void ShowCanvasGameOver()
     {
         if (photonView.isMine)

@@ -323,6 +323,141 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         }
     }
 
+    /// <summary>
+    /// Nothing in this class counts hitTime down, so there is no hit window here, and no Dead: a
+    /// killing hit only marks the player dead, which stops its shooting.
+    /// </summary>
+    public override void DealDamage(int damage, KilledByManager.KilledBy killedBy)
+    {
+        if (!isDead)
+        {
+            if (ModManager.Instance.IsImmortal == 0)
+            {
+                // PickupBasketItem: Less Damage and Semi Immortal
+                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                {
+                    Health -= damage;
+                }
+            }
+
+            AudioManager.Instance.PlayerHitted();
+
+            Instantiate(Resources.Load("MSCanvasHit"), Vector3.zero, Quaternion.identity);
+
+            if (Health <= 0)
+            {
+                KilledByManager.Instance.killedBy = killedBy;
+                isDead = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The character controller has no rigidbody to push, so the angle is not used.
+    /// </summary>
+    public override void DealDamage(int damage, KilledByManager.KilledBy killedBy, float angleHitted)
+    {
+        DealDamage(damage, killedBy);
+    }
+
+    public override void SendIncreaseMaxHealth(int healthAmount)
+    {
+        if (PhotonNetwork.offlineMode)
+        {
+            OnIncreaseMaxHealth(healthAmount);
+        }
+        else if (photonView.isMine)
+        {
+            photonView.RPC("OnIncreaseMaxHealth", PhotonTargets.All, healthAmount);
+        }
+    }
+
+    [PunRPC]
+    void OnIncreaseMaxHealth(int healthAmount)
+    {
+        maxHealth += healthAmount;
+    }
+
+    public override void SendPickupAmmo(int pickupAmmoMultiplayer)
+    {
+        if (PhotonNetwork.offlineMode)
+        {
+            OnPickupAmmo(pickupAmmoMultiplayer);
+        }
+        else if (photonView.isMine)
+        {
+            photonView.RPC("OnPickupAmmo", PhotonTargets.All, pickupAmmoMultiplayer);
+        }
+    }
+
+    [PunRPC]
+    void OnPickupAmmo(int pickupAmmoMultiplayer)
+    {
+        AudioManager.Instance.PickupAmmo();
+    }
+
+    public override void SendPickupFirstAid(int healAmount)
+    {
+        if (PhotonNetwork.offlineMode)
+        {
+            OnPickupFirstAid(healAmount);
+        }
+        else if (photonView.isMine)
+        {
+            photonView.RPC("OnPickupFirstAid", PhotonTargets.All, healAmount);
+        }
+    }
+
+    [PunRPC]
+    void OnPickupFirstAid(int healAmount)
+    {
+        // The Health setter clamps at maxHealth; the bubble shows the requested heal.
+        Health += healAmount;
+
+        AudioManager.Instance.PickupFirstAid();
+
+        SpeechBubbleManager.Instance.ShowSpeechBubbleNotFollowPLayer("+" + healAmount + " HP", transform.position, true);
+    }
+
+    public override void SendPickupMoney(int moneyAmount)
+    {
+        if (PhotonNetwork.offlineMode)
+        {
+            OnPickupMoney(moneyAmount);
+        }
+        else if (photonView.isMine)
+        {
+            photonView.RPC("OnPickupMoney", PhotonTargets.All, moneyAmount);
+        }
+    }
+
+    [PunRPC]
+    void OnPickupMoney(int moneyAmount)
+    {
+        // The Money setter caps at maxMoney.
+        Money += moneyAmount;
+
+        AudioManager.Instance.PickupFirstAid();
+    }
+
+    public override void SendPickupNextLevel()
+    {
+        if (PhotonNetwork.offlineMode)
+        {
+            OnPickupNextLevel();
+        }
+        else if (photonView.isMine)
+        {
+            photonView.RPC("OnPickupNextLevel", PhotonTargets.All);
+        }
+    }
+
+    [PunRPC]
+    void OnPickupNextLevel()
+    {
+        GameModeAdventure.Instance.LoadNextMapPublicMethod();
+    }
+
     public override void PickupCar(Vector2 carPosition, GameObject carGO)
     {
     }

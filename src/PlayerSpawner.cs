@@ -78,6 +78,7 @@ public class PlayerSpawner : MonoBehaviour {
 			// and BRO get no weapon, or a fixed one, regardless of character.
 			if (playerController != null) {
 				playerController.SetTeam (team);
+				playerController.playerActions = PlayerManager.Instance.players[i].playerActions;
 
 				if (!GameManager.Instance.isMobileVersion) {
 					

@@ -25,6 +25,7 @@ public class SpawnEnemy : Photon.MonoBehaviour
         }
     }
 
+    [PunRPC]
     public void OnSpawn() {
         // wasSpawned blocks repeat triggers. The master-client check means one enemy network-wide,
         // and the effects also play only there.

@@ -1,0 +1,101 @@
+// The example's host: does Unity's part (loads the first scene, lets the scene builders make each scene's
+// objects as Unity would load them, feeds the script's keys, runs frames) and prints what happens.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Host
+{
+	public readonly Options options;
+	int frame;
+
+	Host(Options options) { this.options = options; }
+
+	/// <summary>Empties the engine, registers the prefabs and scenes, and loads the first scene.</summary>
+	public static Host Start(Options options)
+	{
+		Engine.Reset();
+		UnityEngine.Random.InitState(options.seed);
+		Host host = new Host(options);
+		Prefabs.Register(options);
+		Scenes.Install(options);
+		SceneManager.LoadScene(Scenes.FirstScene(options));
+		return host;
+	}
+
+	/// <summary>Runs one frame with the script's keys for it.</summary>
+	public void Step()
+	{
+		frame++;
+		HashSet<KeyCode> down = new HashSet<KeyCode>();
+		foreach (KeyValuePair<int[], KeyCode[]> k in options.keys)
+			if (frame >= k.Key[0] && frame <= k.Key[1]) foreach (KeyCode c in k.Value) down.Add(c);
+		foreach (KeyValuePair<int[], KeyCode[]> k in options.keys)
+			foreach (KeyCode c in k.Value) Engine.SetKey(c, down.Contains(c));
+		Engine.Step();
+	}
+
+	public void Run(TextWriter output)
+	{
+		string scene = null;
+		for (int i = 0; i < options.frames && !Application.quitRequested; i++)
+		{
+			Step();
+			if (SceneManager.GetActiveScene().name != scene)
+			{
+				scene = SceneManager.GetActiveScene().name;
+				output.WriteLine(StartUp());
+			}
+			if (options.every > 0 && frame % options.every == 0) output.WriteLine(Status());
+		}
+		output.WriteLine(Status());
+	}
+
+	public int Frame { get { return frame; } }
+
+	/// <summary>What the GameManager's start-up set: ignored layer pairs, gravity, quality; and the managers alive.</summary>
+	public string StartUp()
+	{
+		List<string> pairs2D = new List<string>(), pairs3D = new List<string>();
+		for (int a = 0; a < 32; a++)
+			for (int b = a; b < 32; b++)
+			{
+				if (Physics2D.GetIgnoreLayerCollision(a, b)) pairs2D.Add(a + "-" + b);
+				if (Physics.GetIgnoreLayerCollision(a, b)) pairs3D.Add(a + "-" + b);
+			}
+		return "[frame " + frame + "] start-up in " + SceneManager.GetActiveScene().name
+			+ ": Physics2D ignores " + pairs2D.Count + " layer pairs (" + string.Join(" ", pairs2D) + ")"
+			+ "; Physics ignores " + pairs3D.Count + " (" + string.Join(" ", pairs3D) + ")"
+			+ "; gravity " + Physics.gravity + "; quality level " + QualitySettings.GetQualityLevel()
+			+ "; GameManager objects " + UnityEngine.Object.FindObjectsOfType<GameManager>().Length
+			+ (GameManager.Instance != null ? " (Instance " + GameManager.Instance.GetInstanceID() + ")" : "");
+	}
+
+	/// <summary>Scene, players, enemies, clock and the HUD texts on screen.</summary>
+	public string Status()
+	{
+		StringBuilder s = new StringBuilder();
+		s.Append("[frame ").Append(frame).Append("] scene=").Append(SceneManager.GetActiveScene().name);
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Player"))
+		{
+			PlayerController pc = go.GetComponent<PlayerController>();
+			if (pc == null) continue;
+			Vector3 p = go.transform.position;
+			s.AppendFormat(" player={0}({1:0.00},{2:0.00},{3:0.00}) hp={4}/{5} lvl={6}", go.name, p.x, p.y, p.z, pc.health, pc.maxHealth, pc.currentLevel);
+			if (pc.playerWeapon != null) s.Append(" ammo=").Append(pc.playerWeapon.CurrentAmmo);
+		}
+		s.Append(" gm=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
+		if (SettingsManager.Instance != null && GameManager.Instance != null) s.Append(" pad=").Append(SettingsManager.Instance.StatusPadCharacter);
+		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledTotal);
+		if (Timer.Instance != null) s.Append(" time=").Append(Timer.Instance.GetStringHoursStored()).Append(':').Append(Timer.Instance.GetStringMinutesStored()).Append(':').Append(Timer.Instance.GetStringSecondsStored());
+		List<string> texts = new List<string>();
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+			if (!string.IsNullOrEmpty(t.text)) texts.Add(t.name + "=" + t.text.Replace("\n", " "));
+		if (texts.Count > 0) s.Append(" hud[").Append(string.Join(", ", texts)).Append(']');
+		return s.ToString();
+	}
+}

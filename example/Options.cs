@@ -1,0 +1,69 @@
+// The example's command line: cartridge, mode and the key script.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Options
+{
+	public GameManager.GameModeCartridge cartridge = GameManager.GameModeCartridge.MS;
+	public string mode = "Adventure";
+	public int character;
+	public int players = 1;
+	public int frames = 600;
+	public int every = 50;
+	public int seed = 1;
+	/// <summary>Held keys: from frame, to frame (inclusive), keys.</summary>
+	public List<KeyValuePair<int[], KeyCode[]>> keys = new List<KeyValuePair<int[], KeyCode[]>>();
+
+	public static Options Parse(string[] args)
+	{
+		Options o = new Options();
+		if (args.Length < 2) throw new ArgumentException("cartridge and mode are required");
+		try
+		{
+			o.cartridge = (GameManager.GameModeCartridge)Enum.Parse(typeof(GameManager.GameModeCartridge), args[0], true);
+		}
+		catch (ArgumentException) { throw new ArgumentException("unknown cartridge " + args[0]); }
+		o.mode = args[1];
+		if (Array.IndexOf(new[] { "Adventure", "BeatYourScore", "Survival", "UpWell", "PlatformLeap" }, o.mode) < 0) throw new ArgumentException("unknown mode " + o.mode);
+		for (int i = 2; i < args.Length; i++)
+		{
+			if (i + 1 >= args.Length) throw new ArgumentException("missing value for " + args[i]);
+			string value = args[++i];
+			switch (args[i - 1])
+			{
+				case "--character": o.character = int.Parse(value); break;
+				case "--players": o.players = int.Parse(value); break;
+				case "--frames": o.frames = int.Parse(value); break;
+				case "--every": o.every = int.Parse(value); break;
+				case "--seed": o.seed = int.Parse(value); break;
+				case "--keys": o.keys.AddRange(ParseKeys(value)); break;
+				default: throw new ArgumentException("unknown option " + args[i - 1]);
+			}
+		}
+		return o;
+	}
+
+	/// <summary>"FROM-TO:Key+Key;..." (a single frame "N:Key" too); key names are UnityEngine.KeyCode's.</summary>
+	public static List<KeyValuePair<int[], KeyCode[]>> ParseKeys(string script)
+	{
+		List<KeyValuePair<int[], KeyCode[]>> list = new List<KeyValuePair<int[], KeyCode[]>>();
+		foreach (string part in script.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] p = part.Split(':');
+			if (p.Length != 2) throw new ArgumentException("bad key script entry " + part);
+			string[] range = p[0].Split('-');
+			int from = int.Parse(range[0]);
+			int to = range.Length > 1 ? int.Parse(range[1]) : from;
+			List<KeyCode> codes = new List<KeyCode>();
+			foreach (string k in p[1].Split('+'))
+			{
+				KeyCode code;
+				if (!Enum.TryParse(k.Trim(), true, out code)) throw new ArgumentException("unknown key " + k);
+				codes.Add(code);
+			}
+			list.Add(new KeyValuePair<int[], KeyCode[]>(new[] { from, to }, codes.ToArray()));
+		}
+		return list;
+	}
+}

@@ -1,0 +1,27 @@
+// The prefabs that the code loads by name (Resources.Load, PhotonNetwork.Instantiate, the pool), built as
+// Unity would load them from the game's assets; art is a blank placeholder.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Prefabs
+{
+	static readonly Dictionary<string, GameObject[]> characters = new Dictionary<string, GameObject[]>();
+
+	public static GameObject Get(string name) { return (GameObject)Resources.Load(name); }
+
+	/// <summary>The character prefabs of a cartridge, in GameManager's order.</summary>
+	public static GameObject[] Characters(string cartridge)
+	{
+		GameObject[] list;
+		return characters.TryGetValue(cartridge, out list) ? list : new GameObject[0];
+	}
+
+	public static void Register(Options options)
+	{
+		characters.Clear();
+		Build.Prefab("Player", go => Build.Add<Player>(go));
+		RegisterCartridges(options);
+	}
+
+	static partial void RegisterCartridges(Options options);
+}

@@ -1,0 +1,85 @@
+// The example's scenes, built when SceneManager raises sceneLoaded, as Unity would load them from the game's
+// assets: the first (menu) scene with the persistent managers, and the level scenes of each mode.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class Scenes
+{
+	static Options options;
+
+	public static void Install(Options o)
+	{
+		options = o;
+		SceneManager.sceneLoaded += (scene, mode) => BuildScene(scene.name);
+	}
+
+	/// <summary>The cartridge's main menu, where the persistent managers sit.</summary>
+	public static string FirstScene(Options o) { return o.cartridge + "SceneMainMenu"; }
+
+	/// <summary>The GameManager's mode type for the cartridge and the mode of the command line.</summary>
+	public static GameManager.GameModeType ModeType(Options o)
+	{
+		GameManager.GameModeType type;
+		if (Enum.TryParse(o.cartridge + o.mode, out type)) return type;
+		return (GameManager.GameModeType)Enum.Parse(typeof(GameManager.GameModeType), o.cartridge + "Adventure");
+	}
+
+	static void BuildScene(string name)
+	{
+		Console.WriteLine("Scene loaded: " + name);
+		Managers();
+		if (name.EndsWith("SceneMainMenu")) Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"));
+		else BuildLevel(name);
+		Build.Activate();
+	}
+
+	/// <summary>The managers that the code finds by Instance, as each scene holds them (the later copies destroy themselves).</summary>
+	static void Managers()
+	{
+		Build.Add<GameManager>(Build.Root("GameManager"), g =>
+		{
+			g.gameModeCartridge = options.cartridge;
+			g.gameModeType = ModeType(options);
+			g.characterType = options.character;
+			g.offlineMode = true;
+			g.charactersMSTopDown = Prefabs.Characters("MS");
+			g.charactersGBTopDown = Prefabs.Characters("GB");
+			g.charactersUSTopDown = Prefabs.Characters("US");
+			g.charactersXTPlatform = Prefabs.Characters("XT");
+			g.charactersBEBeatEmUP = Prefabs.Characters("BE");
+			g.charactersDTTopDown = Prefabs.Characters("DT");
+			g.charactersFPShooter = Prefabs.Characters("FP");
+			g.charactersTPShooter = Prefabs.Characters("TP");
+			g.charactersBROBeatEmUP = Prefabs.Characters("BRO");
+		});
+		Build.Add<SettingsManager>(Build.Root("SettingsManager"));
+		GameObject audio = Build.Root("AudioManager");
+		AudioSource sound = audio.AddComponent<AudioSource>(), music = audio.AddComponent<AudioSource>(), ambient = audio.AddComponent<AudioSource>();
+		Build.Add<AudioManager>(audio, a => { a.soundSource = sound; a.musicSource = music; a.ambientSource = ambient; });
+		Build.Add<PlayerStatistics>(Build.Root("PlayerStatistics"));
+		Build.Add<PlayerLockedManager>(Build.Root("PlayerLockedManager"));
+		Build.Add<PlayerWeaponManager>(Build.Root("PlayerWeaponManager"));
+		Build.Add<PickupItemManager>(Build.Root("PickupItemManager"));
+		Build.Add<KilledByManager>(Build.Root("KilledByManager"));
+		Build.Add<ModManager>(Build.Root("ModManager"));
+		Build.Add<EnemyManagerr>(Build.Root("EnemyManagerr"));
+		Build.Add<PlayerManager>(Build.Root("PlayerManager"), p => p.playerPrefab = Prefabs.Get("Player"));
+		PauseManagerWithCanvas();
+		Build.Add<CursorManager>(Build.Root("CursorManager"));
+		Build.Add<PooledObjectsManager>(Build.Root("PooledObjectsManager"));
+		Build.Add<Timer>(Build.Root("Timer"));
+		Build.Add<FlashingObject>(Build.Root("FlashingObject"));
+		Build.Add<SpeechBubbleManager>(Build.Root("SpeechBubbleManager"));
+	}
+
+	static void PauseManagerWithCanvas()
+	{
+		GameObject pause = Build.Root("PauseManager");
+		GameObject canvas = Build.Child(pause, "CanvasHUDPauseMenuManager");
+		canvas.AddComponent<Canvas>();
+		Build.Add<PauseManager>(pause, p => p.canvasHUDPauseMenuManager = canvas);
+	}
+
+	static partial void BuildLevel(string name);
+}

@@ -1,0 +1,174 @@
+// Stand-in for UnityEngine's Rect (plain .NET replacement; Unity is not on this machine).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>2D rectangle given by its x, y minimum corner and its width and height.</summary>
+    public partial struct Rect : IEquatable<Rect>
+    {
+        private float m_XMin;
+        private float m_YMin;
+        private float m_Width;
+        private float m_Height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            m_XMin = x;
+            m_YMin = y;
+            m_Width = width;
+            m_Height = height;
+        }
+
+        public Rect(Vector2 position, Vector2 size)
+        {
+            m_XMin = position.x;
+            m_YMin = position.y;
+            m_Width = size.x;
+            m_Height = size.y;
+        }
+
+        public Rect(Rect source)
+        {
+            m_XMin = source.m_XMin;
+            m_YMin = source.m_YMin;
+            m_Width = source.m_Width;
+            m_Height = source.m_Height;
+        }
+
+        public static Rect zero { get { return new Rect(0.0f, 0.0f, 0.0f, 0.0f); } }
+
+        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
+        {
+            return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
+        }
+
+        public void Set(float x, float y, float width, float height)
+        {
+            m_XMin = x;
+            m_YMin = y;
+            m_Width = width;
+            m_Height = height;
+        }
+
+        public float x { get { return m_XMin; } set { m_XMin = value; } }
+        public float y { get { return m_YMin; } set { m_YMin = value; } }
+        public float width { get { return m_Width; } set { m_Width = value; } }
+        public float height { get { return m_Height; } set { m_Height = value; } }
+
+        public Vector2 position
+        {
+            get { return new Vector2(m_XMin, m_YMin); }
+            set { m_XMin = value.x; m_YMin = value.y; }
+        }
+
+        public Vector2 size
+        {
+            get { return new Vector2(m_Width, m_Height); }
+            set { m_Width = value.x; m_Height = value.y; }
+        }
+
+        public Vector2 center
+        {
+            get { return new Vector2(x + m_Width / 2f, y + m_Height / 2f); }
+            set
+            {
+                m_XMin = value.x - m_Width / 2f;
+                m_YMin = value.y - m_Height / 2f;
+            }
+        }
+
+        /// <summary>Setting moves the minimum corner and keeps the maximum corner.</summary>
+        public Vector2 min
+        {
+            get { return new Vector2(xMin, yMin); }
+            set { xMin = value.x; yMin = value.y; }
+        }
+
+        /// <summary>Setting moves the maximum corner and keeps the minimum corner.</summary>
+        public Vector2 max
+        {
+            get { return new Vector2(xMax, yMax); }
+            set { xMax = value.x; yMax = value.y; }
+        }
+
+        public float xMin
+        {
+            get { return m_XMin; }
+            set
+            {
+                float oldXMax = xMax;
+                m_XMin = value;
+                m_Width = oldXMax - m_XMin;
+            }
+        }
+
+        public float yMin
+        {
+            get { return m_YMin; }
+            set
+            {
+                float oldYMax = yMax;
+                m_YMin = value;
+                m_Height = oldYMax - m_YMin;
+            }
+        }
+
+        public float xMax
+        {
+            get { return m_Width + m_XMin; }
+            set { m_Width = value - m_XMin; }
+        }
+
+        public float yMax
+        {
+            get { return m_Height + m_YMin; }
+            set { m_Height = value - m_YMin; }
+        }
+
+        /// <summary>True when point is inside; the minimum edges count, the maximum edges do not.</summary>
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+
+        /// <summary>Like Contains(Vector2); z is ignored.</summary>
+        public bool Contains(Vector3 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+
+        /// <summary>True when the two rectangles share some area (touching edges do not count).</summary>
+        public bool Overlaps(Rect other)
+        {
+            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
+        }
+
+        public static bool operator ==(Rect lhs, Rect rhs)
+        {
+            return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
+        }
+
+        public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
+
+        public override bool Equals(object other)
+        {
+            if (!(other is Rect)) return false;
+            return Equals((Rect)other);
+        }
+
+        public bool Equals(Rect other) { return this == other; }
+
+        public override int GetHashCode()
+        {
+            return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
+        }
+
+        /// <summary>"(x:0.00, y:0.00, width:250.00, height:300.00)".</summary>
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture.NumberFormat,
+                "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        }
+    }
+}
