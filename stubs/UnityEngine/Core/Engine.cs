@@ -79,6 +79,7 @@ namespace UnityEngine
 			PlayerPrefs.ClearCache();
 			Time.ResetClock();
 			UnityEngine.SceneManagement.SceneManager.ResetScenes();
+			ResetPhysics();
 			PhotonNetwork.ResetState();
 			InControl.InputManager.ResetState();
 		}
