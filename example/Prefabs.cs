@@ -20,8 +20,13 @@ public static partial class Prefabs
 	{
 		characters.Clear();
 		Build.Prefab("Player", go => Build.Add<Player>(go));
-		RegisterCartridges(options);
+		CommonPrefabs.Register(options);
+		TopDownScenes.RegisterPrefabs(options);
+		BeatEmUpScenes.RegisterPrefabs(options);
+		PlatformScenes.RegisterPrefabs(options);
+		ShooterScenes.RegisterPrefabs(options);
 	}
 
-	static partial void RegisterCartridges(Options options);
+	/// <summary>Sets a cartridge's character prefabs (GameManager's characters arrays).</summary>
+	public static void SetCharacters(string cartridge, params GameObject[] prefabs) { characters[cartridge] = prefabs; }
 }

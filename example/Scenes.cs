@@ -81,5 +81,13 @@ public static partial class Scenes
 		Build.Add<PauseManager>(pause, p => p.canvasHUDPauseMenuManager = canvas);
 	}
 
-	static partial void BuildLevel(string name);
+	/// <summary>A level scene: each family of cartridges builds the scenes it knows.</summary>
+	static void BuildLevel(string name)
+	{
+		if (TopDownScenes.Build(name, options)) return;
+		if (BeatEmUpScenes.Build(name, options)) return;
+		if (PlatformScenes.Build(name, options)) return;
+		if (ShooterScenes.Build(name, options)) return;
+		Console.WriteLine("No objects for scene " + name);
+	}
 }

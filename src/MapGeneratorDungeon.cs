@@ -5,9 +5,9 @@ using PathologicalGames;
 /// <summary>
 /// Builds the dungeon: an entrance room at (0, 0), then a path of rooms for each active wing, then
 /// floor and wall tiles for every room, with a door where two rooms are joined. It is the Dungeon
-/// itself, because MaxWidth and MaxHeight can only be set from a subclass. Rooms and wall tiles
-/// share MapGeneratorRandom's cell codes: 1 is a wall between two rooms, which explosions can
-/// open, and 2 is the outer wall and the room corners.
+/// itself, because MaxWidth and MaxHeight can only be set from a subclass. The tiles follow
+/// MapGeneratorRandom's cell codes: 0 is floor, 1 a wall between two rooms, which explosions can
+/// open, and 2 the outer wall and the room corners.
 /// </summary>
 public class MapGeneratorDungeon : Dungeon
 {
@@ -84,6 +84,7 @@ public class MapGeneratorDungeon : Dungeon
 
             GeneratePath(start, Wings[i]);
 
+            // A wing that placed no room leaves the next one starting where it started.
             DungeonRoom room = RandomRoomInWing(Wings[i]);
             if (room != null)
             {
