@@ -24,6 +24,13 @@ public class Host
 		Prefabs.Register(options);
 		Scenes.Install(options);
 		SceneManager.LoadScene(Scenes.FirstScene(options));
+		// The co-op lobby's players: the keyboard first, then a pad each (--players 0 leaves joining to the script's keys).
+		for (int i = 0; i < options.players; i++)
+		{
+			InControl.InputDevice pad = null;
+			if (i > 0) { pad = new InControl.InputDevice("Pad" + i); InControl.InputManager.AttachDevice(pad); }
+			PlayerManager.Instance.CreatePlayer(pad);
+		}
 		return host;
 	}
 
