@@ -95,7 +95,7 @@ public class Host
 			s.AppendFormat(" player={0}({1:0.00},{2:0.00},{3:0.00}) hp={4}/{5} lvl={6}", go.name, p.x, p.y, p.z, pc.health, pc.maxHealth, pc.currentLevel);
 			if (pc.playerWeapon != null) s.Append(" ammo=").Append(pc.playerWeapon.CurrentAmmo);
 		}
-		s.Append(" gm=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
+		s.Append(" gameManagers=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
 		if (SettingsManager.Instance != null && GameManager.Instance != null) s.Append(" pad=").Append(SettingsManager.Instance.StatusPadCharacter);
 		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledTotal);
 		if (Timer.Instance != null) s.Append(" time=").Append(Timer.Instance.GetStringHoursStored()).Append(':').Append(Timer.Instance.GetStringMinutesStored()).Append(':').Append(Timer.Instance.GetStringSecondsStored());
@@ -103,6 +103,7 @@ public class Host
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
 			if (!string.IsNullOrEmpty(t.text)) texts.Add(t.name + "=" + t.text.Replace("\n", " "));
 		if (texts.Count > 0) s.Append(" hud[").Append(string.Join(", ", texts)).Append(']');
+		s.Append(PlatformScenes.Status());
 		return s.ToString();
 	}
 }

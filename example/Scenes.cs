@@ -66,6 +66,7 @@ public static partial class Scenes
 		Build.Add<EnemyManagerr>(Build.Root("EnemyManagerr"));
 		Build.Add<PlayerManager>(Build.Root("PlayerManager"), p => p.playerPrefab = Prefabs.Get("Player"));
 		PauseManagerWithCanvas();
+		PauseMenu();
 		Build.Add<CursorManager>(Build.Root("CursorManager"));
 		Build.Add<PooledObjectsManager>(Build.Root("PooledObjectsManager"));
 		Build.Add<Timer>(Build.Root("Timer"));
@@ -79,6 +80,36 @@ public static partial class Scenes
 		GameObject canvas = Build.Child(pause, "CanvasHUDPauseMenuManager");
 		canvas.AddComponent<Canvas>();
 		Build.Add<PauseManager>(pause, p => p.canvasHUDPauseMenuManager = canvas);
+	}
+
+	/// <summary>
+	/// The pause menu: PauseMenuManager with its canvas of three buttons (Continue, Main Menu, Quit; each a
+	/// Button wired to its method, a MenuManagerButton with its index, a UIButton and a Text), the focus
+	/// image, and the EventSystem that selects the first button.
+	/// </summary>
+	static void PauseMenu()
+	{
+		GameObject root = Build.Root("PauseMenuManager");
+		GameObject canvas = Build.Child(root, "CanvasPauseMenu");
+		canvas.AddComponent<Canvas>();
+		GameObject focus = Build.Child(canvas, "FocusedButtonImage");
+		focus.AddComponent<UnityEngine.UI.Image>();
+		PauseMenuManager menu = Build.Add<PauseMenuManager>(root, m => { m.canvasMenu = canvas; m.focusedButtonImage = focus.transform; });
+		string[] names = { "BtnContinue", "BtnMainMenu", "BtnQuit" }, labels = { "CONTINUE", "MAIN MENU", "QUIT" };
+		UnityEngine.Events.UnityAction[] actions = { menu.BtnContinue, menu.BtnMainMenu, menu.BtnQuit };
+		MenuManagerButton[] buttons = new MenuManagerButton[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject b = Build.Child(canvas, names[i]);
+			Build.Child(b, "Text").AddComponent<UnityEngine.UI.Text>().text = labels[i];
+			b.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(actions[i]);
+			int index = i;
+			buttons[i] = Build.Add<MenuManagerButton>(b, m => m.btnIndex = index);
+			Build.Add<UIButton>(b, u => { u.isFirstButton = index == 0; u.onSelectColor = Color.yellow; u.onDeselectColor = Color.white; });
+		}
+		for (int i = 0; i < 3; i++) { buttons[i].up = buttons[(i + 2) % 3]; buttons[i].down = buttons[(i + 1) % 3]; }
+		menu.focusedButton = buttons[0];
+		Build.Add<UnityEngine.EventSystems.EventSystem>(Build.Root("EventSystem"), e => e.firstSelectedGameObject = buttons[0].gameObject);
 	}
 
 	/// <summary>A level scene: each family of cartridges builds the scenes it knows.</summary>

@@ -1,15 +1,91 @@
 // TP and FP: level scenes and prefabs.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class ShooterScenes
 {
 	public static void RegisterPrefabs(Options options)
 	{
+		// The four characters of each cartridge (GameManager's charactersTPShooter / charactersFPShooter).
+		Prefabs.SetCharacters("TP", Hero("TPPlayer01", false), Hero("TPPlayer02", false), Hero("TPPlayer03", false), Hero("TPPlayer04", false));
+		Prefabs.SetCharacters("FP", Hero("FPPlayer01", true), Hero("FPPlayer02", true), Hero("FPPlayer03", true), Hero("FPPlayer04", true));
+
+		// The TP machine gun's bullet (PlayerWeaponThirdPersonShooter: pool "PathLogical", SetVelocity3D).
+		global::Build.Prefab("TPBulletMachineGun", go =>
+		{
+			Rigidbody body = go.AddComponent<Rigidbody>();
+			body.useGravity = false;
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			global::Build.Add<Bullet>(go, b => { b.rigidBody = body; b.speedBulletVelocity = 1000f; });
+		}, "Bullet", 12);
+
+		// The game-over screen of MS, GB and XT (Resources "MSCanvasGameOverPC", made by the dying player):
+		// MSCanvasGameOverPC with its texts (deaths, level name, played time) and the killed-by image.
+		global::Build.Prefab("MSCanvasGameOverPC", go =>
+		{
+			go.AddComponent<Canvas>();
+			Text deaths = global::Build.Child(go, "TextPlayerDeaths").AddComponent<Text>();
+			Text level = global::Build.Child(go, "TextCurrentLevelName").AddComponent<Text>();
+			Text played = global::Build.Child(go, "TextPlayedTime").AddComponent<Text>();
+			Image killedBy = global::Build.Child(go, "ImageKilledBy").AddComponent<Image>();
+			global::Build.Add<MSCanvasGameOverPC>(go, c => { c.textPlayerDeaths = deaths; c.textCurrentLevelName = level; c.textPlayedTime = played; c.imageKilledBy = killedBy; });
+		});
+	}
+
+	/// <summary>
+	/// A shooter character: PlayerControllerThirdPersonShooter (CharacterController, AudioSource, footstep
+	/// clips), the Rigidbody that PlayerSpawner turns gravity off on, and the TP gun child. The FP character
+	/// also holds the FP gun (PlayerController.playerWeaponFPS, given its weapon by PlayerSpawner); it keeps
+	/// the TP gun child too, since the controller's Update aims it every frame.
+	/// </summary>
+	static GameObject Hero(string name, bool firstPerson)
+	{
+		return global::Build.Prefab(name, go =>
+		{
+			go.AddComponent<PhotonView>();
+			go.AddComponent<CharacterController>();
+			go.AddComponent<AudioSource>();
+			go.AddComponent<Rigidbody>();
+			PlayerControllerThirdPersonShooter pc = global::Build.Add<PlayerControllerThirdPersonShooter>(go);
+			GameObject gun = global::Build.Child(go, "WeaponThirdPersonShooter");
+			Transform head = global::Build.Child(gun, "WeaponHead").transform;
+			head.localPosition = new Vector3(0, 0.5f, 0.6f);
+			pc.playerWeaponThirdPersonShooter = global::Build.Add<PlayerWeaponThirdPersonShooter>(gun, w => w.weaponHead = head);
+			if (firstPerson) pc.playerWeaponFPS = global::Build.Add<PlayerWeaponFPS>(global::Build.Child(go, "WeaponFPS"));
+		}, "Player", 8);
 	}
 
 	/// <summary>Builds the scene's objects when the scene is one of this family's; false otherwise.</summary>
 	public static bool Build(string scene, Options options)
 	{
-		return false;
+		if (!scene.StartsWith("TPSceneLevel") && !scene.StartsWith("FPSceneLevel")) return false;
+
+		GameObject ground = global::Build.Root("Ground");
+		ground.transform.position = new Vector3(0, -1.5f, 0);
+		ground.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
+
+		GameObject cameraGO = global::Build.Root("CameraFollow", "MainCamera");
+		cameraGO.transform.position = new Vector3(0, 0, -10);
+		Camera camera = cameraGO.AddComponent<Camera>();
+		global::Build.Add<CameraFollowThirdPersonShooter>(cameraGO, c => c.gameCamera = camera);
+
+		GameObject hud = global::Build.Root("CanvasHUD");
+		hud.AddComponent<Canvas>();
+		global::Build.Child(hud, "TextMessage").AddComponent<Text>();
+
+		GameObject level = global::Build.Root("LevelManager");
+		level.AddComponent<PhotonView>();
+		global::Build.Add<LevelManager>(level, l =>
+		{
+			l.currentLevelName = "LEVEL " + scene.Substring(scene.IndexOf("Adventure") + 9).Replace('_', '-');
+		});
+		global::Build.Add<InRoomChatGUI>(level);
+
+		GameObject mode = global::Build.Root("GameMode");
+		global::Build.Add<GameModeAdventure>(mode);
+		global::Build.Add<GameModeBeatYourScore>(mode);
+		global::Build.Add<PlayerSpawner>(mode);
+		global::Build.Add<GameModeManager>(mode);
+		return true;
 	}
 }

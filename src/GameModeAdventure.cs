@@ -143,10 +143,12 @@ public class GameModeAdventure : GameModeBase
         // null checks then fall back to the local player's position.
         yield return new WaitForSeconds(1.0f);
 
-        // All three cartridge cases do the same thing; an unlisted cartridge spawns no pickup.
+        // All three cartridge cases do the same thing: the level-completed message and the next-level
+        // pickup; an unlisted cartridge spawns no pickup.
         switch (GameManager.Instance.gameModeCartridge)
         {
             case GameManager.GameModeCartridge.MS:
+                LevelManager.Instance.ShowMessageLevelCompleted();
                 if (EnemyManagerr.Instance.lastEnemy != null)
                 {
                     PhotonNetwork.InstantiateSceneObject("USPickupNextLevel", EnemyManagerr.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
@@ -169,6 +171,7 @@ public class GameModeAdventure : GameModeBase
                 break;
 
             case GameManager.GameModeCartridge.GB:
+                LevelManager.Instance.ShowMessageLevelCompleted();
                 if (EnemyManagerr.Instance.lastEnemy != null)
                 {
                     PhotonNetwork.InstantiateSceneObject("USPickupNextLevel", EnemyManagerr.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
@@ -189,6 +192,7 @@ public class GameModeAdventure : GameModeBase
                 break;
 
             case GameManager.GameModeCartridge.US:
+                LevelManager.Instance.ShowMessageLevelCompleted();
                 if (EnemyManagerr.Instance.lastEnemy != null)
                 {
                     PhotonNetwork.InstantiateSceneObject("USPickupNextLevel", EnemyManagerr.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);

@@ -21,9 +21,6 @@ public class MultiplayerConnector : MonoBehaviour
         PhotonNetwork.LoadLevel((string)PhotonNetwork.room.customProperties[RoomProperty.Map]);
     }
 
-    /// <summary>
-    /// DTAdventure has no map list in ServerOptions and gets no queue.
-    /// </summary>
     string GetMapQueueString()
     {
         switch (GameManager.Instance.gameModeType)
@@ -36,6 +33,10 @@ public class MultiplayerConnector : MonoBehaviour
                 return MapQueue.CreateMapQueueString(ServerOptions.AvailableMapsGameModeAdventureUS, GameMode.Adventure);
             case GameManager.GameModeType.XTAdventure:
                 return MapQueue.CreateMapQueueString(ServerOptions.AvailableMapsGameModeAdventureXT, GameMode.Adventure);
+            case GameManager.GameModeType.DTAdventure:
+                // DT has no map list of its own: it plays the GB adventure maps, whose HUD
+                // (GBGameModeAdventureGUI) draws the DT hero's parachute stages.
+                return MapQueue.CreateMapQueueString(ServerOptions.AvailableMapsGameModeAdventureGB, GameMode.Adventure);
             case GameManager.GameModeType.BEAdventure:
                 return MapQueue.CreateMapQueueString(ServerOptions.AvailableMapsGameModeAdventureBE, GameMode.Adventure);
             case GameManager.GameModeType.FPAdventure:

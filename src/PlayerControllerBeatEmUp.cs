@@ -961,8 +961,6 @@ public class PlayerControllerBeatEmUp : PlayerController
 	{
 		GameManager.Instance.canAttackPlayer = true;
 		
-		// Reset player manager
-		PlayerManager.Instance.Reset();
 		EnemyManagerr.Instance.Reset();
 		Timer.Instance.Reset();
 		PickupItemManager.Instance.Reset ();
@@ -989,6 +987,8 @@ public class PlayerControllerBeatEmUp : PlayerController
 			Destroy(PlayerManager.Instance.playersGO[i]);	
 		}
 		
+		// Reset player manager (after the players are destroyed: it empties playersGO)
+		PlayerManager.Instance.Reset();
 		PlayerManager.Instance.playersGO.Clear();
 		PlayerManager.Instance.playerControllers.Clear();
 		

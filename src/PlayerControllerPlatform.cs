@@ -334,6 +334,7 @@ public class PlayerControllerPlatform : PlayerController
 	/// </summary>
 	void RestartGame()
 	{
+        PlayerManager.Instance.Reset();
         Timer.Instance.ResetTimeStored();
 
         PickupItemManager.Instance.Reset();
@@ -719,6 +720,12 @@ public class PlayerControllerPlatform : PlayerController
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
+        // The level's bottom limit: falling off the level kills the player.
+        if (coll.gameObject.CompareTag("LimitBorder"))
+        {
+            DealDamageLimitBottom();
+        }
+
         if (coll.gameObject.CompareTag("Bullet"))
         {
             // Bullets that reach a dead player are left alone and are not destroyed.

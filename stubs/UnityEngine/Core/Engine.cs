@@ -63,7 +63,7 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) StepOne();
 		}
 
-		/// <summary>Empties the scene, the prefabs, the PlayerPrefs cache, the input and the clock (for tests).</summary>
+		/// <summary>Empties the scene, the prefabs, the PlayerPrefs cache, the input, the clock and a quit request (for tests).</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in sceneObjects.ToArray()) if (go.transform.parentValue == null) DestroyNow(go);
@@ -82,6 +82,7 @@ namespace UnityEngine
 			ResetPhysics();
 			PhotonNetwork.ResetState();
 			InControl.InputManager.ResetState();
+			Application.quitRequested = false;
 		}
 
 		// ---- input ----

@@ -8,8 +8,11 @@ namespace UnityEngine
 
 		static LayerMask()
 		{
-			string[] defaults = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Ground", "Enemy", "Thrown" };
+			string[] defaults = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "", "", "Thrown" };
 			for (int i = 0; i < defaults.Length; i++) layerNames[i] = defaults[i];
+			// The live player (8) ignores layer 9 in both physics matrices, so the ground the players
+			// stand on is a layer of its own.
+			layerNames[20] = "Ground";
 		}
 
 		int mask;

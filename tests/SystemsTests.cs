@@ -1,0 +1,226 @@
+// Settings, statistics, unlocks, audio, pause, game over, chat and the TP/FP shooters, through the
+// project's own managers as the example's start joins them.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class SystemsTests
+{
+	/// <summary>A run with the PlayerPrefs folder given, so a second run reads what the first one saved.</summary>
+	static Host Run(string prefs, string cartridge, string mode, string keys = null)
+	{
+		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefs);
+		var args = new System.Collections.Generic.List<string> { cartridge, mode };
+		if (keys != null) { args.Add("--keys"); args.Add(keys); }
+		return Host.Start(Options.Parse(args.ToArray()));
+	}
+
+	static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")); }
+
+	static PlayerControllerThirdPersonShooter Hero() { return (PlayerControllerThirdPersonShooter)PlayerManager.Instance.playerControllers[0]; }
+
+	[Fact]
+	public void TPHeroMovesJumpsShootsChangesWeaponsAndTheCameraFollows()
+	{
+		Host host = TestSetup.Start("TP", "Adventure", "5-30:W;40:Space;60-70:K;90:Space");
+		host.Steps(30);
+		PlayerControllerThirdPersonShooter hero = Hero();
+		Assert.Empty(Engine.Errors);
+		Assert.True(hero.transform.position.z > 2.5f, "moved " + hero.transform.position);
+		Assert.True(hero.GetComponent<CharacterController>().isGrounded);
+		host.Steps(15);
+		Assert.True(hero.transform.position.y > 0.2f, "jumped " + hero.transform.position);
+		Assert.True(CameraFollowMain.Instance.transform.position.z > 2f, "camera " + CameraFollowMain.Instance.transform.position);
+
+		host.Steps(30);
+		PlayerWeaponThirdPersonShooter gun = hero.playerWeaponThirdPersonShooter;
+		Assert.True(gun.listWeapons[0].ammoAmount < 40 && gun.listWeapons[0].ammoAmount >= 34, "ammo " + gun.listWeapons[0].ammoAmount);
+		Bullet bullet = UnityEngine.Object.FindObjectsOfType<Bullet>().First();
+		Assert.True(bullet.transform.position.z > hero.transform.position.z + 1, "bullet " + bullet.transform.position);
+		Assert.True(AudioManager.Instance.soundSource.isPlaying);
+
+		// A second weapon (as a pickup gives it) is taken in hand; Space (ChangeWeapon) goes back round the list.
+		gun.PickupWeapon(PlayerWeaponMain.WeaponType.MSPickupWeaponRevolver, 10, 1, 0);
+		Assert.Equal(1, gun.currentWeaponIndex);
+		Assert.False(gun.isAutomatic);
+		host.Steps(20);
+		Assert.Equal(0, gun.currentWeaponIndex);
+		Assert.Equal(PlayerWeaponMain.WeaponType.TPPickupWeaponMachineGun, gun.weaponType);
+		Assert.True(gun.isAutomatic);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FPPlayerIsSpawnedWithTheFPGunAndPicksUpWeapons()
+	{
+		TestSetup.Start("FP", "Adventure").Steps(3);
+		PlayerWeaponFPS gun = PlayerManager.Instance.playerControllers[0].playerWeaponFPS;
+		Assert.Equal(PlayerWeaponMain.WeaponType.FPPickupWeaponMachineGun, gun.weaponType);
+		Assert.Equal(40, gun.currentAmmo);
+		gun.PickupWeapon(PlayerWeaponMain.WeaponType.FPPickupWeaponMachineGun, 20, 1, 0);
+		Assert.Equal(60, gun.currentAmmo);
+		gun.PickupWeapon(PlayerWeaponMain.WeaponType.XTPickupWeaponMachineGun, 5, 0, 0);
+		Assert.Equal(PlayerWeaponMain.WeaponType.XTPickupWeaponMachineGun, gun.weaponType);
+		Assert.Equal(5, gun.currentAmmo);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SettingsAreKeptPerCartridgeAcrossRunsAndModsOpenAfterThreeHours()
+	{
+		string prefs = NewPrefs();
+		Host first = Run(prefs, "TP", "Adventure", "5:Alpha2");
+		first.Steps(10);
+		SettingsManager settings = SettingsManager.Instance;
+		Assert.Equal(0, settings.StatusPadCharacter);
+		// The options menu's setters (its scripts and buttons are not in the project): volumes are pushed to the sources.
+		settings.MusicSourceVolume = 50;
+		settings.AmbientSourceVolume = 150;
+		settings.SoundSourceVolume = 30;
+		Assert.Equal(0.5f, AudioManager.Instance.musicSource.volume, 3);
+		Assert.Equal(1f, AudioManager.Instance.ambientSource.volume, 3);
+		Assert.Equal(0.3f, AudioManager.Instance.soundSource.volume, 3);
+		settings.CameraShake = -5;
+		settings.DifficultyLevels = 0;
+		settings.DifficultyLevels = 3;
+		settings.StatusMiniMap = 0;
+		settings.StatusTimer = 0;
+		PlayerStatistics.Instance.IncreaseTotalTimePlayed(3 * 3600);
+		Assert.Equal(0, ModManager.Instance.ModEnabled);
+
+		Host second = Run(prefs, "TP", "Adventure", "20-30:K");
+		second.Steps(40);
+		settings = SettingsManager.Instance;
+		Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { settings.StatusPadCharacter, settings.StatusMiniMap, settings.StatusTimer, settings.CameraShake });
+		Assert.Equal(1, ModManager.Instance.ModEnabled);
+		// The level's loops at the saved volumes, the easy difficulty on the hero, and no shake while shooting.
+		Assert.Equal(0.5f, AudioManager.Instance.musicSource.volume, 3);
+		Assert.True(AudioManager.Instance.musicSource.loop && AudioManager.Instance.ambientSource.isPlaying);
+		Assert.Equal(1f, AudioManager.Instance.ambientSource.volume, 3);
+		Assert.Equal(15, Hero().maxHealth);
+		Assert.True(Hero().playerWeaponThirdPersonShooter.listWeapons[0].ammoAmount < 40);
+		Assert.Equal(0f, CameraFollowMain.Instance.transform.position.x);
+
+		Run(prefs, "MS", "Adventure").Steps(3);
+		Assert.Equal(20, SettingsManager.Instance.MusicSourceVolume);
+		Assert.Equal(1, SettingsManager.Instance.StatusPadCharacter);
+		Assert.Equal(1, SettingsManager.Instance.DifficultyLevels);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PauseKeyAndMenuButtonMuteAndFreezeTheLevel()
+	{
+		Host host = TestSetup.Start("TP", "Adventure", "10:P;11-20:W;21:P");
+		host.Steps(10);
+		PauseManager pause = PauseManager.Instance;
+		AudioSource music = AudioManager.Instance.musicSource;
+		Assert.True(pause.isPaused && pause.canvasHUDPauseMenuManager.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, music.volume);
+		host.Steps(10);
+		Assert.Equal(0f, Hero().transform.position.z);
+		host.Steps(1);
+		Assert.False(pause.isPaused || pause.canvasHUDPauseMenuManager.activeSelf);
+		Assert.Equal(0.2f, music.volume, 3);
+		Assert.Equal(1f, Time.timeScale);
+
+		InControl.InputDevice pad = new InControl.InputDevice("Pad");
+		InControl.InputManager.AttachDevice(pad);
+		pad.SetControl(InControl.InputControlType.Command, 1);
+		host.Steps(1);
+		Assert.True(pause.isPaused);
+		Assert.Equal(0f, AudioManager.Instance.ambientSource.volume);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void Click(string button)
+	{
+		ExecuteEvents.Execute(GameObject.Find(button), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+	}
+
+	[Fact]
+	public void PauseMenuContinuesGoesToTheMainMenuAndQuits()
+	{
+		Host host = TestSetup.Start("XT", "Adventure");
+		host.Steps(100);
+		PauseMenuManager menu = PauseMenuManager.Instance;
+		menu.ShowHideMenu();
+		host.Steps(1);
+		Text continueText = GameObject.Find("BtnContinue").GetComponentInChildren<Text>();
+		Assert.Equal(Color.yellow, continueText.color);
+		Assert.True(GameObject.Find("BtnContinue").GetComponent<MenuManagerButton>().hasFocus);
+		Assert.False(GameObject.Find("BtnQuit").GetComponent<MenuManagerButton>().hasFocus);
+		Click("BtnContinue");
+		Assert.False(menu.isPaused || menu.canvasMenu.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+
+		menu.ShowHideMenu();
+		Click("BtnQuit");
+		Assert.True(Application.quitRequested);
+
+		float played = Timer.Instance.GetPlayedStoredTime();
+		Assert.True(played > 1.5f);
+		Click("BtnMainMenu");
+		Assert.Equal(played, PlayerStatistics.Instance.GetTotalTimePlayed(), 3);
+		Assert.Equal(0f, Timer.Instance.GetPlayedStoredTime());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(menu.isPaused || PhotonNetwork.connected);
+		Assert.Null(PhotonNetwork.room);
+		Assert.Equal("XTSceneMainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LevelNameBannerAndChatLine()
+	{
+		Host host = TestSetup.Start("TP", "Adventure");
+		host.Steps(95);
+		Text message = GameObject.Find("TextMessage").GetComponent<Text>();
+		Assert.Equal("", message.text);
+		host.Steps(10);
+		Assert.Equal("LEVEL 1-1", message.text);
+		host.Steps(100);
+		Assert.Equal("", message.text);
+
+		InRoomChatGUI chat = UnityEngine.Object.FindObjectOfType<InRoomChatGUI>();
+		chat.photonView.RPC(InRoomChatGUI.ChatRPC, PhotonTargets.All, "hello room");
+		Assert.Equal(new[] { "hello room" }, chat.messages);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void DeathCountsStatisticsShowsTheGameOverScreenAndDeleteDataResets()
+	{
+		string prefs = NewPrefs();
+		Host host = Run(prefs, "XT", "Adventure");
+		host.Steps(100);
+		PlayerController hero = PlayerManager.Instance.playerControllers[0];
+		float played = Timer.Instance.GetPlayedStoredTime();
+		hero.DealDamage(99, KilledByManager.KilledBy.XTEnemyDevil);
+		Assert.True(played > 1.5f);
+		Assert.Equal(1, PlayerStatistics.Instance.GetNumberDeaths());
+		Assert.Equal(played, PlayerStatistics.Instance.GetTotalTimePlayed(), 3);
+		host.Steps(1);
+		MSCanvasGameOverPC over = UnityEngine.Object.FindObjectOfType<MSCanvasGameOverPC>();
+		Assert.Equal("1", over.textPlayerDeaths.text);
+		Assert.Equal(LevelManager.Instance.currentLevelName, over.textCurrentLevelName.text);
+		Assert.Equal("00 : 00 : 0" + (int)played + " hour(s)", over.textPlayedTime.text);
+		Assert.Same(KilledByManager.Instance.XTEnemyDevil, over.imageKilledBy.sprite);
+
+		// The next run reads them back; the options menu's DeleteData (its button is not in the project) resets them.
+		Run(prefs, "XT", "Adventure").Steps(2);
+		Assert.Equal(1, PlayerStatistics.Instance.GetNumberDeaths());
+		PlayerLockedManager.Instance.StatusCharacterLocked05 = 0;
+		GameManager.Instance.DeleteData();
+		Assert.Equal(0, PlayerStatistics.Instance.GetNumberDeaths());
+		Assert.Equal(0f, PlayerStatistics.Instance.GetTotalTimePlayed());
+		Assert.Equal(1, PlayerLockedManager.Instance.StatusCharacterLocked05);
+		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked01);
+		Assert.Empty(Engine.Errors);
+	}
+}
