@@ -13,13 +13,7 @@ public static class BeatEmUpPrefabs
 {
 	public static void Register(Options options)
 	{
-		// Shared prefabs these cartridges load (CommonPrefabs' own builds are kept when it has them).
-		Shared<CanvasSpeechBubble>("CanvasSpeechBubble", go =>
-		{
-			Build.Add<CanvasSpeechBubble>(go).gameObject.AddComponent<Canvas>();
-			UIText(go, "TextSpeechBubble", "").gameObject.AddComponent<TextSpeechBubble>();
-		});
-		Shared<FollowGO>("MSLevelUp", go => Build.Add<FollowGO>(go));
+		// The dashes' afterimage, pooled (CommonPrefabs' own build is kept when it has one).
 		Shared<SpriteRenderer>("GeneralGhostingSprite", go => { Build.Add<SpriteRenderer>(go); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
 
 		// ---- BE (3D) ----
@@ -95,11 +89,11 @@ public static class BeatEmUpPrefabs
 
 		Prefabs.SetCharacters("BRO", BROHero("BROPlayerOne"));
 
-		BROEnemy<BROEnemyHumanOne>("BROEnemyHumanOne", "EnemyLive", 3, 2f, new Vector2(2.5f, 0), new Vector2(3, 0.6f), null);
-		BROEnemy<BROEnemyFourFeet>("BROEnemyFourFeet", "EnemyLive", 3, 2.5f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
-		BROEnemy<BROEnemyRobot>("BROEnemyRobot", "EnemyLive", 4, 1.5f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
-		BROEnemy<BROEnemyRobot>("BROEnemyRobotBoss", "EnemyLiveBoss", 12, 1.2f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
-		BROEnemy<BROEnemyBigEye>("BROEnemyBigEye", "EnemyLive", 3, 2f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), go =>
+		BROEnemy<BROEnemyHumanOne>("BROEnemyHumanOne", "EnemyLive", 2, 2f, new Vector2(2.5f, 0), new Vector2(3, 0.6f), null);
+		BROEnemy<BROEnemyFourFeet>("BROEnemyFourFeet", "EnemyLive", 2, 2.5f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
+		BROEnemy<BROEnemyRobot>("BROEnemyRobot", "EnemyLive", 3, 1.5f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
+		BROEnemy<BROEnemyRobot>("BROEnemyRobotBoss", "EnemyLiveBoss", 8, 1.2f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), null);
+		BROEnemy<BROEnemyBigEye>("BROEnemyBigEye", "EnemyLive", 2, 2f, new Vector2(0.8f, 0), new Vector2(1, 0.6f), go =>
 		{
 			BROEnemyMain main = go.GetComponent<BROEnemyMain>();
 			((BROEnemyBigEye)main).shadow = go.transform.Find("Shadow");
@@ -227,7 +221,8 @@ public static class BeatEmUpPrefabs
 		{
 			Build.Add<PhotonView>(go);
 			Rigidbody2D rb = Build.Add<Rigidbody2D>(go, r => r.gravityScale = 0);
-			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider");
+			// The feet keep the hero's layer (8): the enemies (10) walk through him, the walls hold him.
+			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider", 8);
 			Build.Add<BoxCollider2D>(feet, b => { b.offset = new Vector2(0, -0.4f); b.size = new Vector2(0.8f, 0.2f); });
 			GameObject body = Build.Child(go, "Body", "PlayerBody");
 			Build.Add<BoxCollider2D>(body, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 1f); });
@@ -271,7 +266,7 @@ public static class BeatEmUpPrefabs
 		{
 			Build.Add<PhotonView>(go);
 			Rigidbody2D rb = Build.Add<Rigidbody2D>(go, r => r.gravityScale = 0);
-			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider");
+			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider", 10);
 			BoxCollider2D feetBox = Build.Add<BoxCollider2D>(feet, b => { b.offset = new Vector2(0, -0.4f); b.size = new Vector2(0.8f, 0.2f); });
 			GameObject body = Build.Child(go, "Body");
 			BoxCollider2D bodyBox = Build.Add<BoxCollider2D>(body, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 1f); });
@@ -346,18 +341,21 @@ public static class BeatEmUpPrefabs
 			BoxCollider2D body = Build.Add<BoxCollider2D>(go, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 1f); });
 			GameObject sprite = Build.Child(go, "Sprite");
 			SpriteRenderer sr = Build.Add<SpriteRenderer>(sprite, s => s.sprite = Art.Sprite(name));
-			Animator animator = Build.Add<Animator>(sprite);
 			// The punch: a player "bullet" of the melee kind that stays on a hit (the axe's), which the top-down
-			// enemies take through their Bullet trigger; the code switches it on for the punch's frames.
+			// enemies take through their Bullet trigger (they credit the kill to its playerController, set below);
+			// the code switches it on for a punch's frames.
 			GameObject punch = Build.Child(go, "TriggerPunch", "Bullet");
 			punch.transform.localPosition = new Vector3(0.6f, 0, 0);
 			Build.Add<BoxCollider2D>(punch, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 0.8f); });
-			Build.Add<Bullet>(punch, b => { b.weaponType = PlayerWeaponMain.WeaponType.GBPickupWeaponAxe; b.damage = 1; });
+			Bullet punchBullet = Build.Add<Bullet>(punch, b => { b.weaponType = PlayerWeaponMain.WeaponType.GBPickupWeaponAxe; b.damage = 1; });
+			Animator animator = Build.Add<Animator>(sprite);
+			// Placeholder of the jump punch's clip: it holds the punch trigger for the jump punch's frames.
+			animator.AddPlaceholderClip(new AnimatorPlaceholderClip("JumpPunch", 0.2f, "JumpPunch").KeepActive(punch));
 			GameObject special = Build.Child(go, "ImageSpecialAttack");
 			SpriteRenderer specialSr = Build.Add<SpriteRenderer>(special);
 			GameObject smoke = Build.Child(go, "FootSmokePos");
 			smoke.transform.localPosition = new Vector3(0, -0.5f, 0);
-			Build.Add<PlayerControllerBeatEmUpTopDownShooter>(go, p =>
+			punchBullet.playerController = Build.Add<PlayerControllerBeatEmUpTopDownShooter>(go, p =>
 			{
 				p.playerRigidbody2D = rb;
 				p.boxCollider2DBody = body;
@@ -370,6 +368,8 @@ public static class BeatEmUpPrefabs
 				p.footSmokePos = smoke.transform;
 				p.maxSpeedX = p.speedX = 5;
 			});
+			Build.Add<GhostingEffect>(go, g => g.spriteRenderer = sr);
+			Build.Add<PlayerSpecialAttackDashBeatEmUpTopDownShooter>(go, s => { s.playerControllerBeatEmUpTopDownShooter = go.GetComponent<PlayerControllerBeatEmUpTopDownShooter>(); s.shootingRate = 2f; });
 		}, "Player", 8);
 	}
 

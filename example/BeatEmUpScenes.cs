@@ -1,8 +1,8 @@
 // BE, BRO and DT: level scenes and prefabs (the prefabs are in BeatEmUpPrefabs.cs).
-// BE levels are 3D: a floor the bodies stand on (Default layer) with the "Ground" layer on top for the ground
-// checks, the wave spawners along the street, grass, the camera CameraFollowBeatEmUpThreeD in front of the
-// street. BRO levels are 2D: a street between two walls with a stretch of water, CameraFollowBeatEmUpDD and
-// the HUD that BROGameModeBeatYourScoreGUI draws. DT plays the GB adventure maps (see MultiplayerConnector).
+// BE levels are 3D: a floor on the "Ground" layer between two walls, the wave spawners along the street,
+// grass, the camera CameraFollowBeatEmUpThreeD in front of the street. BRO levels are 2D: a street between
+// two walls with a stretch of water, CameraFollowBeatEmUpDD and the HUD that BROGameModeBeatYourScoreGUI
+// draws. DT plays the GB adventure maps (see MultiplayerConnector), built with the top-down scenes.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -41,14 +41,11 @@ public static class BeatEmUpScenes
 			c.clampMaxPosY = -16;
 		});
 
-		// The street: bodies stand on the floor; the "Ground" layer above it answers the ground checks.
+		// The street: a floor on the "Ground" layer (the ground checks look for it) between two walls.
 		float length = beatYourScore ? 1100 : 160;
-		Solid("Floor", new Vector3(length / 2 - 20, FloorTop - 0.5f, -10.5f), new Vector3(length, 1, 10));
+		Solid("Floor", new Vector3(length / 2 - 20, FloorTop - 0.5f, -10.5f), new Vector3(length, 1, 10)).layer = LayerMask.NameToLayer("Ground");
 		Solid("WallBack", new Vector3(length / 2 - 20, 1, -16), new Vector3(length, 6, 1));
 		Solid("WallFront", new Vector3(length / 2 - 20, 1, -5), new Vector3(length, 6, 1));
-		GameObject ground = global::Build.Root("Ground", "Untagged", LayerMask.NameToLayer("Ground"));
-		ground.transform.position = new Vector3(length / 2 - 20, FloorTop - 0.1f, -10.5f);
-		global::Build.Add<BoxCollider>(ground, b => { b.isTrigger = true; b.size = new Vector3(length, 0.2f, 10); });
 
 		global::Build.Add<LevelManager>(global::Build.Root("LevelManager"), l =>
 		{
@@ -112,11 +109,12 @@ public static class BeatEmUpScenes
 		ModeObject();
 	}
 
-	static void Solid(string name, Vector3 position, Vector3 size)
+	static GameObject Solid(string name, Vector3 position, Vector3 size)
 	{
 		GameObject go = global::Build.Root(name);
 		go.transform.position = position;
 		global::Build.Add<BoxCollider>(go, b => b.size = size);
+		return go;
 	}
 
 	static void Grass(string name, Vector3 position)
@@ -177,8 +175,8 @@ public static class BeatEmUpScenes
 		Solid2D("WallTop", new Vector2(480, 0.6f), new Vector2(1000, 1));
 		Solid2D("WallBottom", new Vector2(480, -5.6f), new Vector2(1000, 1));
 		GameObject water = global::Build.Root("Water");
-		water.transform.position = new Vector3(5, -2.5f, 0);
-		global::Build.Add<BoxCollider2D>(water, b => { b.isTrigger = true; b.size = new Vector2(4, 6); });
+		water.transform.position = new Vector3(6, -3, 0);
+		global::Build.Add<BoxCollider2D>(water, b => { b.isTrigger = true; b.size = new Vector2(4, 4); });
 		global::Build.Add<Water>(water);
 
 		global::Build.Add<LevelManager>(global::Build.Root("LevelManager"), l => { l.gameObject.AddComponent<PhotonView>(); l.currentLevelName = scene; });
@@ -218,7 +216,7 @@ public static class BeatEmUpScenes
 		GameObject left = global::Build.Child(spawner, "SpawnPosLeft"), right = global::Build.Child(spawner, "SpawnPosRight");
 		global::Build.Add<BROSpawnerEnemyBeatScore>(spawner, s =>
 		{
-			s.enemyGO = new[] { Prefabs.Get("BROEnemyHumanOne"), Prefabs.Get("BROEnemyFourFeet"), Prefabs.Get("BROEnemyRobot"), Prefabs.Get("BROEnemyBigEye"), Prefabs.Get("BROEnemyRobotBoss") };
+			s.enemyGO = System.Array.ConvertAll(new[] { "BROEnemyHumanOne", "BROEnemyFourFeet", "BROEnemyRobot", "BROEnemyBigEye", "BROEnemyFourFeet", "BROEnemyRobot", "BROEnemyRobotBoss" }, Prefabs.Get);
 			s.spawnPosLeft = left.transform;
 			s.spawnPosRight = right.transform;
 			s.elapsedTimeToSpawnEnemyReset = 3;

@@ -1,9 +1,107 @@
 // The prefabs that several cartridges load by name: effects of the pool "PathLogical", explosions, pickups, the speech bubble canvas.
+// Effects whose components the code never reads (GeneralExplosionPointLight, GeneralExplosionParticleSystem,
+// MSExplosionHole, USShootImpact, MSBloodGreen, ...) are left to Resources.Load's blank placeholder, which is all their art is here.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class CommonPrefabs
 {
+	/// <summary>The player bullets that PlayerWeaponTopDown fires, by weapon type.</summary>
+	public static readonly string[,] Bullets =
+	{
+		{ "MSBulletRevolver", "MSPickupWeaponRevolver" }, { "MSBulletMachineGun", "MSPickupWeaponMachineGun" },
+		{ "GBBulletBazooka", "GBPickupWeaponBazooka" }, { "MSBulletBouncingBall", "MSPickupWeaponBouncingBall" },
+		{ "MSBulletMachineGunTwo", "MSPickupWeaponMachineGunTwo" }, { "MSBulletShotGun", "MSPickupWeaponShotGun" },
+		{ "MSBulletAssaultRiffle", "MSPickupWeaponAssaultRiffle" }, { "MSBulletGranadeLauncher", "MSPickupWeaponGranadeLauncher" },
+		{ "MSBulletGranadeLauncherExplosion", "MSGranadeLauncherExplosion" }, { "GBBulletRevolverTwo", "GBPickupWeaponRevolverTwo" },
+		{ "GBBulletArrowBow", "GBPickupWeaponArrowBow" }, { "GBBulletAxe", "GBPickupWeaponAxe" },
+		{ "GBBulletDevilFork", "GBPickupWeaponDevilFork" }, { "MSBulletMaceOne", "MSPickupWeaponMaceOne" },
+		{ "HSBulletRifle", "HSPickupWeaponRifle" }, { "HSBulletRiffleReflect", "HSPickupWeaponRiffleReflect" },
+		{ "HSBulletRevolverReflect", "HSPickupWeaponRevolverReflect" }, { "HSBulletLaserOne", "HSPickupWeaponLaserOne" },
+		{ "USBulletSwordOne", "USPickupWeaponSwordOne" }, { "GBBulletLaserOne", "GBPickupWeaponLaserOne" },
+		{ "USBulletMagicWandOne", "USPickupWeaponMagicWandOne" }, { "USBulletMagicWandRose", "USPickupWeaponMagicWandRose" },
+	};
+
 	public static void Register(Options options)
 	{
+		for (int i = 0; i < Bullets.GetLength(0); i++)
+		{
+			PlayerWeaponMain.WeaponType type = (PlayerWeaponMain.WeaponType)System.Enum.Parse(typeof(PlayerWeaponMain.WeaponType), Bullets[i, 1]);
+			PlayerBullet(Bullets[i, 0], type);
+			// A weapon on the ground is named after its type (ReleaseWeapon drops it by that name).
+			if (Bullets[i, 1].Contains("Pickup")) PickupWeapon(Bullets[i, 1], type);
+		}
+		foreach (string c in new[] { "MS", "GB", "US" })
+		{
+			Pickup<PickupAmmo>(c + "PickupAmmo");
+			Pickup<PickupFirstAid>(c + "PickupFirstAid");
+			Pickup<PickupItemm>(c + "PickupItem");
+		}
+		Pickup<PickupNextLevel>("USPickupNextLevel");
+		// The explosion of rockets and grenades: what it touches while it lasts is hit ("Explosion").
+		Build.Prefab("MSExplosion", go =>
+		{
+			go.AddComponent<Rigidbody2D>().isKinematic = true;
+			go.AddComponent<CircleCollider2D>().isTrigger = true;
+			go.GetComponent<CircleCollider2D>().radius = 1.5f;
+			Build.Add<Inactivate>(go);
+		}, "Explosion");
+		Build.Prefab("EffectSpawnTwo", go => Build.Add<DestroyGO>(go));
+		Build.Prefab("USExplosionKiller", go =>
+		{
+			CircleCollider2D circle = go.AddComponent<CircleCollider2D>();
+			circle.isTrigger = true;
+			circle.radius = 2;
+			circle.enabled = false;
+			Build.Add<Explosion>(go, e => e.circleCollider2D = circle);
+		}, "Explosion");
+		Build.Prefab("MSLevelUp", go => Build.Add<FollowGO>(go));
+		Build.Prefab("GeneralPlayerCrosshair", go => { go.AddComponent<SpriteRenderer>(); Build.Add<PlayerCrosshair>(go); });
+		Build.Prefab("CanvasSpeechBubble", go =>
+		{
+			go.AddComponent<Canvas>();
+			Build.Add<CanvasSpeechBubble>(go);
+			GameObject text = Build.Child(go, "TextSpeechBubble");
+			text.AddComponent<Text>();
+			Build.Add<TextSpeechBubble>(text);
+		});
+	}
+
+	/// <summary>A player's bullet: pooled, a trigger that moves by its body's velocity.</summary>
+	static void PlayerBullet(string name, PlayerWeaponMain.WeaponType type)
+	{
+		Build.Prefab(name, go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+			body.gravityScale = 0;
+			go.AddComponent<CircleCollider2D>().isTrigger = true;
+			go.GetComponent<CircleCollider2D>().radius = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 2 : 0.1f;
+			Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			if (type == PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher) Build.Add<BulletGranadeLauncher>(go);
+		}, "Bullet");
+	}
+
+	static void PickupWeapon(string name, PlayerWeaponMain.WeaponType type)
+	{
+		Build.Prefab(name, go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+			body.gravityScale = 0;
+			body.drag = 5;
+			go.AddComponent<BoxCollider2D>().isTrigger = true;
+			Build.Add<PickupWeapon>(go, p => p.weaponType = type);
+		});
+	}
+
+	static void Pickup<T>(string name) where T : Component
+	{
+		Build.Prefab(name, go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<BoxCollider2D>().isTrigger = true;
+			Build.Add<T>(go);
+		});
 	}
 }

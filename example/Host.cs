@@ -79,7 +79,9 @@ public class Host
 			+ "; Physics ignores " + pairs3D.Count + " (" + string.Join(" ", pairs3D) + ")"
 			+ "; gravity " + Physics.gravity + "; quality level " + QualitySettings.GetQualityLevel()
 			+ "; GameManager objects " + UnityEngine.Object.FindObjectsOfType<GameManager>().Length
-			+ (GameManager.Instance != null ? " (Instance " + GameManager.Instance.GetInstanceID() + ")" : "");
+			+ (GameManager.Instance != null ? " (Instance " + GameManager.Instance.GetInstanceID() + ")" : "")
+			+ (PhotonNetwork.room != null ? "; room " + PhotonNetwork.room.name + " MQ=" + PhotonNetwork.room.customProperties["MQ"] + " MI=" + PhotonNetwork.room.customProperties["MI"]
+				+ " C0=" + PhotonNetwork.room.customProperties["C0"] + " C1=" + PhotonNetwork.room.customProperties["C1"] : "");
 	}
 
 	/// <summary>Scene, players, enemies, clock and the HUD texts on screen.</summary>

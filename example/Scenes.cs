@@ -29,7 +29,7 @@ public static partial class Scenes
 	{
 		Console.WriteLine("Scene loaded: " + name);
 		Managers();
-		if (name.EndsWith("SceneMainMenu")) Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"));
+		if (name.EndsWith("SceneMainMenu")) Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"), m => m.gameMode = (GameMode)Enum.Parse(typeof(GameMode), options.mode));
 		else BuildLevel(name);
 		Build.Activate();
 	}

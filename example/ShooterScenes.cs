@@ -1,4 +1,5 @@
 // TP and FP: level scenes and prefabs.
+using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -87,5 +88,47 @@ public static class ShooterScenes
 		global::Build.Add<PlayerSpawner>(mode);
 		global::Build.Add<GameModeManager>(mode);
 		return true;
+	}
+}
+
+/// <summary>
+/// What the host prints of issue 11's systems: at each scene's start-up, what the cartridge's PlayerPrefs hold
+/// (settings, mods, statistics, character locks); in each status line, the pause, the audio sources and the
+/// TP/FP guns and camera.
+/// </summary>
+public static class Systems
+{
+	public static string StartUp()
+	{
+		SettingsManager s = SettingsManager.Instance;
+		PlayerLockedManager l = PlayerLockedManager.Instance;
+		if (s == null || GameManager.Instance == null || ModManager.Instance == null || PlayerStatistics.Instance == null || l == null) return "";
+		return "; settings music=" + s.MusicSourceVolume + " sound=" + s.SoundSourceVolume + " ambient=" + s.AmbientSourceVolume
+			+ " shake=" + s.CameraShake + " difficulty=" + s.DifficultyLevels + " pad=" + s.StatusPadCharacter + " padBoss=" + s.StatusPadBoss
+			+ " minimap=" + s.StatusMiniMap + " timer=" + s.StatusTimer + " zoom=" + s.OrthographicSizeAdventurePC
+			+ "; mods=" + ModManager.Instance.ModEnabled
+			+ "; deaths=" + PlayerStatistics.Instance.GetNumberDeaths() + " played=" + PlayerStatistics.Instance.GetTotalTimePlayed().ToString("0.00") + "s best=" + PlayerStatistics.Instance.GetPersonalBestScore()
+			+ "; locked=" + l.StatusCharacterLocked01 + l.StatusCharacterLocked02 + l.StatusCharacterLocked03 + l.StatusCharacterLocked04 + l.StatusCharacterLocked05 + l.StatusCharacterLocked06
+			+ l.StatusCharacterLocked07 + l.StatusCharacterLocked08 + l.StatusCharacterLocked09 + l.StatusCharacterLocked10 + l.StatusCharacterLocked11 + l.StatusCharacterLocked12;
+	}
+
+	public static string Status()
+	{
+		StringBuilder s = new StringBuilder();
+		if ((PauseManager.Instance != null && PauseManager.Instance.isPaused) || (PauseMenuManager.Instance != null && PauseMenuManager.Instance.isPaused))
+			s.Append(" PAUSED timeScale=").Append(Time.timeScale);
+		AudioManager a = AudioManager.Instance;
+		if (a != null)
+			s.AppendFormat(" music={0:0.00} ambient={1:0.00} sfx={2}", a.musicSource.isPlaying ? a.musicSource.volume : 0f, a.ambientSource.isPlaying ? a.ambientSource.volume : 0f, a.soundSource.isPlaying ? "on" : "off");
+		if (GameManager.Instance == null || (GameManager.Instance.gameModeCartridge != GameManager.GameModeCartridge.TP && GameManager.Instance.gameModeCartridge != GameManager.GameModeCartridge.FP)) return s.ToString();
+		foreach (PlayerController pc in PlayerManager.Instance.playerControllers)
+		{
+			if (pc == null) continue;
+			PlayerWeaponThirdPersonShooter w = pc.playerWeaponThirdPersonShooter;
+			if (pc.playerWeaponFPS != null) s.Append(" gun=").Append(pc.playerWeaponFPS.weaponType).Append(" ammo=").Append(pc.playerWeaponFPS.currentAmmo);
+			else if (w != null && w.listWeapons.Count > 0) s.Append(" gun=").Append(w.currentWeaponIndex).Append(':').Append(w.weaponType).Append(" ammo=").Append(w.listWeapons[w.currentWeaponIndex].ammoAmount);
+		}
+		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }
+		return s.ToString();
 	}
 }

@@ -9,5 +9,6 @@ public enum GameMode
     BeatYourScore,
     UpWell,
     PlatformLeap,
+    Survival,
     Count
 }

@@ -101,12 +101,14 @@ public class GameModeBeatYourScore : GameModeBase
             return;
         }
 
-        // isRoundFinished latches until PlayerManager.Reset, so the round is finished once. Players
+        // isRoundFinished latches until PlayerManager.Reset, so the round is finished once, and its
+        // kills count for the personal best that the round-finished screen shows. Players
         // already dead have had their game over; the BE and top-down controllers have
         // FinishRoundAndShowHUDScore, the others do not receive it.
         if (IsRoundFinished() && !PlayerManager.Instance.isRoundFinished)
         {
             PlayerManager.Instance.isRoundFinished = true;
+            PlayerStatistics.Instance.UpdatePersonalBestScore();
 
             for (int i = 0; i < PlayerManager.Instance.playerControllers.Count; i++)
             {

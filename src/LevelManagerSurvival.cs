@@ -120,6 +120,8 @@ public class LevelManagerSurvival : Photon.MonoBehaviour
 		// The prefab always comes from charactersMSTopDown, whatever cartridge is selected.
 		// characterType must be a valid index into that array.
 		GameObject player = PhotonNetwork.Instantiate ( GameManager.Instance.charactersMSTopDown[GameManager.Instance.characterType].name, new Vector2 ( Random.Range ( -0.2f, 0.2f ), Random.Range ( -0.2f, 0.2f ) ), Quaternion.identity, 0 );
+		// The one survivor plays with the keyboard's actions.
+		player.GetComponent<PlayerController> ().playerActions = PlayerManager.Instance.keyboardListener;
 		
 		GameObject[] players = GameObject.FindGameObjectsWithTag ( "Player" );
 		

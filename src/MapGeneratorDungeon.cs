@@ -14,8 +14,8 @@ public class MapGeneratorDungeon : Dungeon
     public static MapGeneratorDungeon Instance = null;
 
     /// <summary>
-    /// The wings in the order they grow; each one after the first starts from a room of the wing
-    /// before it. They must not be children of the dungeon, whose children are all rooms.
+    /// The wings in the order they grow; each one after the first starts where the path of the wing
+    /// before it ended. They must not be children of the dungeon, whose children are all rooms.
     /// </summary>
     public DungeonWing[] Wings;
 
@@ -84,12 +84,8 @@ public class MapGeneratorDungeon : Dungeon
 
             GeneratePath(start, Wings[i]);
 
-            // A wing that placed no room leaves the next one starting where it started.
-            DungeonRoom room = RandomRoomInWing(Wings[i]);
-            if (room != null)
-            {
-                start = room;
-            }
+            // The next wing starts from the room placed last, where this wing's path ended.
+            start = transform.GetChild(transform.childCount - 1).GetComponent<DungeonRoom>();
         }
 
         CloseExits();

@@ -56,6 +56,12 @@ public class PlayerControllerTopDown : PlayerController
 			playerActions.Left.AddDefaultBinding(InputControlType.LeftStickLeft);
 			playerActions.Right.AddDefaultBinding(InputControlType.LeftStickRight);
 			CreateCrosshair();
+			// As in the other controllers, the camera follows this player from its first frame: its
+			// FixedUpdate runs before the Update below hands the player over.
+			if(GameObject.Find("CameraFollow") != null && GameObject.Find("CameraFollow").GetComponent<CameraFollowMain>() != null)
+			{
+				GameObject.Find("CameraFollow").GetComponent<CameraFollowMain>().playerController = this;
+			}
 			// This runs once at start on the owning instance only, after the health values are
 			// set. Calling it again would scale health a second time.
 			SetDifficult();

@@ -34,8 +34,6 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 	private float timeBetweenShots;
 	private float elapsedTimeShot;
 	private int ammoPerPickup;
-	private int numberBullets;
-	private float inaccuracy;
 	private bool isColdWeapon;
 	private CameraFollowMain.ShakeAmountType shakeAmountType;
 
@@ -153,17 +151,11 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 	/// <summary>
 	/// Fires the weapon in hand at angleToShoot once its time between shots has passed. Firearms
 	/// use one ammo a shot (none with GameManager.isInfiniteAmmo) and click when empty; the axe,
-	/// the mace and the sword use none. The fasterAttack item shortens the time between shots and
-	/// betterAccuracy halves the spread.
+	/// the mace and the sword use none.
 	/// </summary>
 	public void Attack (float angleToShoot)
 	{
-		float timeToShoot = timeBetweenShots;
-		if (PickupItemManager.Instance.fasterAttack) {
-			timeToShoot *= 0.75f;
-		}
-
-		if (bulletName == null || elapsedTimeShot < timeToShoot) {
+		if (bulletName == null || elapsedTimeShot < timeBetweenShots) {
 			return;
 		}
 
@@ -174,14 +166,7 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 			return;
 		}
 
-		float spread = inaccuracy;
-		if (PickupItemManager.Instance.betterAccuracy) {
-			spread /= 2f;
-		}
-
-		for (int i = 0; i < numberBullets; i++) {
-			InstantiateBullet (angleToShoot + Random.Range (-spread, spread));
-		}
+		InstantiateBullet (angleToShoot);
 
 		PlaySoundShoot ();
 
@@ -239,7 +224,7 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 	/// <summary>
 	/// A weapon already held gets the ammo and is taken in hand; a new one takes a free slot, or
 	/// replaces the weapon in hand when both slots are full. playSound 1 plays the weapon's pickup
-	/// sound and showSpeechBubble 1 shows the ammo gained; the starting weapon is given with 0, 0.
+	/// sound; the starting weapon is given silently.
 	/// </summary>
 	public void PickupWeapon (PlayerWeaponMain.WeaponType weaponTypePickup, int ammoAmount, int playSound, int showSpeechBubble)
 	{
@@ -268,10 +253,6 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 		if (playSound == 1) {
 			PlaySoundPickup ();
 		}
-
-		if (showSpeechBubble == 1) {
-			SpeechBubbleManager.Instance.ShowSpeechBubbleNotFollowPLayer ("+" + ammoAmount + " AMMO", transform.position, true);
-		}
 	}
 
 	/// <summary>
@@ -298,8 +279,8 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 
 	/// <summary>
 	/// Takes the settings of listWeapons[currentWeaponIndex]: bullet prefab, sprite, time between
-	/// shots, automatic fire, ammo per ammo pickup, bullets a shot, spread in degrees and camera
-	/// shake. A type with no case here (enemy-only types) fires nothing.
+	/// shots, automatic fire, ammo per ammo pickup and camera shake. A type with no case here
+	/// (enemy-only types) fires nothing.
 	/// </summary>
 	void SetCurrentWeapon ()
 	{
@@ -310,86 +291,84 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 
 		switch (weaponType) {
 		case Weapon.Type.Revolver:
-			SetWeapon ("MSBulletRevolver", sprites.weaponSpriteRevolver, 0.3f, false, 12, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("MSBulletRevolver", sprites.weaponSpriteRevolver, 0.3f, false, 12, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.MachineGun:
-			SetWeapon ("MSBulletMachineGun", sprites.weaponSpriteMachineGun, 0.1f, true, 30, 1, 4, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
+			SetWeapon ("MSBulletMachineGun", sprites.weaponSpriteMachineGun, 0.1f, true, 30, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 			break;
 		case Weapon.Type.Bazooka:
-			SetWeapon ("GBBulletBazooka", sprites.weaponSpriteBazooka, 0.8f, false, 4, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
+			SetWeapon ("GBBulletBazooka", sprites.weaponSpriteBazooka, 0.8f, false, 4, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
 			break;
 		case Weapon.Type.BouncingBall:
-			SetWeapon ("MSBulletBouncingBall", sprites.weaponSpriteBouncingBall, 0.35f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("MSBulletBouncingBall", sprites.weaponSpriteBouncingBall, 0.35f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.MachineGunTwo:
-			SetWeapon ("MSBulletMachineGunTwo", sprites.weaponSpriteMachineGunTwo, 0.08f, true, 40, 1, 6, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
+			SetWeapon ("MSBulletMachineGunTwo", sprites.weaponSpriteMachineGunTwo, 0.08f, true, 40, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 			break;
 		case Weapon.Type.ShotGun:
-			SetWeapon ("MSBulletShotGun", sprites.weaponSpriteShotGun, 0.7f, false, 8, 5, 15, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
+			SetWeapon ("MSBulletShotGun", sprites.weaponSpriteShotGun, 0.7f, false, 8, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
 			break;
 		case Weapon.Type.AssaultRiffle:
-			SetWeapon ("MSBulletAssaultRiffle", sprites.weaponSpriteAssaultRiffle, 0.12f, true, 30, 1, 2, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
+			SetWeapon ("MSBulletAssaultRiffle", sprites.weaponSpriteAssaultRiffle, 0.12f, true, 30, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 			break;
 		case Weapon.Type.GranadeLauncher:
-			SetWeapon ("MSBulletGranadeLauncher", sprites.weaponSpriteGranadeLauncher, 0.7f, false, 5, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
+			SetWeapon ("MSBulletGranadeLauncher", sprites.weaponSpriteGranadeLauncher, 0.7f, false, 5, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
 			break;
 		case Weapon.Type.RevolverTwo:
-			SetWeapon ("GBBulletRevolverTwo", sprites.weaponSpriteRevolverTwo, 0.3f, false, 12, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("GBBulletRevolverTwo", sprites.weaponSpriteRevolverTwo, 0.3f, false, 12, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.BowArrow:
-			SetWeapon ("GBBulletArrowBow", sprites.weaponSpriteArrowBow, 0.5f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("GBBulletArrowBow", sprites.weaponSpriteArrowBow, 0.5f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.Axe:
-			SetWeapon ("GBBulletAxe", sprites.weaponSpriteAxe, 0.4f, false, 0, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("GBBulletAxe", sprites.weaponSpriteAxe, 0.4f, false, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			isColdWeapon = true;
 			break;
 		case Weapon.Type.DevilFork:
-			SetWeapon ("GBBulletDevilFork", sprites.weaponSpriteDevilFork, 0.4f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("GBBulletDevilFork", sprites.weaponSpriteDevilFork, 0.4f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.MaceOne:
-			SetWeapon ("MSBulletMaceOne", sprites.weaponSpriteMaceOne, 0.4f, false, 0, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("MSBulletMaceOne", sprites.weaponSpriteMaceOne, 0.4f, false, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			isColdWeapon = true;
 			break;
 		case Weapon.Type.HSRifle:
-			SetWeapon ("HSBulletRifle", sprites.weaponSpriteHSRifle, 0.9f, false, 5, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
+			SetWeapon ("HSBulletRifle", sprites.weaponSpriteHSRifle, 0.9f, false, 5, CameraFollowMain.ShakeAmountType.ShakeAmountBulletBazooka);
 			break;
 		case Weapon.Type.HSRifleReflect:
-			SetWeapon ("HSBulletRiffleReflect", sprites.weaponSpriteHSRiffleReflect, 0.6f, false, 8, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("HSBulletRiffleReflect", sprites.weaponSpriteHSRiffleReflect, 0.6f, false, 8, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.HSRevolverReflect:
-			SetWeapon ("HSBulletRevolverReflect", sprites.weaponSpriteHSRevolverReflect, 0.35f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("HSBulletRevolverReflect", sprites.weaponSpriteHSRevolverReflect, 0.35f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.HSLaserOne:
-			SetWeapon ("HSBulletLaserOne", sprites.weaponSpriteHSLaserOne, 0.15f, true, 20, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
+			SetWeapon ("HSBulletLaserOne", sprites.weaponSpriteHSLaserOne, 0.15f, true, 20, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 			break;
 		case Weapon.Type.SwordOne:
-			SetWeapon ("USBulletSwordOne", sprites.weaponSpriteUSSwordOne, 0.35f, false, 0, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("USBulletSwordOne", sprites.weaponSpriteUSSwordOne, 0.35f, false, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			isColdWeapon = true;
 			break;
 		case Weapon.Type.GBLaserOne:
-			SetWeapon ("GBBulletLaserOne", sprites.weaponSpriteGBLaserOne, 0.15f, true, 20, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
+			SetWeapon ("GBBulletLaserOne", sprites.weaponSpriteGBLaserOne, 0.15f, true, 20, CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 			break;
 		case Weapon.Type.USMagicWandOne:
-			SetWeapon ("USBulletMagicWandOne", sprites.weaponSpriteUSMagicWandOne, 0.35f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("USBulletMagicWandOne", sprites.weaponSpriteUSMagicWandOne, 0.35f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		case Weapon.Type.USMagicWandRose:
-			SetWeapon ("USBulletMagicWandRose", sprites.weaponSpriteUSMagicWandRose, 0.35f, false, 10, 1, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon ("USBulletMagicWandRose", sprites.weaponSpriteUSMagicWandRose, 0.35f, false, 10, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		default:
-			SetWeapon (null, sprites.weaponSpriteDisarmed, 0, false, 0, 0, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
+			SetWeapon (null, sprites.weaponSpriteDisarmed, 0, false, 0, CameraFollowMain.ShakeAmountType.ShakeAmountBulletRevolver);
 			break;
 		}
 	}
 
-	void SetWeapon (string bullet, Sprite sprite, float time, bool automatic, int ammoPickup, int bullets, float spread, CameraFollowMain.ShakeAmountType shake)
+	void SetWeapon (string bullet, Sprite sprite, float time, bool automatic, int ammoPickup, CameraFollowMain.ShakeAmountType shake)
 	{
 		bulletName = bullet;
 		weaponSprite.sprite = sprite;
 		timeBetweenShots = time;
 		isAutomatic = automatic;
 		ammoPerPickup = ammoPickup;
-		numberBullets = bullets;
-		inaccuracy = spread;
 		shakeAmountType = shake;
 	}
 

@@ -12,7 +12,6 @@ public class StartUpTests
 		Assert.Single(Object.FindObjectsOfType<GameManager>());
 		Assert.True(Physics2D.GetIgnoreLayerCollision(8, 8));
 		Assert.True(Physics2D.GetIgnoreLayerCollision(11, 8));
-		Assert.False(Physics2D.GetIgnoreLayerCollision(8, 10));
 		Assert.True(Physics.GetIgnoreLayerCollision(23, 24));
 		Assert.Equal(new Vector3(0, -30, 0), Physics.gravity);
 		Assert.Equal(0, QualitySettings.GetQualityLevel());

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Up-well mode: the player falls down an endless well whose pieces MapGeneratorPlatofm adds below
+/// each one it passes. The mode only spawns the players; it has no round end.
+/// </summary>
+public class GameModeUpWell : GameModeBase
+{
+    public override void OnSetup()
+    {
+        // The players outlive the level scenes, so they are spawned on the first map only.
+        if (PlayerManager.Instance.playersGO.Count == 0)
+        {
+            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
+        }
+    }
+
+    public override void OnTearDown()
+    {
+
+    }
+
+    public override GameMode GetGameModeType()
+    {
+        return GameMode.UpWell;
+    }
+
+    public override bool IsRoundFinished()
+    {
+        return false;
+    }
+
+    public override bool IsUsingTeams()
+    {
+        return true;
+    }
+}
