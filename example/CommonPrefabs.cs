@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static class CommonPrefabs
 {
 	/// <summary>The player bullets that PlayerWeaponTopDown fires, by weapon type.</summary>
-	public static readonly string[,] Bullets =
+	static readonly string[,] Bullets =
 	{
 		{ "MSBulletRevolver", "MSPickupWeaponRevolver" }, { "MSBulletMachineGun", "MSPickupWeaponMachineGun" },
 		{ "GBBulletBazooka", "GBPickupWeaponBazooka" }, { "MSBulletBouncingBall", "MSPickupWeaponBouncingBall" },

@@ -106,6 +106,7 @@ public class Host
 			if (!string.IsNullOrEmpty(t.text)) texts.Add(t.name + "=" + t.text.Replace("\n", " "));
 		if (texts.Count > 0) s.Append(" hud[").Append(string.Join(", ", texts)).Append(']');
 		s.Append(PlatformScenes.Status());
+		s.Append(TopDownScenes.Status());
 		return s.ToString();
 	}
 }

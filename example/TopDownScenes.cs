@@ -98,7 +98,7 @@ public static class TopDownScenes
 	/// <summary>Builds the scene's objects when the scene is one of this family's; false otherwise.</summary>
 	public static bool Build(string scene, Options options)
 	{
-		if (scene == ServerOptions.AvailableMapsGameModeSurvival[0]) Survival(options);
+		if (scene == ServerOptions.AvailableMapsGameModeSurvival[0]) Survival();
 		else if (scene == ServerOptions.AvailableMapsGameModeUpWell[0] || scene == ServerOptions.AvailableMapsGameModePlatformLeap[0]) Endless(scene);
 		else if (scene == DungeonScene) Dungeon(scene);
 		else if ((scene.StartsWith("MSScene") || scene.StartsWith("GBScene") || scene.StartsWith("USScene")) && scene.Contains("Level")) Adventure(scene);
@@ -141,7 +141,7 @@ public static class TopDownScenes
 	/// MultiplayerConnector creates it), the survivor. The survivor gets no weapon, so the arena holds weapons, ammo,
 	/// a first-aid kit and an item on the way east of the spawn point.
 	/// </summary>
-	static void Survival(Options options)
+	static void Survival()
 	{
 		Common(false);
 		GameObject level = global::Build.Root("LevelManagerSurvival");
@@ -187,13 +187,12 @@ public static class TopDownScenes
 
 	/// <summary>
 	/// A dungeon level: MapGeneratorDungeon builds the rooms of its wings (from a fixed seed) when it starts and puts the
-	/// players in the middle of the entrance room, which holds an enemy east and a bazooka west of them.
+	/// players in the middle of the entrance room, which holds an enemy east of them.
 	/// </summary>
 	static void Dungeon(string scene)
 	{
 		Level(scene);
 		Object.Instantiate(Prefabs.Get("MSEnemyWorm"), new Vector3(4, 0, 0), Quaternion.identity).name = "MSEnemyWorm";
-		Object.Instantiate(Prefabs.Get("GBPickupWeaponBazooka"), new Vector3(-4, 0, 0), Quaternion.identity).name = "GBPickupWeaponBazooka";
 		DungeonWing first = Wing("WingOne", 0, 4, 3, 6, MapWaveDirection.North), second = Wing("WingTwo", 1, 6, 5, 6, MapWaveDirection.Any);
 		global::Build.Add<MapGeneratorDungeon>(global::Build.Root("Dungeon"), d =>
 		{
