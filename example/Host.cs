@@ -96,7 +96,9 @@ public class Host
 			Vector3 p = go.transform.position;
 			s.AppendFormat(" player={0}({1:0.00},{2:0.00},{3:0.00}) hp={4}/{5} lvl={6}", go.name, p.x, p.y, p.z, pc.health, pc.maxHealth, pc.currentLevel);
 			if (pc.playerWeapon != null) s.Append(" ammo=").Append(pc.playerWeapon.CurrentAmmo);
+			if (pc.spriteRenderer != null && (!pc.spriteRenderer.enabled || pc.spriteRenderer.color != Color.white)) s.Append(" flashing");
 		}
+		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }
 		s.Append(" gameManagers=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
 		if (SettingsManager.Instance != null && GameManager.Instance != null) s.Append(" pad=").Append(SettingsManager.Instance.StatusPadCharacter);
 		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledTotal);

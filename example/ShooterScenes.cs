@@ -19,18 +19,7 @@ public static class ShooterScenes
 			go.AddComponent<SphereCollider>().isTrigger = true;
 			global::Build.Add<Bullet>(go, b => { b.rigidBody = body; b.speedBulletVelocity = 1000f; });
 		}, "Bullet", 12);
-
-		// The game-over screen of MS, GB and XT (Resources "MSCanvasGameOverPC", made by the dying player):
-		// MSCanvasGameOverPC with its texts (deaths, level name, played time) and the killed-by image.
-		global::Build.Prefab("MSCanvasGameOverPC", go =>
-		{
-			go.AddComponent<Canvas>();
-			Text deaths = global::Build.Child(go, "TextPlayerDeaths").AddComponent<Text>();
-			Text level = global::Build.Child(go, "TextCurrentLevelName").AddComponent<Text>();
-			Text played = global::Build.Child(go, "TextPlayedTime").AddComponent<Text>();
-			Image killedBy = global::Build.Child(go, "ImageKilledBy").AddComponent<Image>();
-			global::Build.Add<MSCanvasGameOverPC>(go, c => { c.textPlayerDeaths = deaths; c.textCurrentLevelName = level; c.textPlayedTime = played; c.imageKilledBy = killedBy; });
-		});
+		Systems.RegisterPrefabs();
 	}
 
 	/// <summary>
@@ -92,12 +81,25 @@ public static class ShooterScenes
 }
 
 /// <summary>
-/// What the host prints of issue 11's systems: at each scene's start-up, what the cartridge's PlayerPrefs hold
-/// (settings, mods, statistics, character locks); in each status line, the pause, the audio sources and the
-/// TP/FP guns and camera.
+/// What every cartridge shares of settings, statistics, pause and audio: the level-completed canvas, and
+/// what the host prints of them: at each scene's start-up, what the cartridge's PlayerPrefs hold (settings,
+/// mods, statistics, character locks); in each status line, the pause, the audio sources and the TP/FP guns.
 /// </summary>
 public static class Systems
 {
+	/// <summary>
+	/// The level-completed message of MS, GB and US (Resources "MSCanvasLevelCompleted", made by
+	/// LevelManager.PunShowMessageLevelCompleted when a round ends).
+	/// </summary>
+	public static void RegisterPrefabs()
+	{
+		Build.Prefab("MSCanvasLevelCompleted", go =>
+		{
+			go.AddComponent<Canvas>();
+			Build.Child(go, "TextLevelCompleted").AddComponent<Text>().text = "LEVEL COMPLETED";
+		});
+	}
+
 	public static string StartUp()
 	{
 		SettingsManager s = SettingsManager.Instance;
@@ -128,7 +130,6 @@ public static class Systems
 			if (pc.playerWeaponFPS != null) s.Append(" gun=").Append(pc.playerWeaponFPS.weaponType).Append(" ammo=").Append(pc.playerWeaponFPS.currentAmmo);
 			else if (w != null && w.listWeapons.Count > 0) s.Append(" gun=").Append(w.currentWeaponIndex).Append(':').Append(w.weaponType).Append(" ammo=").Append(w.listWeapons[w.currentWeaponIndex].ammoAmount);
 		}
-		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }
 		return s.ToString();
 	}
 }

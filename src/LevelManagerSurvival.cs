@@ -27,6 +27,9 @@ public class LevelManagerSurvival : Photon.MonoBehaviour
 
 		AudioManager.Instance.PlaySingleMusic(soundTrack,1f);
 
+		// As in LevelManager: the player's death pauses the clock and adds its time to the statistics.
+		Timer.Instance.UnPause ();
+
 		Physics2D.IgnoreLayerCollision (9, 13, true);
 	}
 	

@@ -43,7 +43,7 @@ public class SystemsTests
 		Assert.True(bullet.transform.position.z > hero.transform.position.z + 1, "bullet " + bullet.transform.position);
 		Assert.True(AudioManager.Instance.soundSource.isPlaying);
 
-		// A second weapon (as a pickup gives it) is taken in hand; Space (ChangeWeapon) goes back round the list.
+		// A second weapon picked up is taken in hand; Space (ChangeWeapon, and Jump) goes back round the list.
 		gun.PickupWeapon(PlayerWeaponMain.WeaponType.MSPickupWeaponRevolver, 10, 1, 0);
 		Assert.Equal(1, gun.currentWeaponIndex);
 		Assert.False(gun.isAutomatic);
@@ -221,6 +221,76 @@ public class SystemsTests
 		Assert.Equal(0f, PlayerStatistics.Instance.GetTotalTimePlayed());
 		Assert.Equal(1, PlayerLockedManager.Instance.StatusCharacterLocked05);
 		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked01);
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>The next-level pickup where the round-end puts it (GameModeAdventure), under the player, who takes it.</summary>
+	static void TakeNextLevel(Host host)
+	{
+		string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+		PhotonNetwork.InstantiateSceneObject("USPickupNextLevel", GameManager.Instance.currentPlayerGO.transform.position, Quaternion.identity, 0, null);
+		for (int i = 0; i < 20 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene; i++) host.Step();
+		host.Steps(2);
+	}
+
+	[Fact]
+	public void USLevelsUnlockTheirCharactersOnceWithABubbleAndDeleteDataLocksThemAgain()
+	{
+		Host host = TestSetup.Start("US", "Adventure");
+		host.Steps(5);
+		Assert.Equal(1, PlayerLockedManager.Instance.StatusCharacterLocked02);
+		TakeNextLevel(host);
+		Assert.Equal("USSceneLevelAdventure1_2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked02);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<TextSpeechBubble>(), b => b.GetComponent<Text>().text == "UNLOCKED JESTER");
+		TakeNextLevel(host);
+		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked03);
+		Assert.Equal(1, PlayerLockedManager.Instance.StatusCharacterLocked04);
+
+		GameManager.Instance.DeleteData();
+		Assert.Equal(new[] { 0, 1, 1 }, new[] { PlayerLockedManager.Instance.StatusCharacterLocked01, PlayerLockedManager.Instance.StatusCharacterLocked02, PlayerLockedManager.Instance.StatusCharacterLocked03 });
+	}
+
+	[Fact]
+	public void ClearedLevelShowsTheLevelCompletedMessageAndAddsThePlayedTime()
+	{
+		Host host = TestSetup.Start("MS", "Adventure", "75:Mouse0");
+		host.Step();
+		PhotonNetwork.LoadLevel(TopDownScenes.DungeonScene);
+		host.Steps(60);
+		GameObject player = GameManager.Instance.currentPlayerGO;
+		Engine.SetMouse(Camera.main.WorldToScreenPoint(player.transform.position + new Vector3(4, 0, 0)), -1, false);
+		host.Steps(30);
+		Assert.Equal(0, EnemyManagerr.Instance.enemiesLive);
+		Assert.Null(GameObject.Find("MSCanvasLevelCompleted(Clone)"));
+		float played = Timer.Instance.GetPlayedStoredTime();
+		host.Steps(50);
+		Assert.Equal("LEVEL COMPLETED", GameObject.Find("MSCanvasLevelCompleted(Clone)").GetComponentInChildren<Text>().text);
+		Assert.InRange(PlayerStatistics.Instance.GetTotalTimePlayed(), played, played + 1);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact(Skip = "needs the banner images CharacterUnlockedInGame (US level HUD), CharacterUnlockedInGameRoundFinished and CharacterUnlockedInGameGameOverPC (US result canvases) in TopDownScenes")]
+	public void USBeatYourScoreUnlocksOnTheFinishedRoundAndTheThirteenthDeathWithTheirBanners()
+	{
+		Host host = TestSetup.Start("US", "BeatYourScore");
+		PlayerLockedManager locks = PlayerLockedManager.Instance;
+		Timer.Instance.totalTimeBeatYourScore = 2; // a short round (the Timer's inspector value)
+		for (int i = 0; i < 200 && !PlayerManager.Instance.isRoundFinished; i++) host.Step();
+		Assert.Equal(0, locks.StatusCharacterLocked03);
+		host.Steps(1);
+		Image banner = GameObject.Find("CharacterUnlockedInGameRoundFinished").GetComponent<Image>();
+		Assert.Same(locks.imageCharacterUnlockedInGame03, banner.sprite);
+
+		// Twelve game overs before this one.
+		host = TestSetup.Start("US", "BeatYourScore");
+		host.Steps(5);
+		for (int i = 0; i < 12; i++) PlayerStatistics.Instance.IncreaseNumberDeaths();
+		GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>().DealDamage(99, KilledByManager.KilledBy.USPig);
+		host.Steps(1);
+		Assert.Equal(13, PlayerStatistics.Instance.GetNumberDeaths());
+		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked02);
+		Assert.Same(PlayerLockedManager.Instance.imageCharacterUnlockedInGame02, GameObject.Find("CharacterUnlockedInGameGameOverPC").GetComponent<Image>().sprite);
 		Assert.Empty(Engine.Errors);
 	}
 }
