@@ -9,6 +9,9 @@ public static class Build
 {
 	static readonly List<GameObject> pending = new List<GameObject>();
 
+	/// <summary>The roots of the scene being built, not yet woken.</summary>
+	public static IEnumerable<GameObject> Pending { get { return pending.ToArray(); } }
+
 	/// <summary>A root object of the scene being built; it wakes (Awake, OnEnable) at Activate().</summary>
 	public static GameObject Root(string name, string tag = "Untagged", int layer = 0)
 	{

@@ -43,6 +43,8 @@ public class Host
 			if (frame >= k.Key[0] && frame <= k.Key[1]) foreach (KeyCode c in k.Value) down.Add(c);
 		foreach (KeyValuePair<int[], KeyCode[]> k in options.keys)
 			foreach (KeyCode c in k.Value) Engine.SetKey(c, down.Contains(c));
+		foreach (KeyValuePair<int, Vector3> m in options.mouse)
+			if (m.Key == frame) Engine.SetMouse(m.Value, -1, false);
 		Engine.Step();
 	}
 
@@ -101,7 +103,7 @@ public class Host
 		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }
 		s.Append(" gameManagers=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
 		if (SettingsManager.Instance != null && GameManager.Instance != null) s.Append(" pad=").Append(SettingsManager.Instance.StatusPadCharacter);
-		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledTotal);
+		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledPerScene).Append('/').Append(EnemyManagerr.Instance.enemiesKilledTotal);
 		if (Timer.Instance != null) s.Append(" time=").Append(Timer.Instance.GetStringHoursStored()).Append(':').Append(Timer.Instance.GetStringMinutesStored()).Append(':').Append(Timer.Instance.GetStringSecondsStored());
 		List<string> texts = new List<string>();
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())

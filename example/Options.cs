@@ -14,6 +14,8 @@ public class Options
 	public int seed = 1;
 	/// <summary>Held keys: from frame, to frame (inclusive), keys.</summary>
 	public List<KeyValuePair<int[], KeyCode[]>> keys = new List<KeyValuePair<int[], KeyCode[]>>();
+	/// <summary>The mouse's screen position from a frame on.</summary>
+	public List<KeyValuePair<int, Vector3>> mouse = new List<KeyValuePair<int, Vector3>>();
 
 	public static Options Parse(string[] args)
 	{
@@ -38,6 +40,14 @@ public class Options
 				case "--every": o.every = int.Parse(value); break;
 				case "--seed": o.seed = int.Parse(value); break;
 				case "--keys": o.keys.AddRange(ParseKeys(value)); break;
+				case "--mouse":
+					foreach (string part in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						string[] p = part.Split(':', ',');
+						if (p.Length != 3) throw new ArgumentException("bad mouse entry " + part);
+						o.mouse.Add(new KeyValuePair<int, Vector3>(int.Parse(p[0]), new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0)));
+					}
+					break;
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
 			}
 		}

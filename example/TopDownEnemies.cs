@@ -487,6 +487,10 @@ public static class TopDownEnemies
 			map.spawnEnemyList = list.ToArray();
 			map.enemyBoss = Prefabs.Get(Bosses[cartridge][0]);
 			map.enemySpecial = Prefabs.Get(Bosses[cartridge][1]);
+			// An adventure map holds its boss one time in two; the special enemy comes (through GeneralSpawnEnemy)
+			// only to players with half an hour played.
+			if (!scene.Contains("BeatYourScore")) map.enemyBossProbabillity = 50;
+			map.enemySpecialProbabillity = 50;
 			map.spawnObstacleList = new[]
 			{
 				new MapGeneratorRandom.SpawnableObstacle { obstacle = Prefabs.Get("MSObstacleBarrel"), obstaclePercentage = 60 },
@@ -504,9 +508,7 @@ public static class TopDownEnemies
 	/// <summary>A root of the scene being built that carries T (the roots wake only at the end of the build).</summary>
 	public static T Pending<T>() where T : Component
 	{
-		// Build keeps the roots of the scene being built in a private list; the scene file's objects are found there.
-		List<GameObject> roots = (List<GameObject>)typeof(Build).GetField("pending", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		foreach (GameObject go in roots)
+		foreach (GameObject go in Build.Pending)
 		{
 			if (go == null) continue;
 			T c = go.GetComponentInChildren<T>(true);
@@ -563,6 +565,9 @@ public static class TopDownEnemies
 		}
 		else
 		{
+			// The DT hero's parachute stages (DT plays the GB maps) and its level labels.
+			Picture(canvas, "ImageCharacterParachute").gameObject.AddComponent<Animator>();
+			for (int i = 0; i < 4; i++) Label(canvas, "HudLevelLabel" + i);
 			Label(canvas, "HudCurrentLevelNameText");
 			foreach (string n in new[] { "HudTextTimerHours", "HudTextTimerMinutes", "HudTextTimerSeconds", "HudTextTimerMiliSeconds" }) Label(canvas, n);
 			Label(canvas, "HudTextLabelTimeHoursSeparator", ":");
