@@ -83,7 +83,8 @@ public class Host
 			+ "; GameManager objects " + UnityEngine.Object.FindObjectsOfType<GameManager>().Length
 			+ (GameManager.Instance != null ? " (Instance " + GameManager.Instance.GetInstanceID() + ")" : "")
 			+ (PhotonNetwork.room != null ? "; room " + PhotonNetwork.room.name + " MQ=" + PhotonNetwork.room.customProperties["MQ"] + " MI=" + PhotonNetwork.room.customProperties["MI"]
-				+ " C0=" + PhotonNetwork.room.customProperties["C0"] + " C1=" + PhotonNetwork.room.customProperties["C1"] : "");
+				+ " C0=" + PhotonNetwork.room.customProperties["C0"] + " C1=" + PhotonNetwork.room.customProperties["C1"] : "")
+			+ Systems.StartUp();
 	}
 
 	/// <summary>Scene, players, enemies, clock and the HUD texts on screen.</summary>
@@ -110,6 +111,7 @@ public class Host
 			if (!string.IsNullOrEmpty(t.text)) texts.Add(t.name + "=" + t.text.Replace("\n", " "));
 		if (texts.Count > 0) s.Append(" hud[").Append(string.Join(", ", texts)).Append(']');
 		s.Append(PlatformScenes.Status());
+		s.Append(Systems.Status());
 		s.Append(TopDownScenes.Status());
 		return s.ToString();
 	}

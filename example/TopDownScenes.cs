@@ -83,6 +83,8 @@ public static class TopDownScenes
 	{
 		go.AddComponent<Canvas>();
 		Texts(go, "LabelPersonalBest", "PersonalBestText", "LabelTime", "LabelEnemies", "HudTimeLeftSecondsText", "HudTimeLeftMilisecondsText", "HudEnemiesKilledText", "HudEnemiesLiveText");
+		// The character-unlocked banner (PlayerLockedManager.ShowImageCharacterUnlockedRoundFinished / GameOver).
+		if (go.name.StartsWith("US")) global::Build.Child(go, go.name == "USCanvasRoundFinishedPC" ? "CharacterUnlockedInGameRoundFinished" : "CharacterUnlockedInGameGameOverPC").AddComponent<Image>();
 		if (!gameOverSummary) return;
 		Text[] t = Texts(go, "TextPlayerDeaths", "TextCurrentLevelName", "TextPlayedTime");
 		global::Build.Add<MSCanvasGameOverPC>(go, c => { c.textPlayerDeaths = t[0]; c.textCurrentLevelName = t[1]; c.textPlayedTime = t[2]; });
@@ -251,7 +253,7 @@ public static class TopDownScenes
 		List<string> texts = new List<string> { "TextMessage", "HudHealthTextBoss0", "HudEnemiesLiveText", "HudCurrentLevelNameText", "LabelTime", "LabelEnemies",
 			"HudTimeLeftSecondsText", "HudTimeLeftMilisecondsText", "HudEnemiesKilledText", "HudTextTimerHours", "HudTextTimerMinutes", "HudTextTimerSeconds",
 			"HudTextTimerMiliSeconds", "HudTextLabelTimeHoursSeparator", "HudTextLabelTimerMinutesSeparator", "HudTextLabelTimerSecondsSeparator" };
-		List<string> images = new List<string> { "HudHealthPadImageBoss0", "HudEnemiesLiveImage", "HealthSliderFill0" };
+		List<string> images = new List<string> { "HudHealthPadImageBoss0", "HudEnemiesLiveImage", "HealthSliderFill0", "CharacterUnlockedInGame" };
 		List<string> sliders = new List<string> { "HealthSliderBoss0" };
 		for (int i = 0; i < 4; i++)
 		{

@@ -55,6 +55,8 @@ public class ModeTests
 	{
 		Host host = TestSetup.Start("US", "BeatYourScore", "60:Mouse0");
 		host.Steps(3);
+		// The hero stands a minute among the real enemies: the game's immortal mod keeps it alive to the round's end.
+		ModManager.Instance.IsImmortal = 1;
 		Assert.Equal(1, Room("C1"));
 		GameObject player = GameManager.Instance.currentPlayerGO;
 		Assert.IsType<GameModeBeatYourScore>(GameModeManager.CurrentGameMode);

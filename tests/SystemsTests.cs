@@ -270,7 +270,7 @@ public class SystemsTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	[Fact(Skip = "needs the banner images CharacterUnlockedInGame (US level HUD), CharacterUnlockedInGameRoundFinished and CharacterUnlockedInGameGameOverPC (US result canvases) in TopDownScenes")]
+	[Fact]
 	public void USBeatYourScoreUnlocksOnTheFinishedRoundAndTheThirteenthDeathWithTheirBanners()
 	{
 		Host host = TestSetup.Start("US", "BeatYourScore");
