@@ -99,6 +99,8 @@ public class Host
 			Vector3 p = go.transform.position;
 			s.AppendFormat(" player={0}({1:0.00},{2:0.00},{3:0.00}) hp={4}/{5} lvl={6}", go.name, p.x, p.y, p.z, pc.health, pc.maxHealth, pc.currentLevel);
 			if (pc.playerWeapon != null) s.Append(" ammo=").Append(pc.playerWeapon.CurrentAmmo);
+			PlayerControllerBeatEmUpTopDownShooter dt = pc as PlayerControllerBeatEmUpTopDownShooter;
+			if (dt != null) s.Append(" parachute=").Append(dt.parachuteClosed).Append(dt.isDashing ? " dashing" : "");
 			if (pc.spriteRenderer != null && (!pc.spriteRenderer.enabled || pc.spriteRenderer.color != Color.white)) s.Append(" flashing");
 		}
 		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }

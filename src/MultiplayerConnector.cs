@@ -19,6 +19,8 @@ public class MultiplayerConnector : MonoBehaviour
     void Start()
     {
         PhotonNetwork.offlineMode = true;
+        // A new session spawns its characters afresh: those of a session left for the menu are gone.
+        PlayerManager.Instance.Reset();
 
         // LevelManagerSurvival spawns its player when the room is joined in its own scene, so
         // survival loads that scene first and the connector there creates the room.

@@ -496,9 +496,9 @@ public class BeatEmUpTests
 	// ---------------------------------------------------------------- DT
 
 	[Fact]
-	public void DTHeroParachutesDownInThreeStagesLandsPunchesAndJumpPunches()
+	public void DTHeroParachutesDownInThreeStagesLandsPunchesJumpPunchesAndDashes()
 	{
-		Host host = TestSetup.Start("DT", "Adventure", "30:J;40:J;50:J;70:J;90:Space;94:J");
+		Host host = TestSetup.Start("DT", "Adventure", "30:J;40:J;50:J;70:J;90:Space;94:J;130:L;155:L");
 		host.Steps(20);
 		// DT plays the GB maps; this stage holds only what the DT hero reads: the camera and the parachute image.
 		if (Find("ImageCharacterParachute") == null)
@@ -536,5 +536,13 @@ public class BeatEmUpTests
 		Assert.True(hero.spriteGO.transform.position.y > hero.transform.position.y + 0.3f);
 		host.Steps(30);
 		Assert.False(hero.isJumping || hero.triggerPunch.activeSelf);
+
+		// The special attack dashes for 0.4 s, then waits for its cooldown.
+		host.Steps(4);
+		Assert.True(hero.isDashing);
+		host.Steps(21);
+		Assert.False(hero.isDashing);
+		host.Steps(5);
+		Assert.False(hero.isDashing);
 	}
 }
