@@ -524,9 +524,13 @@ public class BeatEmUpTests
 		Assert.Equal(3, hero.parachuteClosed);
 		Assert.True(hero.sprite.enabled);
 
-		// A punch holds its trigger for half the punch interval.
+		// A punch holds its trigger for half the punch interval, and it hits the enemy in front.
+		GameObject enemy = PhotonNetwork.InstantiateSceneObject("GBEnemyMiniDragon", hero.transform.position + new Vector3(0.8f, 0, 0), Quaternion.identity, 0, null);
+		enemy.GetComponent<Rigidbody2D>().isKinematic = true;
+		int hp = enemy.GetComponent<EnemyHealth>().currentHP;
 		host.Steps(21);
 		Assert.True(hero.isPunching && hero.triggerPunch.activeSelf);
+		Assert.True(enemy.GetComponent<EnemyHealth>().currentHP < hp);
 		host.Steps(6);
 		Assert.False(hero.triggerPunch.activeSelf);
 
