@@ -103,7 +103,7 @@ public class Host
 			if (dt != null) s.Append(" parachute=").Append(dt.parachuteClosed).Append(dt.isDashing ? " dashing" : "");
 			if (pc.spriteRenderer != null && (!pc.spriteRenderer.enabled || pc.spriteRenderer.color != Color.white)) s.Append(" flashing");
 		}
-		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); }
+		if (CameraFollowMain.Instance != null) { Vector3 c = CameraFollowMain.Instance.transform.position; s.AppendFormat(" camera=({0:0.00},{1:0.00},{2:0.00})", c.x, c.y, c.z); if (Camera.main != null && Camera.main.orthographic) s.AppendFormat(" size={0:0.00}", Camera.main.orthographicSize); }
 		s.Append(" gameManagers=").Append(UnityEngine.Object.FindObjectsOfType<GameManager>().Length);
 		if (SettingsManager.Instance != null && GameManager.Instance != null) s.Append(" pad=").Append(SettingsManager.Instance.StatusPadCharacter);
 		if (EnemyManagerr.Instance != null) s.Append(" enemiesLive=").Append(EnemyManagerr.Instance.enemiesLive).Append(" killed=").Append(EnemyManagerr.Instance.enemiesKilledPerScene).Append('/').Append(EnemyManagerr.Instance.enemiesKilledTotal);
