@@ -20,11 +20,7 @@ public class GameModeAdventure : GameModeBase
 
     public override void OnSetup()
     {
-        // The players outlive the level scenes, so they are spawned on the first map only.
-        if (PlayerManager.Instance.playersGO.Count == 0)
-        {
-            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        }
+        SpawnLocalPlayers();
     }
 
     public override void OnTearDown()
@@ -46,52 +42,6 @@ public class GameModeAdventure : GameModeBase
         // With scene sync on, a level load by the master client is followed by the other clients.
         PhotonNetwork.automaticallySyncScene = true;
         Instance = this;
-    }
-
-    /// <summary>
-    /// Each setter only writes a key the room already has; if the key is missing an empty table is
-    /// sent, so the property is never created here.
-    /// </summary>
-    public void SetTotalCreatedEnemies(int totalCreatedEnemies)
-    {
-        string key = "TCE";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = totalCreatedEnemies;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
-    }
-
-    public void SetSeed(string seed)
-    {
-        string key = "MS";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = seed;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
-    }
-
-    public void SetMapCreated(int mapCreated)
-    {
-        string key = "MC";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = mapCreated;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
     }
 
     public void IncreaseTotalDeadEnemies()

@@ -18,6 +18,63 @@ public abstract class GameModeBase : MonoBehaviour
     public abstract bool IsUsingTeams();
 
     /// <summary>
+    /// The players outlive the level scenes, so they are spawned on the first map only.
+    /// </summary>
+    protected void SpawnLocalPlayers()
+    {
+        if (PlayerManager.Instance.playersGO.Count == 0)
+        {
+            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
+        }
+    }
+
+    /// <summary>
+    /// Each setter only writes a key the room already has; if the key is missing an empty table is
+    /// sent, so the property is never created here.
+    /// </summary>
+    public void SetTotalCreatedEnemies(int totalCreatedEnemies)
+    {
+        string key = "TCE";
+
+        Hashtable mapSeedProperty = new Hashtable();
+
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
+        {
+            mapSeedProperty[key] = totalCreatedEnemies;
+        }
+
+        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+    }
+
+    public void SetSeed(string seed)
+    {
+        string key = "MS";
+
+        Hashtable mapSeedProperty = new Hashtable();
+
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
+        {
+            mapSeedProperty[key] = seed;
+        }
+
+        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+    }
+
+    public void SetMapCreated(int mapCreated)
+    {
+        string key = "MC";
+
+        Hashtable mapSeedProperty = new Hashtable();
+
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
+        {
+            mapSeedProperty[key] = mapCreated;
+        }
+
+        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+    }
+
+    /// <summary>
     /// Moves the room to the next entry of its map queue: the index, map name and mode are written
     /// to the room before the scene is loaded, so the next scene's GameModeManager reads the new mode.
     /// </summary>

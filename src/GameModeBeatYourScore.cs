@@ -11,11 +11,7 @@ public class GameModeBeatYourScore : GameModeBase
 
     public override void OnSetup()
     {
-        // The players outlive the level scenes, so they are spawned on the first map only.
-        if (PlayerManager.Instance.playersGO.Count == 0)
-        {
-            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        }
+        SpawnLocalPlayers();
     }
 
     public override void OnTearDown()
@@ -36,51 +32,6 @@ public class GameModeBeatYourScore : GameModeBase
     {
         // With scene sync on, a level load by the master client is followed by the other clients.
         PhotonNetwork.automaticallySyncScene = true;
-    }
-
-    /// <summary>
-    /// Like adventure mode, each setter only writes a key the room already has.
-    /// </summary>
-    public void SetTotalCreatedEnemies(int totalCreatedEnemies)
-    {
-        string key = "TCE";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = totalCreatedEnemies;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
-    }
-
-    public void SetSeed(string seed)
-    {
-        string key = "MS";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = seed;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
-    }
-
-    public void SetMapCreated(int mapCreated)
-    {
-        string key = "MC";
-
-        Hashtable mapSeedProperty = new Hashtable();
-
-        if (PhotonNetwork.room.customProperties.ContainsKey(key))
-        {
-            mapSeedProperty[key] = mapCreated;
-        }
-
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
     }
 
     public override bool IsRoundFinished()

@@ -8,11 +8,7 @@ public class GameModePlatformLeap : GameModeBase
 {
     public override void OnSetup()
     {
-        // The players outlive the level scenes, so they are spawned on the first map only.
-        if (PlayerManager.Instance.playersGO.Count == 0)
-        {
-            FindObjectOfType<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        }
+        SpawnLocalPlayers();
     }
 
     public override void OnTearDown()
