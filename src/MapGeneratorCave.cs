@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PathologicalGames;
 
 /// <summary>
 /// Cave map. The grid starts as random walls and floor, a cellular automaton smooths it into
@@ -350,50 +349,13 @@ public class MapGeneratorCave : MapGenerator
     }
 
     /// <summary>
-    /// As MapGeneratorRandom.ExplodeTile: the wall becomes floor, with the crater drawn over the
-    /// border sprite on the "Ground" layer.
+    /// As MapGeneratorRandom.ExplodeTile: the wall becomes floor (MapGenerator.ExplodeWall).
     /// </summary>
     public void ExplodeTile(int indexX, int indexY, Sprite spriteGroundExploded, Sprite spriteGroundExplodedBorder)
     {
         if (mapGO != null)
         {
-            float horPosition = indexX * OffsetHorizontal;
-            float verPosition = indexY * OffsetVertical;
-
-            GameObject newTile = Instantiate(tileGround[UnityEngine.Random.Range(0, tileGround.Length)], new Vector2(horPosition, verPosition), Quaternion.identity) as GameObject;
-            newTile.transform.parent = transform;
-
-            if (spriteGroundExplodedBorder != null)
-            {
-                GameObject explodedTileBorder = new GameObject();
-                explodedTileBorder.transform.position = new Vector2(horPosition, verPosition);
-                explodedTileBorder.AddComponent<SpriteRenderer>();
-                explodedTileBorder.GetComponent<SpriteRenderer>().sprite = spriteGroundExplodedBorder;
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingOrder = 1;
-            }
-
-            if (spriteGroundExploded != null)
-            {
-                GameObject explodedTile = new GameObject();
-                explodedTile.transform.position = new Vector2(horPosition, verPosition);
-                explodedTile.AddComponent<SpriteRenderer>();
-                explodedTile.GetComponent<SpriteRenderer>().sprite = spriteGroundExploded;
-                explodedTile.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTile.GetComponent<SpriteRenderer>().sortingOrder = 2;
-                explodedTile.GetComponent<SpriteRenderer>().material = lightEffect;
-            }
-
-            Destroy(mapGO[indexX, indexY]);
-
-            //Sound
-            AudioManager.Instance.USSlidingStones();
-
-            //Pooling
-            Transform transParticleTile01 = ((GameObject)Resources.Load("USParticleTile01Ground01")).transform;
-            PoolManager.Pools["PathLogical"].Spawn(transParticleTile01, new Vector2(horPosition, verPosition), Quaternion.identity);
-
-            CameraFollowMain.Instance.ShakeCameraExplosion();
+            ExplodeWall(mapGO[indexX, indexY], tileGround, new Vector2(indexX * OffsetHorizontal, indexY * OffsetVertical), transform, spriteGroundExploded, spriteGroundExplodedBorder, lightEffect);
         }
     }
 }

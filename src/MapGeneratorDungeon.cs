@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using PathologicalGames;
 
 /// <summary>
 /// Builds the dungeon: an entrance room at (0, 0), then a path of rooms for each active wing, then
@@ -256,50 +255,15 @@ public class MapGeneratorDungeon : Dungeon
     }
 
     /// <summary>
-    /// As MapGeneratorRandom.ExplodeTile, at the wall's own position: the wall becomes floor, with
-    /// the crater drawn over the border sprite on the "Ground" layer.
+    /// As MapGeneratorRandom.ExplodeTile, at the wall's own position: the wall becomes floor
+    /// (MapGenerator.ExplodeWall).
     /// </summary>
     public void ExplodeTile(int indexX, int indexY, Sprite spriteGroundExploded, Sprite spriteGroundExplodedBorder)
     {
         if (mapGO != null)
         {
             Transform wall = mapGO[indexX, indexY].transform;
-            Vector2 position = wall.position;
-
-            GameObject newTile = Instantiate(tileGround[UnityEngine.Random.Range(0, tileGround.Length)], position, Quaternion.identity) as GameObject;
-            newTile.transform.parent = wall.parent;
-
-            if (spriteGroundExplodedBorder != null)
-            {
-                GameObject explodedTileBorder = new GameObject();
-                explodedTileBorder.transform.position = position;
-                explodedTileBorder.AddComponent<SpriteRenderer>();
-                explodedTileBorder.GetComponent<SpriteRenderer>().sprite = spriteGroundExplodedBorder;
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingOrder = 1;
-            }
-
-            if (spriteGroundExploded != null)
-            {
-                GameObject explodedTile = new GameObject();
-                explodedTile.transform.position = position;
-                explodedTile.AddComponent<SpriteRenderer>();
-                explodedTile.GetComponent<SpriteRenderer>().sprite = spriteGroundExploded;
-                explodedTile.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTile.GetComponent<SpriteRenderer>().sortingOrder = 2;
-                explodedTile.GetComponent<SpriteRenderer>().material = lightEffect;
-            }
-
-            Destroy(mapGO[indexX, indexY]);
-
-            //Sound
-            AudioManager.Instance.USSlidingStones();
-
-            //Pooling
-            Transform transParticleTile01 = ((GameObject)Resources.Load("USParticleTile01Ground01")).transform;
-            PoolManager.Pools["PathLogical"].Spawn(transParticleTile01, position, Quaternion.identity);
-
-            CameraFollowMain.Instance.ShakeCameraExplosion();
+            MapGenerator.ExplodeWall(wall.gameObject, tileGround, wall.position, wall.parent, spriteGroundExploded, spriteGroundExplodedBorder, lightEffect);
         }
     }
 }

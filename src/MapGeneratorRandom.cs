@@ -696,50 +696,13 @@ public class MapGeneratorRandom : MapGenerator {
     }
 
     /// <summary>
-    /// The wall is replaced by a floor tile. The border sprite is drawn at sorting order 1 and the
-    /// crater at order 2, so the crater shows above it on the "Ground" layer.
+    /// The wall is replaced by a floor tile (MapGenerator.ExplodeWall).
     /// </summary>
     public void ExplodeTile(int indexX, int indexY, Sprite spriteGroundExploded, Sprite spriteGroundExplodedBorder)
     {
         if (mapGO != null)
         {
-            float horPosition = indexX * OffsetHorizontal;
-            float verPosition = indexY * OffsetVertical;
-
-            GameObject newTile = Instantiate(tileGround[UnityEngine.Random.Range(0, tileGround.Length)], new Vector2(horPosition, verPosition), Quaternion.identity) as GameObject;
-            newTile.transform.parent = transform;
-
-            if (spriteGroundExplodedBorder != null)
-            {
-                GameObject explodedTileBorder = new GameObject();
-                explodedTileBorder.transform.position = new Vector2(horPosition, verPosition);
-                explodedTileBorder.AddComponent<SpriteRenderer>();
-                explodedTileBorder.GetComponent<SpriteRenderer>().sprite = spriteGroundExplodedBorder;
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTileBorder.GetComponent<SpriteRenderer>().sortingOrder = 1;
-            }
-
-            if (spriteGroundExploded != null)
-            {
-                GameObject explodedTile = new GameObject();
-                explodedTile.transform.position = new Vector2(horPosition, verPosition);
-                explodedTile.AddComponent<SpriteRenderer>();
-                explodedTile.GetComponent<SpriteRenderer>().sprite = spriteGroundExploded;
-                explodedTile.GetComponent<SpriteRenderer>().sortingLayerName = "Ground";
-                explodedTile.GetComponent<SpriteRenderer>().sortingOrder = 2;
-                explodedTile.GetComponent<SpriteRenderer>().material = lightEffect;
-            }
-
-            Destroy(mapGO[indexX, indexY]);
-
-            //Sound
-            AudioManager.Instance.USSlidingStones();
-
-            //Pooling
-            Transform transParticleTile01 = ((GameObject)Resources.Load("USParticleTile01Ground01")).transform;
-            PoolManager.Pools["PathLogical"].Spawn(transParticleTile01, new Vector2(horPosition, verPosition), Quaternion.identity);
-
-            CameraFollowMain.Instance.ShakeCameraExplosion();
+            ExplodeWall(mapGO[indexX, indexY], tileGround, new Vector2(indexX * OffsetHorizontal, indexY * OffsetVertical), transform, spriteGroundExploded, spriteGroundExplodedBorder, lightEffect);
             if (!PhotonNetwork.offlineMode)
             {
                 // Sent buffered via the server so that later joiners also receive every blown
