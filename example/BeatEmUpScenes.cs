@@ -106,7 +106,7 @@ public static class BeatEmUpScenes
 			global::Build.Add<BESpawnerFinishLevel>(finish, f => { f.spawnPosLeft = left; f.spawnPosRight = right; });
 		}
 
-		ModeObject();
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 	}
 
 	static GameObject Solid(string name, Vector3 position, Vector3 size)
@@ -223,7 +223,7 @@ public static class BeatEmUpScenes
 			s.maxOfEnemiesToSpawn = 2;
 		});
 
-		ModeObject();
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 	}
 
 	static void Solid2D(string name, Vector2 position, Vector2 size)
@@ -240,15 +240,5 @@ public static class BeatEmUpScenes
 		GameObject hud = global::Build.Root(name);
 		hud.AddComponent<Canvas>();
 		return hud;
-	}
-
-	/// <summary>The object of the game modes: the modes and the spawner first, GameModeManager last (its Awake sets the room's mode up).</summary>
-	static void ModeObject()
-	{
-		GameObject go = global::Build.Root("GameMode");
-		global::Build.Add<GameModeAdventure>(go);
-		global::Build.Add<GameModeBeatYourScore>(go);
-		global::Build.Add<PlayerSpawner>(go);
-		global::Build.Add<GameModeManager>(go);
 	}
 }

@@ -119,12 +119,7 @@ public static class PlatformScenes
 		limitBox.size = new Vector2(200, 1);
 		limitBox.isTrigger = true;
 
-		// The mode object: GameModeManager last, its Awake sets up the room's mode, which spawns the hero.
-		GameObject mode = global::Build.Root("GameMode");
-		global::Build.Add<GameModeAdventure>(mode);
-		global::Build.Add<GameModeBeatYourScore>(mode);
-		global::Build.Add<PlayerSpawner>(mode);
-		global::Build.Add<GameModeManager>(mode);
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 		return true;
 	}
 

@@ -74,6 +74,15 @@ public static partial class Scenes
 		Build.Add<SpeechBubbleManager>(Build.Root("SpeechBubbleManager"));
 	}
 
+	/// <summary>The object of the level's game modes: the modes and the player spawner first, GameModeManager last (its Awake sets up the room's mode).</summary>
+	public static void ModeObject(params Type[] modes)
+	{
+		GameObject go = Build.Root("GameMode");
+		foreach (Type mode in modes) go.AddComponent(mode);
+		go.AddComponent<PlayerSpawner>();
+		go.AddComponent<GameModeManager>();
+	}
+
 	static void PauseManagerWithCanvas()
 	{
 		GameObject pause = Build.Root("PauseManager");

@@ -71,11 +71,7 @@ public static class ShooterScenes
 		});
 		global::Build.Add<InRoomChatGUI>(level);
 
-		GameObject mode = global::Build.Root("GameMode");
-		global::Build.Add<GameModeAdventure>(mode);
-		global::Build.Add<GameModeBeatYourScore>(mode);
-		global::Build.Add<PlayerSpawner>(mode);
-		global::Build.Add<GameModeManager>(mode);
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 		return true;
 	}
 }

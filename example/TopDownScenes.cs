@@ -134,8 +134,7 @@ public static class TopDownScenes
 			m.traps = new GameObject[0];
 			m.cars = new GameObject[0];
 		});
-		if (beatYourScore) global::Build.Add<GBGameModeBeatYourScoreGUI>(global::Build.Root("GameModeBeatYourScoreGUI"));
-		ModeObject<GameModeAdventure, GameModeBeatYourScore>();
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 	}
 
 	/// <summary>
@@ -184,7 +183,7 @@ public static class TopDownScenes
 			m.pickupAmmo = Prefabs.Get("MSPickupAmmo");
 		});
 		Object.Instantiate(Prefabs.Get("PieceWell"), new Vector3(0, -3, 0), Quaternion.identity).transform.parent = generator.transform;
-		if (upWell) ModeObject<GameModeUpWell, GameModeUpWell>(); else ModeObject<GameModePlatformLeap, GameModePlatformLeap>();
+		Scenes.ModeObject(upWell ? typeof(GameModeUpWell) : typeof(GameModePlatformLeap));
 	}
 
 	/// <summary>
@@ -205,7 +204,7 @@ public static class TopDownScenes
 			d.tileGround = new[] { Prefabs.Get("TileGround") };
 			d.tileBottom = new[] { Prefabs.Get("TileBottom") };
 		});
-		ModeObject<GameModeAdventure, GameModeBeatYourScore>();
+		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 	}
 
 	static DungeonWing Wing(string name, int number, int width, int height, int length, MapWaveDirection direction)
@@ -231,7 +230,7 @@ public static class TopDownScenes
 		Common(true);
 	}
 
-	/// <summary>Limits, the camera "CameraFollow" (the main camera) and the HUD's level banner and (BYS) texts.</summary>
+	/// <summary>Limits, the camera "CameraFollow" (the main camera) and the HUD's level banners.</summary>
 	static void Common(bool hud)
 	{
 		global::Build.Add<Limits>(global::Build.Root("Limits"));
@@ -247,34 +246,14 @@ public static class TopDownScenes
 		Hud(canvas);
 	}
 
-	/// <summary>The HUD objects that the GB heads-up displays find by name.</summary>
-	public static void Hud(GameObject canvas)
+	/// <summary>
+	/// The level's own texts on the HUD canvas: LevelManager's banner and the unlock banner (the parts that the
+	/// heads-up displays find by name come with TopDownEnemies.FindHud).
+	/// </summary>
+	static void Hud(GameObject canvas)
 	{
-		List<string> texts = new List<string> { "TextMessage", "HudHealthTextBoss0", "HudEnemiesLiveText", "HudCurrentLevelNameText", "LabelTime", "LabelEnemies",
-			"HudTimeLeftSecondsText", "HudTimeLeftMilisecondsText", "HudEnemiesKilledText", "HudTextTimerHours", "HudTextTimerMinutes", "HudTextTimerSeconds",
-			"HudTextTimerMiliSeconds", "HudTextLabelTimeHoursSeparator", "HudTextLabelTimerMinutesSeparator", "HudTextLabelTimerSecondsSeparator" };
-		List<string> images = new List<string> { "HudHealthPadImageBoss0", "HudEnemiesLiveImage", "HealthSliderFill0", "CharacterUnlockedInGame" };
-		List<string> sliders = new List<string> { "HealthSliderBoss0" };
-		for (int i = 0; i < 4; i++)
-		{
-			texts.AddRange(new[] { "HudHealthText" + i, "HudLevelText" + i, "HudSpecialLabel" + i, "HudMoneyText" + i, i + "HudAmmoText0", i + "HudAmmoText1" });
-			images.AddRange(new[] { "HudHealthPadImage" + i, "HudMoneyImage" + i, i + "HudWeaponPadImage0", i + "HudWeaponPadImage1" });
-			sliders.AddRange(new[] { "HealthSlider" + i, "LevelSlider" + i, "SpecialAttackSlider" + i });
-		}
-		for (int i = 0; i < 16; i++) images.Add("Item" + i);
-		foreach (string n in texts) global::Build.Child(canvas, n).AddComponent<Text>();
-		foreach (string n in images) global::Build.Child(canvas, n).AddComponent<Image>();
-		foreach (string n in sliders) global::Build.Child(canvas, n).AddComponent<Slider>();
-	}
-
-	/// <summary>The object with the level's modes and the player spawner; GameModeManager comes last (its Awake sets up the room's mode).</summary>
-	static void ModeObject<A, B>() where A : GameModeBase where B : GameModeBase
-	{
-		GameObject mode = global::Build.Root("GameMode");
-		global::Build.Add<A>(mode);
-		if (typeof(B) != typeof(A)) global::Build.Add<B>(mode);
-		global::Build.Add<PlayerSpawner>(mode);
-		global::Build.Add<GameModeManager>(mode);
+		global::Build.Child(canvas, "TextMessage").AddComponent<Text>();
+		global::Build.Child(canvas, "CharacterUnlockedInGame").AddComponent<Image>();
 	}
 
 	// ---- what the host prints of these scenes ----
