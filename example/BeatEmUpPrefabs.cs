@@ -46,7 +46,7 @@ public static class BeatEmUpPrefabs
 			UIText(go, "TextRoundFinished", "ROUND FINISHED");
 			UIText(go, "LabelPersonalBest", "PERSONAL BEST");
 			UIText(go, "PersonalBestText", "");
-			UI<Image>(go, "CharacterUnlockedInGameRoundFinished");
+			Build.UI<Image>(go, "CharacterUnlockedInGameRoundFinished");
 		});
 
 		Prefabs.SetCharacters("BE",
@@ -381,16 +381,9 @@ public static class BeatEmUpPrefabs
 
 	// ---------------------------------------------------------------- UI
 
-	public static T UI<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		return Build.Add<T>(go);
-	}
-
 	public static Text UIText(GameObject parent, string name, string text)
 	{
-		Text t = UI<Text>(parent, name);
+		Text t = Build.UI<Text>(parent, name);
 		t.text = text;
 		return t;
 	}

@@ -57,7 +57,7 @@ public static class BeatEmUpScenes
 		GameObject hud = HUD("CanvasHUD");
 		for (int i = 0; i < 4; i++)
 		{
-			BeatEmUpPrefabs.UI<Slider>(hud, "SpecialAttackSlider" + i);
+			global::Build.UI<Slider>(hud, "SpecialAttackSlider" + i);
 			BeatEmUpPrefabs.UIText(hud, "HudSpecialLabel" + i, "Special");
 		}
 		if (beatYourScore)
@@ -68,7 +68,7 @@ public static class BeatEmUpScenes
 			BeatEmUpPrefabs.UIText(hud, "HudEnemiesKilledText", "");
 		}
 		// The "GO" sign: its blink clip (art) shows it after a wave until Hide; the placeholder keeps its text on meanwhile.
-		GameObject go = BeatEmUpPrefabs.UI<Image>(hud, "BEImageTextGo").gameObject;
+		GameObject go = global::Build.UI<Image>(hud, "BEImageTextGo").gameObject;
 		GameObject goText = BeatEmUpPrefabs.UIText(go, "TextGo", "GO!").gameObject;
 		goText.SetActive(false);
 		Animator goAnimator = global::Build.Add<Animator>(go);
@@ -184,27 +184,27 @@ public static class BeatEmUpScenes
 		GameObject hud = HUD("CanvasHUD");
 		for (int i = 0; i < 4; i++)
 		{
-			BeatEmUpPrefabs.UI<Image>(hud, "HudMoneyImage" + i);
-			BeatEmUpPrefabs.UI<Image>(hud, "HudHealthPadImage" + i);
+			global::Build.UI<Image>(hud, "HudMoneyImage" + i);
+			global::Build.UI<Image>(hud, "HudHealthPadImage" + i);
 			BeatEmUpPrefabs.UIText(hud, "HudMoneyText" + i, "");
 			BeatEmUpPrefabs.UIText(hud, "HudHealthText" + i, "");
 			BeatEmUpPrefabs.UIText(hud, "HudLevelText" + i, "");
 			BeatEmUpPrefabs.UIText(hud, "HudLevelLabel" + i, "Lv");
 			BeatEmUpPrefabs.UIText(hud, "HudSpecialLabel" + i, "");
-			BeatEmUpPrefabs.UI<Slider>(hud, "HealthSlider" + i);
-			BeatEmUpPrefabs.UI<Slider>(hud, "LevelSlider" + i);
-			BeatEmUpPrefabs.UI<Slider>(hud, "SpecialAttackSlider" + i);
+			global::Build.UI<Slider>(hud, "HealthSlider" + i);
+			global::Build.UI<Slider>(hud, "LevelSlider" + i);
+			global::Build.UI<Slider>(hud, "SpecialAttackSlider" + i);
 			for (int j = 0; j < 2; j++)
 			{
-				BeatEmUpPrefabs.UI<Image>(hud, i + "HudWeaponPadImage" + j);
+				global::Build.UI<Image>(hud, i + "HudWeaponPadImage" + j);
 				BeatEmUpPrefabs.UIText(hud, i + "HudAmmoText" + j, "");
 			}
 		}
-		BeatEmUpPrefabs.UI<Image>(hud, "HealthSliderFill0").color = Color.green;
-		BeatEmUpPrefabs.UI<Slider>(hud, "HealthSliderBoss0");
-		BeatEmUpPrefabs.UI<Image>(hud, "HudHealthPadImageBoss0");
+		global::Build.UI<Image>(hud, "HealthSliderFill0").color = Color.green;
+		global::Build.UI<Slider>(hud, "HealthSliderBoss0");
+		global::Build.UI<Image>(hud, "HudHealthPadImageBoss0");
 		BeatEmUpPrefabs.UIText(hud, "HudHealthTextBoss0", "");
-		for (int j = 0; j < 16; j++) BeatEmUpPrefabs.UI<Image>(hud, "Item" + j);
+		for (int j = 0; j < 16; j++) global::Build.UI<Image>(hud, "Item" + j);
 		BeatEmUpPrefabs.UIText(hud, "LabelTime", "TIME");
 		BeatEmUpPrefabs.UIText(hud, "LabelEnemies", "KILLS");
 		BeatEmUpPrefabs.UIText(hud, "HudTimeLeftSecondsText", "");

@@ -42,6 +42,14 @@ public static class Build
 		return c;
 	}
 
+	/// <summary>A UI child (on a RectTransform) carrying T.</summary>
+	public static T UI<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		go.transform.SetParent(parent.transform, false);
+		return Add<T>(go);
+	}
+
 	/// <summary>Wakes the roots built since the last call, in the order they were built.</summary>
 	public static void Activate()
 	{

@@ -407,27 +407,21 @@ public static class TopDownEnemies
 
 	static Text Label(GameObject parent, string name, string text = "")
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		Text t = go.AddComponent<Text>();
+		Text t = Build.UI<Text>(parent, name);
 		t.text = text;
 		return t;
 	}
 
 	static Image Picture(GameObject parent, string name)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		Image i = go.AddComponent<Image>();
+		Image i = Build.UI<Image>(parent, name);
 		i.sprite = Art.Sprite(name);
 		return i;
 	}
 
 	static Slider Bar(GameObject parent, string name)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<Slider>();
+		return Build.UI<Slider>(parent, name);
 	}
 
 	static GameObject CanvasPrefab(string name, Action<GameObject> setup)
@@ -517,13 +511,6 @@ public static class TopDownEnemies
 		return null;
 	}
 
-	static GameObject UIChild(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	/// <summary>The HUD canvas whose parts GBGameModeAdventureGUI / GBGameModeBeatYourScoreGUI find by name.</summary>
 	public static GameObject FindHud(bool beatYourScore)
 	{
@@ -590,7 +577,7 @@ public static class TopDownEnemies
 		PlayerCrosshairCanvasImage[] crosshairScripts = new PlayerCrosshairCanvasImage[4];
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject slot = slots[i] = UIChild(canvas, "CharacterSlot" + i);
+			GameObject slot = slots[i] = Build.UI<RectTransform>(canvas, "CharacterSlot" + i).gameObject;
 			string p = "Slot" + i;
 			slotScripts[i] = Build.Add<MSCanvasHUDCharacterSlot>(slot, s =>
 			{
@@ -612,7 +599,7 @@ public static class TopDownEnemies
 				s.originalHealthSliderColor = Color.green;
 				s.redColor = Color.red;
 			});
-			crosshairs[i] = UIChild(canvas, "CrosshairImage" + i);
+			crosshairs[i] = Build.UI<RectTransform>(canvas, "CrosshairImage" + i).gameObject;
 			Picture(crosshairs[i], "CrosshairSprite" + i);
 			crosshairScripts[i] = Build.Add<PlayerCrosshairCanvasImage>(crosshairs[i]);
 		}

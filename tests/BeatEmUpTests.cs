@@ -507,7 +507,7 @@ public class BeatEmUpTests
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>().orthographic = true;
 			camera.transform.position = new Vector3(0, 0, -10);
-			BeatEmUpPrefabs.UI<Image>(camera, "ImageCharacterParachute").gameObject.AddComponent<Animator>();
+			global::Build.UI<Image>(camera, "ImageCharacterParachute").gameObject.AddComponent<Animator>();
 		}
 		if (One<PlayerControllerBeatEmUpTopDownShooter>() == null) new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
 		host.Steps(9);
