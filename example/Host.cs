@@ -22,6 +22,8 @@ public class Host
 		UnityEngine.Random.InitState(options.seed);
 		Host host = new Host(options);
 		Prefabs.Register(options);
+		if (options.character < 0 || options.character >= Prefabs.Characters(options.cartridge.ToString()).Length)
+			throw new ArgumentException("no character " + options.character + " in " + options.cartridge);
 		Scenes.Install(options);
 		SceneManager.LoadScene(Scenes.FirstScene(options));
 		// The co-op lobby's players: the keyboard first, then a pad each (--players 0 leaves joining to the script's keys).

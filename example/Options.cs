@@ -17,6 +17,10 @@ public class Options
 	/// <summary>The mouse's screen position from a frame on.</summary>
 	public List<KeyValuePair<int, Vector3>> mouse = new List<KeyValuePair<int, Vector3>>();
 
+	/// <summary>The cartridges whose heroes the Survival, UpWell and PlatformLeap scenes' top-down camera follows; Adventure
+	/// and BeatYourScore are played where GameManager.GameModeType names the pair.</summary>
+	static readonly string[] Heroes2D = { "MS", "GB", "US", "XT", "DT" };
+
 	public static Options Parse(string[] args)
 	{
 		Options o = new Options();
@@ -51,6 +55,9 @@ public class Options
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
 			}
 		}
+		GameManager.GameModeType type;
+		if ((o.mode == "Adventure" || o.mode == "BeatYourScore") ? !Enum.TryParse(o.cartridge + o.mode, out type) : Array.IndexOf(Heroes2D, o.cartridge.ToString()) < 0)
+			throw new ArgumentException("no " + o.mode + " mode for " + o.cartridge);
 		return o;
 	}
 

@@ -5,10 +5,10 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Options options;
+		Host host;
 		try
 		{
-			options = Options.Parse(args);
+			host = Host.Start(Options.Parse(args));
 		}
 		catch (ArgumentException e)
 		{
@@ -16,7 +16,6 @@ public static class Program
 			Console.Error.WriteLine("usage: dotnet run --project example -- <MS|GB|US|XT|BE|DT|FP|TP|BRO> <Adventure|BeatYourScore|Survival|UpWell|PlatformLeap> [--character N] [--players N] [--frames N] [--every N] [--keys \"FROM-TO:Key+Key;...\"] [--mouse \"FROM:X,Y;...\"] [--seed N]");
 			return 2;
 		}
-		Host host = Host.Start(options);
 		host.Run(Console.Out);
 		return 0;
 	}

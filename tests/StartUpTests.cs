@@ -27,4 +27,12 @@ public class StartUpTests
 		TestSetup.Start("MS", "Adventure").Steps(3);
 		Assert.Equal(new Vector3(0, -9.81f, 0), Physics.gravity);
 	}
+
+	[Fact]
+	public void StartRefusesPairsWithoutModeTypeOrMapListAndCharactersOutsideTheList()
+	{
+		foreach (string[] args in new[] { new[] { "BRO", "Adventure" }, new[] { "MS", "BeatYourScore" }, new[] { "BE", "UpWell" }, new[] { "US", "Adventure", "--character", "9" } })
+			Assert.Throws<System.ArgumentException>(() => Host.Start(Options.Parse(args)));
+		Assert.Equal(GameManager.GameModeType.XTAdventure, Scenes.ModeType(Host.Start(Options.Parse(new[] { "XT", "UpWell", "--character", "3" })).options));
+	}
 }
