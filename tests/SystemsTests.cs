@@ -194,6 +194,20 @@ public class SystemsTests
 	}
 
 	[Fact]
+	public void ChatWindowSendsATypedLineOnReturnAndRefusesAnEmptyOne()
+	{
+		Host host = TestSetup.Start("TP", "Adventure", "20:Return;30:Return", "--type", "10:hello room");
+		host.Steps(19);
+		InRoomChatGUI chat = UnityEngine.Object.FindObjectOfType<InRoomChatGUI>();
+		Assert.Empty(chat.messages);
+		host.Steps(1);
+		Assert.Equal(new[] { "hello room" }, chat.messages);
+		host.Steps(10);
+		Assert.Equal(new[] { "hello room" }, chat.messages);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void DeathCountsStatisticsShowsTheGameOverScreenAndDeleteDataResets()
 	{
 		string prefs = NewPrefs();

@@ -1,5 +1,5 @@
 // UnityEngine.Engine: the stand-in's own driver (not a Unity API). It holds the scene, runs the frame
-// (FixedUpdate, physics, Update, coroutines, invokes, LateUpdate, destroys) and takes the host's input.
+// (FixedUpdate, physics, Update, coroutines, invokes, LateUpdate, OnGUI, destroys) and takes the host's input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace UnityEngine
 			pendingDestroys.Clear();
 			pendingScene = null;
 			Errors.Clear();
-			keys.Clear(); previousKeys.Clear(); axes.Clear();
+			keys.Clear(); previousKeys.Clear(); axes.Clear(); typed = "";
 			Input.mousePositionValue = Vector3.zero;
 			PlayerPrefs.ClearCache();
 			Time.ResetClock();
@@ -90,10 +90,14 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> previousKeys = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> frameKeys = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static string typed = "";
 
 		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 
 		public static void SetAxis(string axis, float value) { axes[axis] = value; }
+
+		/// <summary>Text typed in the next frame: a KeyDown event for OnGUI with each character.</summary>
+		public static void Type(string text) { typed += text; }
 
 		public static void SetMouse(Vector3 screenPosition, int button, bool down)
 		{
@@ -447,6 +451,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Calls OnGUI once per event of the frame: the typed characters, the keys that went down, then Repaint.</summary>
+		static void RunGUI()
+		{
+			List<Event> events = new List<Event>();
+			foreach (char c in typed) events.Add(new Event { type = EventType.KeyDown, character = c });
+			foreach (KeyCode k in frameKeys) if (k < KeyCode.Mouse0 && !previousKeys.Contains(k)) events.Add(new Event { type = EventType.KeyDown, keyCode = k });
+			events.Add(new Event { type = EventType.Repaint });
+			typed = "";
+			foreach (Event e in events) { Event.current = e; RunAll("OnGUI"); }
+		}
+
 		static partial void PhysicsStep2D(float dt);
 		static partial void PhysicsStep3D(float dt);
 
@@ -473,6 +488,7 @@ namespace UnityEngine
 				RunCoroutines(0);
 				RunInvokes();
 				RunAll("LateUpdate");
+				RunGUI();
 				RunCoroutines(2);
 				foreach (KeyValuePair<Object, float> d in pendingDestroys.ToArray())
 				{
