@@ -45,6 +45,8 @@ public class Host
 			foreach (KeyCode c in k.Value) Engine.SetKey(c, down.Contains(c));
 		foreach (KeyValuePair<int, Vector3> m in options.mouse)
 			if (m.Key == frame) Engine.SetMouse(m.Value, -1, false);
+		foreach (KeyValuePair<int, string> t in options.type)
+			if (t.Key == frame) Engine.Type(t.Value);
 		Engine.Step();
 	}
 
@@ -112,6 +114,7 @@ public class Host
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
 			if (!string.IsNullOrEmpty(t.text)) texts.Add(t.name + "=" + t.text.Replace("\n", " "));
 		if (texts.Count > 0) s.Append(" hud[").Append(string.Join(", ", texts)).Append(']');
+		foreach (InRoomChatGUI chat in UnityEngine.Object.FindObjectsOfType<InRoomChatGUI>()) if (chat.messages.Count > 0) s.Append(" chat[").Append(string.Join(", ", chat.messages)).Append(']');
 		s.Append(PlatformScenes.Status());
 		s.Append(Systems.Status());
 		s.Append(TopDownScenes.Status());

@@ -16,6 +16,8 @@ public class Options
 	public List<KeyValuePair<int[], KeyCode[]>> keys = new List<KeyValuePair<int[], KeyCode[]>>();
 	/// <summary>The mouse's screen position from a frame on.</summary>
 	public List<KeyValuePair<int, Vector3>> mouse = new List<KeyValuePair<int, Vector3>>();
+	/// <summary>Text typed at a frame.</summary>
+	public List<KeyValuePair<int, string>> type = new List<KeyValuePair<int, string>>();
 
 	public static Options Parse(string[] args)
 	{
@@ -46,6 +48,14 @@ public class Options
 						string[] p = part.Split(':', ',');
 						if (p.Length != 3) throw new ArgumentException("bad mouse entry " + part);
 						o.mouse.Add(new KeyValuePair<int, Vector3>(int.Parse(p[0]), new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0)));
+					}
+					break;
+				case "--type":
+					foreach (string part in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						int colon = part.IndexOf(':');
+						if (colon < 0) throw new ArgumentException("bad type entry " + part);
+						o.type.Add(new KeyValuePair<int, string>(int.Parse(part.Substring(0, colon)), part.Substring(colon + 1)));
 					}
 					break;
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
