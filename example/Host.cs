@@ -45,6 +45,19 @@ public class Host
 			foreach (KeyCode c in k.Value) Engine.SetKey(c, down.Contains(c));
 		foreach (KeyValuePair<int, Vector3> m in options.mouse)
 			if (m.Key == frame) Engine.SetMouse(m.Value, -1, false);
+		// The lobby pads: the released controls first, then the held ones (a D-pad's two sides share an axis); Unplug detaches the pad.
+		foreach (bool press in new[] { false, true })
+			foreach (KeyValuePair<int[], string[]> p in options.pads)
+			{
+				InControl.InputDevice pad = null;
+				foreach (InControl.InputDevice d in InControl.InputManager.Devices) if (d.Name == p.Value[0]) pad = d;
+				if (pad == null || press != (frame >= p.Key[0] && frame <= p.Key[1])) continue;
+				if (p.Value[1] != "Unplug") pad.SetControl((InControl.InputControlType)Enum.Parse(typeof(InControl.InputControlType), p.Value[1]), press ? 1 : 0);
+				else if (press) InControl.InputManager.DetachDevice(pad);
+			}
+		// A click reaches the named button as the pointer's would: only an active, interactable one runs its OnClick.
+		foreach (KeyValuePair<int, string> c in options.clicks)
+			if (c.Key == frame) UnityEngine.EventSystems.ExecuteEvents.Execute(GameObject.Find(c.Value), new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
 		Engine.Step();
 	}
 

@@ -16,6 +16,10 @@ public class Options
 	public List<KeyValuePair<int[], KeyCode[]>> keys = new List<KeyValuePair<int[], KeyCode[]>>();
 	/// <summary>The mouse's screen position from a frame on.</summary>
 	public List<KeyValuePair<int, Vector3>> mouse = new List<KeyValuePair<int, Vector3>>();
+	/// <summary>The buttons clicked (by name) at a frame.</summary>
+	public List<KeyValuePair<int, string>> clicks = new List<KeyValuePair<int, string>>();
+	/// <summary>Held lobby pad controls: from frame, to frame (inclusive), pad and control ("Pad1", "DPadRight"; "Unplug" detaches the pad).</summary>
+	public List<KeyValuePair<int[], string[]>> pads = new List<KeyValuePair<int[], string[]>>();
 
 	public static Options Parse(string[] args)
 	{
@@ -39,7 +43,7 @@ public class Options
 				case "--frames": o.frames = int.Parse(value); break;
 				case "--every": o.every = int.Parse(value); break;
 				case "--seed": o.seed = int.Parse(value); break;
-				case "--keys": o.keys.AddRange(ParseKeys(value)); break;
+				case "--keys": o.keys.AddRange(ParseKeys(value, o.pads)); break;
 				case "--mouse":
 					foreach (string part in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 					{
@@ -48,14 +52,22 @@ public class Options
 						o.mouse.Add(new KeyValuePair<int, Vector3>(int.Parse(p[0]), new Vector3(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture), 0)));
 					}
 					break;
+				case "--click":
+					foreach (string part in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+					{
+						string[] p = part.Split(':');
+						if (p.Length != 2) throw new ArgumentException("bad click entry " + part);
+						o.clicks.Add(new KeyValuePair<int, string>(int.Parse(p[0]), p[1].Trim()));
+					}
+					break;
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
 			}
 		}
 		return o;
 	}
 
-	/// <summary>"FROM-TO:Key+Key;..." (a single frame "N:Key" too); key names are UnityEngine.KeyCode's.</summary>
-	public static List<KeyValuePair<int[], KeyCode[]>> ParseKeys(string script)
+	/// <summary>"FROM-TO:Key+Key;..." (a single frame "N:Key" too); key names are UnityEngine.KeyCode's, a pad's "Pad1.Control" (InControl.InputControlType's, or Unplug) go to pads.</summary>
+	public static List<KeyValuePair<int[], KeyCode[]>> ParseKeys(string script, List<KeyValuePair<int[], string[]>> pads = null)
 	{
 		List<KeyValuePair<int[], KeyCode[]>> list = new List<KeyValuePair<int[], KeyCode[]>>();
 		foreach (string part in script.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
@@ -69,6 +81,9 @@ public class Options
 			foreach (string k in p[1].Split('+'))
 			{
 				KeyCode code;
+				InControl.InputControlType control;
+				string[] pad = k.Trim().Split('.');
+				if (pads != null && pad.Length == 2 && (pad[1] == "Unplug" || Enum.TryParse(pad[1], out control))) { pads.Add(new KeyValuePair<int[], string[]>(new[] { from, to }, pad)); continue; }
 				if (!Enum.TryParse(k.Trim(), true, out code)) throw new ArgumentException("unknown key " + k);
 				codes.Add(code);
 			}

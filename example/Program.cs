@@ -13,7 +13,7 @@ public static class Program
 		catch (ArgumentException e)
 		{
 			Console.Error.WriteLine(e.Message);
-			Console.Error.WriteLine("usage: dotnet run --project example -- <MS|GB|US|XT|BE|DT|FP|TP|BRO> <Adventure|BeatYourScore|Survival|UpWell|PlatformLeap> [--character N] [--players N] [--frames N] [--every N] [--keys \"FROM-TO:Key+Key;...\"] [--mouse \"FROM:X,Y;...\"] [--seed N]");
+			Console.Error.WriteLine("usage: dotnet run --project example -- <MS|GB|US|XT|BE|DT|FP|TP|BRO> <Adventure|BeatYourScore|Survival|UpWell|PlatformLeap> [--character N] [--players N] [--frames N] [--every N] [--keys \"FROM-TO:Key+Key;...\"] [--mouse \"FROM:X,Y;...\"] [--seed N] [--click \"FRAME:Button;...\"]");
 			return 2;
 		}
 		Host host = Host.Start(options);

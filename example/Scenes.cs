@@ -31,13 +31,29 @@ public static partial class Scenes
 		Managers();
 		if (name.EndsWith("SceneMainMenu")) Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"), m => m.gameMode = (GameMode)Enum.Parse(typeof(GameMode), options.mode));
 		else BuildLevel(name);
+		// The buttons that the inspector wires to the code's handlers: delete data in the main menu, the level HUD's menu button that opens the pause menu.
+		if (name.EndsWith("SceneMainMenu")) Button("CanvasMainMenu", "BtnDeleteData", game.DeleteData).text = "DELETE DATA";
+		else Button("CanvasHUDMenu", "BtnMenu", pauseMenu.ShowHideMenu);
 		Build.Activate();
+	}
+
+	static GameManager game;
+	static PauseMenuManager pauseMenu;
+
+	/// <summary>A canvas root with one button (a Text on it is its label), its OnClick wired to the handler.</summary>
+	static UnityEngine.UI.Text Button(string canvasName, string name, UnityEngine.Events.UnityAction handler)
+	{
+		GameObject canvas = Build.Root(canvasName);
+		canvas.AddComponent<Canvas>();
+		UnityEngine.UI.Text label = Build.UI<UnityEngine.UI.Text>(canvas, name);
+		label.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+		return label;
 	}
 
 	/// <summary>The managers that the code finds by Instance, as each scene holds them (the later copies destroy themselves).</summary>
 	static void Managers()
 	{
-		Build.Add<GameManager>(Build.Root("GameManager"), g =>
+		game = Build.Add<GameManager>(Build.Root("GameManager"), g =>
 		{
 			g.gameModeCartridge = options.cartridge;
 			g.gameModeType = ModeType(options);
@@ -103,7 +119,7 @@ public static partial class Scenes
 		canvas.AddComponent<Canvas>();
 		GameObject focus = Build.Child(canvas, "FocusedButtonImage");
 		focus.AddComponent<UnityEngine.UI.Image>();
-		PauseMenuManager menu = Build.Add<PauseMenuManager>(root, m => { m.canvasMenu = canvas; m.focusedButtonImage = focus.transform; });
+		PauseMenuManager menu = pauseMenu = Build.Add<PauseMenuManager>(root, m => { m.canvasMenu = canvas; m.focusedButtonImage = focus.transform; });
 		string[] names = { "BtnContinue", "BtnMainMenu", "BtnQuit" }, labels = { "CONTINUE", "MAIN MENU", "QUIT" };
 		UnityEngine.Events.UnityAction[] actions = { menu.BtnContinue, menu.BtnMainMenu, menu.BtnQuit };
 		MenuManagerButton[] buttons = new MenuManagerButton[3];

@@ -120,7 +120,7 @@ public class ModeTests
 	}
 
 	[Fact]
-	public void EachLobbyPlayerGetsACharacterAndARemovedPadDropsItsPlayer()
+	public void EachLobbyPlayerGetsACharacterItsPadMovesAndARemovedPadDropsItsPlayer()
 	{
 		// Nobody joined: no character; the join key in the first frame joins the keyboard player.
 		TestSetup.Start("US", "Adventure", null, "--players", "0").Steps(3);
@@ -129,16 +129,20 @@ public class ModeTests
 		Assert.Single(PlayerManager.Instance.playersGO);
 		Assert.Same(PlayerManager.Instance.keyboardListener, PlayerManager.Instance.playerControllers[0].playerActions);
 
-		Host host = TestSetup.Start("GB", "Adventure", null, "--players", "2");
+		Host host = TestSetup.Start("GB", "Adventure", "10:Pad1.Unplug", "--players", "2");
 		host.Steps(3);
 		Assert.Equal(2, PlayerManager.Instance.playerControllers.Count);
 		InControl.InputDevice pad = InControl.InputManager.Devices.Single();
 		Assert.Same(pad, PlayerManager.Instance.playerControllers[1].playerActions.Device);
 		Assert.All(PlayerManager.Instance.playerControllers, p => Assert.Equal(PlayerWeaponTopDown.WeaponType.RevolverTwo, p.playerWeapon.weaponType));
 		Player padPlayer = PlayerManager.Instance.players[1];
-		InControl.InputManager.DetachDevice(pad);
-		host.Step();
+		host.Steps(7);
 		Assert.Single(PlayerManager.Instance.players);
 		Assert.True(padPlayer == null);
+
+		// The key script's pad controls move the pad's player only.
+		TestSetup.Start("XT", "Adventure", "5-30:Pad1.DPadRight", "--players", "2").Steps(30);
+		Assert.Equal(0f, PlayerManager.Instance.playersGO[0].transform.position.x);
+		Assert.True(PlayerManager.Instance.playersGO[1].transform.position.x > 1.5f, "pad player " + PlayerManager.Instance.playersGO[1].transform.position);
 	}
 }

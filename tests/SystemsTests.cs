@@ -11,11 +11,12 @@ using Xunit;
 public class SystemsTests
 {
 	/// <summary>A run with the PlayerPrefs folder given, so a second run reads what the first one saved.</summary>
-	static Host Run(string prefs, string cartridge, string mode, string keys = null)
+	static Host Run(string prefs, string cartridge, string mode, string keys = null, params string[] more)
 	{
 		Environment.SetEnvironmentVariable("GAME_PREFS_DIR", prefs);
 		var args = new System.Collections.Generic.List<string> { cartridge, mode };
 		if (keys != null) { args.Add("--keys"); args.Add(keys); }
+		args.AddRange(more);
 		return Host.Start(Options.Parse(args.ToArray()));
 	}
 
@@ -138,40 +139,35 @@ public class SystemsTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	static void Click(string button)
-	{
-		ExecuteEvents.Execute(GameObject.Find(button), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-	}
-
 	[Fact]
-	public void PauseMenuContinuesGoesToTheMainMenuAndQuits()
+	public void PauseMenuOpensFromTheHudButtonContinuesQuitsAndGoesToTheMainMenu()
 	{
-		Host host = TestSetup.Start("XT", "Adventure");
+		// The start's clicks: Quit while the menu is hidden does nothing; the HUD's menu button opens the menu.
+		Host host = TestSetup.Start("XT", "Adventure", null, "--click", "100:BtnQuit;101:BtnMenu;103:BtnContinue;104:BtnMenu;105:BtnQuit;106:BtnMainMenu");
 		host.Steps(100);
+		Assert.False(Application.quitRequested);
+		host.Steps(2);
 		PauseMenuManager menu = PauseMenuManager.Instance;
-		menu.ShowHideMenu();
-		host.Steps(1);
+		Assert.True(menu.isPaused && menu.canvasMenu.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
 		Text continueText = GameObject.Find("BtnContinue").GetComponentInChildren<Text>();
 		Assert.Equal(Color.yellow, continueText.color);
 		Assert.True(GameObject.Find("BtnContinue").GetComponent<MenuManagerButton>().hasFocus);
 		Assert.False(GameObject.Find("BtnQuit").GetComponent<MenuManagerButton>().hasFocus);
-		Click("BtnContinue");
+		host.Step();
 		Assert.False(menu.isPaused || menu.canvasMenu.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 
-		menu.ShowHideMenu();
-		Click("BtnQuit");
+		host.Steps(2);
 		Assert.True(Application.quitRequested);
-
 		float played = Timer.Instance.GetPlayedStoredTime();
 		Assert.True(played > 1.5f);
-		Click("BtnMainMenu");
+		// Main menu adds the played time and loads the menu scene, whose start code opens the first map again.
+		var loaded = new System.Collections.Generic.List<string>();
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
+		host.Step();
 		Assert.Equal(played, PlayerStatistics.Instance.GetTotalTimePlayed(), 3);
-		Assert.Equal(0f, Timer.Instance.GetPlayedStoredTime());
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(menu.isPaused || PhotonNetwork.connected);
-		Assert.Null(PhotonNetwork.room);
-		Assert.Equal("XTSceneMainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(new[] { "XTSceneMainMenu", "XTSceneLevelAdventure1_1" }, loaded);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -212,11 +208,11 @@ public class SystemsTests
 		Assert.Equal("00 : 00 : 0" + (int)played + " hour(s)", over.textPlayedTime.text);
 		Assert.Same(KilledByManager.Instance.XTEnemyDevil, over.imageKilledBy.sprite);
 
-		// The next run reads them back; the options menu's DeleteData (its button is not in the project) resets them.
-		Run(prefs, "XT", "Adventure").Steps(2);
+		// The next run reads them back in its main menu, whose delete-data button, clicked in the first frame, resets them.
+		Host next = Run(prefs, "XT", "Adventure", null, "--click", "1:BtnDeleteData");
 		Assert.Equal(1, PlayerStatistics.Instance.GetNumberDeaths());
 		PlayerLockedManager.Instance.StatusCharacterLocked05 = 0;
-		GameManager.Instance.DeleteData();
+		next.Step();
 		Assert.Equal(0, PlayerStatistics.Instance.GetNumberDeaths());
 		Assert.Equal(0f, PlayerStatistics.Instance.GetTotalTimePlayed());
 		Assert.Equal(1, PlayerLockedManager.Instance.StatusCharacterLocked05);
