@@ -601,6 +601,8 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 		AudioManager.Instance.PlayerDead();
 
 		JumpAndKnockBackForce(1);
+
+		PlayerManager.Instance.totalPlayersDead ++;
 	}
 
 	public override void DealDamage (int damage, KilledByManager.KilledBy killedBy, float angleHitted)

@@ -422,10 +422,9 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
-	public void BROHeroDiesOnAnArcAndRestartsOnceTheRoundIsOver()
+	public void BROHeroDiesOnAnArcAndReturnRestarts()
 	{
-		Host host = TestSetup.Start("BRO", "BeatYourScore", "100:Return;300:Return");
-		Timer.Instance.totalTimeBeatYourScore = 4;
+		Host host = TestSetup.Start("BRO", "BeatYourScore", "100:Return");
 		host.Steps(20);
 		PlayerControllerBeatEmUpDD hero = One<PlayerControllerBeatEmUpDD>();
 		hero.DealDamage(4, KilledByManager.KilledBy.BEEnemyHumanOne, true);
@@ -440,11 +439,10 @@ public class BeatEmUpTests
 		host.Steps(10);
 		Assert.True(hero.transform.Find("Sprite").localPosition.y > 0.2f);
 
-		// The BRO hero's death does not end the round: Return restarts only once the time is up.
-		host.Steps(80);
-		Assert.False(PlayerManager.Instance.isAllPlayersDead);
-		Assert.True(hero != null);
-		host.Steps(200);
+		// His death ends the round: Return restarts.
+		host.Steps(60);
+		Assert.True(PlayerManager.Instance.isAllPlayersDead);
+		host.Steps(30);
 		Assert.True(hero == null);
 		Assert.Equal("BROSceneLevelBeatYourScore1_1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Single(Object.FindObjectsOfType<PlayerControllerBeatEmUpDD>());
