@@ -161,9 +161,9 @@ public class PlayerControllerBeatEmUp : PlayerController
 			} 
 			else 
 			{
-				// On desktop a restart needs the key press and every player being dead. On mobile
-				// it happens automatically.
-				if (playerActions.RestartGame.WasPressed && PlayerManager.Instance.isAllPlayersDead == true) 
+				// On desktop a restart needs the key press and every player being dead or the round
+				// finished. On mobile it happens automatically.
+				if (playerActions.RestartGame.WasPressed && (PlayerManager.Instance.isAllPlayersDead == true || PlayerManager.Instance.isRoundFinished == true)) 
 				{
 					RestartGame ();
 				}

@@ -285,6 +285,19 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
+	public void BEBeatYourScoreReturnRestartsOnceTheRoundIsFinished()
+	{
+		Host host = TestSetup.Start("BE", "BeatYourScore", "100:Return");
+		Timer.Instance.totalTimeBeatYourScore = 0;
+		host.Steps(95);
+		PlayerControllerBeatEmUp hero = One<PlayerControllerBeatEmUp>();
+		Assert.True(PlayerManager.Instance.isRoundFinished && hero.isDead);
+		host.Steps(10);
+		Assert.True(hero == null);
+		Assert.False(PlayerManager.Instance.isRoundFinished);
+	}
+
+	[Fact]
 	public void BEGrassShakesUnderTheHeroAndSwitchesOffOffScreen()
 	{
 		Host host = TestSetup.Start("BE", "Adventure", "20-200:D");
