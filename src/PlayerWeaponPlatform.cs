@@ -30,7 +30,7 @@ public class PlayerWeaponPlatform : PlayerWeaponMain {
 
 	/// <summary>
 	/// One shot, spread by -4 to 3 degrees like the XT enemies' machine gun. It uses one ammo (none
-	/// with GameManager.isInfiniteAmmo) and clicks when empty.
+	/// with ModManager.IsInfiniteAmmo) and clicks when empty.
 	/// </summary>
 	public void Attack (float angleToShoot)
 	{
@@ -50,7 +50,7 @@ public class PlayerWeaponPlatform : PlayerWeaponMain {
 		AudioManager.Instance.BulletMachineGun ();
 		CameraFollowMain.Instance.ShakeCameraBullet (CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 
-		if (!GameManager.Instance.isInfiniteAmmo) {
+		if (ModManager.Instance.IsInfiniteAmmo == 0) {
 			currentAmmo--;
 		}
 	}

@@ -50,7 +50,7 @@ public class PlayerWeaponThirdPersonShooter : PlayerWeaponMain {
 	/// <summary>
 	/// One shot along angleToShootY once the time between shots has passed. The angle passed in is
 	/// the controller's 2D angle, which a third-person shot does not use. A shot uses one ammo (none
-	/// with GameManager.isInfiniteAmmo); an empty weapon clicks.
+	/// with ModManager.IsInfiniteAmmo); an empty weapon clicks.
 	/// </summary>
 	public void Attack (float angleToShoot)
 	{
@@ -78,7 +78,7 @@ public class PlayerWeaponThirdPersonShooter : PlayerWeaponMain {
 		AudioManager.Instance.BulletMachineGun ();
 		CameraFollowMain.Instance.ShakeCameraBullet (CameraFollowMain.ShakeAmountType.ShakeAmountBulletMachineGun);
 
-		if (!GameManager.Instance.isInfiniteAmmo) {
+		if (ModManager.Instance.IsInfiniteAmmo == 0) {
 			weapon.ammoAmount--;
 			listWeapons[currentWeaponIndex] = weapon;
 		}

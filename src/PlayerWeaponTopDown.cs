@@ -150,7 +150,7 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 
 	/// <summary>
 	/// Fires the weapon in hand at angleToShoot once its time between shots has passed. Firearms
-	/// use one ammo a shot (none with GameManager.isInfiniteAmmo) and click when empty; the axe,
+	/// use one ammo a shot (none with ModManager.IsInfiniteAmmo) and click when empty; the axe,
 	/// the mace and the sword use none.
 	/// </summary>
 	public void Attack (float angleToShoot)
@@ -173,7 +173,7 @@ public class PlayerWeaponTopDown : Photon.MonoBehaviour {
 		if (!isColdWeapon) {
 			CameraFollowMain.Instance.ShakeCameraBullet (shakeAmountType);
 
-			if (!GameManager.Instance.isInfiniteAmmo) {
+			if (ModManager.Instance.IsInfiniteAmmo == 0) {
 				CurrentAmmo--;
 			}
 		}

@@ -63,6 +63,16 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void TheInfiniteAmmoModKeepsTheAmmoWhileTheGunFires()
+	{
+		Host host = TestSetup.Start("MS", "Survival", "5-50:D;60:Mouse0");
+		ModManager.Instance.IsInfiniteAmmo = 1;
+		host.Steps(65);
+		Assert.Single(Bullets());
+		Assert.Equal(20, Survivor().playerWeapon.CurrentAmmo);
+	}
+
+	[Fact]
 	public void PickupsGiveAmmoHealthUpToTheMaximumAndTheItemFlagThenGoAway()
 	{
 		Host host = TestSetup.Start("MS", "Survival", "5-140:D");
