@@ -38,6 +38,14 @@ public static class CommonPrefabs
 			Pickup<PickupItemm>(c + "PickupItem");
 		}
 		Pickup<PickupNextLevel>("USPickupNextLevel");
+		// The random maps' car: the driver gets in on touching it; carSpriteGO turns with the driving.
+		Build.Prefab("PickupCar", go =>
+		{
+			go.AddComponent<BoxCollider2D>().isTrigger = true;
+			GameObject sprite = Build.Child(go, "CarSprite");
+			sprite.AddComponent<SpriteRenderer>();
+			Build.Add<PickupCar>(go, p => p.carSpriteGO = sprite);
+		});
 		// The explosion of rockets and grenades: what it touches while it lasts is hit ("Explosion").
 		Build.Prefab("MSExplosion", go =>
 		{

@@ -132,7 +132,7 @@ public static class TopDownScenes
 			m.pickupFirstAid = Prefabs.Get(c + "PickupFirstAid");
 			m.pickupAmmo = Prefabs.Get(c + "PickupAmmo");
 			m.traps = new GameObject[0];
-			m.cars = new GameObject[0];
+			m.cars = new[] { Prefabs.Get("PickupCar") };
 		});
 		Scenes.ModeObject(typeof(GameModeAdventure), typeof(GameModeBeatYourScore));
 	}
@@ -287,6 +287,7 @@ public static class TopDownScenes
 			bullets.Add(string.Format("{0}({1:0.0},{2:0.0})@{3:0}", b.name, b.transform.position.x, b.transform.position.y, Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg));
 		}
 		if (bullets.Count > 0) s.Append(" bullets[").Append(string.Join(" ", bullets)).Append(']');
+		foreach (PlayerController p in Object.FindObjectsOfType<PlayerController>()) if (p.isDrivingVehicle) s.Append(" driving");
 		PickupItemManager items = PickupItemManager.Instance;
 		if (items != null && items.listOfAllItemsPickupedUp.Count > 0)
 		{
@@ -325,6 +326,7 @@ public static class TopDownScenes
 		}
 		foreach (PickupItemm item in Object.FindObjectsOfType<PickupItemm>()) s.AppendFormat(" item{0}@({1:0},{2:0})", item.itemType, item.transform.position.x, item.transform.position.y);
 		foreach (PickupFirstAid aid in Object.FindObjectsOfType<PickupFirstAid>()) s.AppendFormat(" firstAid@({0:0},{1:0})", aid.transform.position.x, aid.transform.position.y);
+		foreach (PickupCar car in Object.FindObjectsOfType<PickupCar>()) s.AppendFormat(" car@({0:0},{1:0})", car.transform.position.x, car.transform.position.y);
 		return s.Append(']').ToString();
 	}
 

@@ -177,6 +177,7 @@ public class MapGeneratorRandom : MapGenerator {
             if (!generateOnlyMap)
             {
                 SpawnPickupItems();
+                SpawnCars();
                 SpawnItemsAndEnemies();
             }
 

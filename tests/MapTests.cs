@@ -51,6 +51,29 @@ public class MapTests
 	}
 
 	[Fact]
+	public void TheMapsCarStandsOnTheSecondFloorTileAndTheHeroGetsInAndDrivesIt()
+	{
+		Host host = TestSetup.Start("MS", "Adventure");
+		host.Steps(3);
+		MapGeneratorRandom map = MapGeneratorRandom.Instance;
+		var scan = map.transform.Cast<Transform>().Where(t => t.GetComponent<TileMapTopDown>() == null).Select(t => t.position).OrderBy(p => p.x).ThenBy(p => p.y).ToList();
+		PickupCar car = Object.FindObjectOfType<PickupCar>();
+		Assert.Equal(scan[1], car.transform.position);
+
+		// On touching the car the hero gets in (his sprite hides) and drives it along the floor.
+		PlayerControllerTopDown hero = GameManager.Instance.currentPlayerGO.GetComponent<PlayerControllerTopDown>();
+		hero.transform.position = car.transform.position;
+		host.Steps(2);
+		Assert.True(hero.isDrivingVehicle);
+		Assert.False(hero.GetComponent<SpriteRenderer>().enabled);
+		Vector3 way = scan.Select(p => p - car.transform.position).First(d => d.magnitude == 2);
+		Engine.SetKey(way.x > 0 ? KeyCode.D : way.x < 0 ? KeyCode.A : way.y > 0 ? KeyCode.W : KeyCode.S, true);
+		host.Steps(10);
+		Assert.True(Vector3.Dot(car.transform.position - scan[1], way) > 0.5f);
+		Assert.Equal(hero.transform.position, car.transform.position);
+	}
+
+	[Fact]
 	public void BazookaShotTurnsTheWallItHitsIntoFloorWithItsCraterAndLeavesTheBorder()
 	{
 		Host host = TestSetup.Start("MS", "Adventure", "70:Mouse0");
