@@ -11,7 +11,7 @@ public static class ShooterScenes
 		Prefabs.SetCharacters("TP", Hero("TPPlayer01", false), Hero("TPPlayer02", false), Hero("TPPlayer03", false), Hero("TPPlayer04", false));
 		Prefabs.SetCharacters("FP", Hero("FPPlayer01", true), Hero("FPPlayer02", true), Hero("FPPlayer03", true), Hero("FPPlayer04", true));
 
-		// The TP machine gun's bullet (PlayerWeaponThirdPersonShooter: pool "PathLogical", SetVelocity3D).
+		// The TP machine gun's bullet (PlayerWeaponThirdPersonShooter: pool "PathLogical", SetVelocity3D), which the FP gun also fires (SetVelocityFPS).
 		global::Build.Prefab("TPBulletMachineGun", go =>
 		{
 			Rigidbody body = go.AddComponent<Rigidbody>();

@@ -112,6 +112,11 @@ public class PlayerControllerThirdPersonShooter : PlayerController
                     }
                 }
                 
+                if (playerWeaponFPS != null && !PauseMenuManager.Instance.isPaused && playerActions.Shoot.WasPressed && !isDead)
+                {
+                    playerWeaponFPS.Attack();
+                }
+
                 if (!PauseMenuManager.Instance.isPaused && playerActions.ChangeWeapon.WasPressed && !isDead)
                 {
                     playerWeaponThirdPersonShooter.ChangeWeapon();

@@ -70,6 +70,19 @@ public class SystemsTests
 	}
 
 	[Fact]
+	public void FPHeroFiresTheFPGunOneShotAPressAlongHisHeading()
+	{
+		Host host = TestSetup.Start("FP", "Adventure", "10:K;20:Mouse0");
+		host.Steps(30);
+		PlayerWeaponFPS gun = Hero().playerWeaponFPS;
+		Assert.Equal(38, gun.currentAmmo);
+		Bullet[] bullets = UnityEngine.Object.FindObjectsOfType<Bullet>();
+		Assert.Equal(2, bullets.Length);
+		Assert.All(bullets, b => Assert.True(b.transform.position.z > Hero().transform.position.z + 1, "bullet " + b.transform.position));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void SettingsAreKeptPerCartridgeAcrossRunsAndModsOpenAfterThreeHours()
 	{
 		string prefs = NewPrefs();
