@@ -285,6 +285,19 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
+	public void BEBeatYourScoreReturnRestartsOnceTheRoundIsFinished()
+	{
+		Host host = TestSetup.Start("BE", "BeatYourScore", "100:Return");
+		Timer.Instance.totalTimeBeatYourScore = 0;
+		host.Steps(95);
+		PlayerControllerBeatEmUp hero = One<PlayerControllerBeatEmUp>();
+		Assert.True(PlayerManager.Instance.isRoundFinished && hero.isDead);
+		host.Steps(10);
+		Assert.True(hero == null);
+		Assert.False(PlayerManager.Instance.isRoundFinished);
+	}
+
+	[Fact]
 	public void BEGrassShakesUnderTheHeroAndSwitchesOffOffScreen()
 	{
 		Host host = TestSetup.Start("BE", "Adventure", "20-200:D");
@@ -422,10 +435,9 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
-	public void BROHeroDiesOnAnArcAndRestartsOnceTheRoundIsOver()
+	public void BROHeroDiesOnAnArcAndReturnRestarts()
 	{
-		Host host = TestSetup.Start("BRO", "BeatYourScore", "100:Return;300:Return");
-		Timer.Instance.totalTimeBeatYourScore = 4;
+		Host host = TestSetup.Start("BRO", "BeatYourScore", "100:Return");
 		host.Steps(20);
 		PlayerControllerBeatEmUpDD hero = One<PlayerControllerBeatEmUpDD>();
 		hero.DealDamage(4, KilledByManager.KilledBy.BEEnemyHumanOne, true);
@@ -440,11 +452,10 @@ public class BeatEmUpTests
 		host.Steps(10);
 		Assert.True(hero.transform.Find("Sprite").localPosition.y > 0.2f);
 
-		// The BRO hero's death does not end the round: Return restarts only once the time is up.
-		host.Steps(80);
-		Assert.False(PlayerManager.Instance.isAllPlayersDead);
-		Assert.True(hero != null);
-		host.Steps(200);
+		// His death ends the round: Return restarts.
+		host.Steps(60);
+		Assert.True(PlayerManager.Instance.isAllPlayersDead);
+		host.Steps(30);
 		Assert.True(hero == null);
 		Assert.Equal("BROSceneLevelBeatYourScore1_1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Single(Object.FindObjectsOfType<PlayerControllerBeatEmUpDD>());
