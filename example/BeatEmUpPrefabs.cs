@@ -127,6 +127,9 @@ public static class BeatEmUpPrefabs
 			groundCheck.transform.localPosition = new Vector3(0, -1.1f, 0);
 			GameObject punch = HitBox3D(go, "PunchBox", "PlayerPunch", new Vector3(0.8f, 0.3f, 0), new Vector3(1, 0.6f, 1.5f));
 			GameObject kick = HitBox3D(go, "KickBox", "PlayerPunch", new Vector3(0.9f, -0.4f, 0), new Vector3(1.2f, 0.6f, 1.5f));
+			// The weapon whose ammo the hero's pickups raise and the HUD slots show (none held).
+			GameObject weapon = Build.Child(go, "Weapon");
+			PlayerWeaponTopDown gun = Build.Add<PlayerWeaponTopDown>(weapon, w => w.weaponSprite = Build.Add<SpriteRenderer>(weapon));
 			Animator animator = Build.Add<Animator>(go);
 			// Placeholder clips (see the top of the file): the attack clips hold the hit box for their frames and
 			// lock the hero (ZeroSpeed ... ResetSpeed); the dead clip shows the game over canvas.
@@ -140,6 +143,7 @@ public static class BeatEmUpPrefabs
 				p.groundCheck = groundCheck.transform;
 				p.spriteRenderer = sr;
 				p.animator = animator;
+				p.playerWeapon = gun;
 				p.shadowYOffSet = -0.9f;
 				p.jumpForce = 900;
 				p.maxSpeedX = p.speedX = 4;

@@ -64,8 +64,10 @@ public static class BeatEmUpScenes
 		{
 			BeatEmUpPrefabs.UIText(hud, "LabelTime", "TIME");
 			BeatEmUpPrefabs.UIText(hud, "LabelEnemies", "KILLS");
-			BeatEmUpPrefabs.UIText(hud, "HudTimeLeftSecondsText", "");
+			Text timeLeft = BeatEmUpPrefabs.UIText(hud, "HudTimeLeftSecondsText", "");
 			BeatEmUpPrefabs.UIText(hud, "HudEnemiesKilledText", "");
+			// The beat-your-score GUI whose fields are named for BE: its character slots, and the time left.
+			TopDownEnemies.MSHud(true, timeLeft);
 		}
 		// The "GO" sign: its blink clip (art) shows it after a wave until Hide; the placeholder keeps its text on meanwhile.
 		GameObject go = global::Build.UI<Image>(hud, "BEImageTextGo").gameObject;

@@ -565,8 +565,9 @@ public static class TopDownEnemies
 		return canvas;
 	}
 
-	/// <summary>The MS HUD: four character slots (MSCanvasHUDCharacterSlot) and, in adventure, the crosshair images.</summary>
-	public static GameObject MSHud(bool beatYourScore)
+	/// <summary>The MS HUD: four character slots (MSCanvasHUDCharacterSlot) and, in adventure, the crosshair images;
+	/// the time left goes to the given text (BE's), else to one of its own.</summary>
+	public static GameObject MSHud(bool beatYourScore, Text timeLeft = null)
 	{
 		GameObject canvas = Build.Root("CanvasHUDSlots");
 		canvas.AddComponent<RectTransform>();
@@ -603,7 +604,7 @@ public static class TopDownEnemies
 			Picture(crosshairs[i], "CrosshairSprite" + i);
 			crosshairScripts[i] = Build.Add<PlayerCrosshairCanvasImage>(crosshairs[i]);
 		}
-		Text timeLeft = Label(canvas, "SlotsTimeLeftSecondsText");
+		if (timeLeft == null) timeLeft = Label(canvas, "SlotsTimeLeftSecondsText");
 		if (beatYourScore)
 			Build.Add<MSGameModeBeatYourScoreGUI>(canvas, g => { g.characterSlot = slots; g.beCanvasHUDCharacterSlot = slotScripts; g.timeLeftSecondsText = timeLeft; });
 		else

@@ -285,6 +285,16 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
+	public void BEBeatYourScoreHudWritesTheTimeLeftAndTheHerosSlot()
+	{
+		Host host = TestSetup.Start("BE", "BeatYourScore");
+		host.Steps(100);
+		Assert.Equal(Timer.Instance.currentTotalTimeBeatYourScore.ToString(), Find("HudTimeLeftSecondsText").GetComponent<Text>().text);
+		Assert.Equal("10 / 10", Find("Slot0HealthText").GetComponent<Text>().text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void BEGrassShakesUnderTheHeroAndSwitchesOffOffScreen()
 	{
 		Host host = TestSetup.Start("BE", "Adventure", "20-200:D");
