@@ -13,9 +13,6 @@ public static class BeatEmUpPrefabs
 {
 	public static void Register(Options options)
 	{
-		// The dashes' afterimage, pooled (CommonPrefabs' own build is kept when it has one).
-		Shared<SpriteRenderer>("GeneralGhostingSprite", go => { Build.Add<SpriteRenderer>(go); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
-
 		// ---- BE (3D) ----
 		Build.Prefab("BEPlayerShadow", go =>
 		{
@@ -375,12 +372,6 @@ public static class BeatEmUpPrefabs
 			Build.Add<GhostingEffect>(go, g => g.spriteRenderer = sr);
 			Build.Add<PlayerSpecialAttackDashBeatEmUpTopDownShooter>(go, s => { s.playerControllerBeatEmUpTopDownShooter = go.GetComponent<PlayerControllerBeatEmUpTopDownShooter>(); s.shootingRate = 2f; });
 		}, "Player", 8);
-	}
-
-	/// <summary>Builds the prefab unless one with that component is registered already.</summary>
-	static void Shared<T>(string name, System.Action<GameObject> setup) where T : Component
-	{
-		if (Prefabs.Get(name).GetComponentInChildren<T>(true) == null) Build.Prefab(name, setup);
 	}
 
 	// ---------------------------------------------------------------- UI

@@ -1,4 +1,5 @@
-// The prefabs that several cartridges load by name: effects of the pool "PathLogical", explosions, pickups, the speech bubble canvas.
+// The prefabs that several cartridges load by name: the player bullets of the pool "PathLogical", pickups, the speech bubble canvas
+// (the explosions and the level-up sign are TopDownEnemies').
 // Effects whose components the code never reads (GeneralExplosionPointLight, GeneralExplosionParticleSystem,
 // MSExplosionHole, USShootImpact, MSBloodGreen, ...) are left to Resources.Load's blank placeholder, which is all their art is here.
 using UnityEngine;
@@ -38,24 +39,7 @@ public static class CommonPrefabs
 			Pickup<PickupItemm>(c + "PickupItem");
 		}
 		Pickup<PickupNextLevel>("USPickupNextLevel");
-		// The explosion of rockets and grenades: what it touches while it lasts is hit ("Explosion").
-		Build.Prefab("MSExplosion", go =>
-		{
-			go.AddComponent<Rigidbody2D>().isKinematic = true;
-			go.AddComponent<CircleCollider2D>().isTrigger = true;
-			go.GetComponent<CircleCollider2D>().radius = 1.5f;
-			Build.Add<Inactivate>(go);
-		}, "Explosion");
 		Build.Prefab("EffectSpawnTwo", go => Build.Add<DestroyGO>(go));
-		Build.Prefab("USExplosionKiller", go =>
-		{
-			CircleCollider2D circle = go.AddComponent<CircleCollider2D>();
-			circle.isTrigger = true;
-			circle.radius = 2;
-			circle.enabled = false;
-			Build.Add<Explosion>(go, e => e.circleCollider2D = circle);
-		}, "Explosion");
-		Build.Prefab("MSLevelUp", go => Build.Add<FollowGO>(go));
 		Build.Prefab("GeneralPlayerCrosshair", go => { go.AddComponent<SpriteRenderer>(); Build.Add<PlayerCrosshair>(go); });
 		Build.Prefab("CanvasSpeechBubble", go =>
 		{
@@ -78,7 +62,9 @@ public static class CommonPrefabs
 			go.AddComponent<CircleCollider2D>().isTrigger = true;
 			go.GetComponent<CircleCollider2D>().radius = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 2 : 0.1f;
 			Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			// The pool takes a shot back after its time; the grenade's shell bursts on its own, and its explosion lasts Inactivate's half second.
 			if (type == PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher) Build.Add<BulletGranadeLauncher>(go);
+			else Build.Add<Inactivate>(go, i => i.lifeTime = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 0.5f : 2f);
 		}, "Bullet");
 	}
 

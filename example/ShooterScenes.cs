@@ -11,13 +11,14 @@ public static class ShooterScenes
 		Prefabs.SetCharacters("TP", Hero("TPPlayer01", false), Hero("TPPlayer02", false), Hero("TPPlayer03", false), Hero("TPPlayer04", false));
 		Prefabs.SetCharacters("FP", Hero("FPPlayer01", true), Hero("FPPlayer02", true), Hero("FPPlayer03", true), Hero("FPPlayer04", true));
 
-		// The TP machine gun's bullet (PlayerWeaponThirdPersonShooter: pool "PathLogical", SetVelocity3D).
+		// The TP machine gun's bullet (PlayerWeaponThirdPersonShooter: pool "PathLogical", SetVelocity3D); the pool takes it back after 2 s.
 		global::Build.Prefab("TPBulletMachineGun", go =>
 		{
 			Rigidbody body = go.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			go.AddComponent<SphereCollider>().isTrigger = true;
 			global::Build.Add<Bullet>(go, b => { b.rigidBody = body; b.speedBulletVelocity = 1000f; });
+			global::Build.Add<Inactivate>(go, i => i.lifeTime = 2f);
 		}, "Bullet", 12);
 		Systems.RegisterPrefabs();
 	}

@@ -434,9 +434,6 @@ public static class TopDownEnemies
 		});
 	}
 
-	/// <summary>Whether a prefab of that name with that component was registered already (by the scenes' family).</summary>
-	static bool Registered<T>(string name) where T : Component { return Prefabs.Get(name).GetComponentInChildren<T>() != null; }
-
 	static void Canvases()
 	{
 		// The MS and GB game-over screen, with the killer's icon (KilledByManager).
@@ -451,7 +448,6 @@ public static class TopDownEnemies
 		// The US result screens: the beat-your-score labels that the player's code empties by name.
 		foreach (string name in new[] { "USCanvasGameOverPC", "USCanvasRoundFinishedPC" })
 		{
-			if (Registered<Text>(name)) continue;
 			string title = name == "USCanvasGameOverPC" ? "GAME OVER" : "ROUND FINISHED";
 			CanvasPrefab(name, go =>
 			{
@@ -621,12 +617,11 @@ public static class TopDownEnemies
 
 	// ---- effects ----
 
-	/// <summary>The pooled effects that the enemies spawn, where the common prefabs do not hold them already.</summary>
+	/// <summary>The pooled effects that the enemies, the players and the weapons spawn.</summary>
 	static void Effects()
 	{
 		foreach (string name in new[] { "MSExplosion", "USExplosionKiller" })
 		{
-			if (Registered<Explosion>(name)) continue;
 			// Its circle hurts the enemies it touches from 0.2 s to 0.34 s after it appears (the killer's also the player);
 			// the pool takes it back after 1 s.
 			bool killer = name == "USExplosionKiller";
@@ -643,22 +638,22 @@ public static class TopDownEnemies
 				Build.Add<Inactivate>(go, i => i.lifeTime = 1f);
 			}, "Explosion", 12);
 		}
-		if (!Registered<FollowGO>("MSLevelUp"))
-			Build.Prefab("MSLevelUp", go => { Sprite(go, "MSLevelUp"); Build.Add<FollowGO>(go, f => f.amountY = 1.5f); Build.Add<DestroyGO>(go, d => d.lifeTime = 2f); });
-		if (!Registered<SpriteRenderer>("GeneralGhostingSprite"))
-			Build.Prefab("GeneralGhostingSprite", go => { go.AddComponent<SpriteRenderer>(); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
+		Build.Prefab("MSLevelUp", go => { Sprite(go, "MSLevelUp"); Build.Add<FollowGO>(go, f => f.amountY = 1.5f); Build.Add<DestroyGO>(go, d => d.lifeTime = 2f); });
+		// A cloud drifting east, destroyed after its time (SpawnerClouds, SpawnerCloudsBE).
+		Build.Prefab("GeneralCloud", go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			Build.Add<Cloud>(go);
+			Build.Add<Destroy>(go, d => d.lifeTime = 40f);
+		});
+		Build.Prefab("GeneralGhostingSprite", go => { go.AddComponent<SpriteRenderer>(); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
 	}
 
 	/// <summary>The clouds that drift over the outdoor (GB and US) levels.</summary>
 	static void Effects(string scene)
 	{
 		if (scene.StartsWith("MS")) return;
-		GameObject cloud = Build.Prefab("GeneralCloud", go =>
-		{
-			go.AddComponent<SpriteRenderer>();
-			Build.Add<Cloud>(go);
-			Build.Add<Destroy>(go, d => d.lifeTime = 40f);
-		});
+		GameObject cloud = Prefabs.Get("GeneralCloud");
 		GameObject spawner = Build.Root("SpawnerClouds");
 		Transform[] positions = new Transform[3];
 		for (int i = 0; i < 3; i++)

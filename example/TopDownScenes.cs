@@ -18,20 +18,6 @@ public static class TopDownScenes
 			for (int i = 0; i < characters.Length; i++) characters[i] = Character(c + "PlayerTopDown" + i);
 			Prefabs.SetCharacters(c, characters);
 		}
-		global::Build.Prefab("MSEnemyWorm", go =>
-		{
-			go.AddComponent<SpriteRenderer>();
-			go.AddComponent<Animator>();
-			Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
-			rb.gravityScale = 0;
-			rb.drag = 5;
-			go.AddComponent<BoxCollider2D>().isTrigger = true;
-			go.AddComponent<PhotonView>();
-			global::Build.Add<EnemyHealth>(go);
-			GameObject body = global::Build.Child(go, "EnemyCollider", "Untagged", 9), miniMap = global::Build.Child(go, "MiniMap");
-			global::Build.Add<EnemyWorm>(go, e => { e.enemyCollider = body; e.miniMap = miniMap; });
-			global::Build.Add<EnemyMovement>(go);
-		}, "EnemyLive", 9);
 		global::Build.Prefab("TileGround", go => go.AddComponent<SpriteRenderer>(), "TileGround");
 		global::Build.Prefab("TileBottom", go =>
 		{
@@ -39,8 +25,6 @@ public static class TopDownScenes
 			go.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
 			global::Build.Add<TileMapTopDown>(go, t => t.canBeDestroyed = true);
 		});
-		foreach (string name in new[] { "USCanvasRoundFinishedPC", "USCanvasGameOverPC", "MSCanvasGameOverPC" })
-			global::Build.Prefab(name, go => ResultCanvas(go, name == "MSCanvasGameOverPC"));
 		global::Build.Prefab("PieceWell", go =>
 		{
 			go.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -76,25 +60,6 @@ public static class TopDownScenes
 			PlayerWeaponTopDown gun = global::Build.Add<PlayerWeaponTopDown>(weapon, w => { w.weaponHead = head.transform; w.weaponSprite = weaponSprite; });
 			global::Build.Add<PlayerControllerTopDown>(go, p => { p.playerWeapon = gun; p.spriteRenderer = sprite; p.animator = animator; });
 		}, "Player", 8);
-	}
-
-	/// <summary>The game-over and round-finished screens: the texts that the player controller fills or clears by name.</summary>
-	static void ResultCanvas(GameObject go, bool gameOverSummary)
-	{
-		go.AddComponent<Canvas>();
-		Texts(go, "LabelPersonalBest", "PersonalBestText", "LabelTime", "LabelEnemies", "HudTimeLeftSecondsText", "HudTimeLeftMilisecondsText", "HudEnemiesKilledText", "HudEnemiesLiveText");
-		// The character-unlocked banner (PlayerLockedManager.ShowImageCharacterUnlockedRoundFinished / GameOver).
-		if (go.name.StartsWith("US")) global::Build.Child(go, go.name == "USCanvasRoundFinishedPC" ? "CharacterUnlockedInGameRoundFinished" : "CharacterUnlockedInGameGameOverPC").AddComponent<Image>();
-		if (!gameOverSummary) return;
-		Text[] t = Texts(go, "TextPlayerDeaths", "TextCurrentLevelName", "TextPlayedTime");
-		global::Build.Add<MSCanvasGameOverPC>(go, c => { c.textPlayerDeaths = t[0]; c.textCurrentLevelName = t[1]; c.textPlayedTime = t[2]; });
-	}
-
-	static Text[] Texts(GameObject parent, params string[] names)
-	{
-		Text[] texts = new Text[names.Length];
-		for (int i = 0; i < names.Length; i++) texts[i] = global::Build.Child(parent, names[i]).AddComponent<Text>();
-		return texts;
 	}
 
 	/// <summary>Builds the scene's objects when the scene is one of this family's; false otherwise.</summary>

@@ -51,6 +51,9 @@ public class SystemsTests
 		Assert.Equal(0, gun.currentWeaponIndex);
 		Assert.Equal(PlayerWeaponMain.WeaponType.TPPickupWeaponMachineGun, gun.weaponType);
 		Assert.True(gun.isAutomatic);
+		// The pool takes the shots back after their time.
+		host.Steps(100);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -291,6 +294,8 @@ public class SystemsTests
 		Assert.Equal(13, PlayerStatistics.Instance.GetNumberDeaths());
 		Assert.Equal(0, PlayerLockedManager.Instance.StatusCharacterLocked02);
 		Assert.Same(PlayerLockedManager.Instance.imageCharacterUnlockedInGame02, GameObject.Find("CharacterUnlockedInGameGameOverPC").GetComponent<Image>().sprite);
+		Assert.Equal("GAME OVER", GameObject.Find("LabelTitle").GetComponent<Text>().text);
+		Assert.Equal("PersonalBest", GameObject.Find("LabelPersonalBest").GetComponent<Text>().text);
 		Assert.Empty(Engine.Errors);
 	}
 }

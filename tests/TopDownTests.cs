@@ -110,6 +110,9 @@ public class TopDownTests
 		int shots = 0;
 		while (shots < maxShots && target != null && !target.CompareTag("EnemyDead"))
 		{
+			// A shot goes back to the pool after 2 s (20 units): the hero follows a target knocked farther off.
+			Vector2 to = target.transform.position - hero.transform.position;
+			if (to.magnitude > 6) hero.transform.position += (Vector3)(to - to.normalized * 3);
 			Vector3 head = hero.playerWeapon.weaponHead.position;
 			hero.playerWeapon.Attack(Angle.GetAngle(head, target.transform.position));
 			shots++;
@@ -741,7 +744,7 @@ public class TopDownTests
 	}
 
 	[Fact]
-	public void AGrenadeThatMeetsNothingBurstsAfterThreeSeconds()
+	public void AGrenadeThatMeetsNothingBurstsAfterThreeSecondsThenShotsAndExplosionsGoBackToThePool()
 	{
 		PlayerControllerTopDown hero = Arena.Start("MS");
 		ModManager.Instance.IsImmortal = 1;
@@ -755,5 +758,14 @@ public class TopDownTests
 		Assert.False(shell.activeSelf);
 		Assert.Equal(1, Count("MSBulletGranadeLauncherExplosion"));
 		Assert.Equal(1, Count("MSExplosion"));
+		GameObject killer = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(Prefabs.Get("USExplosionKiller").transform, hero.transform.position + new Vector3(0, -6, 0), Quaternion.identity).gameObject;
+		hero.playerWeapon.PickupWeapon(PlayerWeaponMain.WeaponType.MSPickupWeaponRevolver, 5, 0, 0);
+		hero.playerWeapon.Attack(90);
+		Arena.Steps(60);
+		Assert.Equal(0, Count("MSBulletGranadeLauncherExplosion") + Count("MSExplosion"));
+		Assert.False(killer.activeSelf);
+		Assert.Equal(1, Count("MSBulletRevolver"));
+		Arena.Steps(45);
+		Assert.Equal(0, Count("MSBulletRevolver"));
 	}
 }

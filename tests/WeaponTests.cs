@@ -46,7 +46,9 @@ public class WeaponTests
 		Assert.InRange(gun.CurrentAmmo, 9, 11);
 		host.Steps(70);
 		Assert.Equal(0, gun.CurrentAmmo);
-		Assert.Equal(21, Bullets().Length);
+		// The shots of the last two seconds fly on: the pool has taken back the earlier ones and the revolver's.
+		Assert.Equal(15, Bullets().Length);
+		Assert.False(shot.gameObject.activeSelf);
 		host.Steps(10);
 		Assert.Equal(PlayerWeaponTopDown.WeaponType.Revolver, gun.weaponType);
 		Assert.Equal(19, gun.CurrentAmmo);
