@@ -41,9 +41,11 @@ public static class CommonPrefabs
 		Pickup<PickupNextLevel>("USPickupNextLevel");
 		Build.Prefab("EffectSpawnTwo", go => Build.Add<DestroyGO>(go));
 		Build.Prefab("GeneralPlayerCrosshair", go => { go.AddComponent<SpriteRenderer>(); Build.Add<PlayerCrosshair>(go); });
+		// A world-space canvas at Unity's usual scale for one (0.01): the text's rise of 7 canvas units a frame is 0.07 world units.
 		Build.Prefab("CanvasSpeechBubble", go =>
 		{
-			go.AddComponent<Canvas>();
+			go.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+			go.transform.localScale = new Vector3(0.01f, 0.01f, 1);
 			Build.Add<CanvasSpeechBubble>(go);
 			GameObject text = Build.Child(go, "TextSpeechBubble");
 			text.AddComponent<Text>();

@@ -172,8 +172,9 @@ public class SharedTests
 		Assert.Equal("+2 HP", text.text);
 		Assert.Equal(8, text.fontSize);
 		float y = text.transform.position.y;
-		host.Steps(5);
-		Assert.True(text.transform.position.y > y);
+		host.Steps(20);
+		// 16 frames of 7 units on the world-space canvas (scale 0.01): about a unit over where it was shown.
+		Assert.Equal(y + 1.12f, text.transform.position.y, 2);
 		Assert.Equal(1f, text.transform.position.x, 3);
 		host.Steps(100);
 		Assert.Empty(Bubbles());
