@@ -23,6 +23,12 @@ public static class CommonPrefabs
 		{ "USBulletMagicWandOne", "USPickupWeaponMagicWandOne" }, { "USBulletMagicWandRose", "USPickupWeaponMagicWandRose" },
 	};
 
+	static readonly PlayerWeaponMain.WeaponType[] Reflecting =
+	{
+		PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher, PlayerWeaponMain.WeaponType.MSPickupWeaponBouncingBall,
+		PlayerWeaponMain.WeaponType.HSPickupWeaponRiffleReflect, PlayerWeaponMain.WeaponType.HSPickupWeaponRevolverReflect,
+	};
+
 	public static void Register(Options options)
 	{
 		for (int i = 0; i < Bullets.GetLength(0); i++)
@@ -63,7 +69,15 @@ public static class CommonPrefabs
 			body.gravityScale = 0;
 			go.AddComponent<CircleCollider2D>().isTrigger = true;
 			go.GetComponent<CircleCollider2D>().radius = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 2 : 0.1f;
-			Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			Bullet bullet = Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			// The shots that the walls leave alive (TileMapTopDown) bounce off them: a solid circle on layer 15, which meets only
+			// the walls (layer 0, tag "Wall"), turns them (BulletReflection).
+			if (System.Array.IndexOf(Reflecting, type) >= 0)
+			{
+				CircleCollider2D solid = Build.Child(go, "WallCollider", "Untagged", 15).AddComponent<CircleCollider2D>();
+				solid.radius = 0.1f;
+				Build.Add<BulletReflection>(go, r => { r.bullet = bullet; r.rigidbod = body; r.bullettransform = go.transform; r.circleCollider2D = solid; });
+			}
 			// The pool takes a shot back after its time; the grenade's shell bursts on its own, and its explosion lasts Inactivate's half second.
 			if (type == PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher) Build.Add<BulletGranadeLauncher>(go);
 			else Build.Add<Inactivate>(go, i => i.lifeTime = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 0.5f : 2f);

@@ -24,7 +24,7 @@ public static class TopDownScenes
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
 			global::Build.Add<TileMapTopDown>(go, t => t.canBeDestroyed = true);
-		});
+		}, "Wall");
 		global::Build.Prefab("PieceWell", go =>
 		{
 			go.AddComponent<BoxCollider2D>().isTrigger = true;

@@ -81,6 +81,22 @@ public class MapTests
 	}
 
 	[Fact]
+	public void GrenadeBouncesOffTheWallBesideThePlayerInsteadOfLeavingTheMap()
+	{
+		Host host = TestSetup.Start("MS", "Adventure");
+		host.Steps(3);
+		PlayerController player = GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
+		player.playerWeapon.PickupWeapon(PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher, 5, 0, 0);
+		host.Steps(40);
+		Vector3 wall = player.transform.position + new Vector3(-2, 0, 0);
+		Assert.True(Object.FindObjectsOfType<TileMapTopDown>().Single(t => t.transform.position == wall).CompareTag("Wall"));
+		player.playerWeapon.Attack(180);
+		Bullet grenade = Object.FindObjectsOfType<BulletGranadeLauncher>().Single().GetComponent<Bullet>();
+		host.Steps(30);
+		Assert.True(grenade.transform.position.x > wall.x + 1, "grenade at " + grenade.transform.position);
+	}
+
+	[Fact]
 	public void DungeonPathPlacesEachWingsRoomsLinkedExitToExitInsideItsExtents()
 	{
 		Host host = TestSetup.Start("MS", "Adventure");
