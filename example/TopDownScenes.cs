@@ -29,6 +29,9 @@ public static class TopDownScenes
 		{
 			go.AddComponent<BoxCollider2D>().isTrigger = true;
 			go.GetComponent<BoxCollider2D>().size = new Vector2(12, 1);
+			// Its floor, on the "Ground" layer that the XT ground check casts against, from the left end to x = 3: the way down is the gap on the right.
+			GameObject floor = global::Build.Child(go, "Floor", "Untagged", LayerMask.NameToLayer("Ground"));
+			global::Build.Add<BoxCollider2D>(floor, b => { b.offset = new Vector2(-1.5f, -0.25f); b.size = new Vector2(9, 0.5f); });
 			GameObject left = global::Build.Child(go, "SpawnPoint0"), right = global::Build.Child(go, "SpawnPoint1");
 			left.transform.localPosition = new Vector3(-3, -3, 0);
 			right.transform.localPosition = new Vector3(3, -3, 0);

@@ -103,7 +103,8 @@ public class ModeTests
 	{
 		foreach (string mode in new[] { "UpWell", "PlatformLeap" })
 		{
-			Host host = TestSetup.Start("MS", mode, "5-250:S");
+			// Down, and right to the gap in the pieces' floor.
+			Host host = TestSetup.Start("MS", mode, "5-80:D;5-250:S");
 			host.Steps(3);
 			Assert.Equal((int)System.Enum.Parse(typeof(GameMode), mode), Room("C1"));
 			Assert.Equal("LevelMode" + mode + "1_1", SceneManager.GetActiveScene().name);

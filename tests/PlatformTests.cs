@@ -9,6 +9,17 @@ public class PlatformTests
 	static EnemyDevil Devil() { return Object.FindObjectOfType<EnemyDevil>(); }
 
 	[Fact]
+	public void UpWellHeroStandsOnThePieceThenDropsThroughItsGap()
+	{
+		Host host = TestSetup.Start("XT", "UpWell", "100-160:D");
+		host.Steps(90);
+		Assert.True(Hero().isGrounded);
+		Assert.Equal(-3f, Hero().transform.position.y, 1);
+		host.Steps(100);
+		Assert.True(Hero().transform.position.y < -10, "hero at " + Hero().transform.position);
+	}
+
+	[Fact]
 	public void HeroJumpsOnlyFromTheGroundLayerAndOnlyOnce()
 	{
 		// A second press in the air (frame 35) does not push again.
