@@ -53,6 +53,12 @@ public static class BeatEmUpPrefabs
 				GameObject head = Build.Child(go, "WeaponHead");
 				head.transform.localPosition = new Vector3(0.6f, 0.2f, 0);
 				Build.Add<PlayerSpecialAttackLaserBeatEmUp>(go, s => { s.playerControllerBeatEmUp = go.GetComponent<PlayerControllerBeatEmUp>(); s.shootingRate = 3f; s.bulletGO = laser; s.weaponHead = head.transform; });
+				// The laser's sight: its weapon shows it for a moment when the hero comes in.
+				GameObject sight = Build.Child(head, "PlayerWeaponLineRenderer");
+				sight.AddComponent<LineRenderer>();
+				GameObject start = Build.Child(sight, "StartPos");
+				Build.Add<PlayerWeaponLineRenderer>(sight, l => l.startPos = start);
+				go.GetComponent<PlayerController>().playerWeaponBeatEmUp = Build.Add<PlayerWeaponBeatEmUp>(head, w => w.playerWeaponLineRenderer = sight);
 			}));
 
 		BEEnemy<BEEnemyHumanOne, BEEnemyHumanSprite>("BEEnemyHumanOne", KilledByManager.KilledBy.BEEnemyHumanOne, 3, 1, 2.5f, null);
@@ -269,7 +275,7 @@ public static class BeatEmUpPrefabs
 			Rigidbody2D rb = Build.Add<Rigidbody2D>(go, r => r.gravityScale = 0);
 			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider", 10);
 			BoxCollider2D feetBox = Build.Add<BoxCollider2D>(feet, b => { b.offset = new Vector2(0, -0.4f); b.size = new Vector2(0.8f, 0.2f); });
-			GameObject body = Build.Child(go, "Body");
+			GameObject body = Build.Child(go, "Body", "EnemyBody");
 			BoxCollider2D bodyBox = Build.Add<BoxCollider2D>(body, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 1f); });
 			EnemyHealth health = Build.Add<EnemyHealth>(go, h => h.maxHP = h.currentHP = hp);
 			GameObject sprite = Build.Child(go, "Sprite");

@@ -82,6 +82,13 @@ public static class BeatEmUpScenes
 		Grass("Grass0", new Vector3(3, FloorTop + 0.5f, -9));
 		Grass("Grass1", new Vector3(-3, FloorTop + 0.5f, -11));
 
+		// Clouds from behind the start of the street, scattered in depth around its three lanes.
+		GameObject clouds = global::Build.Root("SpawnerCloudsBE");
+		Transform[] lanes = new Transform[3];
+		for (int i = 0; i < 3; i++) lanes[i] = SpawnPos(clouds, "CloudPosition" + i, -12);
+		for (int i = 0; i < 3; i++) lanes[i].localPosition += new Vector3(0, 0, 2 - 2 * i);
+		global::Build.Add<SpawnerCloudsBE>(clouds, s => { s.positions = lanes; s.cloudsGO = Prefabs.Get("GeneralCloud"); });
+
 		if (beatYourScore)
 		{
 			GameObject spawner = global::Build.Root("BESpawnerEnemyBeatScore");
@@ -180,6 +187,14 @@ public static class BeatEmUpScenes
 		water.transform.position = new Vector3(6, -3, 0);
 		global::Build.Add<BoxCollider2D>(water, b => { b.isTrigger = true; b.size = new Vector2(4, 4); });
 		global::Build.Add<Water>(water);
+		// Grass on the street that shakes under a hero's or an enemy's body.
+		GameObject grass = global::Build.Root("Grass");
+		grass.transform.position = new Vector3(3, 0, 0);
+		global::Build.Add<BoxCollider2D>(grass, b => { b.isTrigger = true; b.size = new Vector2(1, 1); });
+		global::Build.Add<SpriteRenderer>(grass, s => s.sprite = Art.Sprite("BROGrass"));
+		Animator grassAnimator = global::Build.Add<Animator>(grass);
+		grassAnimator.AddPlaceholderClip(new AnimatorPlaceholderClip("Shake", 0.5f, "Shake"));
+		global::Build.Add<Grass>(grass, g => g.animator = grassAnimator);
 
 		global::Build.Add<LevelManager>(global::Build.Root("LevelManager"), l => { l.gameObject.AddComponent<PhotonView>(); l.currentLevelName = scene; });
 

@@ -55,6 +55,8 @@ public static class TopDownEnemies
 				Sprite(go, name);
 				go.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
 				if (barrel) Build.Add<EnemyHealth>(go, h => h.maxHP = 3);
+				// Standing still, it takes its depth from its feet once (the walkers' sorter does it every frame).
+				Build.Add<SorterOrderIsometricStatic>(go);
 				Build.Add<Obstacle>(go, o => { o.canBeDestroyed = barrel; o.obstacleType = barrel ? Obstacle.ObstacleType.MSObstacleMetalSound : Obstacle.ObstacleType.MSObstacleRicochetSound; });
 			}, "Untagged", 9);
 		}
@@ -110,6 +112,9 @@ public static class TopDownEnemies
 			Build.Add<EnemyHealth>(go, h => h.maxHP = 2);
 			Build.Add<EnemyBullet>(go, b => { b.canBeDestroyed = true; b.withExplosion = true; b.withFlashSprite = true; });
 			Build.Add<BulletRocket>(go, r => r.MissileSpeed = 6f);
+			// Its smoke trail, drawn with the players.
+			go.AddComponent<TrailRenderer>();
+			Build.Add<RendererSortLayer>(go, r => r.sortingLayerName = "Player");
 		});
 	}
 
@@ -148,6 +153,8 @@ public static class TopDownEnemies
 		GameObject shadow = Build.Child(go, "Shadow");
 		shadow.transform.localPosition = new Vector3(0, -0.4f, 0);
 		Sprite(shadow, "EnemyShadow");
+		// On the ground: its order follows its height.
+		Build.Add<SorterOrderGroundBehind>(shadow);
 		return shadow;
 	}
 

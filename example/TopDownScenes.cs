@@ -208,6 +208,12 @@ public static class TopDownScenes
 		camera.orthographic = true;
 		camera.orthographicSize = 8;
 		global::Build.Add<CameraFollowTopDown>(cameraGO, f => f.gameCamera = camera);
+		// The lights' camera: it renders the light layers (the top-down layers 9-13, moved up five) into "_mmLightTex", at an
+		// eighth of the screen, onto its light plane.
+		GameObject lights = global::Build.Child(cameraGO, "LightCamera");
+		Camera lightCamera = lights.AddComponent<Camera>();
+		GameObject plane = global::Build.Child(lights, "LightPlane");
+		global::Build.Add<LightCapture>(lights, l => { l.LightCamera = lightCamera; l.MainCamera = camera; l.LightPlane = plane; l.AmbientLightColor = Color.white; l.AmbientLightStrength = 0.2f; });
 		if (!hud) return;
 		GameObject canvas = global::Build.Root("CanvasHUD");
 		canvas.AddComponent<Canvas>();

@@ -200,6 +200,8 @@ public class BeatEmUpTests
 	{
 		Host host = TestSetup.Start("BE", "Adventure");
 		host.Steps(20);
+		// The ball's rolls start here, whatever the level's own objects have drawn.
+		Random.InitState(1);
 		PlayerControllerBeatEmUp hero = One<PlayerControllerBeatEmUp>();
 		BEEnemyGreenBall ball = Spawn<BEEnemyGreenBall>("BEEnemyGreenBall", hero.transform.position + new Vector3(4, 0, 0));
 		int i = 0;

@@ -58,6 +58,38 @@ public class SystemsTests
 	}
 
 	[Fact]
+	public void EachLevelsEffectsRunInIt()
+	{
+		// BE: the laser hero's sight shows for a moment; clouds drift in at the start of the street.
+		Host host = TestSetup.Start("BE", "Adventure", null, "--character", "1");
+		host.Steps(2);
+		Assert.Equal(2, UnityEngine.Object.FindObjectOfType<PlayerWeaponLineRenderer>().GetComponent<LineRenderer>().positionCount);
+		host.Steps(10);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<PlayerWeaponLineRenderer>());
+		host.Steps(350);
+		Assert.Equal(-4f, UnityEngine.Object.FindObjectOfType<Cloud>().transform.position.y);
+		// BRO: the grass shakes under the hero.
+		TestSetup.Start("BRO", "BeatYourScore", "20-60:D").Steps(60);
+		Assert.True(GameObject.Find("Grass").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Shake"));
+		// Top-down: the light camera renders the light layers; the obstacles take their depth, the shadows their order; the rocket's trail its layer.
+		TestSetup.Start("MS", "Adventure").Steps(3);
+		LightCapture lights = UnityEngine.Object.FindObjectOfType<LightCapture>();
+		Assert.NotNull(lights.LightCamera.targetTexture);
+		Assert.Equal(18, lights.LightPlane.layer);
+		PlayerControllerTopDown hero = Arena.Start("MS");
+		Vector3 at = hero.transform.position;
+		GameObject rock = Arena.Spawn("MSObstacleRock", at.x + 3, at.y);
+		GameObject ghost = Arena.Spawn("MSEnemyGhostHuman", at.x - 3, at.y + 0.4f);
+		GameObject rocket = Arena.Spawn("MSEnemyBoss01BulletRocket", at.x, at.y + 4);
+		Arena.Steps(2);
+		Assert.Equal(at.y - 0.5f, rock.transform.position.z, 3);
+		Transform shadow = ghost.transform.Find("Shadow");
+		Assert.Equal(Mathf.CeilToInt(shadow.position.y), shadow.GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.Equal("Player", rocket.GetComponent<TrailRenderer>().sortingLayerName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void FPPlayerIsSpawnedWithTheFPGunAndPicksUpWeapons()
 	{
 		TestSetup.Start("FP", "Adventure").Steps(3);
