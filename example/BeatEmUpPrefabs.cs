@@ -13,9 +13,6 @@ public static class BeatEmUpPrefabs
 {
 	public static void Register(Options options)
 	{
-		// The dashes' afterimage, pooled (CommonPrefabs' own build is kept when it has one).
-		Shared<SpriteRenderer>("GeneralGhostingSprite", go => { Build.Add<SpriteRenderer>(go); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
-
 		// ---- BE (3D) ----
 		Build.Prefab("BEPlayerShadow", go =>
 		{
@@ -56,6 +53,12 @@ public static class BeatEmUpPrefabs
 				GameObject head = Build.Child(go, "WeaponHead");
 				head.transform.localPosition = new Vector3(0.6f, 0.2f, 0);
 				Build.Add<PlayerSpecialAttackLaserBeatEmUp>(go, s => { s.playerControllerBeatEmUp = go.GetComponent<PlayerControllerBeatEmUp>(); s.shootingRate = 3f; s.bulletGO = laser; s.weaponHead = head.transform; });
+				// The laser's sight: its weapon shows it for a moment when the hero comes in.
+				GameObject sight = Build.Child(head, "PlayerWeaponLineRenderer");
+				sight.AddComponent<LineRenderer>();
+				GameObject start = Build.Child(sight, "StartPos");
+				Build.Add<PlayerWeaponLineRenderer>(sight, l => l.startPos = start);
+				go.GetComponent<PlayerController>().playerWeaponBeatEmUp = Build.Add<PlayerWeaponBeatEmUp>(head, w => w.playerWeaponLineRenderer = sight);
 			}));
 
 		BEEnemy<BEEnemyHumanOne, BEEnemyHumanSprite>("BEEnemyHumanOne", KilledByManager.KilledBy.BEEnemyHumanOne, 3, 1, 2.5f, null);
@@ -127,6 +130,9 @@ public static class BeatEmUpPrefabs
 			groundCheck.transform.localPosition = new Vector3(0, -1.1f, 0);
 			GameObject punch = HitBox3D(go, "PunchBox", "PlayerPunch", new Vector3(0.8f, 0.3f, 0), new Vector3(1, 0.6f, 1.5f));
 			GameObject kick = HitBox3D(go, "KickBox", "PlayerPunch", new Vector3(0.9f, -0.4f, 0), new Vector3(1.2f, 0.6f, 1.5f));
+			// The weapon whose ammo the hero's pickups raise and the HUD slots show (none held).
+			GameObject weapon = Build.Child(go, "Weapon");
+			PlayerWeaponTopDown gun = Build.Add<PlayerWeaponTopDown>(weapon, w => w.weaponSprite = Build.Add<SpriteRenderer>(weapon));
 			Animator animator = Build.Add<Animator>(go);
 			// Placeholder clips (see the top of the file): the attack clips hold the hit box for their frames and
 			// lock the hero (ZeroSpeed ... ResetSpeed); the dead clip shows the game over canvas.
@@ -140,6 +146,7 @@ public static class BeatEmUpPrefabs
 				p.groundCheck = groundCheck.transform;
 				p.spriteRenderer = sr;
 				p.animator = animator;
+				p.playerWeapon = gun;
 				p.shadowYOffSet = -0.9f;
 				p.jumpForce = 900;
 				p.maxSpeedX = p.speedX = 4;
@@ -268,7 +275,7 @@ public static class BeatEmUpPrefabs
 			Rigidbody2D rb = Build.Add<Rigidbody2D>(go, r => r.gravityScale = 0);
 			GameObject feet = Build.Child(go, "GroundCollider", "GroundCollider", 10);
 			BoxCollider2D feetBox = Build.Add<BoxCollider2D>(feet, b => { b.offset = new Vector2(0, -0.4f); b.size = new Vector2(0.8f, 0.2f); });
-			GameObject body = Build.Child(go, "Body");
+			GameObject body = Build.Child(go, "Body", "EnemyBody");
 			BoxCollider2D bodyBox = Build.Add<BoxCollider2D>(body, b => { b.isTrigger = true; b.size = new Vector2(0.8f, 1f); });
 			EnemyHealth health = Build.Add<EnemyHealth>(go, h => h.maxHP = h.currentHP = hp);
 			GameObject sprite = Build.Child(go, "Sprite");
@@ -371,12 +378,6 @@ public static class BeatEmUpPrefabs
 			Build.Add<GhostingEffect>(go, g => g.spriteRenderer = sr);
 			Build.Add<PlayerSpecialAttackDashBeatEmUpTopDownShooter>(go, s => { s.playerControllerBeatEmUpTopDownShooter = go.GetComponent<PlayerControllerBeatEmUpTopDownShooter>(); s.shootingRate = 2f; });
 		}, "Player", 8);
-	}
-
-	/// <summary>Builds the prefab unless one with that component is registered already.</summary>
-	static void Shared<T>(string name, System.Action<GameObject> setup) where T : Component
-	{
-		if (Prefabs.Get(name).GetComponentInChildren<T>(true) == null) Build.Prefab(name, setup);
 	}
 
 	// ---------------------------------------------------------------- UI

@@ -64,8 +64,10 @@ public static class BeatEmUpScenes
 		{
 			BeatEmUpPrefabs.UIText(hud, "LabelTime", "TIME");
 			BeatEmUpPrefabs.UIText(hud, "LabelEnemies", "KILLS");
-			BeatEmUpPrefabs.UIText(hud, "HudTimeLeftSecondsText", "");
+			Text timeLeft = BeatEmUpPrefabs.UIText(hud, "HudTimeLeftSecondsText", "");
 			BeatEmUpPrefabs.UIText(hud, "HudEnemiesKilledText", "");
+			// The beat-your-score GUI whose fields are named for BE: its character slots, and the time left.
+			TopDownEnemies.MSHud(true, timeLeft);
 		}
 		// The "GO" sign: its blink clip (art) shows it after a wave until Hide; the placeholder keeps its text on meanwhile.
 		GameObject go = global::Build.UI<Image>(hud, "BEImageTextGo").gameObject;
@@ -79,6 +81,13 @@ public static class BeatEmUpScenes
 		// Grass at the start of the street (grass off screen switches itself off for good).
 		Grass("Grass0", new Vector3(3, FloorTop + 0.5f, -9));
 		Grass("Grass1", new Vector3(-3, FloorTop + 0.5f, -11));
+
+		// Clouds from behind the start of the street, scattered in depth around its three lanes.
+		GameObject clouds = global::Build.Root("SpawnerCloudsBE");
+		Transform[] lanes = new Transform[3];
+		for (int i = 0; i < 3; i++) lanes[i] = SpawnPos(clouds, "CloudPosition" + i, -12);
+		for (int i = 0; i < 3; i++) lanes[i].localPosition += new Vector3(0, 0, 2 - 2 * i);
+		global::Build.Add<SpawnerCloudsBE>(clouds, s => { s.positions = lanes; s.cloudsGO = Prefabs.Get("GeneralCloud"); });
 
 		if (beatYourScore)
 		{
@@ -178,6 +187,14 @@ public static class BeatEmUpScenes
 		water.transform.position = new Vector3(6, -3, 0);
 		global::Build.Add<BoxCollider2D>(water, b => { b.isTrigger = true; b.size = new Vector2(4, 4); });
 		global::Build.Add<Water>(water);
+		// Grass on the street that shakes under a hero's or an enemy's body.
+		GameObject grass = global::Build.Root("Grass");
+		grass.transform.position = new Vector3(3, 0, 0);
+		global::Build.Add<BoxCollider2D>(grass, b => { b.isTrigger = true; b.size = new Vector2(1, 1); });
+		global::Build.Add<SpriteRenderer>(grass, s => s.sprite = Art.Sprite("BROGrass"));
+		Animator grassAnimator = global::Build.Add<Animator>(grass);
+		grassAnimator.AddPlaceholderClip(new AnimatorPlaceholderClip("Shake", 0.5f, "Shake"));
+		global::Build.Add<Grass>(grass, g => g.animator = grassAnimator);
 
 		global::Build.Add<LevelManager>(global::Build.Root("LevelManager"), l => { l.gameObject.AddComponent<PhotonView>(); l.currentLevelName = scene; });
 

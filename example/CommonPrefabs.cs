@@ -1,4 +1,5 @@
-// The prefabs that several cartridges load by name: effects of the pool "PathLogical", explosions, pickups, the speech bubble canvas.
+// The prefabs that several cartridges load by name: the player bullets of the pool "PathLogical", pickups, the speech bubble canvas
+// (the explosions and the level-up sign are TopDownEnemies').
 // Effects whose components the code never reads (GeneralExplosionPointLight, GeneralExplosionParticleSystem,
 // MSExplosionHole, USShootImpact, MSBloodGreen, ...) are left to Resources.Load's blank placeholder, which is all their art is here.
 using UnityEngine;
@@ -20,6 +21,12 @@ public static class CommonPrefabs
 		{ "HSBulletRevolverReflect", "HSPickupWeaponRevolverReflect" }, { "HSBulletLaserOne", "HSPickupWeaponLaserOne" },
 		{ "USBulletSwordOne", "USPickupWeaponSwordOne" }, { "GBBulletLaserOne", "GBPickupWeaponLaserOne" },
 		{ "USBulletMagicWandOne", "USPickupWeaponMagicWandOne" }, { "USBulletMagicWandRose", "USPickupWeaponMagicWandRose" },
+	};
+
+	static readonly PlayerWeaponMain.WeaponType[] Reflecting =
+	{
+		PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher, PlayerWeaponMain.WeaponType.MSPickupWeaponBouncingBall,
+		PlayerWeaponMain.WeaponType.HSPickupWeaponRiffleReflect, PlayerWeaponMain.WeaponType.HSPickupWeaponRevolverReflect,
 	};
 
 	public static void Register(Options options)
@@ -46,28 +53,13 @@ public static class CommonPrefabs
 			sprite.AddComponent<SpriteRenderer>();
 			Build.Add<PickupCar>(go, p => p.carSpriteGO = sprite);
 		});
-		// The explosion of rockets and grenades: what it touches while it lasts is hit ("Explosion").
-		Build.Prefab("MSExplosion", go =>
-		{
-			go.AddComponent<Rigidbody2D>().isKinematic = true;
-			go.AddComponent<CircleCollider2D>().isTrigger = true;
-			go.GetComponent<CircleCollider2D>().radius = 1.5f;
-			Build.Add<Inactivate>(go);
-		}, "Explosion");
 		Build.Prefab("EffectSpawnTwo", go => Build.Add<DestroyGO>(go));
-		Build.Prefab("USExplosionKiller", go =>
-		{
-			CircleCollider2D circle = go.AddComponent<CircleCollider2D>();
-			circle.isTrigger = true;
-			circle.radius = 2;
-			circle.enabled = false;
-			Build.Add<Explosion>(go, e => e.circleCollider2D = circle);
-		}, "Explosion");
-		Build.Prefab("MSLevelUp", go => Build.Add<FollowGO>(go));
 		Build.Prefab("GeneralPlayerCrosshair", go => { go.AddComponent<SpriteRenderer>(); Build.Add<PlayerCrosshair>(go); });
+		// A world-space canvas at Unity's usual scale for one (0.01): the text's rise of 7 canvas units a frame is 0.07 world units.
 		Build.Prefab("CanvasSpeechBubble", go =>
 		{
-			go.AddComponent<Canvas>();
+			go.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+			go.transform.localScale = new Vector3(0.01f, 0.01f, 1);
 			Build.Add<CanvasSpeechBubble>(go);
 			GameObject text = Build.Child(go, "TextSpeechBubble");
 			text.AddComponent<Text>();
@@ -85,8 +77,18 @@ public static class CommonPrefabs
 			body.gravityScale = 0;
 			go.AddComponent<CircleCollider2D>().isTrigger = true;
 			go.GetComponent<CircleCollider2D>().radius = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 2 : 0.1f;
-			Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			Bullet bullet = Build.Add<Bullet>(go, b => { b.weaponType = type; b.rigidBody2D = body; });
+			// The shots that the walls leave alive (TileMapTopDown) bounce off them: a solid circle on layer 15, which meets only
+			// the walls (layer 0, tag "Wall"), turns them (BulletReflection).
+			if (System.Array.IndexOf(Reflecting, type) >= 0)
+			{
+				CircleCollider2D solid = Build.Child(go, "WallCollider", "Untagged", 15).AddComponent<CircleCollider2D>();
+				solid.radius = 0.1f;
+				Build.Add<BulletReflection>(go, r => { r.bullet = bullet; r.rigidbod = body; r.bullettransform = go.transform; r.circleCollider2D = solid; });
+			}
+			// The pool takes a shot back after its time; the grenade's shell bursts on its own, and its explosion lasts Inactivate's half second.
 			if (type == PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher) Build.Add<BulletGranadeLauncher>(go);
+			else Build.Add<Inactivate>(go, i => i.lifeTime = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 0.5f : 2f);
 		}, "Bullet");
 	}
 

@@ -55,6 +55,8 @@ public static class TopDownEnemies
 				Sprite(go, name);
 				go.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
 				if (barrel) Build.Add<EnemyHealth>(go, h => h.maxHP = 3);
+				// Standing still, it takes its depth from its feet once (the walkers' sorter does it every frame).
+				Build.Add<SorterOrderIsometricStatic>(go);
 				Build.Add<Obstacle>(go, o => { o.canBeDestroyed = barrel; o.obstacleType = barrel ? Obstacle.ObstacleType.MSObstacleMetalSound : Obstacle.ObstacleType.MSObstacleRicochetSound; });
 			}, "Untagged", 9);
 		}
@@ -110,6 +112,9 @@ public static class TopDownEnemies
 			Build.Add<EnemyHealth>(go, h => h.maxHP = 2);
 			Build.Add<EnemyBullet>(go, b => { b.canBeDestroyed = true; b.withExplosion = true; b.withFlashSprite = true; });
 			Build.Add<BulletRocket>(go, r => r.MissileSpeed = 6f);
+			// Its smoke trail, drawn with the players.
+			go.AddComponent<TrailRenderer>();
+			Build.Add<RendererSortLayer>(go, r => r.sortingLayerName = "Player");
 		});
 	}
 
@@ -148,6 +153,8 @@ public static class TopDownEnemies
 		GameObject shadow = Build.Child(go, "Shadow");
 		shadow.transform.localPosition = new Vector3(0, -0.4f, 0);
 		Sprite(shadow, "EnemyShadow");
+		// On the ground: its order follows its height.
+		Build.Add<SorterOrderGroundBehind>(shadow);
 		return shadow;
 	}
 
@@ -434,9 +441,6 @@ public static class TopDownEnemies
 		});
 	}
 
-	/// <summary>Whether a prefab of that name with that component was registered already (by the scenes' family).</summary>
-	static bool Registered<T>(string name) where T : Component { return Prefabs.Get(name).GetComponentInChildren<T>() != null; }
-
 	static void Canvases()
 	{
 		// The MS and GB game-over screen, with the killer's icon (KilledByManager).
@@ -451,7 +455,6 @@ public static class TopDownEnemies
 		// The US result screens: the beat-your-score labels that the player's code empties by name.
 		foreach (string name in new[] { "USCanvasGameOverPC", "USCanvasRoundFinishedPC" })
 		{
-			if (Registered<Text>(name)) continue;
 			string title = name == "USCanvasGameOverPC" ? "GAME OVER" : "ROUND FINISHED";
 			CanvasPrefab(name, go =>
 			{
@@ -565,8 +568,9 @@ public static class TopDownEnemies
 		return canvas;
 	}
 
-	/// <summary>The MS HUD: four character slots (MSCanvasHUDCharacterSlot) and, in adventure, the crosshair images.</summary>
-	public static GameObject MSHud(bool beatYourScore)
+	/// <summary>The MS HUD: four character slots (MSCanvasHUDCharacterSlot) and, in adventure, the crosshair images;
+	/// the time left goes to the given text (BE's), else to one of its own.</summary>
+	public static GameObject MSHud(bool beatYourScore, Text timeLeft = null)
 	{
 		GameObject canvas = Build.Root("CanvasHUDSlots");
 		canvas.AddComponent<RectTransform>();
@@ -603,7 +607,7 @@ public static class TopDownEnemies
 			Picture(crosshairs[i], "CrosshairSprite" + i);
 			crosshairScripts[i] = Build.Add<PlayerCrosshairCanvasImage>(crosshairs[i]);
 		}
-		Text timeLeft = Label(canvas, "SlotsTimeLeftSecondsText");
+		if (timeLeft == null) timeLeft = Label(canvas, "SlotsTimeLeftSecondsText");
 		if (beatYourScore)
 			Build.Add<MSGameModeBeatYourScoreGUI>(canvas, g => { g.characterSlot = slots; g.beCanvasHUDCharacterSlot = slotScripts; g.timeLeftSecondsText = timeLeft; });
 		else
@@ -620,12 +624,11 @@ public static class TopDownEnemies
 
 	// ---- effects ----
 
-	/// <summary>The pooled effects that the enemies spawn, where the common prefabs do not hold them already.</summary>
+	/// <summary>The pooled effects that the enemies, the players and the weapons spawn.</summary>
 	static void Effects()
 	{
 		foreach (string name in new[] { "MSExplosion", "USExplosionKiller" })
 		{
-			if (Registered<Explosion>(name)) continue;
 			// Its circle hurts the enemies it touches from 0.2 s to 0.34 s after it appears (the killer's also the player);
 			// the pool takes it back after 1 s.
 			bool killer = name == "USExplosionKiller";
@@ -642,22 +645,22 @@ public static class TopDownEnemies
 				Build.Add<Inactivate>(go, i => i.lifeTime = 1f);
 			}, "Explosion", 12);
 		}
-		if (!Registered<FollowGO>("MSLevelUp"))
-			Build.Prefab("MSLevelUp", go => { Sprite(go, "MSLevelUp"); Build.Add<FollowGO>(go, f => f.amountY = 1.5f); Build.Add<DestroyGO>(go, d => d.lifeTime = 2f); });
-		if (!Registered<SpriteRenderer>("GeneralGhostingSprite"))
-			Build.Prefab("GeneralGhostingSprite", go => { go.AddComponent<SpriteRenderer>(); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
+		Build.Prefab("MSLevelUp", go => { Sprite(go, "MSLevelUp"); Build.Add<FollowGO>(go, f => f.amountY = 1.5f); Build.Add<DestroyGO>(go, d => d.lifeTime = 2f); });
+		// A cloud drifting east, destroyed after its time (SpawnerClouds, SpawnerCloudsBE).
+		Build.Prefab("GeneralCloud", go =>
+		{
+			go.AddComponent<SpriteRenderer>();
+			Build.Add<Cloud>(go);
+			Build.Add<Destroy>(go, d => d.lifeTime = 40f);
+		});
+		Build.Prefab("GeneralGhostingSprite", go => { go.AddComponent<SpriteRenderer>(); Build.Add<Inactivate>(go, i => i.lifeTime = 0.3f); });
 	}
 
 	/// <summary>The clouds that drift over the outdoor (GB and US) levels.</summary>
 	static void Effects(string scene)
 	{
 		if (scene.StartsWith("MS")) return;
-		GameObject cloud = Build.Prefab("GeneralCloud", go =>
-		{
-			go.AddComponent<SpriteRenderer>();
-			Build.Add<Cloud>(go);
-			Build.Add<Destroy>(go, d => d.lifeTime = 40f);
-		});
+		GameObject cloud = Prefabs.Get("GeneralCloud");
 		GameObject spawner = Build.Root("SpawnerClouds");
 		Transform[] positions = new Transform[3];
 		for (int i = 0; i < 3; i++)

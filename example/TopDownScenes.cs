@@ -18,33 +18,20 @@ public static class TopDownScenes
 			for (int i = 0; i < characters.Length; i++) characters[i] = Character(c + "PlayerTopDown" + i);
 			Prefabs.SetCharacters(c, characters);
 		}
-		global::Build.Prefab("MSEnemyWorm", go =>
-		{
-			go.AddComponent<SpriteRenderer>();
-			go.AddComponent<Animator>();
-			Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
-			rb.gravityScale = 0;
-			rb.drag = 5;
-			go.AddComponent<BoxCollider2D>().isTrigger = true;
-			go.AddComponent<PhotonView>();
-			global::Build.Add<EnemyHealth>(go);
-			GameObject body = global::Build.Child(go, "EnemyCollider", "Untagged", 9), miniMap = global::Build.Child(go, "MiniMap");
-			global::Build.Add<EnemyWorm>(go, e => { e.enemyCollider = body; e.miniMap = miniMap; });
-			global::Build.Add<EnemyMovement>(go);
-		}, "EnemyLive", 9);
 		global::Build.Prefab("TileGround", go => go.AddComponent<SpriteRenderer>(), "TileGround");
 		global::Build.Prefab("TileBottom", go =>
 		{
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
 			global::Build.Add<TileMapTopDown>(go, t => t.canBeDestroyed = true);
-		});
-		foreach (string name in new[] { "USCanvasRoundFinishedPC", "USCanvasGameOverPC", "MSCanvasGameOverPC" })
-			global::Build.Prefab(name, go => ResultCanvas(go, name == "MSCanvasGameOverPC"));
+		}, "Wall");
 		global::Build.Prefab("PieceWell", go =>
 		{
 			go.AddComponent<BoxCollider2D>().isTrigger = true;
 			go.GetComponent<BoxCollider2D>().size = new Vector2(12, 1);
+			// Its floor, on the "Ground" layer that the XT ground check casts against, from the left end to x = 3: the way down is the gap on the right.
+			GameObject floor = global::Build.Child(go, "Floor", "Untagged", LayerMask.NameToLayer("Ground"));
+			global::Build.Add<BoxCollider2D>(floor, b => { b.offset = new Vector2(-1.5f, -0.25f); b.size = new Vector2(9, 0.5f); });
 			GameObject left = global::Build.Child(go, "SpawnPoint0"), right = global::Build.Child(go, "SpawnPoint1");
 			left.transform.localPosition = new Vector3(-3, -3, 0);
 			right.transform.localPosition = new Vector3(3, -3, 0);
@@ -76,25 +63,6 @@ public static class TopDownScenes
 			PlayerWeaponTopDown gun = global::Build.Add<PlayerWeaponTopDown>(weapon, w => { w.weaponHead = head.transform; w.weaponSprite = weaponSprite; });
 			global::Build.Add<PlayerControllerTopDown>(go, p => { p.playerWeapon = gun; p.spriteRenderer = sprite; p.animator = animator; });
 		}, "Player", 8);
-	}
-
-	/// <summary>The game-over and round-finished screens: the texts that the player controller fills or clears by name.</summary>
-	static void ResultCanvas(GameObject go, bool gameOverSummary)
-	{
-		go.AddComponent<Canvas>();
-		Texts(go, "LabelPersonalBest", "PersonalBestText", "LabelTime", "LabelEnemies", "HudTimeLeftSecondsText", "HudTimeLeftMilisecondsText", "HudEnemiesKilledText", "HudEnemiesLiveText");
-		// The character-unlocked banner (PlayerLockedManager.ShowImageCharacterUnlockedRoundFinished / GameOver).
-		if (go.name.StartsWith("US")) global::Build.Child(go, go.name == "USCanvasRoundFinishedPC" ? "CharacterUnlockedInGameRoundFinished" : "CharacterUnlockedInGameGameOverPC").AddComponent<Image>();
-		if (!gameOverSummary) return;
-		Text[] t = Texts(go, "TextPlayerDeaths", "TextCurrentLevelName", "TextPlayedTime");
-		global::Build.Add<MSCanvasGameOverPC>(go, c => { c.textPlayerDeaths = t[0]; c.textCurrentLevelName = t[1]; c.textPlayedTime = t[2]; });
-	}
-
-	static Text[] Texts(GameObject parent, params string[] names)
-	{
-		Text[] texts = new Text[names.Length];
-		for (int i = 0; i < names.Length; i++) texts[i] = global::Build.Child(parent, names[i]).AddComponent<Text>();
-		return texts;
 	}
 
 	/// <summary>Builds the scene's objects when the scene is one of this family's; false otherwise.</summary>
@@ -240,6 +208,12 @@ public static class TopDownScenes
 		camera.orthographic = true;
 		camera.orthographicSize = 8;
 		global::Build.Add<CameraFollowTopDown>(cameraGO, f => f.gameCamera = camera);
+		// The lights' camera: it renders the light layers (the top-down layers 9-13, moved up five) into "_mmLightTex", at an
+		// eighth of the screen, onto its light plane.
+		GameObject lights = global::Build.Child(cameraGO, "LightCamera");
+		Camera lightCamera = lights.AddComponent<Camera>();
+		GameObject plane = global::Build.Child(lights, "LightPlane");
+		global::Build.Add<LightCapture>(lights, l => { l.LightCamera = lightCamera; l.MainCamera = camera; l.LightPlane = plane; l.AmbientLightColor = Color.white; l.AmbientLightStrength = 0.2f; });
 		if (!hud) return;
 		GameObject canvas = global::Build.Root("CanvasHUD");
 		canvas.AddComponent<Canvas>();

@@ -200,6 +200,8 @@ public class BeatEmUpTests
 	{
 		Host host = TestSetup.Start("BE", "Adventure");
 		host.Steps(20);
+		// The ball's rolls start here, whatever the level's own objects have drawn.
+		Random.InitState(1);
 		PlayerControllerBeatEmUp hero = One<PlayerControllerBeatEmUp>();
 		BEEnemyGreenBall ball = Spawn<BEEnemyGreenBall>("BEEnemyGreenBall", hero.transform.position + new Vector3(4, 0, 0));
 		int i = 0;
@@ -295,6 +297,16 @@ public class BeatEmUpTests
 		host.Steps(10);
 		Assert.True(hero == null);
 		Assert.False(PlayerManager.Instance.isRoundFinished);
+	}
+
+	[Fact]
+	public void BEBeatYourScoreHudWritesTheTimeLeftAndTheHerosSlot()
+	{
+		Host host = TestSetup.Start("BE", "BeatYourScore");
+		host.Steps(100);
+		Assert.Equal(Timer.Instance.currentTotalTimeBeatYourScore.ToString(), Find("HudTimeLeftSecondsText").GetComponent<Text>().text);
+		Assert.Equal("10 / 10", Find("Slot0HealthText").GetComponent<Text>().text);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
