@@ -71,7 +71,13 @@ public static class TopDownScenes
 		if (scene == ServerOptions.AvailableMapsGameModeSurvival[0]) Survival();
 		else if (scene == ServerOptions.AvailableMapsGameModeUpWell[0] || scene == ServerOptions.AvailableMapsGameModePlatformLeap[0]) Endless(scene);
 		else if (scene == DungeonScene) Dungeon(scene);
-		else if ((scene.StartsWith("MSScene") || scene.StartsWith("GBScene") || scene.StartsWith("USScene")) && scene.Contains("Level")) Adventure(scene);
+		else if ((scene.StartsWith("MSScene") || scene.StartsWith("GBScene") || scene.StartsWith("USScene")) && scene.Contains("Level"))
+		{
+			Adventure(scene);
+			// The fog over the random map: its grid starts at the origin, as the map does (Build gives it its material). Not under
+			// DT's hero, who plays these maps from the origin, outside the grid.
+			if (options.cartridge != GameManager.GameModeCartridge.DT) global::Build.Add<FogOfWar>(global::Build.Root("FogOfWar"));
+		}
 		else return false;
 		TopDownEnemies.AddToLevel(scene, options);
 		return true;

@@ -74,6 +74,17 @@ public class SystemsTests
 		Assert.True(GameObject.Find("Grass").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Shake"));
 		// Top-down: the light camera renders the light layers; the obstacles take their depth, the shadows their order; the rocket's trail its layer.
 		TestSetup.Start("MS", "Adventure").Steps(3);
+		// The fog clears a disc of radius 8 around the hero on the map's grid; what he saw stays half dark.
+		FogOfWar fog = UnityEngine.Object.FindObjectOfType<FogOfWar>();
+		Transform seer = GameObject.FindWithTag("Player").transform;
+		seer.position = new Vector3(20.5f, 20.5f, 0);
+		Engine.Step();
+		int x = (int)seer.position.x, y = (int)seer.position.y;
+		Assert.Equal(0f, fog.FogTexture.GetPixel(x + 8, y).a);
+		Assert.Equal(1f, fog.FogTexture.GetPixel(1000, 400).a);
+		seer.position = new Vector3(50.5f, 40.5f, 0);
+		Engine.Step();
+		Assert.Equal(0.5f, fog.FogTexture.GetPixel(x, y).a, 2);
 		LightCapture lights = UnityEngine.Object.FindObjectOfType<LightCapture>();
 		Assert.NotNull(lights.LightCamera.targetTexture);
 		Assert.Equal(18, lights.LightPlane.layer);
