@@ -18,14 +18,14 @@ public class Options
 	public List<KeyValuePair<int, Vector3>> mouse = new List<KeyValuePair<int, Vector3>>();
 	/// <summary>Text typed at a frame.</summary>
 	public List<KeyValuePair<int, string>> type = new List<KeyValuePair<int, string>>();
-
-	/// <summary>The cartridges whose heroes the Survival, UpWell and PlatformLeap scenes' top-down camera follows; Adventure
-	/// and BeatYourScore are played where GameManager.GameModeType names the pair.</summary>
-	static readonly string[] Heroes2D = { "MS", "GB", "US", "XT", "DT" };
 	/// <summary>The buttons clicked (by name) at a frame.</summary>
 	public List<KeyValuePair<int, string>> clicks = new List<KeyValuePair<int, string>>();
 	/// <summary>Held lobby pad controls: from frame, to frame (inclusive), pad and control ("Pad1", "DPadRight"; "Unplug" detaches the pad).</summary>
 	public List<KeyValuePair<int[], string[]>> pads = new List<KeyValuePair<int[], string[]>>();
+
+	/// <summary>The cartridges whose heroes the Survival, UpWell and PlatformLeap scenes' top-down camera follows; Adventure
+	/// and BeatYourScore are played where GameManager.GameModeType names the pair.</summary>
+	static readonly string[] Heroes2D = { "MS", "GB", "US", "XT", "DT" };
 
 	public static Options Parse(string[] args)
 	{
