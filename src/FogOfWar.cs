@@ -59,8 +59,7 @@ public class FogOfWar : MonoBehaviour
         {
             Vector3 p = players[i].transform.position;
 
-            // The cast truncates toward zero, so 3.7 maps to cell 3. Players are expected at least
-            // 8 units inside the grid, because the index is used as computed.
+            // The cast truncates toward zero, so 3.7 maps to cell 3.
             int x = (int)p.x;
             int y = (int)p.y;
 
@@ -74,8 +73,8 @@ public class FogOfWar : MonoBehaviour
                 for (int j = -size; j <= size; j++)
                 {
                     // Lights a disc of radius 8, the cells where j² + i2² ≤ 64. (8, 0) is lit, and
-                    // (6, 6) at 72 is not.
-                    if (j*j + ySqr <= sqrSize)
+                    // (6, 6) at 72 is not. Only cells inside the grid are lit.
+                    if (j*j + ySqr <= sqrSize && x+j >= 0 && x+j < _width && y+i2 >= 0 && y+i2 < _height)
                         _fog[x+j + (y+i2)*_width] = FogState.Active;
                 }
             }

@@ -11,8 +11,13 @@ public class SlipTests
 		Engine.Reset();
 		FogOfWar fog = Build.Add<FogOfWar>(Build.Root("FogOfWar"));
 		Build.Root("Player", "Player").transform.position = new Vector3(100, 100, 0);
+		Build.Root("Player", "Player").transform.position = new Vector3(2.5f, 2.5f, 0);
 		Build.Activate();
 		Engine.Step();
+		// A hero at the bottom-left corner lights only the grid's cells: no error, no wrap into the row below's far right.
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(0f, fog.FogTexture.GetPixel(2, 2).a);
+		Assert.Equal(new Color(0, 0, 0, 1), fog.FogTexture.GetPixel(1049, 1));
 		Assert.Equal(0f, fog.FogTexture.GetPixel(100, 100).a);
 		Assert.Equal(0f, fog.FogTexture.GetPixel(108, 100).a);
 		Assert.Equal(new Color(0, 0, 0, 1), fog.FogTexture.GetPixel(110, 100));
