@@ -362,6 +362,9 @@ public static class BeatEmUpPrefabs
 			SpriteRenderer specialSr = Build.Add<SpriteRenderer>(special);
 			GameObject smoke = Build.Child(go, "FootSmokePos");
 			smoke.transform.localPosition = new Vector3(0, -0.5f, 0);
+			// The weapon whose ammo the hero's ammo pickups raise (none held), as the BE heroes hold theirs.
+			GameObject weapon = Build.Child(go, "Weapon");
+			PlayerWeaponTopDown gun = Build.Add<PlayerWeaponTopDown>(weapon, w => w.weaponSprite = Build.Add<SpriteRenderer>(weapon));
 			punchBullet.playerController = Build.Add<PlayerControllerBeatEmUpTopDownShooter>(go, p =>
 			{
 				p.playerRigidbody2D = rb;
@@ -373,6 +376,7 @@ public static class BeatEmUpPrefabs
 				p.triggerPunch = punch;
 				p.imageSpecialAttack = specialSr;
 				p.footSmokePos = smoke.transform;
+				p.playerWeapon = gun;
 				p.maxSpeedX = p.speedX = 5;
 			});
 			Build.Add<GhostingEffect>(go, g => g.spriteRenderer = sr);

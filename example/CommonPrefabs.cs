@@ -29,6 +29,12 @@ public static class CommonPrefabs
 		PlayerWeaponMain.WeaponType.HSPickupWeaponRiffleReflect, PlayerWeaponMain.WeaponType.HSPickupWeaponRevolverReflect,
 	};
 
+	/// <summary>The melee weapons, whose shot is a short cut in front of the weapon.</summary>
+	static readonly PlayerWeaponMain.WeaponType[] Melee =
+	{
+		PlayerWeaponMain.WeaponType.GBPickupWeaponAxe, PlayerWeaponMain.WeaponType.MSPickupWeaponMaceOne, PlayerWeaponMain.WeaponType.USPickupWeaponSwordOne,
+	};
+
 	public static void Register(Options options)
 	{
 		for (int i = 0; i < Bullets.GetLength(0); i++)
@@ -86,9 +92,10 @@ public static class CommonPrefabs
 				solid.radius = 0.1f;
 				Build.Add<BulletReflection>(go, r => { r.bullet = bullet; r.rigidbod = body; r.bullettransform = go.transform; r.circleCollider2D = solid; });
 			}
-			// The pool takes a shot back after its time; the grenade's shell bursts on its own, and its explosion lasts Inactivate's half second.
+			// The pool takes a shot back after its time; the grenade's shell bursts on its own, and its explosion lasts Inactivate's half second,
+			// a melee cut 0.3 s (as the enemy's axe swing).
 			if (type == PlayerWeaponMain.WeaponType.MSPickupWeaponGranadeLauncher) Build.Add<BulletGranadeLauncher>(go);
-			else Build.Add<Inactivate>(go, i => i.lifeTime = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 0.5f : 2f);
+			else Build.Add<Inactivate>(go, i => i.lifeTime = type == PlayerWeaponMain.WeaponType.MSGranadeLauncherExplosion ? 0.5f : System.Array.IndexOf(Melee, type) >= 0 ? 0.3f : 2f);
 		}, "Bullet");
 	}
 

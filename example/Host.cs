@@ -59,9 +59,9 @@ public class Host
 				if (p.Value[1] != "Unplug") pad.SetControl((InControl.InputControlType)Enum.Parse(typeof(InControl.InputControlType), p.Value[1]), press ? 1 : 0);
 				else if (press) InControl.InputManager.DetachDevice(pad);
 			}
-		// A click reaches the named button as the pointer's would: only an active, interactable one runs its OnClick.
+		// A click reaches the named button inside the frame, as the pointer's would: only an active, interactable one runs its OnClick.
 		foreach (KeyValuePair<int, string> c in options.clicks)
-			if (c.Key == frame) UnityEngine.EventSystems.ExecuteEvents.Execute(GameObject.Find(c.Value), new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+			if (c.Key == frame) Engine.Click(c.Value);
 		Engine.Step();
 	}
 

@@ -33,6 +33,8 @@ public static partial class Scenes
 		else BuildLevel(name);
 		// The buttons that the inspector wires to the code's handlers: delete data in the main menu, the level HUD's menu button that opens the pause menu.
 		if (name.EndsWith("SceneMainMenu")) Button("CanvasMainMenu", "BtnDeleteData", game.DeleteData).text = "DELETE DATA";
+		// The menu's camera (a crosshair kept over the load reads Camera.main).
+		if (name.EndsWith("SceneMainMenu")) Build.Root("Main Camera", "MainCamera").AddComponent<Camera>();
 		else Button("CanvasHUDMenu", "BtnMenu", pauseMenu.ShowHideMenu);
 		Build.Activate();
 	}

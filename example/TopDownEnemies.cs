@@ -73,7 +73,8 @@ public static class TopDownEnemies
 			body.isKinematic = true;
 			go.AddComponent<CircleCollider2D>().isTrigger = true;
 			go.GetComponent<CircleCollider2D>().radius = 0.15f;
-			Sprite(Build.Child(go, "Sprite"), name);
+			// The sprite on the bullet itself, where EnemyBullet takes it to flash.
+			Sprite(go, name);
 			if (more != null) more(go);
 			Bullet bullet = go.GetComponent<Bullet>() ?? Build.Add<Bullet>(go);
 			bullet.rigidBody2D = body;

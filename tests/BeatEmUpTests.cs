@@ -571,5 +571,11 @@ public class BeatEmUpTests
 		Assert.False(hero.isDashing);
 		host.Steps(5);
 		Assert.False(hero.isDashing);
+
+		// An ammo pickup goes to the hero's weapon and goes away.
+		GameObject pickup = PhotonNetwork.Instantiate("GBPickupAmmo", hero.transform.position, Quaternion.identity, 0);
+		host.Steps(2);
+		Assert.Empty(Engine.Errors);
+		Assert.True(pickup == null);
 	}
 }

@@ -202,7 +202,7 @@ public class SystemsTests
 	public void PauseMenuOpensFromTheHudButtonContinuesQuitsAndGoesToTheMainMenu()
 	{
 		// The start's clicks: Quit while the menu is hidden does nothing; the HUD's menu button opens the menu.
-		Host host = TestSetup.Start("XT", "Adventure", null, "--click", "100:BtnQuit;101:BtnMenu;103:BtnContinue;104:BtnMenu;105:BtnQuit;106:BtnMainMenu");
+		Host host = TestSetup.Start("MS", "Adventure", null, "--click", "100:BtnQuit;101:BtnMenu;103:BtnContinue;104:BtnMenu;105:BtnQuit;106:BtnMainMenu");
 		host.Steps(100);
 		Assert.False(Application.quitRequested);
 		host.Steps(2);
@@ -221,12 +221,12 @@ public class SystemsTests
 		Assert.True(Application.quitRequested);
 		float played = Timer.Instance.GetPlayedStoredTime();
 		Assert.True(played > 1.5f);
-		// Main menu adds the played time and loads the menu scene, whose start code opens the first map again.
+		// Main menu adds the played time and loads the menu scene after the frame, whose start code opens the first map again.
 		var loaded = new System.Collections.Generic.List<string>();
 		UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
-		host.Step();
+		host.Steps(2);
 		Assert.Equal(played, PlayerStatistics.Instance.GetTotalTimePlayed(), 3);
-		Assert.Equal(new[] { "XTSceneMainMenu", "XTSceneLevelAdventure1_1" }, loaded);
+		Assert.Equal(new[] { "MSSceneMainMenu", "MSSceneLevelAdventure1_1" }, loaded);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -110,9 +110,10 @@ public class TopDownTests
 		int shots = 0;
 		while (shots < maxShots && target != null && !target.CompareTag("EnemyDead"))
 		{
-			// A shot goes back to the pool after 2 s (20 units): the hero follows a target knocked farther off.
+			// A shot goes back to the pool after its time (2 s, a sword's cut 0.3 s): the hero follows a target knocked out of its reach.
 			Vector2 to = target.transform.position - hero.transform.position;
-			if (to.magnitude > 6) hero.transform.position += (Vector3)(to - to.normalized * 3);
+			float reach = hero.playerWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne ? 2 : 6;
+			if (to.magnitude > reach) hero.transform.position += (Vector3)(to - to.normalized * reach / 2);
 			Vector3 head = hero.playerWeapon.weaponHead.position;
 			hero.playerWeapon.Attack(Angle.GetAngle(head, target.transform.position));
 			shots++;
@@ -654,6 +655,8 @@ public class TopDownTests
 		hero.playerWeapon.Attack(Angle.GetAngle(hero.playerWeapon.weaponHead.position, ball.position));
 		Arena.Steps(20);
 		Assert.False(ball.gameObject.activeSelf);
+		// Each hit flashed the shot's sprite.
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Theory]

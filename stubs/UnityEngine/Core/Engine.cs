@@ -74,7 +74,7 @@ namespace UnityEngine
 			pendingDestroys.Clear();
 			pendingScene = null;
 			Errors.Clear();
-			keys.Clear(); previousKeys.Clear(); axes.Clear(); typed = "";
+			keys.Clear(); previousKeys.Clear(); axes.Clear(); typed = ""; clicks.Clear();
 			Input.mousePositionValue = Vector3.zero;
 			PlayerPrefs.ClearCache();
 			Time.ResetClock();
@@ -98,6 +98,11 @@ namespace UnityEngine
 
 		/// <summary>Text typed in the next frame: a KeyDown event for OnGUI with each character.</summary>
 		public static void Type(string text) { typed += text; }
+
+		static readonly List<string> clicks = new List<string>();
+
+		/// <summary>A pointer click on the named object in the next frame, before Update, as the event system sends it.</summary>
+		public static void Click(string name) { clicks.Add(name); }
 
 		public static void SetMouse(Vector3 screenPosition, int button, bool down)
 		{
@@ -484,6 +489,8 @@ namespace UnityEngine
 					Time.inFixedStep = false;
 				}
 				RunStarts();
+				foreach (string c in clicks) EventSystems.ExecuteEvents.Execute(GameObject.Find(c), new EventSystems.PointerEventData(EventSystems.EventSystem.current), EventSystems.ExecuteEvents.pointerClickHandler);
+				clicks.Clear();
 				RunAll("Update");
 				RunCoroutines(0);
 				RunInvokes();
