@@ -29,12 +29,15 @@ public static partial class Scenes
 	{
 		Console.WriteLine("Scene loaded: " + name);
 		Managers();
-		if (name.EndsWith("SceneMainMenu")) Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"), m => m.gameMode = (GameMode)Enum.Parse(typeof(GameMode), options.mode));
+		if (name.EndsWith("SceneMainMenu"))
+		{
+			Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"), m => m.gameMode = (GameMode)Enum.Parse(typeof(GameMode), options.mode));
+			// The menu's camera (a crosshair kept over the load reads Camera.main).
+			Build.Root("Main Camera", "MainCamera").AddComponent<Camera>();
+		}
 		else BuildLevel(name);
 		// The buttons that the inspector wires to the code's handlers: delete data in the main menu, the level HUD's menu button that opens the pause menu.
 		if (name.EndsWith("SceneMainMenu")) Button("CanvasMainMenu", "BtnDeleteData", game.DeleteData).text = "DELETE DATA";
-		// The menu's camera (a crosshair kept over the load reads Camera.main).
-		if (name.EndsWith("SceneMainMenu")) Build.Root("Main Camera", "MainCamera").AddComponent<Camera>();
 		else Button("CanvasHUDMenu", "BtnMenu", pauseMenu.ShowHideMenu);
 		Build.Activate();
 	}

@@ -1,5 +1,5 @@
 // UnityEngine.Engine: the stand-in's own driver (not a Unity API). It holds the scene, runs the frame
-// (FixedUpdate, physics, Update, coroutines, invokes, LateUpdate, OnGUI, destroys) and takes the host's input.
+// (FixedUpdate, physics, clicks, Update, coroutines, invokes, LateUpdate, OnGUI, destroys) and takes the host's input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
