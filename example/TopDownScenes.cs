@@ -148,6 +148,8 @@ public static class TopDownScenes
 			global::Build.Child(hud, "HudWeaponPadImage" + i).AddComponent<Image>();
 			global::Build.Child(hud, "HudAmmoText" + i).AddComponent<Text>();
 		}
+		// DT's parachute stages (DT plays these modes too).
+		global::Build.Child(hud, "ImageCharacterParachute").AddComponent<Image>().gameObject.AddComponent<Animator>();
 		if (upWell) global::Build.Add<GameModeUpWellGUI>(hud); else global::Build.Add<GameModePlatformLeapGUI>(hud);
 		GameObject generator = global::Build.Root("MapGeneratorPlatofm");
 		global::Build.Add<MapGeneratorPlatofm>(generator, m =>

@@ -103,8 +103,8 @@ public class ModeTests
 	{
 		foreach (string mode in new[] { "UpWell", "PlatformLeap" })
 		{
-			// Down, and right to the gap in the pieces' floor.
-			Host host = TestSetup.Start("MS", mode, "5-80:D;5-250:S");
+			// DT's three punches (its parachute stages), then down, and right to the gap in the pieces' floor.
+			Host host = TestSetup.Start("DT", mode, "5:U;15:U;25:U;35-110:D;35-280:S");
 			host.Steps(3);
 			Assert.Equal((int)System.Enum.Parse(typeof(GameMode), mode), Room("C1"));
 			Assert.Equal("LevelMode" + mode + "1_1", SceneManager.GetActiveScene().name);
@@ -117,6 +117,7 @@ public class ModeTests
 			float[] pieces = Object.FindObjectsOfType<Piece>().Select(p => p.transform.position.y).OrderByDescending(y => y).ToArray();
 			Assert.Equal(new[] { -3f, -10f, -17f, -24f }, pieces);
 			Assert.InRange(GameManager.Instance.currentPlayerGO.transform.position.y, -24f, -17f);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
