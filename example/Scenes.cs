@@ -34,11 +34,14 @@ public static partial class Scenes
 			Build.Add<MultiplayerConnector>(Build.Root("MultiplayerConnector"), m => m.gameMode = (GameMode)Enum.Parse(typeof(GameMode), options.mode));
 			// The menu's camera (a crosshair kept over the load reads Camera.main).
 			Build.Root("Main Camera", "MainCamera").AddComponent<Camera>();
+			// The buttons that the inspector wires to the code's handlers: delete data here, in a level the HUD's menu button that opens the pause menu.
+			Button("CanvasMainMenu", "BtnDeleteData", game.DeleteData).text = "DELETE DATA";
 		}
-		else BuildLevel(name);
-		// The buttons that the inspector wires to the code's handlers: delete data in the main menu, the level HUD's menu button that opens the pause menu.
-		if (name.EndsWith("SceneMainMenu")) Button("CanvasMainMenu", "BtnDeleteData", game.DeleteData).text = "DELETE DATA";
-		else Button("CanvasHUDMenu", "BtnMenu", pauseMenu.ShowHideMenu);
+		else
+		{
+			BuildLevel(name);
+			Button("CanvasHUDMenu", "BtnMenu", pauseMenu.ShowHideMenu);
+		}
 		Build.Activate();
 	}
 
