@@ -88,6 +88,7 @@ public class ModeTests
 	{
 		Host host = TestSetup.Start("MS", "Survival", "10-30:D");
 		host.Steps(2);
+		Assert.Empty(Engine.Errors);
 		Assert.Equal("LevelSurvival1_1", SceneManager.GetActiveScene().name);
 		Assert.Equal("LevelSurvival1_1", Room("C0"));
 		Assert.Equal((int)GameMode.Survival, Room("C1"));

@@ -437,13 +437,18 @@ namespace UnityEngine
 			return list;
 		}
 
+		/// <summary>Starts the behaviours not yet started, and those that their Starts create, before the step goes on.</summary>
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour mb in ActiveBehaviours())
+			for (bool again = true; again; )
 			{
-				if (mb.started || mb.destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
-				mb.started = true;
-				CallMessage(mb, "Start", null);
+				again = false;
+				foreach (MonoBehaviour mb in ActiveBehaviours())
+				{
+					if (mb.started || mb.destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
+					mb.started = again = true;
+					CallMessage(mb, "Start", null);
+				}
 			}
 		}
 
