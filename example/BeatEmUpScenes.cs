@@ -78,7 +78,7 @@ public static class BeatEmUpScenes
 		goAnimator.AddPlaceholderClip(new AnimatorPlaceholderClip("Hide", 0.1f, "Hide"));
 		global::Build.Add<BEImageTextGo>(go);
 
-		// Grass at the start of the street (grass off screen switches itself off for good).
+		// Grass at the start of the street (grass off screen switches its shake off until it is seen again).
 		Grass("Grass0", new Vector3(3, FloorTop + 0.5f, -9));
 		Grass("Grass1", new Vector3(-3, FloorTop + 0.5f, -11));
 
@@ -209,6 +209,7 @@ public static class BeatEmUpScenes
 			BeatEmUpPrefabs.UIText(hud, "HudLevelLabel" + i, "Lv");
 			BeatEmUpPrefabs.UIText(hud, "HudSpecialLabel" + i, "");
 			global::Build.UI<Slider>(hud, "HealthSlider" + i);
+			global::Build.UI<Image>(hud, "HealthSliderFill" + i).color = Color.green;
 			global::Build.UI<Slider>(hud, "LevelSlider" + i);
 			global::Build.UI<Slider>(hud, "SpecialAttackSlider" + i);
 			for (int j = 0; j < 2; j++)
@@ -217,7 +218,6 @@ public static class BeatEmUpScenes
 				BeatEmUpPrefabs.UIText(hud, i + "HudAmmoText" + j, "");
 			}
 		}
-		global::Build.UI<Image>(hud, "HealthSliderFill0").color = Color.green;
 		global::Build.UI<Slider>(hud, "HealthSliderBoss0");
 		global::Build.UI<Image>(hud, "HudHealthPadImageBoss0");
 		BeatEmUpPrefabs.UIText(hud, "HudHealthTextBoss0", "");

@@ -524,6 +524,7 @@ public static class TopDownEnemies
 		for (int i = 0; i < 4; i++)
 		{
 			Bar(canvas, "HealthSlider" + i);
+			Picture(canvas, "HealthSliderFill" + i);
 			Picture(canvas, "HudHealthPadImage" + i);
 			Label(canvas, "HudHealthText" + i);
 			Bar(canvas, "LevelSlider" + i);
@@ -538,7 +539,6 @@ public static class TopDownEnemies
 				Label(canvas, i + "HudAmmoText" + w);
 			}
 		}
-		Picture(canvas, "HealthSliderFill0");
 		for (int i = 0; i < 16; i++) Picture(canvas, "Item" + i);
 		Bar(canvas, "HealthSliderBoss0");
 		Picture(canvas, "HudHealthPadImageBoss0");

@@ -117,9 +117,8 @@ public class BEEnemyBigEye : BEEnemyMain
 					}
 					if (rigidBody.velocity.magnitude > maxSpeed)
 					{
-						// The speed is scaled down to currentSpeed, which equals maxSpeed whenever
-						// any movement is happening.
-						rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+						// The speed is scaled down to maxSpeed, so an idle enemy still falls.
+						rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
 					}
 				}
 			}
@@ -150,10 +149,9 @@ public class BEEnemyBigEye : BEEnemyMain
 					break;
 	
 				case 1:
-					// Integer Random.Range(-1, 1) gives only -1 or 0, so wandering never moves in
-					// the positive x or z direction.
-					inputX = Random.Range(-1, 1);
-					inputY = Random.Range(-1, 1);
+					// Integer Random.Range excludes its upper bound, so each axis gets -1, 0 or 1.
+					inputX = Random.Range(-1, 2);
+					inputY = Random.Range(-1, 2);
 					currentSpeed = maxSpeed;
 					yield return new WaitForSeconds(Random.Range(0.8f, 1.2f));
 	

@@ -109,7 +109,7 @@ public class BEEnemyFourFeet : BEEnemyMain
 					}
 					if (rigidBody.velocity.magnitude > maxSpeed)
 					{
-						rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+						rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
 					}
 				}
 			}
@@ -138,10 +138,9 @@ public class BEEnemyFourFeet : BEEnemyMain
 					break;
 	
 				case 1:
-					// Only -1 or 0 can come out, so wandering never moves in the positive axis
-					// direction.
-					inputX = Random.Range(-1, 1);
-					inputY = Random.Range(-1, 1);
+					// Each axis gets -1, 0 or 1.
+					inputX = Random.Range(-1, 2);
+					inputY = Random.Range(-1, 2);
 					currentSpeed = maxSpeed;
 					yield return new WaitForSeconds(Random.Range(0.8f, 1.2f));
 	

@@ -111,7 +111,7 @@ public class BEEnemyGreenBall : BEEnemyMain
 					// charge itself is not clipped.
 					if (rigidBody.velocity.magnitude > maxSpeed)
 					{
-						rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+						rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
 					}
 				}
 			}
@@ -149,9 +149,9 @@ public class BEEnemyGreenBall : BEEnemyMain
 				case 1:
 					if (isVisible)
 					{
-						// Gives only -1 or 0, as in the other brawlers.
-						inputX = Random.Range(-1, 1);
-						inputY = Random.Range(-1, 1);
+						// Gives -1, 0 or 1, as in the other brawlers.
+						inputX = Random.Range(-1, 2);
+						inputY = Random.Range(-1, 2);
 						maxSpeed = 2.5f;
 						currentSpeed = 2.5f;
 						yield return new WaitForSeconds(Random.Range(0.8f, 1.2f));

@@ -112,8 +112,8 @@ public class BEEnemyHumanOne : BEEnemyMain
             // limit enemy velocity
             if (rigidBody.velocity.magnitude > maxSpeed)
             {
-                // Rescaled to currentSpeed, not maxSpeed; the two are equal in every moving state.
-                rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+                // Rescaled to maxSpeed, so an idle enemy (currentSpeed 0) still falls.
+                rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
             }
         }
     }
@@ -138,10 +138,9 @@ public class BEEnemyHumanOne : BEEnemyMain
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.6f, 1f));
                     break;
                 case 1:
-                    // Integer Range(-1, 1) yields only -1 or 0, so wandering goes left/back or not
-                    // at all on each axis.
-                    inputX = (float)UnityEngine.Random.Range(-1, 1);
-                    inputY = (float)UnityEngine.Random.Range(-1, 1);
+                    // Integer Range(-1, 2) yields -1, 0 or 1 on each axis.
+                    inputX = (float)UnityEngine.Random.Range(-1, 2);
+                    inputY = (float)UnityEngine.Random.Range(-1, 2);
                     currentSpeed = maxSpeed;
                     yield return new WaitForSeconds(UnityEngine.Random.Range(.8f, 1.2f));
                     break;

@@ -197,15 +197,13 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
         }
         else
         {
-                // Indexes into playersGO by position in the tag search, so both lists must share
-                // the same order.
                 playersOnlineLiveGO = GameObject.FindGameObjectsWithTag("Player");
 
                 for (int i = 0; i < playersOnlineLiveGO.Length; i++)
                 {
                     if (!playersOnlineLiveGO[i].GetComponent<PlayerController>().isDead)
                     {
-                        playersLocalMultiPlayerLiveGO.Add(PlayerManager.Instance.playersGO[i]);
+                        playersLocalMultiPlayerLiveGO.Add(playersOnlineLiveGO[i]);
                     }
                 }
 
@@ -265,7 +263,7 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
         {
             // Rotates the left vector by angle about z; with angle 0 no force is added.
             Vector3 vector3 = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-            gameObject.GetComponent<Rigidbody2D>().AddForce(vector3 * force);
+            rigidBody.AddForce(vector3 * force);
         }
     }
 
@@ -276,7 +274,7 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
         if (angle != 0)
         {
             Vector3 vector3 = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-            gameObject.GetComponent<Rigidbody2D>().AddForce(vector3 * force);
+            rigidBody.AddForce(vector3 * force);
         }
     }
 

@@ -102,8 +102,8 @@ public class BEEnemyOctopus : BEEnemyMain
             // limit enemy velocity
             if (rigidBody.velocity.magnitude > maxSpeed)
             {
-                // Uses currentSpeed, equal to maxSpeed whenever moving.
-                rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+                // Uses maxSpeed, so an idle enemy (currentSpeed 0) still falls.
+                rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
             }
         }
     }
@@ -128,9 +128,9 @@ public class BEEnemyOctopus : BEEnemyMain
                     yield return new WaitForSeconds(UnityEngine.Random.Range(0.6f, 1f));
                     break;
                 case 1:
-                    // Yields -1 or 0 only.
-                    inputX = (float)UnityEngine.Random.Range(-1, 1);
-                    inputY = (float)UnityEngine.Random.Range(-1, 1);
+                    // Yields -1, 0 or 1.
+                    inputX = (float)UnityEngine.Random.Range(-1, 2);
+                    inputY = (float)UnityEngine.Random.Range(-1, 2);
                     currentSpeed = maxSpeed;
                     yield return new WaitForSeconds(UnityEngine.Random.Range(.8f, 1.2f));
                     break;

@@ -99,10 +99,10 @@ public class BEEnemyRobot : BEEnemyMain {
                     rigidBody.velocity = new Vector3((directionWithLag.x + inputX) * currentSpeed, rigidBody.velocity.y, (directionWithLag.z + inputY) * currentSpeed);
                 }
 
-                // When over maxSpeed, the velocity is rescaled to currentSpeed rather than
-                // maxSpeed; in every state that moves, the two are equal.
+                // When over maxSpeed, the velocity is rescaled to maxSpeed, so an idle robot
+                // (currentSpeed 0) still falls.
                 if (rigidBody.velocity.magnitude > maxSpeed) {
-                    rigidBody.velocity = rigidBody.velocity.normalized * currentSpeed;
+                    rigidBody.velocity = rigidBody.velocity.normalized * maxSpeed;
                 }
             }
         }
@@ -134,9 +134,9 @@ public class BEEnemyRobot : BEEnemyMain {
                     break;
                 case 1:
                     // The int overload of Random.Range excludes the upper bound, so each axis gets
-                    // only -1 or 0.
-                    inputX = Random.Range(-1, 1);
-                    inputY = Random.Range(-1, 1);
+                    // -1, 0 or 1.
+                    inputX = Random.Range(-1, 2);
+                    inputY = Random.Range(-1, 2);
                     currentSpeed = maxSpeed;
                     yield return new WaitForSeconds(Random.Range(0.8f, 1.2f));
                     break;

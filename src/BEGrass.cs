@@ -13,10 +13,10 @@ public class BEGrass : MonoBehaviour {
 
     void Update () {
         if (IsVisible(sprite)) {
-            gameObject.SetActive(true);
-        } else {
+            animator.enabled = true;
+        } else if (animator.enabled) {
             Debug.Log("Not Visible");
-            gameObject.SetActive(false);
+            animator.enabled = false;
         }
     }
 

@@ -114,15 +114,14 @@ public class BROEnemyBigEye : BROEnemyMain {
                     break;
 
                 case 1:
-                    // Each axis becomes -1 or 0, because the upper bound is excluded.
+                    // Each axis becomes -1, 0 or 1; the upper bound is excluded.
                     if (walkRandomTimer > walkRandomTimerReset) {
                         walkRandomTimer = 0;
-                        inputX = Random.Range(-1, 1);
-                        inputY = Random.Range(-1, 1);
+                        inputX = Random.Range(-1, 2);
+                        inputY = Random.Range(-1, 2);
                     }
 
-                    // Wander velocity is applied only while currentSpeed is non-zero, and the
-                    // common velocity assignment below overwrites it in the same step.
+                    // Wander velocity is applied only while currentSpeed is non-zero.
                     if (currentSpeed != 0) {
                         rigidBody2D.velocity = new Vector2(inputX * currentSpeed, inputY * currentSpeed);
                     }
@@ -142,8 +141,10 @@ public class BROEnemyBigEye : BROEnemyMain {
 
             animator.SetFloat("Velocity", Mathf.Abs(currentSpeed));
             // Chase direction plus a random offset set at each state change, so enemies spread out
-            // instead of stacking on one line.
-            rigidBody2D.velocity = new Vector3((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+            // instead of stacking on one line. A moving wander keeps its own velocity.
+            if (enemyState != 1 || currentSpeed == 0) {
+                rigidBody2D.velocity = new Vector3((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+            }
 
             if (rigidBody2D.velocity.magnitude > maxSpeed) {
                 rigidBody2D.velocity = rigidBody2D.velocity.normalized * currentSpeed;

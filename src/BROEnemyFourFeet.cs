@@ -43,8 +43,9 @@ public class BROEnemyFourFeet : BROEnemyMain {
 
 		isVisible = IsVisible (spriteRenderer);
 
-		// Runs even when player is null, unlike the facing check above it.
-		vectorToTarget = player.transform.position - transform.position;
+		if (player != null) {
+			vectorToTarget = player.transform.position - transform.position;
+		}
 		distance = vectorToTarget.magnitude;
 		// If the enemy sits exactly on the player, distance is 0 and every component of direction
 		// becomes NaN.
@@ -96,10 +97,9 @@ public class BROEnemyFourFeet : BROEnemyMain {
 				// Walking random
 				if (walkRandomTimer > walkRandomTimerReset) {
 					walkRandomTimer = 0;
-					// Int Random.Range(-1, 1) returns only -1 or 0, so wandering never moves
-					// toward +x or +y.
-					inputX = Random.Range (-1, 1);
-					inputY = Random.Range (-1, 1);
+					// Int Random.Range(-1, 2) returns -1, 0 or 1.
+					inputX = Random.Range (-1, 2);
+					inputY = Random.Range (-1, 2);
 				}
 
 				if (currentSpeed != 0) {
@@ -120,9 +120,10 @@ public class BROEnemyFourFeet : BROEnemyMain {
 			}
 
 			animator.SetFloat ("Velocity", Mathf.Abs (currentSpeed));
-			// This overwrites the wander velocity set above, so every state steers toward the
-			// player plus the random offset.
-			rigidBody2D.velocity = new Vector3 ((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+			// Every state but a moving wander steers toward the player plus the random offset.
+			if (enemyState != 1 || currentSpeed == 0) {
+				rigidBody2D.velocity = new Vector3 ((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+			}
 
 			if (rigidBody2D.velocity.magnitude > maxSpeed) {
 				// Rescales to currentSpeed, not maxSpeed, so a speed above maxSpeed drops to the

@@ -51,7 +51,9 @@ public class BROEnemyHumanOne : BROEnemyMain {
 
 		isVisible = IsVisible (spriteRenderer);
 
-		vectorToTarget = player.transform.position - transform.position;
+		if (player != null) {
+			vectorToTarget = player.transform.position - transform.position;
+		}
 		distance = vectorToTarget.magnitude;
 		direction = vectorToTarget / distance; // This is now the normalized direction.
 

@@ -56,9 +56,12 @@ public class BROEnemyRobot : BROEnemyMain
             }
 
             isVisible = IsVisible(spriteRenderer);
-            // Here player is used without the null check above, and distance becomes a divisor, so
-            // a player exactly on the enemy gives a direction with no finite length.
-            vectorToTarget = player.transform.position - transform.position;
+            // Distance becomes a divisor, so a player exactly on the enemy gives a direction with no
+            // finite length.
+            if (player != null)
+            {
+                vectorToTarget = player.transform.position - transform.position;
+            }
             distance = vectorToTarget.magnitude;
             direction = vectorToTarget / distance;
 
@@ -125,15 +128,12 @@ public class BROEnemyRobot : BROEnemyMain
                     if (walkRandomTimer > walkRandomTimerReset)
                     {
                         walkRandomTimer = 0;
-                        // Integer Random.Range(-1, 1) yields only -1 or 0, so wandering never goes
-                        // right or up.
-                        inputX = Random.Range(-1, 1);
-                        inputY = Random.Range(-1, 1);
+                        // Integer Random.Range(-1, 2) yields -1, 0 or 1.
+                        inputX = Random.Range(-1, 2);
+                        inputY = Random.Range(-1, 2);
                     }
                     if (currentSpeed != 0)
                     {
-                        // This velocity is overwritten later in the same FixedUpdate by the chase
-                        // velocity.
                         rigidBody2D.velocity = new Vector3(inputX * currentSpeed, inputY * currentSpeed);
                     }
                     break;
@@ -166,8 +166,11 @@ public class BROEnemyRobot : BROEnemyMain
             #endregion
 
             // The random offsets bend the approach; for example a direction of (1,0) with offsets
-            // (0.5,-0.5) at speed 2 gives velocity (3,-1).
-            rigidBody2D.velocity = new Vector3((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+            // (0.5,-0.5) at speed 2 gives velocity (3,-1). A moving walk keeps its wander velocity.
+            if (enemyState != (int)EnemyState.EnemyStateWalk || currentSpeed == 0)
+            {
+                rigidBody2D.velocity = new Vector3((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
+            }
 
             // Any speed above maxSpeed is rescaled to currentSpeed along the same heading, so
             // (3,-1) at speed 2 becomes about (1.90,-0.63).

@@ -38,8 +38,7 @@ public class BROEnemyShoot : MonoBehaviour
 				{
 					lookForSpottedPLayer = 0;
 					lookForSpottedPlayerRandom = Random.Range(lookForSpottedPLayerResetMin, lookForSpottedPLayerResetMax);
-					// Fires only when on screen and within 6 units; GetDistance returns 0 for a
-					// missing player, which also passes the test.
+					// Fires only when on screen and within 6 units of a player.
 					if(broEnemyMain.isVisible && GetDistance(broEnemyMain.player, gameObject) <= 6)
 					{
                         // The angle is captured now, so the shot keeps this aim even if the player
@@ -88,7 +87,7 @@ public class BROEnemyShoot : MonoBehaviour
 	{
 		if(source == null || target == null)
 		{
-			return 0;
+			return Mathf.Infinity;
 		}
 		return Vector2.Distance(source.transform.position, target.transform.position);
 	}

@@ -142,14 +142,13 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = players[i].GetComponent<PlayerController>().health;
 
                     // A health of 3 or less turns the bar red, e.g. 3/10 is red and 4/10 is green.
-                    // The fill changed is always slot 0's, whichever player i is being drawn.
                     if (players[i].GetComponent<PlayerController>().health <= 3)
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
                     }
                     else
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
                     }
 
                     GameObject.Find("HudHealthPadImage" + i).GetComponent<Image>().sprite = players[i].GetComponent<PlayerController>().healthPadImage;

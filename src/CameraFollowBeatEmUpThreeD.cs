@@ -9,8 +9,7 @@ public class CameraFollowBeatEmUpThreeD : CameraFollowMain {
 
 	void FixedUpdate () {
 
-		// Offline mode averages all players. The online branch only sets playerController and
-		// leaves currentCenterPositionAllPlayers as it was.
+		// Offline mode averages all players. The online branch follows the local player.
 		if(PhotonNetwork.offlineMode == true){
 			//If there is only one player, focus him, if there are more players, focus the centerof them
 			if(PlayerManager.Instance.playersGO.Count == 1){
@@ -25,6 +24,7 @@ public class CameraFollowBeatEmUpThreeD : CameraFollowMain {
 			for(int i = 0; i < go.Length; i++){
 				if(go[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
 					playerController = go[i].GetComponent<PlayerController>();
+					currentCenterPositionAllPlayers = go[i].transform.position;
 				}
 			}
 		} 

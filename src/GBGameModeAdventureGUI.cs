@@ -188,12 +188,12 @@ public class GBGameModeAdventureGUI : MonoBehaviour
                 // green.
                 if (playersGO[i].GetComponent<PlayerController>().health <= 3)
                 {
-                    GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                    GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
 
                 }
                 else
                 {
-                    GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                    GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
 
                 }
 

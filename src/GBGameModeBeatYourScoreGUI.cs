@@ -141,15 +141,14 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().maxValue = (float)players[i].GetComponent<PlayerController>().maxHealth;
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = (float)players[i].GetComponent<PlayerController>().health;
 
-                    // Health 3 or lower turns the fill red; note only fill 0 is recoloured,
-                    // whichever player is being drawn.
+                    // Health 3 or lower turns the fill red.
                     if (players[i].GetComponent<PlayerController>().health <= 3)
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
                     }
                     else
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
                     }
 
                     GameObject.Find("HudHealthPadImage" + i).GetComponent<Image>().sprite = players[i].GetComponent<PlayerController>().healthPadImage;

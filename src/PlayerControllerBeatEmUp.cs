@@ -47,6 +47,8 @@ public class PlayerControllerBeatEmUp : PlayerController
 	public bool canKick = true;
 	public bool canJump = true;
 
+	private bool isRestartGameStarted;
+
 	// Awake is called when the script instance is being loaded
 	void Awake()
 	{
@@ -155,9 +157,12 @@ public class PlayerControllerBeatEmUp : PlayerController
 
 			if(GameManager.Instance.isMobileVersion)
 			{
-				// This starts a new coroutine every frame while dead, so RestartGame can be queued
-				// many times after the 3 second delay.
-				StartCoroutine(RestartGameCoroutine());
+				// The restart is queued once, 3 seconds after the death.
+				if(!isRestartGameStarted)
+				{
+					isRestartGameStarted = true;
+					StartCoroutine(RestartGameCoroutine());
+				}
 			} 
 			else 
 			{

@@ -584,7 +584,7 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
     {
         if(photonView.isMine)
         {
-            // GB reuses the MS canvas and BE the US one.
+            // GB and XT reuse the MS canvas and BE the US one.
             switch (GameManager.Instance.gameModeCartridge)
             {
                 case GameManager.GameModeCartridge.MS:
@@ -595,6 +595,9 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
                     break;
                 case GameManager.GameModeCartridge.US:
                     Instantiate(Resources.Load("USCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    break;
+                case GameManager.GameModeCartridge.XT:
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.BE:
                     Instantiate(Resources.Load("USCanvasGameOverPC"), Vector2.zero, Quaternion.identity);

@@ -31,8 +31,10 @@ public class PlayerWeaponLineRenderer : MonoBehaviour {
 
 		lineRenderer.SetVertexCount (vertCount);
 		lineRenderer.SetPosition (0, startPos.transform.position);
-		// When nothing is hit, the hit point is the zero vector, so the line is drawn to the
-		// origin.
-		lineRenderer.SetPosition (1, raycastHit2D.point);
+		// When nothing is hit, the line is drawn the whole 200 units along the aim.
+		if (raycastHit2D.collider != null)
+			lineRenderer.SetPosition (1, raycastHit2D.point);
+		else
+			lineRenderer.SetPosition (1, startPos.transform.position + transform.right * 200);
 	}
 }

@@ -62,6 +62,9 @@ public class BeatEmUpTests
 		Host host = TestSetup.Start("BE", "Adventure", "160:L", "--character", "1");
 		host.Steps(100);
 		PlayerControllerBeatEmUp hero = One<PlayerControllerBeatEmUp>();
+		// The sight, shown as the hero comes in, hits nothing: it runs 200 units along the aim.
+		LineRenderer sight = hero.GetComponentInChildren<LineRenderer>(true);
+		Assert.Equal(sight.GetPosition(0) + sight.transform.right * 200, sight.GetPosition(1));
 		BEEnemyMain enemy = Spawn<BEEnemyMain>("BEEnemyHumanOne", hero.transform.position + new Vector3(3, 0, 0));
 		enemy.GetComponent<EnemyHealth>().maxHP = 9;
 		enemy.enemyHealth.currentHP = 9;
@@ -167,6 +170,10 @@ public class BeatEmUpTests
 		host.Steps(5);
 		Assert.True(enemy.transform.position.y > 0.5f);
 		Assert.True(enemy.animator.GetBool("PunchedStrong"));
+		// The angled knockback pushes its 3D body.
+		enemy.KnockBack(180f, 500);
+		host.Step();
+		Assert.True(enemy.rigidBody.velocity.x > 1);
 		enemy.hited = false;
 		enemy.HitEnemy(5, hero.transform.position.x, 0, false, hero);
 		Assert.True(enemy.isDead);
@@ -310,15 +317,18 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
-	public void BEGrassShakesUnderTheHeroAndSwitchesOffOffScreen()
+	public void BEGrassShakesUnderTheHeroAndSwitchesOffOffScreenUntilSeenAgain()
 	{
 		Host host = TestSetup.Start("BE", "Adventure", "20-200:D");
 		host.Steps(60);
 		Animator grass = Find("Grass0").GetComponent<Animator>();
 		Assert.True(grass.GetCurrentAnimatorStateInfo(0).IsName("Shake"));
-		Assert.Null(Find("Grass1"));
+		Assert.False(Find("Grass1").GetComponent<Animator>().enabled);
 		host.Steps(140);
-		Assert.Null(Find("Grass0"));
+		Assert.False(grass.isActiveAndEnabled);
+		grass.transform.position = new Vector3(CameraFollowMain.Instance.transform.position.x, grass.transform.position.y, grass.transform.position.z);
+		host.Step();
+		Assert.True(grass.isActiveAndEnabled);
 	}
 
 	[Fact]
@@ -419,6 +429,24 @@ public class BeatEmUpTests
 	}
 
 	[Fact]
+	public void BROEnemiesWithoutAHeroStillKeepToThePlayArea()
+	{
+		Host host = TestSetup.Start("BRO", "BeatYourScore");
+		host.Steps(20);
+		One<BROSpawnerEnemyBeatScore>().enabled = false;
+		foreach (string kind in new[] { "BROEnemyRobot", "BROEnemyFourFeet", "BROEnemyHumanOne" })
+		{
+			BROEnemyMain enemy = Spawn<BROEnemyMain>(kind, new Vector3(5, -2, 0));
+			host.Step();
+			enemy.player = null;
+			enemy.transform.position = new Vector3(enemy.maxPosX + 5, -2, 0);
+			host.Step();
+			Assert.Equal(enemy.maxPosX, enemy.transform.position.x);
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void BROHumanOneKicksOnlyAtMidRangeInTheHerosLaneAndBigEyeShootsHim()
 	{
 		Host host = TestSetup.Start("BRO", "BeatYourScore", "5-45:S");
@@ -495,6 +523,18 @@ public class BeatEmUpTests
 		Assert.Equal(1.6875f, Find("HealthSliderBoss0").transform.localScale.x);
 		Assert.Equal("8", Find("HudHealthTextBoss0").GetComponent<Text>().text);
 		Assert.NotEqual(green, Find("HealthSliderFill0").GetComponent<Image>().color);
+	}
+
+	[Fact]
+	public void BROHudReddensTheBarOfEachHeroLowOnHealth()
+	{
+		Host host = TestSetup.Start("BRO", "BeatYourScore", null, "--players", "2");
+		host.Steps(60);
+		Color green = Find("HealthSliderFill0").GetComponent<Image>().color;
+		GameObject.FindGameObjectsWithTag("Player")[1].GetComponent<PlayerController>().health = 3;
+		host.Step();
+		Assert.Equal(green, Find("HealthSliderFill0").GetComponent<Image>().color);
+		Assert.NotEqual(green, Find("HealthSliderFill1").GetComponent<Image>().color);
 	}
 
 	[Fact]
