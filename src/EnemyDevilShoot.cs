@@ -14,17 +14,15 @@ public class EnemyDevilShoot : MonoBehaviour {
 	private EnemyMovementZigZagXT enemyMovementZigZagXT;
 	
 	/// <summary>
-	/// The components are only fetched on the master, so Update must not touch them on other
-	/// clients.
+	/// The components are fetched on every client, so that one which becomes the master has them;
+	/// Update uses them on the master only.
 	/// </summary>
 	void Start ()
 	{
-		if (PhotonNetwork.isMasterClient) {
-			enemyMainXT = GetComponent<EnemyMainXT> ();
-			enemyMovementXT = GetComponent<EnemyMovementXT> ();
-			enemySpottedPlayerXT = GetComponent<EnemySpottedPlayerXT> ();	
-			enemyMovementZigZagXT = GetComponent<EnemyMovementZigZagXT> ();	
-		}
+		enemyMainXT = GetComponent<EnemyMainXT> ();
+		enemyMovementXT = GetComponent<EnemyMovementXT> ();
+		enemySpottedPlayerXT = GetComponent<EnemySpottedPlayerXT> ();	
+		enemyMovementZigZagXT = GetComponent<EnemyMovementZigZagXT> ();	
 	}
 		
 	void Update ()

@@ -9,15 +9,12 @@ public class EnemyDialogXT : MonoBehaviour {
 	
 	void Start ()
 	{
-		if (PhotonNetwork.isMasterClient) {
-			enemyMainXT = GetComponent<EnemyMainXT> ();
-			enemySpottedPlayerXT = GetComponent<EnemySpottedPlayerXT> ();	
-		}
+		enemyMainXT = GetComponent<EnemyMainXT> ();
+		enemySpottedPlayerXT = GetComponent<EnemySpottedPlayerXT> ();	
 	}
 	
 	/// <summary>
-	/// Reads components fetched only on the master, so this relies on running where Start assigned
-	/// them.
+	/// Runs on every client, the master or not, with the components that Start fetched there.
 	/// </summary>
 	void Update ()
 	{

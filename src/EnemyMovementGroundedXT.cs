@@ -9,10 +9,8 @@ public class EnemyMovementGroundedXT : Photon.MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (PhotonNetwork.isMasterClient) {
-			enemyMainXT = GetComponentInParent<EnemyMainXT> ();
-			enemyMovementZigZagXT = GetComponentInParent<EnemyMovementZigZagXT> ();
-		}
+		enemyMainXT = GetComponentInParent<EnemyMainXT> ();
+		enemyMovementZigZagXT = GetComponentInParent<EnemyMovementZigZagXT> ();
 	}
 	
 	// Update is called once per frame

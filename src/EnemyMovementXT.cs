@@ -18,13 +18,11 @@ public class EnemyMovementXT : Photon.MonoBehaviour {
 
 	void Start ()
 	{
-		if (PhotonNetwork.isMasterClient) {
-			enemyMainXT = GetComponent<EnemyMainXT> ();
-			enemyRigidbody2D = GetComponent<Rigidbody2D> ();
-			inputX = 1;
-			// This overrides the 0.5 field value on the master, so movement starts after 1 s.
-			timeToStartMovement = 1;
-		}
+		enemyMainXT = GetComponent<EnemyMainXT> ();
+		enemyRigidbody2D = GetComponent<Rigidbody2D> ();
+		inputX = 1;
+		// This overrides the 0.5 field value, so movement starts after 1 s.
+		timeToStartMovement = 1;
 	}
 
 	void Update ()

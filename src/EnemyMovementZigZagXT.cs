@@ -27,9 +27,7 @@ public class EnemyMovementZigZagXT : Photon.MonoBehaviour {
 
 	void Start ()
 	{
-		if (PhotonNetwork.isMasterClient) {
-			enemyMovementXT = GetComponent<EnemyMovementXT> ();
-		}
+		enemyMovementXT = GetComponent<EnemyMovementXT> ();
 	}
 
 	void Update ()
@@ -51,7 +49,7 @@ public class EnemyMovementZigZagXT : Photon.MonoBehaviour {
 	/// </summary>
 	public void SetDirectionInput (int direction)
 	{
-		// enemyMovementXT is only assigned on the master client.
+		// Only the master client moves the enemy.
 		if (PhotonNetwork.isMasterClient) {
 			switch (direction) {
 			case -1:

@@ -23,9 +23,7 @@ public class EnemySpottedPlayerXT : Photon.MonoBehaviour {
 
 	void Start ()
 	{
-		if (PhotonNetwork.isMasterClient) {
-			enemyMainXT = GetComponent<EnemyMainXT> ();
-		}
+		enemyMainXT = GetComponent<EnemyMainXT> ();
 	}
 
 	void Update ()

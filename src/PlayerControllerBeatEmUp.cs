@@ -764,7 +764,7 @@ public class PlayerControllerBeatEmUp : PlayerController
 			
 			if(ModManager.Instance.IsImmortal == 0)
 			{
-				if(PickupItemManager.Instance.lessDamage == true && Random.Range(0, 100) < 30 && PickupItemManager.Instance.semiImmortal == true && Random.Range(0, 100) < 50)
+				if((PickupItemManager.Instance.lessDamage == true && Random.Range(0, 100) < 30) || (PickupItemManager.Instance.semiImmortal == true && Random.Range(0, 100) < 50))
 				{
 					
 				} 

@@ -113,6 +113,9 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
 
     void FixedUpdate()
     {
+        if(!photonView.isMine)
+            return;
+
         if(isDashing)
         {
             if (!GameManager.Instance.isMobileVersion)
@@ -611,15 +614,14 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
             hited = true;
             hitTime = hitTimeReset;
             // The immortal mod only skips the health loss; the hit window, flash and sound still
-            // apply. Below, damage is skipped only when both lessDamage and semiImmortal are set
-            // and both rolls land low: 30% times 50%, a 15% chance per hit. With just one of the
-            // pickups, every hit lands. Integer Random.Range excludes the upper bound, so each
-            // roll is 0 to 99.
+            // apply. Below, each pickup held gives its own roll to skip the damage: 30% for
+            // lessDamage and 50% for semiImmortal. Integer Random.Range excludes the upper bound,
+            // so each roll is 0 to 99.
             if (ModManager.Instance.IsImmortal == 0)
             {
                 //pickupItemManager
-                if(!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || 
-                    !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && 
+                    (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }
@@ -647,8 +649,8 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
             if (ModManager.Instance.IsImmortal == 0)
             {
                 //pickupItemManager
-                if(!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || 
-                    !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && 
+                    (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }

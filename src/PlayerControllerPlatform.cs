@@ -92,11 +92,15 @@ public class PlayerControllerPlatform : PlayerController
     }
 
     /// <summary>
-    /// Runs on every instance, with no isMine check. Remote copies also call Move with this
-    /// machine's input.
+    /// Moves only the locally owned player with this machine's input; remote copies are left alone.
     /// </summary>
     void FixedUpdate()
     {
+        if (!photonView.isMine)
+        {
+            return;
+        }
+
         if (!GameManager.Instance.isMobileVersion)
         {
             Move(playerActions.Move.X, playerActions.Move.Y);
@@ -474,7 +478,7 @@ public class PlayerControllerPlatform : PlayerController
             if (ModManager.Instance.IsImmortal == 0)
             {
                 // PickupBasketItem: Less Damage and Semi Immortal
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }
@@ -503,7 +507,7 @@ public class PlayerControllerPlatform : PlayerController
             if (ModManager.Instance.IsImmortal == 0)
             {
                 // PickupBasketItem: Less Damage and Semi Immortal
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }

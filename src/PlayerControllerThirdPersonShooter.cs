@@ -339,7 +339,7 @@ public class PlayerControllerThirdPersonShooter : PlayerController
             if (ModManager.Instance.IsImmortal == 0)
             {
                 // PickupBasketItem: Less Damage and Semi Immortal
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     Health -= damage;
                 }

@@ -437,10 +437,9 @@ public class PlayerControllerTopDown : PlayerController
 			
 			if(ModManager.Instance.IsImmortal == 0)
 			{
-				// Damage is skipped only when both pickups are active and both rolls succeed. That
-				// is a 30% roll and then a 50% roll, so a hit is avoided 15% of the time, not
-				// whenever either pickup is held.
-				if(!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+				// Each pickup held gives its own roll to skip the damage: 30% for lessDamage and
+				// 50% for semiImmortal.
+				if((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
 				{
 					Health -= damage;
 				}
@@ -471,7 +470,7 @@ public class PlayerControllerTopDown : PlayerController
 			{
 				// This is the same two-roll check as the overload without an angle. Change both
 				// together or the two damage paths will disagree.
-				if(!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+				if((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
 				{
 					Health -= damage;
 				}

@@ -213,6 +213,25 @@ public class PlatformTests
 	}
 
 	[Fact]
+	public void LessDamageAloneAndSemiImmortalAloneEachSpareTheHeroSomeHits()
+	{
+		Host host = TestSetup.Start("XT", "Adventure");
+		host.Steps(2);
+		PlayerControllerPlatform hero = Hero();
+		hero.health = 100;
+		PickupItemManager.Instance.lessDamage = true;
+		for (int i = 0; i < 20; i++) { hero.hited = false; hero.DealDamage(1, KilledByManager.KilledBy.Undefined); }
+		Assert.InRange(hero.health, 81, 99);
+
+		// A bullet's hit, with only the semi-immortal pickup.
+		hero.health = 100;
+		PickupItemManager.Instance.lessDamage = false;
+		PickupItemManager.Instance.semiImmortal = true;
+		for (int i = 0; i < 20; i++) { hero.hited = false; hero.DealDamage(1, KilledByManager.KilledBy.Undefined, 0); }
+		Assert.InRange(hero.health, 81, 99);
+	}
+
+	[Fact]
 	public void MachineGunBreaksTheBlockThenTheHeroFallsOffTheBottomDiesAndRestarts()
 	{
 		Host host = TestSetup.Start("XT", "Adventure", "20:A;30-50:J;60-140:A;220:Return");
