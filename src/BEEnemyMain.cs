@@ -441,8 +441,7 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the nearest tagged player, but only if the first one found is within maxDistance; with
-    /// one player it must also be in range.
+    /// Picks the nearest tagged player if it is within maxDistance.
     /// </summary>
     public void SetNearestPlayerTargetIntoMaxDistance(int maxDistance)
     {
@@ -452,21 +451,23 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
 
         if (GoArray.Length > 1)
         {
-            player = GoArray[0];
+            GameObject nearest = GoArray[0];
             distance = GetDistance(this.gameObject, GoArray[0]);
+
+            for (int i = 1; i < GoArray.Length; i++)
+            {
+                distanceAux = GetDistance(this.gameObject, GoArray[i]);
+
+                if (distanceAux < distance)
+                {
+                    distance = distanceAux;
+                    nearest = GoArray[i];
+                }
+            }
 
             if (distance <= maxDistance)
             {
-                for (int i = 1; i < GoArray.Length; i++)
-                {
-                    distanceAux = GetDistance(this.gameObject, GoArray[i]);
-
-                    if (distanceAux < distance)
-                    {
-                        distance = distanceAux;
-                        player = GoArray[i];
-                    }
-                }
+                player = nearest;
             }
         }
         else if (GoArray.Length == 1)

@@ -77,8 +77,8 @@ public class EnemyBullet : Bullet{
         }
         hited = true;
         hitTime = hitTimeReset;
-        // Health comes from a parent EnemyHealth; the check below reads it even if none was found.
-        if (enemyHealth.currentHP <= 0) {
+        // Health comes from a parent EnemyHealth; a bullet without one goes down at the first hit.
+        if (enemyHealth == null || enemyHealth.currentHP <= 0) {
             Dead();
         }
     }

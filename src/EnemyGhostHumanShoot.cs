@@ -16,14 +16,10 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
     private void Start()
     {
-        // Components are cached only on the master, and Update also only runs its body on the
-        // master, so the fields stay null on other clients without being used.
-        if (PhotonNetwork.isMasterClient)
-        {
-            enemyMain = GetComponent<EnemyMainTD>();
+        // Components are cached on every client, so a client that becomes master later can shoot.
+        enemyMain = GetComponent<EnemyMainTD>();
 
-            enemyMovement = GetComponent<EnemyMovement>();
-        }
+        enemyMovement = GetComponent<EnemyMovement>();
     }
 
     private void Update()
@@ -152,7 +148,7 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 2f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -169,11 +165,11 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 2f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(6f, 10f), transform.position, 2f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -194,15 +190,15 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 2f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(6f, 10f), transform.position, 2f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 2f);
+        InstantiateBullet(angleToShoot - Random.Range(11f, 15f), transform.position, 2f);
 
 
         // The angle is captured at start, so the fans keep the original aim even if the player
@@ -274,15 +270,15 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-4f, -5f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(4f, 5f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-9f, -10f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(9f, 10f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-14f, -15f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(14f, 15f), transform.position, 0f);
     }
 
     /// <summary>
@@ -299,7 +295,7 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -316,11 +312,11 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(6f, 10f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -341,15 +337,15 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(2f, 5f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(6f, 10f), transform.position, 0f);
 
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 0f);
+        InstantiateBullet(angleToShoot - Random.Range(11f, 15f), transform.position, 0f);
     }
 
     /// <summary>

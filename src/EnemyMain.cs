@@ -260,23 +260,24 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 
 		if (ts.Length > 1)
 		{
-			player = ts [0];
+			GameObject nearest = ts [0];
 			distance = GetDistance(gameObject, ts [0]);
 
-			if(distance <= maxDistance)
+			for (int i = 1; i < ts.Length; i++)
 			{
-				for (int i = 1; i < ts.Length; i++)
+				otherDistance = GetDistance(gameObject, ts [i]);
+				
+				if (otherDistance < distance)
 				{
-					otherDistance = GetDistance(gameObject, ts [i]);
-					
-					if (otherDistance < distance)
-					{
-						distance = otherDistance;
-						player = ts [i];
-					}
+					distance = otherDistance;
+					nearest = ts [i];
 				}
 			}
 
+			if(distance <= maxDistance)
+			{
+				player = nearest;
+			}
 		}
 		else if (ts.Length == 1)
 		{

@@ -390,23 +390,24 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		
 		if(players.Length > 1)
 		{
-			player = players[0];
+			GameObject nearest = players[0];
 			distanceTemp = GetDistance(gameObject, players[0]);
 
-			// Only the first player's distance is checked against maxDistance; if it is farther,
-			// no closer player is searched for, although player is still set to the first one.
+			for (int i = 1; i < players.Length; i++)
+			{
+				distance = GetDistance(gameObject, players[i]);
+				
+				if (distance < distanceTemp)
+				{
+					distanceTemp = distance;
+					nearest = players[i];
+				}
+			}
+
+			// The nearest player is taken only within maxDistance, as with a single player.
 			if(distanceTemp <= maxDistance)
 			{
-				for (int i = 1; i < players.Length; i++)
-				{
-					distance = GetDistance(gameObject, players[i]);
-					
-					if (distance < distanceTemp)
-					{
-						distanceTemp = distance;
-						player = players[i];
-					}
-				}
+				player = nearest;
 			}
 		}
 		else if(players.Length == 1)

@@ -65,11 +65,10 @@ public class EnemyMovement : Photon.MonoBehaviour
     void Start()
 	{
 		enemyMain = GetComponent<EnemyMainTD>();
+		enemyRigidbody2D = GetComponent<Rigidbody2D>();
 
 		if (PhotonNetwork.isMasterClient) 
 		{
-			enemyRigidbody2D = GetComponent<Rigidbody2D>();
-			
 			inputX = Random.Range (-1f, 1f);
 			inputY = Random.Range (-1f, 1f);
 
@@ -93,8 +92,7 @@ public class EnemyMovement : Photon.MonoBehaviour
 				if (enemyMain.isDead || enemyMain.isPunching)
 				{
 					movement = Vector2.zero;
-					// A dead or punching enemy keeps its last velocity because it is not set here;
-					// only the animation changes.
+					enemyRigidbody2D.velocity = movement;
 					enemyMain.animator.SetTrigger("Idle");
 				}
 				else

@@ -31,11 +31,8 @@ public class EnemyMovementFollowPlayerSpotted : Photon.MonoBehaviour
     /// </summary>
     void Start()
 	{
-		if (PhotonNetwork.isMasterClient) 
-		{
-			enemyMain = GetComponent<EnemyMainTD>();
-			enemyMovement = GetComponent<EnemyMovement>();
-		}
+		enemyMain = GetComponent<EnemyMainTD>();
+		enemyMovement = GetComponent<EnemyMovement>();
 	}
 	/// <summary>
 	/// Update this instance.

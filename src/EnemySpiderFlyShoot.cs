@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// All attack logic runs only on the master client. The component references are fetched only
-/// there, so Update must stay gated the same way.
+/// All attack logic runs only on the master client. The component references are fetched on every
+/// client, so a client that becomes master later can attack.
 /// </summary>
 public class EnemySpiderFlyShoot : MonoBehaviour {
 
@@ -14,10 +14,8 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 	EnemyMovement enemyMovement;
 
 	void Start () {
-		if(PhotonNetwork.isMasterClient) {
-			enemyMain = GetComponent<EnemyMainTD>();
-			enemyMovement = GetComponent<EnemyMovement>();
-		}
+		enemyMain = GetComponent<EnemyMainTD>();
+		enemyMovement = GetComponent<EnemyMovement>();
 	}
 
 	void Update () {
@@ -107,9 +105,8 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		// Subtracting a range of -2 to -5 adds 2 to 5 degrees, so this bullet lands on the same
-		// side as the first one.
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 2);
+		// This one lands 2 to 5 degrees on the other side of the aim from the first one.
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
 		InstantiateBullet (angleToShoot+Random.Range(6f, 10f), transform.position, 2);
@@ -118,9 +115,9 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 2);
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-6f, -10f), transform.position, 2);
+		InstantiateBullet (angleToShoot-Random.Range(6f, 10f), transform.position, 2);
 
 		yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -132,11 +129,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 2);
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-6f, -10f), transform.position, 2);
+		InstantiateBullet (angleToShoot-Random.Range(6f, 10f), transform.position, 2);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-11f, -15f), transform.position, 2);
+		InstantiateBullet (angleToShoot-Random.Range(11f, 15f), transform.position, 2);
 
 		yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 
@@ -196,12 +193,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		// Because of the double negative this resolves to angleToShoot + 4..5, not minus.
-		InstantiateBullet (angleToShoot-Random.Range(-4f, -5f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(4f, 5f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-9f, -10f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(9f, 10f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-14f, -15f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(14f, 15f), transform.position, 0);
 	}
 
 	IEnumerator AttackYellowCubeAngleAssimetricSparssed(float angleToShoot) {
@@ -212,7 +208,7 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
 		InstantiateBullet (angleToShoot+Random.Range(6f, 10f), transform.position, 0);
@@ -221,9 +217,9 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-6f, -10f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(6f, 10f), transform.position, 0);
 
 		yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -235,11 +231,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour {
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
 		InstantiateBullet (angleToShoot, transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-2f, -5f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(2f, 5f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-6f, -10f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(6f, 10f), transform.position, 0);
 		yield return new WaitForSeconds(Random.Range(0, 0.1f));
-		InstantiateBullet (angleToShoot-Random.Range(-11f, -15f), transform.position, 0);
+		InstantiateBullet (angleToShoot-Random.Range(11f, 15f), transform.position, 0);
 	}
 
 	//InstantiateBullet

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Every 1 to 3 seconds the master client fades the enemy out, moves it to a random TileGround tile
-/// and fades it back in.
+/// Every 1 to 3 seconds, unless a teleport is under way, the master client fades the enemy out,
+/// moves it to a random TileGround tile and fades it back in.
 /// </summary>
 public class EnemyTeleport : MonoBehaviour 
 {
@@ -21,14 +21,11 @@ public class EnemyTeleport : MonoBehaviour
 
 	void Start () 
 	{
-		if (PhotonNetwork.isMasterClient) 
-		{
-			enemyMain = GetComponent<EnemyMainTD> ();
-			// Tiles are gathered once at Start, so tiles created later are never teleport targets;
-			// with no tiles, Random.Range(0, 0) returns 0 and indexing the array throws.
-			grounds = GameObject.FindGameObjectsWithTag ("TileGround");
-			timeToNextTeleportRandom=Random.Range(timeToNextTeleportResetMin,timeToNextTeleportResetMax);
-		}
+		enemyMain = GetComponent<EnemyMainTD> ();
+		// Tiles are gathered once at Start, so tiles created later are never teleport targets;
+		// with no tiles, Random.Range(0, 0) returns 0 and indexing the array throws.
+		grounds = GameObject.FindGameObjectsWithTag ("TileGround");
+		timeToNextTeleportRandom=Random.Range(timeToNextTeleportResetMin,timeToNextTeleportResetMax);
 	}
 		
 	void Update () 
@@ -40,7 +37,8 @@ public class EnemyTeleport : MonoBehaviour
 			{
 				timeToNextTeleport = 0;
 				timeToNextTeleportRandom=Random.Range(timeToNextTeleportResetMin,timeToNextTeleportResetMax);
-				if (!enemyMain.isDead) 
+				// The enemy is invincible only while a teleport runs, so teleports never overlap.
+				if (!enemyMain.isDead && !enemyMain.isInvincible) 
 				{
 					StartCoroutine (Teleport ());
 				}

@@ -5,12 +5,12 @@ using PathologicalGames;
 
 /// <summary>
 /// Fires timed bullet volleys from a yellow or red cube at a visible player; only the master client
-/// reads its components or shoots.
+/// shoots.
 /// </summary>
 public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 {
     /// <summary>
-    /// Stays null on non-master clients, so every use must sit behind the master client check.
+    /// Fetched on every client, so a client that becomes master later can shoot.
     /// </summary>
     private EnemyMainTD enemyMain = null;
     private EnemyMovement enemyMovement = null;
@@ -26,11 +26,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        if (PhotonNetwork.isMasterClient)
-        {
-            enemyMain = GetComponent<EnemyMainTD>();
-            enemyMovement = GetComponent<EnemyMovement>();
-        }
+        enemyMain = GetComponent<EnemyMainTD>();
+        enemyMovement = GetComponent<EnemyMovement>();
     }
 
     // Update is called once per frame
@@ -145,13 +142,12 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        // Subtracting a negative range adds 2 to 5 degrees; the order of bounds does not matter to
-        // Random.Range, so this mirrors the shot above it.
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 2.0f);
+        // This mirrors the first shot on the other side of the aim line.
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
-        // Second row: +6..10, +2..5, 0, -2..-5, -6..-10 degrees after the subtraction.
+        // Second row: +6..10, +2..5, 0, -2..-5, -6..-10 degrees.
         InstantiateBullet(angleToShoot + Random.Range(6.0f, 10.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
@@ -164,11 +160,11 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 2.0f);
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6.0f, -10.0f), transform.position, 2.0f);
+        InstantiateBullet(angleToShoot - Random.Range(6.0f, 10.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -189,15 +185,15 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 2.0f);
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6.0f, -10.0f), transform.position, 2.0f);
+        InstantiateBullet(angleToShoot - Random.Range(6.0f, 10.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-11.0f, -15.0f), transform.position, 2.0f);
+        InstantiateBullet(angleToShoot - Random.Range(11.0f, 15.0f), transform.position, 2.0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 
@@ -269,16 +265,16 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        // Minus a negative range, so this lands 4 to 5 degrees on the other side of the aim line.
-        InstantiateBullet(angleToShoot - Random.Range(-4.0f, -5.0f), transform.position, 0);
+        // This lands 4 to 5 degrees on the other side of the aim line.
+        InstantiateBullet(angleToShoot - Random.Range(4.0f, 5.0f), transform.position, 0);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-9.0f, -10.0f), transform.position, 0);
+        InstantiateBullet(angleToShoot - Random.Range(9.0f, 10.0f), transform.position, 0);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-14.0f, -15.0f), transform.position, 0);
+        InstantiateBullet(angleToShoot - Random.Range(14.0f, 15.0f), transform.position, 0);
     }
 
     /// <summary>
@@ -295,7 +291,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 0.0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -311,11 +307,11 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 0.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6.0f, -10.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(6.0f, 10.0f), transform.position, 0.0f);
 
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
@@ -335,20 +331,19 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-2.0f, -5.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(2.0f, 5.0f), transform.position, 0.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-6.0f, -10.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(6.0f, 10.0f), transform.position, 0.0f);
 
         yield return new WaitForSeconds(Random.Range(0.0f, 0.1f));
 
-        InstantiateBullet(angleToShoot - Random.Range(-11.0f, -15.0f), transform.position, 0.0f);
+        InstantiateBullet(angleToShoot - Random.Range(11.0f, 15.0f), transform.position, 0.0f);
     }
 
     /// <summary>
-    /// Spawns one pooled enemy bullet; enemyMain must be set, so this only works on the master
-    /// client after Start.
+    /// Spawns one pooled enemy bullet; enemyMain must be set, so this only works after Start.
     /// </summary>
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {

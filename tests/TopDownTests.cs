@@ -240,6 +240,25 @@ public class TopDownTests
 		Assert.False(slime.GetComponent<EnemyMainTD>().facingRight);
 		Wall(hero.transform.position.x + 1.5f, hero.transform.position.y, 0.5f, 20);
 		Assert.False(slime.GetComponent<EnemyMainTD>().RaycastingNearestPlayerIntoMaxDistance(8));
+		// Dead, it stops where it is.
+		slime.GetComponent<EnemyMainTD>().HitEnemy(100, 0, hero);
+		Arena.Steps(1);
+		Vector3 dead = slime.transform.position;
+		Arena.Steps(20);
+		Assert.Equal(dead, slime.transform.position);
+	}
+
+	[Fact]
+	public void EnemiesTargetTheNearestHeroWithinReach()
+	{
+		PlayerControllerTopDown hero = Arena.Start("US");
+		EnemyMainTD slime = Arena.Spawn("USEnemySlimeBlue", hero.transform.position.x + 120, hero.transform.position.y).GetComponent<EnemyMainTD>();
+		// The first hero is out of reach, a second one is close by.
+		GameObject near = new GameObject("Near");
+		near.tag = "Player";
+		near.transform.position = slime.transform.position + new Vector3(3, 0, 0);
+		Arena.Steps(1);
+		Assert.Same(near, slime.player);
 	}
 
 	[Fact]
@@ -249,15 +268,18 @@ public class TopDownTests
 		GameObject ghost = Arena.Spawn("USEnemyGhostCrown", hero.transform.position.x + 3, hero.transform.position.y);
 		EnemyMainTD main = ghost.GetComponent<EnemyMainTD>();
 		Vector3[] tiles = GameObject.FindGameObjectsWithTag("TileGround").Select(t => t.transform.position).ToArray();
-		int fired = 0;
+		int fired = 0, run = 0, runs = 0;
 		bool teleported = false;
-		for (int i = 0; i < 1200 && !(teleported && fired >= 7); i++)
+		for (int i = 0; i < 1200 && !(teleported && fired >= 7 && runs >= 2); i++)
 		{
 			Vector3 before = ghost.transform.position;
 			Arena.Steps(1);
 			fired = System.Math.Max(fired, Bullets("USEnemyGhostCrownBullet"));
+			// Each teleport keeps it out of reach for its whole 6 s; none ends another's.
+			if (ghost.layer != 22 && run > 0) { Assert.Equal(300, run); runs++; run = 0; }
 			if (ghost.layer == 22)
 			{
+				run++;
 				Assert.True(main.isInvincible);
 				Assert.False(main.hitDamage);
 				// After 3 s it appears on a ground tile.
@@ -270,6 +292,7 @@ public class TopDownTests
 		}
 		Assert.True(teleported);
 		Assert.True(fired >= 7);
+		Assert.True(runs >= 2);
 		Assert.All(Object.FindObjectsOfType<Bullet>().Where(b => b.name.StartsWith("USEnemyGhostCrownBullet")), b => Assert.True(b.isEnemyShot));
 	}
 
@@ -306,6 +329,27 @@ public class TopDownTests
 		Assert.True(first.rigidBody2D.velocity.x < 0);
 		Arena.Steps(100);
 		Assert.True(hero.health < hero.maxHealth || ModManager.Instance.IsImmortal == 1);
+		// Aimed right (away from the hero), each sweep sends as many shots below the aim as above it.
+		MonoBehaviour shooter = enemy.GetComponents<MonoBehaviour>().Single(m => m.GetType().Name.EndsWith("Shoot"));
+		foreach (string pattern in new[] { "AttackYellowCubeAngleAssimetric", "AttackYellowCubeAngleAssimetricSparssed", "AttackRedCubeAngleAssimetricFollowedByAngleSimetric" })
+			shooter.StartCoroutine(pattern, 0f);
+		// A shot is new when its bullet (from the pool) flies another way than before.
+		var seen = new System.Collections.Generic.Dictionary<Bullet, Vector2>();
+		int up = 0, down = 0;
+		for (int i = 0; i < 150; i++)
+		{
+			foreach (Bullet b in Object.FindObjectsOfType<Bullet>().Where(b => b.name.StartsWith(bullet) && b.rigidBody2D.velocity.x > 0))
+			{
+				Vector2 v = b.rigidBody2D.velocity, was;
+				if (seen.TryGetValue(b, out was) && was == v) continue;
+				seen[b] = v;
+				if (v.y > 0.01f) up++;
+				if (v.y < -0.01f) down++;
+			}
+			Arena.Steps(1);
+		}
+		Assert.Equal(24, up);
+		Assert.Equal(24, down);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -655,6 +699,12 @@ public class TopDownTests
 		hero.playerWeapon.Attack(Angle.GetAngle(hero.playerWeapon.weaponHead.position, ball.position));
 		Arena.Steps(20);
 		Assert.False(ball.gameObject.activeSelf);
+		// One without health of its own goes down at the first cut.
+		Transform bare = pool.Spawn(Prefabs.Get("MSEnemyGhostHumanBullet").transform, hero.transform.position + new Vector3(2, 0, 0), Quaternion.identity);
+		Object.DestroyImmediate(bare.GetComponent<EnemyHealth>());
+		Arena.Steps(1);
+		bare.GetComponent<EnemyBullet>().Hit(1000);
+		Assert.False(bare.gameObject.activeSelf);
 		// Each hit flashed the shot's sprite.
 		Assert.Empty(Engine.Errors);
 	}
