@@ -127,6 +127,7 @@ public class EnemyAlienGround : Enemy
       if (currentState == 2)
       {
         ChasePlayer();
+        movement = Vector2.zero;
       }
       else if (isDashing)
       {
@@ -375,12 +376,14 @@ public class EnemyAlienGround : Enemy
   [PunRPC]
   public void Dead()
   {
+    invokedDead = true;
     isDead = true;
     animator.SetTrigger("Dead");
     gameObject.tag = "EnemyDead";
     enemyCollider.layer = 11;
     if (behaviourRoutine != null)
       StopCoroutine(behaviourRoutine);
+    enemyRigidbody2D.velocity = Vector2.zero;
     miniMap.SetActive(false);
 
     InstantiateBlood();

@@ -57,6 +57,7 @@ public class EnemyBossAlien : Enemy
 	bool canAttack;
 
     public GameObject miniMap;
+    Coroutine behaviourCoroutine;
     private void Awake()
 	{
         enemyRigidbody2D = GetComponent<Rigidbody2D>();
@@ -70,7 +71,7 @@ public class EnemyBossAlien : Enemy
         if (PhotonNetwork.isMasterClient && enemyHealth.currentHP > 0)
         {
             // chama controle de comportamento
-            StartCoroutine(ChangeBehaviour());
+            behaviourCoroutine = StartCoroutine(ChangeBehaviour());
 		}
 	}	
 	void Destroy () {
@@ -91,9 +92,9 @@ public class EnemyBossAlien : Enemy
             animator.SetTrigger("Dead");
             gameObject.tag = "EnemyDead";
             enemyCollider.layer = 11;
-			// StopCoroutine with a fresh ChangeBehaviour() call does not stop the running loop; it
-			// keeps going but only sets state, and Update skips movement once isDead is true.
-			StopCoroutine(ChangeBehaviour());
+			if (behaviourCoroutine != null){
+				StopCoroutine(behaviourCoroutine);
+			}
         }
 		// hitTime keeps counting below zero between hits; Hit resets it to hitTimeReset, which
 		// gives a 0.1 second window in which further hits are ignored.
@@ -146,10 +147,11 @@ public class EnemyBossAlien : Enemy
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 			
-			// State 1 moves the transform directly and leaves movement at its last value, so the
-			// rigidbody velocity from the state before still applies at the same time.
+			// State 1 moves the transform directly, so the rigidbody is given no movement of its
+			// own.
 			if (currentState == 1){
             ChasePlayer ();
+			movement = Vector2.zero;
 			}
 			else if (isDashing){
 				// A dash doubles speed: with velocity (2, 2) and input (0.5, -1) the velocity is
@@ -429,11 +431,15 @@ public class EnemyBossAlien : Enemy
 	[PunRPC]
 	public void Dead ()
 	{
+		invokedDead = true;
 		isDead = true;
         animator.SetTrigger("Dead");
         gameObject.tag = "EnemyDead";
         enemyCollider.layer = 11;
-		StopCoroutine(ChangeBehaviour());
+		if (behaviourCoroutine != null){
+			StopCoroutine(behaviourCoroutine);
+		}
+		enemyRigidbody2D.velocity = Vector2.zero;
 		
 		miniMap.SetActive (false);
         
@@ -457,11 +463,11 @@ public class EnemyBossAlien : Enemy
 			for (int i = 0; i < 100; i++) {
 				AudioManager.Instance.Explosion ();
 				Vector2 pos = new Vector2(transform.position.x + Random.Range(-3.5f, 3.5f),transform.position.y + Random.Range(-1.0f, 4.0f));
-				PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("MSExplosion") as GameObject).transform, transform.position, Quaternion.identity);
+				PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("MSExplosion") as GameObject).transform, pos, Quaternion.identity);
 				if (SettingsManager.Instance.ExplosionLight == 1){
-					PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("GeneralExplosionPointLight") as GameObject).transform, transform.position, Quaternion.identity);
+					PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("GeneralExplosionPointLight") as GameObject).transform, pos, Quaternion.identity);
 				}
-				PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("GeneralExplosionParticleSystem") as GameObject).transform, transform.position, Quaternion.identity);
+				PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn ((Resources.Load ("GeneralExplosionParticleSystem") as GameObject).transform, pos, Quaternion.identity);
 				CameraFollowMain.Instance.ShakeCameraExplosion ();
 				InstantiateExplosionHole (new Vector2(transform.position.x + Random.Range(-3.5f, 3.5f),transform.position.y + Random.Range(-1.0f, 4.0f)));
                 yield return new WaitForSeconds(Random.Range(0.08f, 0.1f));

@@ -140,10 +140,11 @@ public class EnemyBossOne : Enemy {
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 
-            // Chase changes transform.position directly, yet the rigidbody velocity is still set
-            // afterwards from the last movement value.
+            // Chase changes transform.position directly, so the rigidbody is given no movement of
+            // its own.
             if (currentState == 1) {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else {
                 if (isDashing) {
@@ -413,6 +414,7 @@ public class EnemyBossOne : Enemy {
 
     [PunRPC]
     public void Dead() {
+        invokedDead = true;
         isDead = true;
         animator.SetTrigger("Dead");
         gameObject.tag = "EnemyDead";
@@ -420,6 +422,7 @@ public class EnemyBossOne : Enemy {
         if (behaviourCoroutine != null) {
             StopCoroutine(behaviourCoroutine);
         }
+        enemyRigidbody2D.velocity = Vector2.zero;
         miniMap.SetActive(false);
 
         if (PhotonNetwork.offlineMode) {
@@ -441,14 +444,13 @@ public class EnemyBossOne : Enemy {
         for (int i = 0; i < 35; i++) {
             AudioManager.Instance.Explosion();
 
-            // pos is computed, yet the spawns below use the boss centre.
             Vector2 pos = new Vector2(transform.position.x + Random.Range(-3.5f, 3.5f), transform.position.y + Random.Range(-1f, 4f));
 
-            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("MSExplosion")).transform, transform.position, Quaternion.identity);
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("MSExplosion")).transform, pos, Quaternion.identity);
             if (SettingsManager.Instance.ExplosionLight == 1) {
-                PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionPointLight")).transform, transform.position, Quaternion.identity);
+                PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionPointLight")).transform, pos, Quaternion.identity);
             }
-            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionParticleSystem")).transform, transform.position, Quaternion.identity);
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionParticleSystem")).transform, pos, Quaternion.identity);
             CameraFollowMain.Instance.ShakeCameraExplosion();
             InstantiateExplosionHole(new Vector2(transform.position.x + Random.Range(-3.5f, 3.5f), transform.position.y + Random.Range(-1f, 4f)));
             yield return new WaitForSeconds(Random.Range(0.08f, 0.1f));

@@ -89,8 +89,8 @@ public class EnemyGhostForest : Enemy
 
     public void InstantiatePointLight()
     {
-        // The light is a separate object that follows the ghost, so Destroy must remove it by
-        // hand.
+        // The light is a separate object that follows the ghost, so it is removed by hand when the
+        // ghost is destroyed on any client.
         pointLight = (GameObject)Instantiate(Resources.Load("MSEnemyGhostHumanPointLightFollow"), transform.position, Quaternion.identity);
         pointLight.GetComponent<PointLightFollow>().objectToFollow = gameObject;
     }
@@ -106,6 +106,14 @@ public class EnemyGhostForest : Enemy
         else
         {
             PhotonNetwork.Destroy(gameObject);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (pointLight != null)
+        {
+            Destroy(pointLight);
         }
     }
 
@@ -168,14 +176,14 @@ public class EnemyGhostForest : Enemy
                 if (currentState == (int)EnemyState.MSHumanEnemyChase)
                 {
                     ChasePlayer();
+                    movement = Vector2.zero;
                 }
                 else
                 {
                     movement = new Vector2(velocity.x * inputX, velocity.y * inputY);
                 }
 
-                // During chase, movement is not recomputed, so the rigidbody keeps the last
-                // wandering velocity while ChasePlayer also moves the transform.
+                // During chase, ChasePlayer moves the transform and the rigidbody stands still.
                 enemyRigidbody2D.velocity = movement;
 
                 elapsedTimeToShoot += Time.deltaTime;
@@ -408,6 +416,7 @@ public class EnemyGhostForest : Enemy
 		{
 			StopCoroutine(changeBehaviourCoroutine);
 		}
+		enemyRigidbody2D.velocity = Vector2.zero;
         miniMap.SetActive(false);
         if (enemyGhostForestWeapon != null)
         {

@@ -41,6 +41,8 @@ public class EnemyOctopus : Enemy
 	
 	public GameObject miniMap;
 	
+	private Coroutine behaviourCoroutine;
+	
 	void Awake()
 	{				
 		enemyRigidbody2D = GetComponent<Rigidbody2D>();
@@ -57,7 +59,7 @@ public class EnemyOctopus : Enemy
 			// Enemies that spawn already dead never start the behaviour coroutine.
 			if (enemyHealth.currentHP > 0)
 			{
-				StartCoroutine(ChangeBehaviour());
+				behaviourCoroutine = StartCoroutine(ChangeBehaviour());
 			}
 		}
 	}	
@@ -94,9 +96,10 @@ public class EnemyOctopus : Enemy
 			
 			enemyCollider.layer = 11; //Thrown
 			
-			// StopCoroutine with a fresh iterator does not match the running one started in Start,
-			// so the behaviour loop keeps going.
-			StopCoroutine(ChangeBehaviour());
+			if (behaviourCoroutine != null)
+			{
+				StopCoroutine(behaviourCoroutine);
+			}
 		}
 		
 		hitTime -= Time.deltaTime;
@@ -148,11 +151,12 @@ public class EnemyOctopus : Enemy
 			// Faces left or right
 			FaceRight();
 			
-			// State 2 moves the transform directly toward the player. Rigidbody velocity then gets
-			// the movement value left over from the last idle or wander state.
+			// State 2 moves the transform directly toward the player, so the rigidbody is given no
+			// movement of its own.
 			if (currentState == 2)
 			{	
 				ChasePlayer();
+				movement = Vector2.zero;
 			}	
 			else
 			{	
@@ -200,7 +204,7 @@ public class EnemyOctopus : Enemy
 	
 	public void ChasePlayer()
 	{
-		// Any other game mode makes the chase state stand still apart from that stale velocity.
+		// Any other game mode makes the chase state stand still.
 		switch (GameManager.Instance.gameModeType)
 		{
 		case GameManager.GameModeType.MSAdventure:	
@@ -357,6 +361,8 @@ public class EnemyOctopus : Enemy
 	public void Dead()
 	{	
 		// Dies
+		invokedDead = true;
+		
 		isDead = true;
 		
 		animator.SetTrigger("Dead");
@@ -365,7 +371,12 @@ public class EnemyOctopus : Enemy
 		
 		enemyCollider.layer = 11; //Thrown
 		
-		StopCoroutine(ChangeBehaviour());
+		if (behaviourCoroutine != null)
+		{
+			StopCoroutine(behaviourCoroutine);
+		}
+		
+		enemyRigidbody2D.velocity = Vector2.zero;
 		
 		miniMap.SetActive(false);	
 

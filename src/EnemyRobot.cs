@@ -54,6 +54,8 @@ public class EnemyRobot : Enemy
 	
 	public GameObject miniMap;
 	
+	private Coroutine behaviourCoroutine;
+	
 	void Awake()
 	{				
 		enemyRigidbody2D = GetComponent<Rigidbody2D>();
@@ -69,7 +71,7 @@ public class EnemyRobot : Enemy
 		{	
 			if (enemyHealth.currentHP > 0)
 			{
-				StartCoroutine(ChangeBehaviour());
+				behaviourCoroutine = StartCoroutine(ChangeBehaviour());
 			}
 		}
 	}	
@@ -100,7 +102,10 @@ public class EnemyRobot : Enemy
 			
 			enemyCollider.layer = 11; //Thrown
 			
-			StopCoroutine(ChangeBehaviour());
+			if (behaviourCoroutine != null)
+			{
+				StopCoroutine(behaviourCoroutine);
+			}
 		}
 		
 		// Runs on every client, so non-master guns aim at the position synced through
@@ -163,6 +168,7 @@ public class EnemyRobot : Enemy
 			if (currentState == 2)
 			{	
 				ChasePlayer();
+				movement = Vector2.zero;
 			}	
 			else
 			{	
@@ -418,6 +424,8 @@ public class EnemyRobot : Enemy
 	public void Dead()
 	{	
 		// Dies
+		invokedDead = true;
+		
 		isDead = true;
 		
 		animator.SetTrigger("Dead");
@@ -426,9 +434,13 @@ public class EnemyRobot : Enemy
 		
 		enemyCollider.layer = 11; //Thrown
 		
-		// Clients other than the master never started the coroutine. On the master this stop call
-		// does not match the running instance.
-		StopCoroutine(ChangeBehaviour());
+		// Clients other than the master never started the coroutine.
+		if (behaviourCoroutine != null)
+		{
+			StopCoroutine(behaviourCoroutine);
+		}
+		
+		enemyRigidbody2D.velocity = Vector2.zero;
 		
 		miniMap.SetActive(false);
 			

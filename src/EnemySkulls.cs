@@ -147,6 +147,7 @@ public class EnemySkulls : Enemy
 			if (currentState == 0)
 			{
 				ChasePlayer();
+				movement = Vector2.zero;
 			}
 			else if (isDashing)
 			{
@@ -356,11 +357,13 @@ public class EnemySkulls : Enemy
 	[PunRPC]
 	public void Dead()
 	{
+		invokedDead = true;
 		isDead = true;
 		animator.SetTrigger("Dead");
 		base.gameObject.tag = "EnemyDead";
 		enemyCollider.layer = 11;
 		StopBehaviour();
+		enemyRigidbody2D.velocity = Vector2.zero;
 		miniMap.SetActive(false);
 		InstantiateBlood();
 		AudioManager.Instance.EnemyShovelEyeDead();

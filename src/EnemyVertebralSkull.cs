@@ -38,6 +38,7 @@ public class EnemyVertebralSkull : Enemy
 	public GameObject shadow;
 	public GameObject miniMap;
 	private Coroutine changeBehaviourCoroutine;
+	private GameObject pointLight;
 
     private void Awake()
     {
@@ -81,9 +82,20 @@ public class EnemyVertebralSkull : Enemy
 
 	public void InstantiatePointLight()
 	{
-		GameObject pointLight = (GameObject) Instantiate (Resources.Load ("MSEnemyGhostHumanPointLightFollow"), this.transform.position, Quaternion.identity);
+		pointLight = (GameObject) Instantiate (Resources.Load ("MSEnemyGhostHumanPointLightFollow"), this.transform.position, Quaternion.identity);
 		PointLightFollow pointLightFollow = pointLight.GetComponent<PointLightFollow> ();
 		pointLightFollow.objectToFollow = this.gameObject;
+	}
+
+	/// <summary>
+	/// The light is a separate object, so it goes with the skull on every client.
+	/// </summary>
+	private void OnDestroy()
+	{
+		if (pointLight != null)
+		{
+			Destroy(pointLight);
+		}
 	}
 
 
@@ -162,6 +174,7 @@ public class EnemyVertebralSkull : Enemy
 				if(currentState == 2)
 				{
 					ChasePlayer();
+					movement = Vector2.zero;
 					//Walk
 				}
 				else
@@ -171,8 +184,8 @@ public class EnemyVertebralSkull : Enemy
 				}
 
 				
-				// Chase moves the transform directly, and movement keeps its last wander value, so
-				// a chasing skull can also drift.
+				// Chase moves the transform directly, so the rigidbody is given no movement of its
+				// own then.
 				enemyRigidbody2D.velocity = movement;
 
 
@@ -401,6 +414,7 @@ public class EnemyVertebralSkull : Enemy
     [PunRPC]
     public void Dead()
     {
+        invokedDead = true;
         isDead = true;
         animator.SetTrigger("Dead");
         this.gameObject.tag = "EnemyDead";
@@ -409,6 +423,7 @@ public class EnemyVertebralSkull : Enemy
         miniMap.SetActive(false);
 
         StopChangeBehaviour();
+        enemyRigidbody2D.velocity = Vector2.zero;
 
         if (enemyVertebralSkullWeapon != null)
         {

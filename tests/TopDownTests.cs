@@ -324,6 +324,8 @@ public class TopDownTests
 		GameObject enemy = Arena.Spawn(name, hero.transform.position.x + 2.5f, hero.transform.position.y + 0.5f);
 		Enemy main = enemy.GetComponent<Enemy>();
 		EnemyHealth health = enemy.GetComponent<EnemyHealth>();
+		Animator animator = enemy.GetComponent<Animator>();
+		foreach (string clip in new[] { "Idle", "Walking", "Dead" }) animator.AddPlaceholderClip(new AnimatorPlaceholderClip(clip, 10, clip));
 		Arena.Steps(20);
 		int hp = health.currentHP;
 		hero.playerWeapon.Attack(Angle.GetAngle(hero.playerWeapon.weaponHead.position, enemy.transform.position));
@@ -333,18 +335,44 @@ public class TopDownTests
 		Assert.True(main.isDead);
 		Assert.Equal("EnemyDead", enemy.tag);
 		Assert.Equal(0, EnemyManagerr.Instance.enemiesLive);
+		// Its behaviour ends with it: no idle or walk takes over the death animation.
+		Arena.Steps(250);
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Dead"));
 		switch (name)
 		{
 			case "MSEnemyRobot": // the machine gun turns to the hero
 				Assert.Equal(hero.transform.position.x, ((EnemyRobot)main).playerPosition.x, 1);
 				break;
 			case "MSEnemyVertebralSkull":
-			case "GBEnemyGhostForest": // a light follows it
+			case "GBEnemyGhostForest": // a light follows it, and goes with it 6 s after the last kill
 				PointLightFollow light = Object.FindObjectsOfType<PointLightFollow>().Single();
 				Assert.Same(enemy, light.objectToFollow);
+				Arena.Steps(60);
+				Assert.True(enemy == null && light == null);
 				break;
 		}
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AKilledAlienIsThrownStraightAwayFromTheHeroWhateverItsWalk()
+	{
+		PlayerControllerTopDown hero = Arena.Start("MS");
+		ModManager.Instance.IsImmortal = 1;
+		Vector3 at = Room(hero);
+		EnemyAlienGround alien = Arena.Spawn("MSEnemyAlienGround", at.x + 3, at.y + 2).GetComponent<EnemyAlienGround>();
+		Rigidbody2D body = alien.GetComponent<Rigidbody2D>();
+		Vector2 away = Vector2.zero;
+		// Killed while it walks or dashes across the line from the hero.
+		for (int i = 0; i < 2000 && (body.velocity.magnitude < 1 || Mathf.Abs(Vector2.Angle(body.velocity, away) - 90) > 45); i++)
+		{
+			Arena.Steps(1);
+			away = alien.transform.position - hero.transform.position;
+		}
+		alien.Hit(100);
+		Arena.Steps(1);
+		Assert.True(alien.isDead);
+		Assert.InRange(Vector2.Angle(body.velocity, away), 0, 1);
 	}
 
 	[Theory]
@@ -672,6 +700,36 @@ public class TopDownTests
 		Assert.True(Count("GeneralGhostingSprite") > 0);
 		Arena.Steps(30);
 		Assert.True(Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name.StartsWith("GeneralGhostingSprite")).All(r => r.sprite != null));
+	}
+
+	[Theory]
+	[InlineData("MSEnemySkulls", 0)]
+	[InlineData("MSEnemyAlienGround", 2)]
+	[InlineData("MSEnemyBossOne", 1)]
+	public void ChasersLeaveTheirLastWalkOrDashBehindWhileTheyChase(string name, int chase)
+	{
+		PlayerControllerTopDown hero = Arena.Start("MS");
+		ModManager.Instance.IsImmortal = 1;
+		Vector3 at = Room(hero);
+		Enemy enemy = Arena.Spawn(name, at.x + 4, at.y + 2).GetComponent<Enemy>();
+		Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
+		System.Reflection.FieldInfo state = enemy.GetType().GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		bool moved = false;
+		int chased = 0;
+		// The chase moves the body itself; its rigidbody keeps no speed from the walk or dash before.
+		for (int i = 0; i < 3000 && chased < 50; i++)
+		{
+			bool before = (int)state.GetValue(enemy) == chase;
+			Arena.Steps(1);
+			bool now = (int)state.GetValue(enemy) == chase;
+			if (moved && before && now)
+			{
+				Assert.Equal(Vector2.zero, body.velocity);
+				chased++;
+			}
+			if (!before && !now) moved = body.velocity != Vector2.zero;
+		}
+		Assert.Equal(50, chased);
 	}
 
 	[Theory]
