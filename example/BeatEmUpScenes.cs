@@ -211,13 +211,13 @@ public static class BeatEmUpScenes
 			global::Build.UI<Slider>(hud, "HealthSlider" + i);
 			global::Build.UI<Slider>(hud, "LevelSlider" + i);
 			global::Build.UI<Slider>(hud, "SpecialAttackSlider" + i);
+			global::Build.UI<Image>(hud, "HealthSliderFill" + i).color = Color.green;
 			for (int j = 0; j < 2; j++)
 			{
 				global::Build.UI<Image>(hud, i + "HudWeaponPadImage" + j);
 				BeatEmUpPrefabs.UIText(hud, i + "HudAmmoText" + j, "");
 			}
 		}
-		global::Build.UI<Image>(hud, "HealthSliderFill0").color = Color.green;
 		global::Build.UI<Slider>(hud, "HealthSliderBoss0");
 		global::Build.UI<Image>(hud, "HudHealthPadImageBoss0");
 		BeatEmUpPrefabs.UIText(hud, "HudHealthTextBoss0", "");

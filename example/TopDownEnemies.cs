@@ -532,13 +532,13 @@ public static class TopDownEnemies
 			Label(canvas, "HudMoneyText" + i);
 			Picture(canvas, "HudMoneyImage" + i);
 			Bar(canvas, "SpecialAttackSlider" + i);
+			Picture(canvas, "HealthSliderFill" + i);
 			for (int w = 0; w < 2; w++)
 			{
 				Picture(canvas, i + "HudWeaponPadImage" + w);
 				Label(canvas, i + "HudAmmoText" + w);
 			}
 		}
-		Picture(canvas, "HealthSliderFill0");
 		for (int i = 0; i < 16; i++) Picture(canvas, "Item" + i);
 		Bar(canvas, "HealthSliderBoss0");
 		Picture(canvas, "HudHealthPadImageBoss0");

@@ -15,6 +15,7 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
     public Sprite enemiesLivePad;
     public Sprite enemyBossPad;
     int enemiesLive;
+    GameObject miniMap;
 
     float elapsedTimeToShow = 0;
 
@@ -141,15 +142,15 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().maxValue = players[i].GetComponent<PlayerController>().maxHealth;
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = players[i].GetComponent<PlayerController>().health;
 
-                    // A health of 3 or less turns the bar red, e.g. 3/10 is red and 4/10 is green.
-                    // The fill changed is always slot 0's, whichever player i is being drawn.
+                    // A health of 3 or less turns the player's own bar red, e.g. 3/10 is red and
+                    // 4/10 is green.
                     if (players[i].GetComponent<PlayerController>().health <= 3)
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
                     }
                     else
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
                     }
 
                     GameObject.Find("HudHealthPadImage" + i).GetComponent<Image>().sprite = players[i].GetComponent<PlayerController>().healthPadImage;
@@ -271,18 +272,19 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                 }
             }
 
-            // The minimap is re-found before each call; once deactivated, GameObject.Find no
-            // longer sees it, so this block cannot switch it back on, even if the setting changes
-            // to non-zero.
-            if (GameObject.Find("RawImageMiniMap") != null)
+            // The minimap is kept once found, because GameObject.Find no longer sees it once it is
+            // deactivated; the setting can then switch it back on.
+            if (miniMap == null)
+                miniMap = GameObject.Find("RawImageMiniMap");
+            if (miniMap != null)
             {
                 if (SettingsManager.Instance.StatusMiniMap == 0)
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(false);
+                    miniMap.SetActive(false);
                 }
                 else
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(true);
+                    miniMap.SetActive(true);
                 }
             }
 

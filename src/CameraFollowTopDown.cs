@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves the camera toward playerController and eases its orthographic zoom by game mode. Active
-/// shake flags add a random offset on each physics step.
+/// Moves the camera toward the centre of the players in scene (a lone player: playerController)
+/// and eases its orthographic zoom by game mode. Active shake flags add a random offset on each
+/// physics step.
 /// </summary>
 public class CameraFollowTopDown : CameraFollowMain
 {
@@ -78,6 +79,9 @@ public class CameraFollowTopDown : CameraFollowMain
         //---Identificacion de la posicion de la camara basado en el centro de todos los jugadores en escena
         if (PlayerManager.Instance.playersGO.Count == 1 || GameObject.FindGameObjectsWithTag("Player").Length == 1)
         {
+            // The lone player is the one the camera follows; survival's hero is not in
+            // PlayerManager's list.
+            currentCenterPositionAllPlayers = playerController.transform.position;
             // A null device means keyboard and mouse.
             if (playerController.playerActions.Device == null) // Teclado y rat√≥n
             {
@@ -97,8 +101,6 @@ public class CameraFollowTopDown : CameraFollowMain
             newPosition.y = Mathf.SmoothDamp(transform.position.y, currentCenterPositionAllPlayers.y, ref velocity.y, smooth);
         }
 
-        newPosition.x = Mathf.SmoothDamp(transform.position.x, playerController.transform.position.x, ref velocity.x, smooth);
-        newPosition.y = Mathf.SmoothDamp(transform.position.y, playerController.transform.position.y, ref velocity.y, smooth);
         Vector3 hard = new Vector3(newPosition.x, newPosition.y, transform.position.z);
         // Slerp clamps t to [0,1], so once Time.time passes 1 the camera lands exactly on the
         // smoothed target.

@@ -16,6 +16,7 @@ public class GBGameModeAdventureGUI : MonoBehaviour
     public Sprite enemyBossPad;
 
     int enemiesLive;
+    GameObject miniMap;
 
     float elapsedTimeToShow;
     Color originalGreenColor;
@@ -160,7 +161,6 @@ public class GBGameModeAdventureGUI : MonoBehaviour
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().sprite = GameManager.Instance.currentPlayerGO.GetComponent<PlayerControllerBeatEmUpTopDownShooter>().parachuteOpenedImage;
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().SetNativeSize();
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().fillOrigin = 0;
-                        GameObject.Find("ImageCharacterParachute").GetComponent<Image>().sprite = weaponDisarmed;
 
                         break;
 
@@ -168,7 +168,6 @@ public class GBGameModeAdventureGUI : MonoBehaviour
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().sprite = GameManager.Instance.currentPlayerGO.GetComponent<PlayerControllerBeatEmUpTopDownShooter>().parachuteOpenedImage;
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().SetNativeSize();
                         GameObject.Find("ImageCharacterParachute").GetComponent<Image>().fillOrigin = 0;
-                        GameObject.Find("ImageCharacterParachute").GetComponent<Image>().sprite = weaponDisarmed;
 
                         break;
 
@@ -188,12 +187,12 @@ public class GBGameModeAdventureGUI : MonoBehaviour
                 // green.
                 if (playersGO[i].GetComponent<PlayerController>().health <= 3)
                 {
-                    GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                    GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
 
                 }
                 else
                 {
-                    GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                    GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
 
                 }
 
@@ -366,18 +365,19 @@ public class GBGameModeAdventureGUI : MonoBehaviour
             GameObject.Find("HudEnemiesLiveText").GetComponent<Text>().text = enemiesLive.ToString();
         }
 
-        // The minimap is looked up first because GameObject.Find does not return inactive objects;
-        // once it is hidden, this check fails on later refreshes and the setting cannot show it
-        // again.
-        if (GameObject.Find("RawImageMiniMap") != null)
+        // The minimap is kept once found, because GameObject.Find does not return it once it is
+        // hidden; the setting can then show it again.
+        if (miniMap == null)
+            miniMap = GameObject.Find("RawImageMiniMap");
+        if (miniMap != null)
         {
             if (SettingsManager.Instance.StatusMiniMap == 0)
             {
-                GameObject.Find("RawImageMiniMap").SetActive(false);
+                miniMap.SetActive(false);
             }
             else
             {
-                GameObject.Find("RawImageMiniMap").SetActive(true);
+                miniMap.SetActive(true);
             }
 
         }

@@ -15,6 +15,7 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
     public Sprite enemyBossPad;
 
     int enemiesLive;
+    GameObject miniMap;
 
     float elapsedTimeToShow;
 
@@ -141,15 +142,14 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().maxValue = (float)players[i].GetComponent<PlayerController>().maxHealth;
                     GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = (float)players[i].GetComponent<PlayerController>().health;
 
-                    // Health 3 or lower turns the fill red; note only fill 0 is recoloured,
-                    // whichever player is being drawn.
+                    // Health 3 or lower turns this player's fill red.
                     if (players[i].GetComponent<PlayerController>().health <= 3)
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = redColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = redColor;
                     }
                     else
                     {
-                        GameObject.Find("HealthSliderFill" + 0).GetComponent<Image>().color = originalGreenColor;
+                        GameObject.Find("HealthSliderFill" + i).GetComponent<Image>().color = originalGreenColor;
                     }
 
                     GameObject.Find("HudHealthPadImage" + i).GetComponent<Image>().sprite = players[i].GetComponent<PlayerController>().healthPadImage;
@@ -305,18 +305,19 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
             }
 
             //Mini Map
-            if (GameObject.Find("RawImageMiniMap") != null)
+            // The mini map is optional in the scene; it is kept once found, because GameObject.Find
+            // does not return it once it is deactivated, so the setting can turn it back on.
+            if (miniMap == null)
+                miniMap = GameObject.Find("RawImageMiniMap");
+            if (miniMap != null)
             {
-                // The mini map is optional in the scene; the null check skips the toggle when it
-                // is absent, and once deactivated it can no longer be found by name to turn back
-                // on.
                 if (SettingsManager.Instance.StatusMiniMap == 0)
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(false);
+                    miniMap.SetActive(false);
                 }
                 else
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(true);
+                    miniMap.SetActive(true);
                 }
             }
 

@@ -211,17 +211,16 @@ public class GameModeAdventure : GameModeBase
         {
             AudioManager.Instance.Explosion();
 
-            // Random offset: x within ±3.5, y from 1 below to 4 above the given point; only the
-            // hole uses it.
+            // Random offset: x within ±3.5, y from 1 below to 4 above the given point; the
+            // animation, the light and the hole all sit there.
             Vector2 position = new Vector2(pos.x + UnityEngine.Random.Range(-3.5f, 3.5f), pos.y + UnityEngine.Random.Range(-1.0f, 4.0f));
 
-            // Animation and light spawn at this component's own position, not at the random point.
-            PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USExplosionAnimation")).transform, transform.position, Quaternion.identity);
+            PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USExplosionAnimation")).transform, position, Quaternion.identity);
 
             // Explosion lights appear only when the setting equals 1.
             if (SettingsManager.Instance.ExplosionLight == 1)
             {
-                PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionPointLight")).transform, transform.position, Quaternion.identity);
+                PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("GeneralExplosionPointLight")).transform, position, Quaternion.identity);
             }
 
             CameraFollowMain.Instance.ShakeCameraExplosion();

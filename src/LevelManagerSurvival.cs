@@ -136,6 +136,8 @@ public class LevelManagerSurvival : Photon.MonoBehaviour
 	}
 	
 	public void  OnMasterClientSwitched ( PhotonPlayer player ) {
+		// The old master spawned the wave already: a client that becomes master spawns no other.
+		enemiesInstantiated = true;
 		InRoomChatGUI chatGUI = GetComponent<InRoomChatGUI>();
 		
 		if ( chatGUI != null && player.isLocal ) {

@@ -42,7 +42,7 @@ public class LightCapture : MonoBehaviour
         {
             flag = true;
         }
-        bool flag2 = flag && this.RenderTexture != null && this.RenderTexture.IsCreated();
+        bool flag2 = flag && this.RenderTexture != null;
         if (flag2)
         {
             UnityEngine.Object.Destroy(this.RenderTexture);

@@ -23,14 +23,14 @@ public class LightningBoltOneLine : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Start and End read the prefab's Line, not the instantiated copy.
+	/// Start and End read the instantiated copy's Line, the one ActivateBolt moves.
 	/// </summary>
 	public Vector2 Start{
-		get{ return LinePrefab.GetComponent<Line>().A; }
+		get{ return line.GetComponent<Line>().A; }
 	}
 
 	public Vector2 End{
-		get{ return LinePrefab.GetComponent<Line>().B; }
+		get{ return line.GetComponent<Line>().B; }
 	}
 
 	public bool IsComplete {
@@ -39,8 +39,8 @@ public class LightningBoltOneLine : MonoBehaviour {
 	#region initialize
 
 	public void Initialize() {
-		// Call Initialize before ActivateBolt, Draw, DeactivateLine or GetPoint, because line
-		// stays null until then.
+		// Call Initialize before ActivateBolt, Draw, DeactivateLine, GetPoint, Start or End,
+		// because line stays null until then.
 		line = (GameObject)Instantiate(LinePrefab);
 		line.transform.parent = transform;
 		line.SetActive(false);
@@ -105,8 +105,7 @@ public class LightningBoltOneLine : MonoBehaviour {
 		position *= dist;
 		float startDot = Vector2.Dot(line.GetComponent<Line>().A - start, distDir);
 		float endDot = Vector2.Dot(line.GetComponent<Line>().B - start, distDir);
-		// When the copy's ends match the prefab's ends, factor equals position. So 0.5 returns the
-		// midpoint.
+		// Start and End are the copy's ends, so factor equals position: 0.5 returns the midpoint.
 		float factor = (position - startDot) / (endDot - startDot);
 		return Vector2.Lerp(line.GetComponent<Line>().A, line.GetComponent<Line>().B, factor);
 	}

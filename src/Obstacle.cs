@@ -153,8 +153,8 @@ public class Obstacle : MonoBehaviour {
         }
         hited = true;
         hitTime = hitTimeReset;
-        // Any HP at or below zero triggers Dead, so overkill damage still counts.
-        if (enemyHealthScript != null && enemyHealthScript.currentHP <= 0) {
+        // Any HP at or below zero triggers Dead, so overkill damage still counts; once only.
+        if (enemyHealthScript != null && enemyHealthScript.currentHP <= 0 && !isDead) {
             Dead();
         }
     }

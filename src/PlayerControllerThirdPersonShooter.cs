@@ -136,6 +136,10 @@ public class PlayerControllerThirdPersonShooter : PlayerController
 
     private void FixedUpdate()
     {
+        // As in Update: only the owner reads input and moves; remote copies follow the network.
+        if (!photonView.isMine)
+            return;
+
         float speed;
         GetInput(out speed);
 

@@ -290,7 +290,7 @@ public class PlayerControllerTopDown : PlayerController
 			Debug.Log("Vector: " + vector);
 			Vector3 vectorDirection = vector.normalized;
 			Debug.Log("vectorDirection: " + vectorDirection);
-			float angle = Vector3.Angle(vectorDirection, transform.forward);
+			float angle = Vector3.Angle(vectorDirection, Vector3.right);
 			Debug.Log("angle: " + angle);
 
 			if(vectorDirection != Vector3.zero)

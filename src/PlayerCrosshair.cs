@@ -30,7 +30,7 @@ public class PlayerCrosshair : MonoBehaviour {
     }
 
     // Mobile
-    private Vector2 lastAimingDirection;
+    private Vector2 lastAimingDirection = Vector2.right;
     private float maxDistanceToAimingCursor = 3f;
     private float minDistanceToAimingCursor = 0.8f;
     private float joystickCursorReturnMovementSpeed = 2f;

@@ -422,9 +422,8 @@ public class PlayerLockedManager : MonoBehaviour
 
     public IEnumerator ShowImageCharacterUnlockedGameOver(Sprite imageCharacterUnlocked, int timeToWait)
     {
-        // The guard checks the in-game banner, but the sprite is set on the game over banner,
-        // which must also exist.
-        if (GameObject.Find("CharacterUnlockedInGame") != null)
+        // The guard checks the game over banner, the one whose sprite is set.
+        if (GameObject.Find("CharacterUnlockedInGameGameOverPC") != null)
         {
             yield return new WaitForSeconds(timeToWait);
             AudioManager.Instance.Tada();
@@ -436,9 +435,8 @@ public class PlayerLockedManager : MonoBehaviour
 
     public IEnumerator ShowImageCharacterUnlockedRoundFinished(Sprite imageCharacterUnlocked, int timeToWait)
     {
-        // Passing only the first check still requires the round-finished object for the lookups
-        // below.
-        if (GameObject.Find("CharacterUnlockedInGame") != null || GameObject.Find("CharacterUnlockedInGameRoundFinished") != null)
+        // The guard checks the round-finished banner, the one whose sprite is set.
+        if (GameObject.Find("CharacterUnlockedInGameRoundFinished") != null)
         {
             yield return new WaitForSeconds(timeToWait);
             AudioManager.Instance.Tada();

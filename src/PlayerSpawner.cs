@@ -93,9 +93,9 @@ public class PlayerSpawner : MonoBehaviour {
                     break;
                 case GameManager.GameModeCartridge.US:
 					
-					// Weapon choice uses GameManager.Instance.characterType, not the loop player's
-					// characterType. Types above 3 get no starting weapon.
-					switch (GameManager.Instance.characterType) {
+					// Weapon choice follows each player's own characterType. Types above 3 get no
+					// starting weapon.
+					switch (PlayerManager.Instance.players[i].characterType) {
 					case 0:
 						playerController.playerWeapon.PickupWeapon (PlayerWeaponMain.WeaponType.USPickupWeaponSwordOne, 40, 0, 0);
 						break;
@@ -117,7 +117,7 @@ public class PlayerSpawner : MonoBehaviour {
                     break;
                 case GameManager.GameModeCartridge.XT:
 				
-					switch (GameManager.Instance.characterType) {
+					switch (PlayerManager.Instance.players[i].characterType) {
 					case 0:
 						playerController.playerWeaponPlatform.PickupWeapon (PlayerWeaponMain.WeaponType.XTPickupWeaponMachineGun, 40, false);
 						break;
@@ -141,7 +141,7 @@ public class PlayerSpawner : MonoBehaviour {
                     break;
                 case GameManager.GameModeCartridge.FP:
 				
-					switch (GameManager.Instance.characterType) {
+					switch (PlayerManager.Instance.players[i].characterType) {
 					case 0:
 						playerController.playerWeaponFPS.PickupWeapon (PlayerWeaponMain.WeaponType.FPPickupWeaponMachineGun, 40, 0, 0);
 						break;
@@ -161,7 +161,7 @@ public class PlayerSpawner : MonoBehaviour {
                     break;
                 case GameManager.GameModeCartridge.TP:
 				
-					switch (GameManager.Instance.characterType) {
+					switch (PlayerManager.Instance.players[i].characterType) {
 					case 0:
 						playerController.playerWeaponThirdPersonShooter.PickupWeapon (PlayerWeaponMain.WeaponType.TPPickupWeaponMachineGun, 40, 0, 0);
 						break;

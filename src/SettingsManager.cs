@@ -52,20 +52,19 @@ public class SettingsManager : MonoBehaviour
 
 
     /// <summary>
-    /// The three volumes go through their setters, so they are saved and pushed to the AudioManager
-    /// sources. The other fields are only set in memory, so if keys already exist for them, their
-    /// getters still return the stored values.
+    /// Every value goes through its setter, so it is saved; the three volumes are also pushed to the
+    /// AudioManager sources.
     /// </summary>
     public void Reset()
     {
         AmbientSourceVolume = 80;
         MusicSourceVolume = 20;
         SoundSourceVolume = 100;
-        cameraShake = 100;
-        orthographicSizeAdventurePC = 4f;
-        crossHairSpeed = 100f;
-        difficultyLevels = 1;
-        lightEffectStyle = 1;
+        CameraShake = 100;
+        OrthographicSizeAdventurePC = 4f;
+        CrossHairSpeed = 100f;
+        DifficultyLevels = 1;
+        LightEffectStyle = 1;
     }
 
     //#######################

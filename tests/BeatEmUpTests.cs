@@ -546,6 +546,8 @@ public class BeatEmUpTests
 		host.Steps(10);
 		Assert.Equal(3, hero.parachuteClosed);
 		Assert.True(hero.sprite.enabled);
+		// The HUD drew the opened parachute while it was open.
+		Assert.Same(hero.parachuteOpenedImage, Find("ImageCharacterParachute").GetComponent<Image>().sprite);
 
 		// A punch holds its trigger for half the punch interval, and it hits the enemy in front.
 		GameObject enemy = PhotonNetwork.InstantiateSceneObject("GBEnemyMiniDragon", hero.transform.position + new Vector3(0.8f, 0, 0), Quaternion.identity, 0, null);

@@ -63,6 +63,11 @@ public class MapTests
 		host.Steps(10);
 		Assert.True(Vector3.Dot(car.transform.position - scan[1], way) > 0.5f);
 		Assert.Equal(hero.transform.position, car.transform.position);
+		// Steering left flips the car's sprite.
+		Engine.SetKey(KeyCode.D, false); Engine.SetKey(KeyCode.W, false); Engine.SetKey(KeyCode.S, false);
+		Engine.SetKey(KeyCode.A, true);
+		host.Steps(2);
+		Assert.True(Quaternion.Angle(Quaternion.Euler(180, 0, 0), car.carSpriteGO.transform.localRotation) < 0.01f);
 	}
 
 	[Fact]

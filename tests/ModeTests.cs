@@ -131,6 +131,11 @@ public class ModeTests
 		TestSetup.Start("US", "Adventure", "1:Return", "--players", "0").Steps(3);
 		Assert.Single(PlayerManager.Instance.playersGO);
 		Assert.Same(PlayerManager.Instance.keyboardListener, PlayerManager.Instance.playerControllers[0].playerActions);
+		// Each player's own character picks his US weapon.
+		Host us = TestSetup.Start("US", "Adventure", null, "--players", "2");
+		PlayerManager.Instance.players[1].characterType = 1;
+		us.Steps(3);
+		Assert.Equal(PlayerWeaponTopDown.Weapon.Type.USMagicWandOne, PlayerManager.Instance.playerControllers[1].playerWeapon.weaponType);
 
 		Host host = TestSetup.Start("GB", "Adventure", "10:Pad1.Unplug", "--players", "2");
 		host.Steps(3);
@@ -144,8 +149,12 @@ public class ModeTests
 		Assert.True(padPlayer == null);
 
 		// The key script's pad controls move the pad's player only.
-		TestSetup.Start("XT", "Adventure", "5-30:Pad1.DPadRight", "--players", "2").Steps(30);
+		Host xt = TestSetup.Start("XT", "Adventure", "5-30:Pad1.DPadRight", "--players", "2");
+		xt.Steps(30);
 		Assert.Equal(0f, PlayerManager.Instance.playersGO[0].transform.position.x);
 		Assert.True(PlayerManager.Instance.playersGO[1].transform.position.x > 1.5f, "pad player " + PlayerManager.Instance.playersGO[1].transform.position);
+		// The camera frames both players: it settles on their centre.
+		xt.Steps(30);
+		Assert.Equal(PlayerManager.Instance.playersGO[1].transform.position.x / 2, CameraFollowMain.Instance.transform.position.x, 1);
 	}
 }

@@ -164,6 +164,9 @@ public class SystemsTests
 		Assert.Equal(15, Hero().maxHealth);
 		Assert.True(Hero().playerWeaponThirdPersonShooter.listWeapons[0].ammoAmount < 40);
 		Assert.Equal(0f, CameraFollowMain.Instance.transform.position.x);
+		// Reset brings the saved shake and difficulty back to their defaults.
+		settings.Reset();
+		Assert.Equal(new[] { 100, 1 }, new[] { settings.CameraShake, settings.DifficultyLevels });
 
 		Run(prefs, "MS", "Adventure").Steps(3);
 		Assert.Equal(20, SettingsManager.Instance.MusicSourceVolume);

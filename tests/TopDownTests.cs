@@ -422,6 +422,27 @@ public class TopDownTests
 		Assert.Equal(boss.GetComponent<EnemyHealth>().currentHP.ToString(), Text("HudHealthTextBoss0"));
 		Assert.Equal(40, GameObject.Find("HealthSliderBoss0").GetComponent<Slider>().maxValue);
 		Assert.Equal("", Text("HudHealthText1"));
+
+		// The minimap setting hides the minimap and shows it again.
+		GameObject miniMap = Build.UI<RawImage>(GameObject.Find("CanvasHUD"), "RawImageMiniMap").gameObject;
+		SettingsManager.Instance.StatusMiniMap = 0;
+		Arena.Steps(1);
+		Assert.False(miniMap.activeSelf);
+		SettingsManager.Instance.StatusMiniMap = 1;
+		Arena.Steps(1);
+		Assert.True(miniMap.activeSelf);
+
+		// A second player's low health turns his own fill red, and the hero's stays green.
+		GameObject secondGO = new GameObject("Second");
+		secondGO.tag = "Player";
+		PlayerControllerTopDown second = secondGO.AddComponent<PlayerControllerTopDown>();
+		second.enabled = false;
+		second.maxHealth = 10;
+		second.health = 2;
+		Arena.Steps(1);
+		int low = Text("HudHealthText1") == "2/10" ? 1 : 0;
+		Assert.Equal(new Color(0.5882353f, 0.14509805f, 0.17254902f, 1f), GameObject.Find("HealthSliderFill" + low).GetComponent<Image>().color);
+		Assert.Equal(new Color(0.14509805f, 0.5882353f, 0.20392157f, 1f), GameObject.Find("HealthSliderFill" + (1 - low)).GetComponent<Image>().color);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -26,11 +26,12 @@ public class WeaponTests
 		Assert.Equal(20, gun.CurrentAmmo);
 		Assert.Empty(Bullets());
 
-		// A revolver shot (one a press): the bullet starts at the weapon head and flies along the aim.
+		// A revolver shot (one a press): the bullet starts at the weapon head and flies along the aim (the camera still
+		// eases onto the survivor after his walk, and the mouse's aim, so the head, moves with it).
 		Aim(Survivor(), new Vector3(3, 4, 0));
 		host.Steps(5);
 		Bullet shot = Bullets().Single();
-		Assert.InRange(Vector2.Distance(gun.weaponHead.position, shot.transform.position), 0f, 0.001f);
+		Assert.InRange(Vector2.Distance(gun.weaponHead.position, shot.transform.position), 0f, 0.005f);
 		Assert.InRange(gun.angleToShoot, 45f, 60f);
 		Vector2 v = shot.rigidBody2D.velocity;
 		Assert.Equal(gun.angleToShoot, Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg, 1);
