@@ -15,6 +15,7 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
     public Sprite enemiesLivePad;
     public Sprite enemyBossPad;
     int enemiesLive;
+    GameObject miniMap;
 
     float elapsedTimeToShow = 0;
 
@@ -270,18 +271,19 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                 }
             }
 
-            // The minimap is re-found before each call; once deactivated, GameObject.Find no
-            // longer sees it, so this block cannot switch it back on, even if the setting changes
-            // to non-zero.
-            if (GameObject.Find("RawImageMiniMap") != null)
+            // The minimap is kept once found, because GameObject.Find no longer sees it once it is
+            // deactivated; the setting can then switch it back on.
+            if (miniMap == null)
+                miniMap = GameObject.Find("RawImageMiniMap");
+            if (miniMap != null)
             {
                 if (SettingsManager.Instance.StatusMiniMap == 0)
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(false);
+                    miniMap.SetActive(false);
                 }
                 else
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(true);
+                    miniMap.SetActive(true);
                 }
             }
 

@@ -15,6 +15,7 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
     public Sprite enemyBossPad;
 
     int enemiesLive;
+    GameObject miniMap;
 
     float elapsedTimeToShow;
 
@@ -304,18 +305,19 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
             }
 
             //Mini Map
-            if (GameObject.Find("RawImageMiniMap") != null)
+            // The mini map is optional in the scene; it is kept once found, because GameObject.Find
+            // does not return it once it is deactivated, so the setting can turn it back on.
+            if (miniMap == null)
+                miniMap = GameObject.Find("RawImageMiniMap");
+            if (miniMap != null)
             {
-                // The mini map is optional in the scene; the null check skips the toggle when it
-                // is absent, and once deactivated it can no longer be found by name to turn back
-                // on.
                 if (SettingsManager.Instance.StatusMiniMap == 0)
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(false);
+                    miniMap.SetActive(false);
                 }
                 else
                 {
-                    GameObject.Find("RawImageMiniMap").SetActive(true);
+                    miniMap.SetActive(true);
                 }
             }
 
