@@ -18,20 +18,20 @@ public class WeaponTests
 	[Fact]
 	public void GunShootsFromItsHeadAlongTheAimOneAmmoAShotUntilEmptyAndChangesWeapons()
 	{
-		Host host = TestSetup.Start("MS", "Survival", "5-50:D;60:Mouse0;70:Space;80-200:Mouse0;210:Space");
-		host.Steps(55);
+		Host host = TestSetup.Start("MS", "Survival", "5-50:D;100:Mouse0;110:Space;120-240:Mouse0;250:Space");
+		host.Steps(95);
 		PlayerWeaponTopDown gun = Survivor().playerWeapon;
 		Assert.Equal(new[] { PlayerWeaponTopDown.WeaponType.MachineGun, PlayerWeaponTopDown.WeaponType.Revolver }, gun.listWeapons.Select(w => w.weaponType));
 		Assert.Equal(1, gun.currentWeaponIndex);
 		Assert.Equal(20, gun.CurrentAmmo);
 		Assert.Empty(Bullets());
 
-		// A revolver shot (one a press): the bullet starts at the weapon head and flies along the aim (the camera still
-		// eases onto the survivor after his walk, and the mouse's aim, so the head, moves with it).
+		// A revolver shot (one a press): the bullet starts at the weapon head and flies along the aim (once the camera has
+		// eased onto the survivor after his walk, so the mouse's aim stands still).
 		Aim(Survivor(), new Vector3(3, 4, 0));
 		host.Steps(5);
 		Bullet shot = Bullets().Single();
-		Assert.InRange(Vector2.Distance(gun.weaponHead.position, shot.transform.position), 0f, 0.005f);
+		Assert.InRange(Vector2.Distance(gun.weaponHead.position, shot.transform.position), 0f, 0.001f);
 		Assert.InRange(gun.angleToShoot, 45f, 60f);
 		Vector2 v = shot.rigidBody2D.velocity;
 		Assert.Equal(gun.angleToShoot, Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg, 1);
