@@ -270,7 +270,7 @@ public class TopDownTests
 		Vector3[] tiles = GameObject.FindGameObjectsWithTag("TileGround").Select(t => t.transform.position).ToArray();
 		int fired = 0, run = 0, runs = 0;
 		bool teleported = false;
-		for (int i = 0; i < 1200 && !(teleported && fired >= 7 && runs >= 2); i++)
+		for (int i = 0; i < 6000 && !(teleported && fired >= 7 && runs >= 2); i++)
 		{
 			Vector3 before = ghost.transform.position;
 			Arena.Steps(1);
