@@ -25,7 +25,7 @@ public class MapGeneratorPlatofm : MonoBehaviour
     /// Only the master client builds pieces and rolls pickups. The piece comes from a local
     /// Instantiate, while pickups are Photon scene objects.
     /// </summary>
-    public void GerenateNextPiece(float positionY)
+    public void GenerateNextPiece(float positionY)
     {
         if (PhotonNetwork.isMasterClient)
         {
@@ -34,8 +34,8 @@ public class MapGeneratorPlatofm : MonoBehaviour
 
             GameObject[] spawnPointsNew = newPiece.GetComponent<Piece>().spawnPoints;
             //add items on map to collect
-            int numer = UnityEngine.Random.Range(0, spawnPointsNew.Length);
-            for (int i = 0; i < numer; i++)
+            int pickupCount = UnityEngine.Random.Range(0, spawnPointsNew.Length);
+            for (int i = 0; i < pickupCount; i++)
                 SpawnPickupWeapon(spawnPointsNew[i].transform.position);
         }
     }
@@ -52,8 +52,8 @@ public class MapGeneratorPlatofm : MonoBehaviour
         // With an empty weapon list, nothing is spawned.
         if (pickupWeapons.Length > 0)
         {
-            int weaponNumer = UnityEngine.Random.Range(0, pickupWeapons.Length);
-            PhotonNetwork.InstantiateSceneObject(pickupWeapons[weaponNumer].name, position, Quaternion.identity, 0, null);
+            int weaponIndex = UnityEngine.Random.Range(0, pickupWeapons.Length);
+            PhotonNetwork.InstantiateSceneObject(pickupWeapons[weaponIndex].name, position, Quaternion.identity, 0, null);
         }
     }
 }

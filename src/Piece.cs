@@ -11,6 +11,6 @@ public class Piece : MonoBehaviour
     void OnTriggerEnter2D(Collider2D coll)
     {
         GetComponent<BoxCollider2D>().enabled = false;
-        MapGeneratorPlatofm.Instance.GerenateNextPiece (transform.position.y);
+        MapGeneratorPlatofm.Instance.GenerateNextPiece (transform.position.y);
     }
 }
