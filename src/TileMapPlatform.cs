@@ -86,18 +86,17 @@ public class TileMapPlatform : Photon.MonoBehaviour
     /// </summary>
     public void Hit(int damage)
     {
-        EnemyHealth b_enemyHealth;
-        b_enemyHealth = GetComponentInParent<EnemyHealth>();
-        if (b_enemyHealth != null)
+        EnemyHealth enemyHealth = GetComponentInParent<EnemyHealth>();
+        if (enemyHealth != null)
         {
-            b_enemyHealth.Damage(damage);
+            enemyHealth.Damage(damage);
         }
 
         hited = true;
         hitTime = hitTimeReset;
 
         //explode if no heal
-        if (b_enemyHealth != null && b_enemyHealth.currentHP <= 0)
+        if (enemyHealth != null && enemyHealth.currentHP <= 0)
         {
             Explode(true);
         }
@@ -118,9 +117,9 @@ public class TileMapPlatform : Photon.MonoBehaviour
     public void Explode(bool explodeAbove)
     {
         //FX
-        Transform b_ParticleSystemExplosion = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTParticleTile01Ground01")).transform, transform.position, Quaternion.identity);
+        Transform debrisParticles = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTParticleTile01Ground01")).transform, transform.position, Quaternion.identity);
         // Debris colour comes from the byte fields, which default to (34, 34, 25, 255).
-        b_ParticleSystemExplosion.gameObject.GetComponent<ParticleSystem>().startColor = new Color32(particleSystemColorR, particleSystemColorG, particleSystemColorB, particleSystemColorA);
+        debrisParticles.gameObject.GetComponent<ParticleSystem>().startColor = new Color32(particleSystemColorR, particleSystemColorG, particleSystemColorB, particleSystemColorA);
 
         // The tile stays in the scene but is hidden, and its collider is disabled. This stops
         // further triggers from calling Explode again.
