@@ -53,15 +53,10 @@ public class EnemyDevil : EnemyMainXT {
 	/// </summary>
 	private void SpawnBlood (bool facingRight)
 	{
-		GameObject poolBlood;
 		if (facingRight) {
-			Transform tmBlood = 
 			PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn (((GameObject)Resources.Load ("XTParticleBlood")).transform, new Vector2 (transform.position.x + 0.1f, transform.position.y + 0.7f), Quaternion.Euler (-20f, 90f, -90f));
-			poolBlood = tmBlood.gameObject;
 		} else {
-			Transform tmBlood = 
 			PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn (((GameObject)Resources.Load ("XTParticleBlood")).transform, new Vector2 (transform.position.x - 0.1f, transform.position.y + 0.3f), Quaternion.Euler (-20f, 90f, -90f));
-			poolBlood = tmBlood.gameObject;
 		}
 	}
 

@@ -70,11 +70,9 @@ public class EnemyDevilShoot : MonoBehaviour {
 	/// </summary>
 	public void InstantiateBullet (float angleToShoot, Vector3 weaponHead)
 	{
-		Transform poolBullet = 
+		Transform bulletTransform = 
 			PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn (((GameObject)Resources.Load ("XTBulletMachineGun")).transform, weaponHead, Quaternion.Euler (0f, 0f, angleToShoot));
-		GameObject objBullet = poolBullet.gameObject; 
-		GameObject angleOfBullet = objBullet.transform.gameObject;	
-		Bullet bulletScript = angleOfBullet.GetComponent<Bullet> ();
+		Bullet bulletScript = bulletTransform.GetComponent<Bullet> ();
 		bulletScript.isEnemyShot = true;
 		bulletScript.killedBy = KilledByManager.KilledBy.XTEnemyDevil;
 		bulletScript.SetVelocity (angleToShoot);
