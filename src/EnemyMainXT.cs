@@ -110,13 +110,7 @@ public abstract class EnemyMainXT : Photon.MonoBehaviour {
 	
 	public bool IsVisible ()
 	{
-		bool isVisibleVariable = false;
-		if (GetComponent<Renderer> ().IsVisibleFrom (Camera.main)) {
-			isVisibleVariable = true;
-		} else {
-			isVisibleVariable = false;
-		}
-		return isVisibleVariable;	  
+		return GetComponent<Renderer> ().IsVisibleFrom (Camera.main);
 	}
 
 	public abstract void Hit (int damage, bool facingRight);
