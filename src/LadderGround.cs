@@ -32,7 +32,6 @@ public class LadderGround : MonoBehaviour
     {
         if (coll.gameObject.tag.Equals("Player"))
         {
-            PlayerControllerPlatform player = coll.gameObject.GetComponent<PlayerControllerPlatform>();
             boxCollider2D.isTrigger = false;
         }
     }
@@ -48,7 +47,6 @@ public class LadderGround : MonoBehaviour
     {
         if (coll.gameObject.tag.Equals("Player"))
         {
-            PlayerControllerPlatform player = coll.gameObject.GetComponent<PlayerControllerPlatform>();
             boxCollider2D.isTrigger = false;
         }
     }
