@@ -530,14 +530,14 @@ public class PlayerControllerPlatform : PlayerController
 
     public override void KnockBack(float angle, int force)
     {
-        Vector3 rot = Quaternion.AngleAxis(angle, Vector3.forward) * (-Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(rot * force);
+        Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * (-Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public override void KnockBackReverse(float angle, int force)
     {
-        Vector3 rot = Quaternion.AngleAxis(angle, Vector3.forward) * (Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(rot * force);
+        Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * (Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public override void PickupCar(Vector2 carPosition, GameObject carGO)
@@ -591,16 +591,16 @@ public class PlayerControllerPlatform : PlayerController
 
     public override void IncreasePlayerLevelPoint(int ammountLevelPoint)
     {
-        int levelAux = Level;
+        int previousLevel = Level;
 
         currentLevelPoint += ammountLevelPoint;
         if (currentLevelPoint >= nextLevelPoint)
         {
-            // levelAux catches the case where the Level setter refuses to raise the level, for
+            // previousLevel catches the case where the Level setter refuses to raise the level, for
             // example at a cap. Points then keep growing and no reward is given. Any extra points
             // past nextLevelPoint are discarded by the reset.
             Level += 1;
-            if (levelAux != Level)
+            if (previousLevel != Level)
             { 
                 currentLevelPoint = 0;
 
@@ -711,11 +711,11 @@ public class PlayerControllerPlatform : PlayerController
         {
             // Smoke is flipped by 180° on y to match the player's facing, the same way Move
             // rotates the body.
-            Transform smokeSpawned = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
         }
         else
         {
-            Transform smokeSpawned = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0, 180, 0));
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0, 180, 0));
         }
         
         yield return new WaitForSeconds(0.12f);
