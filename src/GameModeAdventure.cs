@@ -48,16 +48,16 @@ public class GameModeAdventure : GameModeBase
     {
         string key = "TDE";
 
-        Hashtable mapSeedProperty = new Hashtable();
+        Hashtable totalDeadEnemiesProperty = new Hashtable();
 
         if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
             // Read, add one, write back; two clients incrementing at once can both read the same
             // value and lose one count.
-            mapSeedProperty[key] = (int)PhotonNetwork.room.customProperties[key] + 1;
+            totalDeadEnemiesProperty[key] = (int)PhotonNetwork.room.customProperties[key] + 1;
         }
 
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+        PhotonNetwork.room.SetCustomProperties(totalDeadEnemiesProperty, null, false);
     }
 
     public override bool IsRoundFinished()
@@ -80,7 +80,7 @@ public class GameModeAdventure : GameModeBase
 
         // loadNextMap latches so the coroutine starts once per instance; only the master client
         // spawns, since scene objects are owned by the room.
-        if (IsRoundFinished() && !loadNextMap && PhotonNetwork.isMasterClient && !loadNextMap)
+        if (IsRoundFinished() && !loadNextMap && PhotonNetwork.isMasterClient)
         {
             loadNextMap = true;
             StartCoroutine(SpawnEffectNextLevel());
@@ -182,8 +182,8 @@ public class GameModeAdventure : GameModeBase
     public void InstantiateExplosion(Vector2 pos)
     {
         // Requires a pool named "PathLogical" and the prefab under Resources, or this throws.
-        GameObject bombObj = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USExplosionKiller")).transform, (Vector3)pos, Quaternion.identity).gameObject;
-        bombObj.GetComponent<Explosion>().hitPlayer = false;
+        GameObject explosionGO = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USExplosionKiller")).transform, pos, Quaternion.identity).gameObject;
+        explosionGO.GetComponent<Explosion>().hitPlayer = false;
     }
 
     private void EffectSpawnSFXImpact()

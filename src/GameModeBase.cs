@@ -36,14 +36,14 @@ public abstract class GameModeBase : MonoBehaviour
     {
         string key = "TCE";
 
-        Hashtable mapSeedProperty = new Hashtable();
+        Hashtable totalCreatedEnemiesProperty = new Hashtable();
 
         if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            mapSeedProperty[key] = totalCreatedEnemies;
+            totalCreatedEnemiesProperty[key] = totalCreatedEnemies;
         }
 
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+        PhotonNetwork.room.SetCustomProperties(totalCreatedEnemiesProperty, null, false);
     }
 
     public void SetSeed(string seed)
@@ -64,14 +64,14 @@ public abstract class GameModeBase : MonoBehaviour
     {
         string key = "MC";
 
-        Hashtable mapSeedProperty = new Hashtable();
+        Hashtable mapCreatedProperty = new Hashtable();
 
         if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            mapSeedProperty[key] = mapCreated;
+            mapCreatedProperty[key] = mapCreated;
         }
 
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+        PhotonNetwork.room.SetCustomProperties(mapCreatedProperty, null, false);
     }
 
     /// <summary>
