@@ -394,12 +394,12 @@ public class LevelManager : Photon.MonoBehaviour
 	public void SetAllSpriteShapes ()
 	{
 			
-		GameObject[] spriteShape = GameObject.FindGameObjectsWithTag ("SpriteShape");
+		GameObject[] spriteShapes = GameObject.FindGameObjectsWithTag ("SpriteShape");
 
-		for (int i = 0; i < spriteShape.Length; i++) {
+		for (int i = 0; i < spriteShapes.Length; i++) {
 
-			if (spriteShape [i].GetComponent<GeneralSpriteShape> () != null) {
-				spriteShape [i].GetComponent<GeneralSpriteShape> ().SetSpriteShape ();
+			if (spriteShapes [i].GetComponent<GeneralSpriteShape> () != null) {
+				spriteShapes [i].GetComponent<GeneralSpriteShape> ().SetSpriteShape ();
 			}
 
 

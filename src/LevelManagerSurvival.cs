@@ -54,10 +54,10 @@ public class LevelManagerSurvival : Photon.MonoBehaviour
 	/// </summary>
 	public void  InstantiateInitialEnemies ( int numTotal ) {
 		for ( int i = 0; i < numTotal; i ++ ) {
-			int spawnCodX = Random.Range ( 0, 4 );
+			int spawnEdge = Random.Range ( 0, 4 );
 			int randomTypeEnemy = Random.Range ( 0, enemies.Length );
 			
-			switch ( spawnCodX ) {
+			switch ( spawnEdge ) {
 			case 0:
 				PhotonNetwork.InstantiateSceneObject ( enemies[ randomTypeEnemy ].name, new Vector2 ( Random.Range ( -28f, 28f ), 19 ), Quaternion.identity, 0, null );
 				break;
@@ -90,10 +90,10 @@ public class LevelManagerSurvival : Photon.MonoBehaviour
 	[PunRPC]
 	public void  InstantiateRandomEnemyRPC ( int numTotal ) {
 		for ( int i = 0; i < numTotal; i ++ ) {
-			int spawnCodX = Random.Range ( 0, 4 );
+			int spawnEdge = Random.Range ( 0, 4 );
 			int randomTypeEnemy = Random.Range ( 0, enemies.Length );
 			
-			switch ( spawnCodX ) {
+			switch ( spawnEdge ) {
 			case 0:
 				PhotonNetwork.InstantiateSceneObject ( enemies[ randomTypeEnemy ].name, new Vector2 ( Random.Range ( -28f, 28f ), 19 ), Quaternion.identity, 0, null );
 				Debug.Log("Tipo 0");
