@@ -22,6 +22,6 @@ public class MSCanvasGameOverPC : MonoBehaviour
         }
         // Reads the total played time three times, once for hours, minutes and seconds, joined as
         // "h : m : s hour(s)".
-        textPlayedTime.GetComponent<Text>().text = Timer.Instance.GetStringHoursStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetStringMinutesStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetSecondsStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " hour(s)";
+        textPlayedTime.GetComponent<Text>().text = Timer.Instance.GetStringHoursStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetStringMinutesStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetStringSecondsStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " hour(s)";
     }
 }

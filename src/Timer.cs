@@ -93,7 +93,7 @@ public class Timer : MonoBehaviour
 
 	public string GetStringSecondsStored()
 	{
-		return GetSecondsStored(timeStored);
+		return GetStringSecondsStored(timeStored);
 	}
 
 	public string GetStringMiliSecondsStored()
@@ -117,7 +117,7 @@ public class Timer : MonoBehaviour
 		return GetIntMinutesStored(time).ToString("00");
 	}
 
-	public string GetSecondsStored(float time)
+	public string GetStringSecondsStored(float time)
 	{
 		return ((int)time % 60).ToString("00");
 	}

@@ -62,7 +62,7 @@ public class SharedTests
 		Timer timer = NewTimer();
 		Assert.Equal("01", timer.GetStringHoursStored(3725.5f));
 		Assert.Equal("02", timer.GetStringMinutesStored(3725.5f));
-		Assert.Equal("05", timer.GetSecondsStored(3725.5f));
+		Assert.Equal("05", timer.GetStringSecondsStored(3725.5f));
 		Assert.Equal(1, timer.GetIntHoursStored(3725.5f));
 		Assert.Equal(2, timer.GetIntMinutesStored(3725.5f));
 		Assert.Equal(59, timer.GetIntMinutesStored(3599f));
