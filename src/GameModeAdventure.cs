@@ -46,7 +46,7 @@ public class GameModeAdventure : GameModeBase
 
     public void IncreaseTotalDeadEnemies()
     {
-        string key = "TDE";
+        string key = RoomProperty.TotalDeadEnemies;
 
         Hashtable totalDeadEnemiesProperty = new Hashtable();
 

@@ -34,7 +34,7 @@ public abstract class GameModeBase : MonoBehaviour
     /// </summary>
     public void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        string key = "TCE";
+        string key = RoomProperty.TotalCreatedEnemies;
 
         Hashtable totalCreatedEnemiesProperty = new Hashtable();
 
@@ -48,7 +48,7 @@ public abstract class GameModeBase : MonoBehaviour
 
     public void SetSeed(string seed)
     {
-        string key = "MS";
+        string key = RoomProperty.MapSeed;
 
         Hashtable mapSeedProperty = new Hashtable();
 
@@ -62,7 +62,7 @@ public abstract class GameModeBase : MonoBehaviour
 
     public void SetMapCreated(int mapCreated)
     {
-        string key = "MC";
+        string key = RoomProperty.MapCreated;
 
         Hashtable mapCreatedProperty = new Hashtable();
 

@@ -178,24 +178,24 @@ public class ServerOptions
         roomOptions.maxPlayers = 4;
         roomOptions.customRoomProperties = new ExitGames.Client.Photon.Hashtable();
         // The full queue string travels with the room so every client can read it.
-        roomOptions.customRoomProperties.Add("MQ", mapQueueString);
-        roomOptions.customRoomProperties.Add("RS", 0);
-        roomOptions.customRoomProperties.Add("BS", 0);
-        roomOptions.customRoomProperties.Add("TCE", 1);
-        roomOptions.customRoomProperties.Add("TDE", 0);
-        roomOptions.customRoomProperties.Add("MC", 0);
-        roomOptions.customRoomProperties.Add("MI", 0);
-        roomOptions.customRoomProperties.Add("C0", firstEntry.Name); // MAP NAME
+        roomOptions.customRoomProperties.Add(RoomProperty.MapQueue, mapQueueString);
+        roomOptions.customRoomProperties.Add(RoomProperty.RedScore, 0);
+        roomOptions.customRoomProperties.Add(RoomProperty.BlueScore, 0);
+        roomOptions.customRoomProperties.Add(RoomProperty.TotalCreatedEnemies, 1);
+        roomOptions.customRoomProperties.Add(RoomProperty.TotalDeadEnemies, 0);
+        roomOptions.customRoomProperties.Add(RoomProperty.MapCreated, 0);
+        roomOptions.customRoomProperties.Add(RoomProperty.MapIndex, 0);
+        roomOptions.customRoomProperties.Add(RoomProperty.Map, firstEntry.Name); // MAP NAME
         // The mode is stored as its integer value, so reordering the GameMode enum changes what
         // existing clients read.
-        roomOptions.customRoomProperties.Add("C1", (int)firstEntry.Mode);
-        roomOptions.customRoomProperties.Add("MS", string.Empty);
+        roomOptions.customRoomProperties.Add(RoomProperty.Mode, (int)firstEntry.Mode);
+        roomOptions.customRoomProperties.Add(RoomProperty.MapSeed, string.Empty);
         // Only C0 and C1 are visible in the lobby; the other properties are readable only after
         // joining.
         roomOptions.customRoomPropertiesForLobby = new string[]
         {
-            "C0",
-            "C1"
+            RoomProperty.Map,
+            RoomProperty.Mode
         };
         // With JoinOrCreateRoom, the options apply only when this call creates the room; joining
         // an existing one keeps its properties.
