@@ -34,21 +34,21 @@ public abstract class GameModeBase : MonoBehaviour
     /// </summary>
     public void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        string key = "TCE";
+        string key = RoomProperty.TotalCreatedEnemies;
 
-        Hashtable mapSeedProperty = new Hashtable();
+        Hashtable totalCreatedEnemiesProperty = new Hashtable();
 
         if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            mapSeedProperty[key] = totalCreatedEnemies;
+            totalCreatedEnemiesProperty[key] = totalCreatedEnemies;
         }
 
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+        PhotonNetwork.room.SetCustomProperties(totalCreatedEnemiesProperty, null, false);
     }
 
     public void SetSeed(string seed)
     {
-        string key = "MS";
+        string key = RoomProperty.MapSeed;
 
         Hashtable mapSeedProperty = new Hashtable();
 
@@ -62,16 +62,16 @@ public abstract class GameModeBase : MonoBehaviour
 
     public void SetMapCreated(int mapCreated)
     {
-        string key = "MC";
+        string key = RoomProperty.MapCreated;
 
-        Hashtable mapSeedProperty = new Hashtable();
+        Hashtable mapCreatedProperty = new Hashtable();
 
         if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            mapSeedProperty[key] = mapCreated;
+            mapCreatedProperty[key] = mapCreated;
         }
 
-        PhotonNetwork.room.SetCustomProperties(mapSeedProperty, null, false);
+        PhotonNetwork.room.SetCustomProperties(mapCreatedProperty, null, false);
     }
 
     /// <summary>
