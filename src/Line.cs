@@ -58,31 +58,31 @@ public class Line : MonoBehaviour
     /// </summary>
     public void Draw()
     {
-        Vector2 vector = this.B - this.A;
+        Vector2 direction = this.B - this.A;
         // Radians to degrees.
-        float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
-        this.LineMiddle.transform.localScale = new Vector3(100f * (vector.magnitude / this.LineMiddle.GetComponent<SpriteRenderer>().sprite.rect.width), this.Thickness, this.LineMiddle.transform.localScale.z);
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        this.LineMiddle.transform.localScale = new Vector3(100f * (direction.magnitude / this.LineMiddle.GetComponent<SpriteRenderer>().sprite.rect.width), this.Thickness, this.LineMiddle.transform.localScale.z);
         this.LineStart.transform.localScale = new Vector3(this.LineStart.transform.localScale.x, this.Thickness, this.LineStart.transform.localScale.z);
         this.LineEnd.transform.localScale = new Vector3(this.LineEnd.transform.localScale.x, this.Thickness, this.LineEnd.transform.localScale.z);
-        this.LineMiddle.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, num));
-        this.LineStart.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, num));
-        this.LineEnd.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, num + 180f));
+        this.LineMiddle.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angle));
+        this.LineStart.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angle));
+        this.LineEnd.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angle + 180f));
         this.LineMiddle.transform.position = new Vector3(this.A.x, this.A.y, this.LineMiddle.transform.position.z);
         this.LineStart.transform.position = new Vector3(this.A.x, this.A.y, this.LineStart.transform.position.z);
         this.LineEnd.transform.position = new Vector3(this.A.x, this.A.y, this.LineEnd.transform.position.z);
         // Back to radians for Cos and Sin.
-        num *= 0.017453292f;
-        float num2 = this.LineMiddle.transform.localScale.x * this.LineMiddle.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
-        float num3 = this.LineStart.transform.localScale.x * this.LineStart.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
-        float num4 = this.LineEnd.transform.localScale.x * this.LineEnd.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
+        angle *= Mathf.Deg2Rad;
+        float middleHalfLength = this.LineMiddle.transform.localScale.x * this.LineMiddle.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
+        float startHalfWidth = this.LineStart.transform.localScale.x * this.LineStart.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
+        float endHalfWidth = this.LineEnd.transform.localScale.x * this.LineEnd.GetComponent<SpriteRenderer>().sprite.rect.width / 2f;
         // The middle piece's centre moves half its length past A. The start cap moves half its
         // width back so it ends at A.
-        this.LineMiddle.transform.position += new Vector3(0.01f * Mathf.Cos(num) * num2, 0.01f * Mathf.Sin(num) * num2, 0f);
-        this.LineStart.transform.position -= new Vector3(0.01f * Mathf.Cos(num) * num3, 0.01f * Mathf.Sin(num) * num3, 0f);
+        this.LineMiddle.transform.position += new Vector3(0.01f * Mathf.Cos(angle) * middleHalfLength, 0.01f * Mathf.Sin(angle) * middleHalfLength, 0f);
+        this.LineStart.transform.position -= new Vector3(0.01f * Mathf.Cos(angle) * startHalfWidth, 0.01f * Mathf.Sin(angle) * startHalfWidth, 0f);
         // The end cap moves a full middle length past A plus half its own width. It is rotated
         // 180° so it faces outward.
-        this.LineEnd.transform.position += new Vector3(0.01f * Mathf.Cos(num) * num2 * 2f, 0.01f * Mathf.Sin(num) * num2 * 2f, 0f);
-        this.LineEnd.transform.position += new Vector3(0.01f * Mathf.Cos(num) * num4, 0.01f * Mathf.Sin(num) * num4, 0f);
+        this.LineEnd.transform.position += new Vector3(0.01f * Mathf.Cos(angle) * middleHalfLength * 2f, 0.01f * Mathf.Sin(angle) * middleHalfLength * 2f, 0f);
+        this.LineEnd.transform.position += new Vector3(0.01f * Mathf.Cos(angle) * endHalfWidth, 0.01f * Mathf.Sin(angle) * endHalfWidth, 0f);
     }
 
     public void DecreaseAlpha()
