@@ -33,21 +33,20 @@ public class LightCapture : MonoBehaviour
     /// </summary>
     private void RecreateTextureIfNeeded()
     {
-        bool flag = false;
+        bool recreate = false;
         if (this.RenderTexture == null || !this.RenderTexture.IsCreated())
         {
-            flag = true;
+            recreate = true;
         }
         else if (this.RenderTexture.width != Screen.width / this.DivisionFactor || this.RenderTexture.height != Screen.height / this.DivisionFactor)
         {
-            flag = true;
+            recreate = true;
         }
-        bool flag2 = flag && this.RenderTexture != null;
-        if (flag2)
+        if (recreate && this.RenderTexture != null)
         {
             UnityEngine.Object.Destroy(this.RenderTexture);
         }
-        if (flag)
+        if (recreate)
         {
             this.RenderTexture = new RenderTexture(Screen.width / this.DivisionFactor, Screen.height / this.DivisionFactor, 32, RenderTextureFormat.Default, RenderTextureReadWrite.Default);
             this.RenderTexture.name = "Light Texture";
@@ -65,26 +64,24 @@ public class LightCapture : MonoBehaviour
         this.RecreateTextureIfNeeded();
         // The light camera sees only the main camera's layers within this mask, each moved up five
         // layers, so bit n becomes bit n + 5.
-        int num = 15872;
+        int litLayersMask = 15872;
         this.LightCamera.fieldOfView = this.MainCamera.fieldOfView;
-        long num2 = (long)this.MainCamera.cullingMask;
-        num2 &= (long)num;
-        num2 <<= 5;
-        int cullingMask = this.LightCamera.cullingMask;
-        bool flag = num2 != (long)cullingMask;
-        if (flag)
+        long lightMask = this.MainCamera.cullingMask;
+        lightMask &= litLayersMask;
+        lightMask <<= 5;
+        if (lightMask != this.LightCamera.cullingMask)
         {
-            this.LightCamera.cullingMask = (int)num2;
-            int num3 = 0;
+            this.LightCamera.cullingMask = (int)lightMask;
+            int lightLayer = 0;
             // Finds the index of the highest set bit. For example, a mask of 0b100000 gives 5, and
             // an empty mask gives layer 0.
-            while (num2 > 1L)
+            while (lightMask > 1L)
             {
-                num2 >>= 1;
-                num3++;
+                lightMask >>= 1;
+                lightLayer++;
             }
-            GOUtils.SetLayer(this.LightPlane, num3, true);
-            GOUtils.SetLayer(base.gameObject, num3, true);
+            GOUtils.SetLayer(this.LightPlane, lightLayer, true);
+            GOUtils.SetLayer(base.gameObject, lightLayer, true);
         }
     }
 
