@@ -33,7 +33,7 @@ public class MapGeneratorRandom : MapGenerator {
     /// <summary>
     /// Filled by OnExplodeTile and replayed after the map is built on non-host peers.
     /// </summary>
-    private List<Coord> tilesDestucted = new List<Coord>();
+    private List<Coord> tilesDestroyed = new List<Coord>();
 
     /// <summary>
     /// Shared by RandomFillMapInt and GroundExists as the number of carved steps.
@@ -242,7 +242,7 @@ public class MapGeneratorRandom : MapGenerator {
 
         // Walls blown up before this client built its map are replayed here from the list filled
         // by the buffered OnExplodeTile calls.
-        foreach (Coord coord in tilesDestucted)
+        foreach (Coord coord in tilesDestroyed)
         {
             DestroyTile(coord.tileIndexX, coord.tileIndexY);
         }
@@ -718,11 +718,11 @@ public class MapGeneratorRandom : MapGenerator {
     {
         // Coord is a struct, so Contains compares the two index fields by value. This keeps a
         // repeated explosion from being listed twice.
-        if (tilesDestucted != null)
+        if (tilesDestroyed != null)
         {
-            if (!tilesDestucted.Contains(new Coord(indexX, indexY)))
+            if (!tilesDestroyed.Contains(new Coord(indexX, indexY)))
             {
-                tilesDestucted.Add(new Coord(indexX, indexY));
+                tilesDestroyed.Add(new Coord(indexX, indexY));
             }
         }
     }
@@ -861,23 +861,23 @@ public class MapGeneratorRandom : MapGenerator {
 
         // Two or three weapon pickups. The lowest index rises from 1 to 3 for each one, so none of
         // them lands on the spawn tile.
-        int random = UnityEngine.Random.Range(2, 4);
-        for (int i = 0; i < random; i++)
+        int amountOfPickupWeapons = UnityEngine.Random.Range(2, 4);
+        for (int i = 0; i < amountOfPickupWeapons; i++)
         {
             if (i == 0)
             {
-                int num = UnityEngine.Random.Range(1, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(1, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 1)
             {
-                int num = UnityEngine.Random.Range(2, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(2, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 2)
             {
-                int num = UnityEngine.Random.Range(3, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(3, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
         }
 
@@ -888,33 +888,33 @@ public class MapGeneratorRandom : MapGenerator {
         {
             if (i == 0)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 1)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 2)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 3)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 4)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 5)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
         }
 
