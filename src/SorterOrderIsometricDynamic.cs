@@ -12,9 +12,9 @@ public class SorterOrderIsometricDynamic : MonoBehaviour {
     private float m_spriteHalfWidth;
 
 	void Start () {
-        SpriteRenderer m_sr = GetComponent<SpriteRenderer>();
-        m_spriteLowerBound = m_sr.bounds.size.y * 0.5f;
-        m_spriteHalfWidth = m_sr.bounds.size.x * 0.5f;
+        SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+        m_spriteLowerBound = spriteRenderer.bounds.size.y * 0.5f;
+        m_spriteHalfWidth = spriteRenderer.bounds.size.x * 0.5f;
         transform.position = new Vector3(transform.position.x, transform.position.y,
             transform.position.y - m_spriteLowerBound + m_floorHeight);
 
