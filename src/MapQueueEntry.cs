@@ -26,8 +26,8 @@ public struct MapQueueEntry
     {
         if (obj is MapQueueEntry)
         {
-            MapQueueEntry entry2 = (MapQueueEntry)obj;
-            return Name == entry2.Name && Mode == entry2.Mode;
+            MapQueueEntry other = (MapQueueEntry)obj;
+            return Name == other.Name && Mode == other.Mode;
         }
         return false;
     }
