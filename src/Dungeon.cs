@@ -176,7 +176,7 @@ public class Dungeon : MonoBehaviour
     }
 
     /// <summary>
-    /// stepCount counts only rooms actually placed. lc caps the loop at 1000 passes in case steps
+    /// stepCount counts only rooms actually placed. loopCount caps the loop at 1000 passes in case steps
     /// keep failing. If the wing has no rooms at all, every pass finds null and only this cap ends
     /// the loop.
     /// </summary>
@@ -188,11 +188,11 @@ public class Dungeon : MonoBehaviour
 
         int stepCount = 0;
 
-        int lc = 0;
+        int loopCount = 0;
 
-        while (stepCount < wing.PathLength && lc < 1000)
+        while (stepCount < wing.PathLength && loopCount < 1000)
         {
-            lc += 1;
+            loopCount += 1;
 
             if (currentRoom == null)
             {
