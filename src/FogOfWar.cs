@@ -67,15 +67,15 @@ public class FogOfWar : MonoBehaviour
 
             int size = 8;
             int sqrSize = size*size;
-            for (int i2 = -size; i2 <= size; i2++)
+            for (int dy = -size; dy <= size; dy++)
             {
-                var ySqr = i2*i2;
-                for (int j = -size; j <= size; j++)
+                var ySqr = dy*dy;
+                for (int dx = -size; dx <= size; dx++)
                 {
-                    // Lights a disc of radius 8, the cells where j² + i2² ≤ 64. (8, 0) is lit, and
+                    // Lights a disc of radius 8, the cells where dx² + dy² ≤ 64. (8, 0) is lit, and
                     // (6, 6) at 72 is not. Only cells inside the grid are lit.
-                    if (j*j + ySqr <= sqrSize && x+j >= 0 && x+j < _width && y+i2 >= 0 && y+i2 < _height)
-                        _fog[x+j + (y+i2)*_width] = FogState.Active;
+                    if (dx*dx + ySqr <= sqrSize && x+dx >= 0 && x+dx < _width && y+dy >= 0 && y+dy < _height)
+                        _fog[x+dx + (y+dy)*_width] = FogState.Active;
                 }
             }
         }
