@@ -9,27 +9,27 @@ public class Inactivate : MonoBehaviour
     private bool isVisible;
     private float elapsedTime;
     public float lifeTime = 0.5f;
-    private float lifeTimeElapsed = 0.5f;
+    private float lifeTimeRemaining = 0.5f;
     private bool destroyed;
 
     private void Start()
     {
-        lifeTimeElapsed = lifeTime;
+        lifeTimeRemaining = lifeTime;
     }
 
     private void OnEnable()
     {
         // The timer restarts here because pooled objects are re-enabled rather than recreated. At
         // 0.5 seconds and 60 fps this is about 30 frames.
-        lifeTimeElapsed = lifeTime;
+        lifeTimeRemaining = lifeTime;
     }
 
     // Update is called once per frame
     private void Update()
     {
-        lifeTimeElapsed -= Time.deltaTime;
+        lifeTimeRemaining -= Time.deltaTime;
 
-        if (lifeTimeElapsed <= 0f)
+        if (lifeTimeRemaining <= 0f)
         {
             if (!destroyed)
             {
@@ -47,11 +47,11 @@ public class Inactivate : MonoBehaviour
             return;
         }
 
-        if (lifeTimeElapsed <= 0f)
+        if (lifeTimeRemaining <= 0f)
         {
             // The timer is reset before despawning so the next enable starts from the full
             // lifeTime.
-            lifeTimeElapsed = lifeTime;
+            lifeTimeRemaining = lifeTime;
             PoolManager.Pools["PathLogical"].Despawn(transform);
         }
 
