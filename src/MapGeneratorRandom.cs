@@ -36,7 +36,7 @@ public class MapGeneratorRandom : MapGenerator {
     private List<Coord> tilesDestroyed = new List<Coord>();
 
     /// <summary>
-    /// Shared by RandomFillMapInt and GroundExists as the number of carved steps.
+    /// Shared by RandomFillMapInt and CarveGround as the number of carved steps.
     /// </summary>
     private int counter = 0;
 
@@ -280,7 +280,7 @@ public class MapGeneratorRandom : MapGenerator {
         // here, so it carries over into any later call.
         counter++;
 
-        // The loop ends once counter reaches the target. counter rises when GroundExists turns a
+        // The loop ends once counter reaches the target. counter rises when CarveGround turns a
         // wall into floor and also on the extra steps below, so the number of floor tiles can be
         // lower than numberOfGroundTilesToSpawn.
         while (counter < numberOfGroundTilesToSpawn)
@@ -297,25 +297,25 @@ public class MapGeneratorRandom : MapGenerator {
                     switch (val)
                     {
                         case 1:
-                            GroundExists(indexX + 1, indexY);
+                            CarveGround(indexX + 1, indexY);
                             indexX++;
                             break;
                         case 2:
-                            GroundExists(indexX, indexY + 1);
+                            CarveGround(indexX, indexY + 1);
                             indexY++;
                             break;
                         case 3:
-                            GroundExists(indexX, indexY - 1);
+                            CarveGround(indexX, indexY - 1);
                             indexY--;
                             break;
                         case 4:
-                            GroundExists(indexX - 1, indexY);
+                            CarveGround(indexX - 1, indexY);
                             indexX--;
                             break;
                         case 5:
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY + 1);
+                                CarveGround(indexX, indexY + 1);
                                 indexY++;
                             }
 
@@ -323,7 +323,7 @@ public class MapGeneratorRandom : MapGenerator {
                         case 6:
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY - 1);
+                                CarveGround(indexX, indexY - 1);
                                 indexY--;
                             }
 
@@ -332,7 +332,7 @@ public class MapGeneratorRandom : MapGenerator {
 
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
 
@@ -342,7 +342,7 @@ public class MapGeneratorRandom : MapGenerator {
 
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
 
@@ -354,19 +354,19 @@ public class MapGeneratorRandom : MapGenerator {
                             //left
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
                             //down
-                            GroundExists(indexX, indexY - 1);
+                            CarveGround(indexX, indexY - 1);
                             indexY--;
-                            // This extra increment is on top of any made by GroundExists, so a
+                            // This extra increment is on top of any made by CarveGround, so a
                             // turn adds to the count even when it carves nothing.
                             counter++;
                             //right
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
 
@@ -377,19 +377,19 @@ public class MapGeneratorRandom : MapGenerator {
                             //right
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
                             //up
-                            GroundExists(indexX, indexY + 1);
+                            CarveGround(indexX, indexY + 1);
                             indexY++;
-                            // This extra increment is on top of any made by GroundExists, as in
+                            // This extra increment is on top of any made by CarveGround, as in
                             // the left, down, right case.
                             counter++;
                             //left
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
 
@@ -400,16 +400,16 @@ public class MapGeneratorRandom : MapGenerator {
                             //up
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY + 1);
+                                CarveGround(indexX, indexY + 1);
                                 indexY++;
                             }
                             //left
-                            GroundExists(indexX - 1, indexY);
+                            CarveGround(indexX - 1, indexY);
                             indexX--;
                             //down
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY - 1);
+                                CarveGround(indexX, indexY - 1);
                                 indexY--;
                             }
                             break;
@@ -448,7 +448,7 @@ public class MapGeneratorRandom : MapGenerator {
     /// Returns true only when a wall cell became floor, and only then is counter advanced. An
     /// existing floor cell or an out-of-range index leaves the map unchanged and returns false.
     /// </summary>
-    public bool GroundExists(int indexX, int indexY)
+    public bool CarveGround(int indexX, int indexY)
     {
         bool result = true;
 
