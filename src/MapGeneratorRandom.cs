@@ -450,25 +450,18 @@ public class MapGeneratorRandom : MapGenerator {
     /// </summary>
     public bool CarveGround(int indexX, int indexY)
     {
-        bool result = true;
-
         if ((indexX < width) && (indexY < height) && (indexX >= 0) && (indexY >= 0))
         {
             if (mapInt[indexX, indexY] == 0)
             {
-                result = false;
                 return false;
             }
             else
             {
-                if (result == true)
-                {
-                    mapInt[indexX, indexY] = 0;
-                    counter++;
-                    return true;
-                }
+                mapInt[indexX, indexY] = 0;
+                counter++;
+                return true;
             }
-            return false;
         }
         return false;
     }
@@ -691,9 +684,6 @@ public class MapGeneratorRandom : MapGenerator {
         {
             Destroy(mapGO[indexX, indexY]);
         }
-
-        float horPosition = indexX * OffsetHorizontal;
-        float verPosition = indexY * OffsetVertical;
     }
 
     /// <summary>
@@ -1103,36 +1093,28 @@ public class MapGeneratorRandom : MapGenerator {
     /// </summary>
     private void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        GameModeBase gameMode = null;
         switch (GameManager.Instance.gameModeType)
         {
             case GameManager.GameModeType.MSAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.GBAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.USAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.USBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.XTAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.BEAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.BEBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
         }
     }
@@ -1142,36 +1124,28 @@ public class MapGeneratorRandom : MapGenerator {
     /// </summary>
     private void SetMapCreated(int mapCreated)
     {
-        GameModeBase gameMode = null;
         switch (GameManager.Instance.gameModeType)
         {
             case GameManager.GameModeType.MSAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.GBAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.USAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.USBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.XTAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.BEAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.BEBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetMapCreated(mapCreated);
                 break;
         }
     }
