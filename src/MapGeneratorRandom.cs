@@ -33,10 +33,10 @@ public class MapGeneratorRandom : MapGenerator {
     /// <summary>
     /// Filled by OnExplodeTile and replayed after the map is built on non-host peers.
     /// </summary>
-    private List<Coord> tilesDestucted = new List<Coord>();
+    private List<Coord> tilesDestroyed = new List<Coord>();
 
     /// <summary>
-    /// Shared by RandomFillMapInt and GroundExists as the number of carved steps.
+    /// Shared by RandomFillMapInt and CarveGround as the number of carved steps.
     /// </summary>
     private int counter = 0;
 
@@ -242,7 +242,7 @@ public class MapGeneratorRandom : MapGenerator {
 
         // Walls blown up before this client built its map are replayed here from the list filled
         // by the buffered OnExplodeTile calls.
-        foreach (Coord coord in tilesDestucted)
+        foreach (Coord coord in tilesDestroyed)
         {
             DestroyTile(coord.tileIndexX, coord.tileIndexY);
         }
@@ -280,7 +280,7 @@ public class MapGeneratorRandom : MapGenerator {
         // here, so it carries over into any later call.
         counter++;
 
-        // The loop ends once counter reaches the target. counter rises when GroundExists turns a
+        // The loop ends once counter reaches the target. counter rises when CarveGround turns a
         // wall into floor and also on the extra steps below, so the number of floor tiles can be
         // lower than numberOfGroundTilesToSpawn.
         while (counter < numberOfGroundTilesToSpawn)
@@ -297,25 +297,25 @@ public class MapGeneratorRandom : MapGenerator {
                     switch (val)
                     {
                         case 1:
-                            GroundExists(indexX + 1, indexY);
+                            CarveGround(indexX + 1, indexY);
                             indexX++;
                             break;
                         case 2:
-                            GroundExists(indexX, indexY + 1);
+                            CarveGround(indexX, indexY + 1);
                             indexY++;
                             break;
                         case 3:
-                            GroundExists(indexX, indexY - 1);
+                            CarveGround(indexX, indexY - 1);
                             indexY--;
                             break;
                         case 4:
-                            GroundExists(indexX - 1, indexY);
+                            CarveGround(indexX - 1, indexY);
                             indexX--;
                             break;
                         case 5:
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY + 1);
+                                CarveGround(indexX, indexY + 1);
                                 indexY++;
                             }
 
@@ -323,7 +323,7 @@ public class MapGeneratorRandom : MapGenerator {
                         case 6:
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY - 1);
+                                CarveGround(indexX, indexY - 1);
                                 indexY--;
                             }
 
@@ -332,7 +332,7 @@ public class MapGeneratorRandom : MapGenerator {
 
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
 
@@ -342,7 +342,7 @@ public class MapGeneratorRandom : MapGenerator {
 
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
 
@@ -354,19 +354,19 @@ public class MapGeneratorRandom : MapGenerator {
                             //left
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
                             //down
-                            GroundExists(indexX, indexY - 1);
+                            CarveGround(indexX, indexY - 1);
                             indexY--;
-                            // This extra increment is on top of any made by GroundExists, so a
+                            // This extra increment is on top of any made by CarveGround, so a
                             // turn adds to the count even when it carves nothing.
                             counter++;
                             //right
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
 
@@ -377,19 +377,19 @@ public class MapGeneratorRandom : MapGenerator {
                             //right
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX + 1, indexY);
+                                CarveGround(indexX + 1, indexY);
                                 indexX++;
                             }
                             //up
-                            GroundExists(indexX, indexY + 1);
+                            CarveGround(indexX, indexY + 1);
                             indexY++;
-                            // This extra increment is on top of any made by GroundExists, as in
+                            // This extra increment is on top of any made by CarveGround, as in
                             // the left, down, right case.
                             counter++;
                             //left
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX - 1, indexY);
+                                CarveGround(indexX - 1, indexY);
                                 indexX--;
                             }
 
@@ -400,16 +400,16 @@ public class MapGeneratorRandom : MapGenerator {
                             //up
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY + 1);
+                                CarveGround(indexX, indexY + 1);
                                 indexY++;
                             }
                             //left
-                            GroundExists(indexX - 1, indexY);
+                            CarveGround(indexX - 1, indexY);
                             indexX--;
                             //down
                             for (int i = 0; i < amountToMove; i++)
                             {
-                                GroundExists(indexX, indexY - 1);
+                                CarveGround(indexX, indexY - 1);
                                 indexY--;
                             }
                             break;
@@ -448,27 +448,20 @@ public class MapGeneratorRandom : MapGenerator {
     /// Returns true only when a wall cell became floor, and only then is counter advanced. An
     /// existing floor cell or an out-of-range index leaves the map unchanged and returns false.
     /// </summary>
-    public bool GroundExists(int indexX, int indexY)
+    public bool CarveGround(int indexX, int indexY)
     {
-        bool result = true;
-
         if ((indexX < width) && (indexY < height) && (indexX >= 0) && (indexY >= 0))
         {
             if (mapInt[indexX, indexY] == 0)
             {
-                result = false;
                 return false;
             }
             else
             {
-                if (result == true)
-                {
-                    mapInt[indexX, indexY] = 0;
-                    counter++;
-                    return true;
-                }
+                mapInt[indexX, indexY] = 0;
+                counter++;
+                return true;
             }
-            return false;
         }
         return false;
     }
@@ -691,9 +684,6 @@ public class MapGeneratorRandom : MapGenerator {
         {
             Destroy(mapGO[indexX, indexY]);
         }
-
-        float horPosition = indexX * OffsetHorizontal;
-        float verPosition = indexY * OffsetVertical;
     }
 
     /// <summary>
@@ -718,11 +708,11 @@ public class MapGeneratorRandom : MapGenerator {
     {
         // Coord is a struct, so Contains compares the two index fields by value. This keeps a
         // repeated explosion from being listed twice.
-        if (tilesDestucted != null)
+        if (tilesDestroyed != null)
         {
-            if (!tilesDestucted.Contains(new Coord(indexX, indexY)))
+            if (!tilesDestroyed.Contains(new Coord(indexX, indexY)))
             {
-                tilesDestucted.Add(new Coord(indexX, indexY));
+                tilesDestroyed.Add(new Coord(indexX, indexY));
             }
         }
     }
@@ -861,23 +851,23 @@ public class MapGeneratorRandom : MapGenerator {
 
         // Two or three weapon pickups. The lowest index rises from 1 to 3 for each one, so none of
         // them lands on the spawn tile.
-        int random = UnityEngine.Random.Range(2, 4);
-        for (int i = 0; i < random; i++)
+        int amountOfPickupWeapons = UnityEngine.Random.Range(2, 4);
+        for (int i = 0; i < amountOfPickupWeapons; i++)
         {
             if (i == 0)
             {
-                int num = UnityEngine.Random.Range(1, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(1, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 1)
             {
-                int num = UnityEngine.Random.Range(2, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(2, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 2)
             {
-                int num = UnityEngine.Random.Range(3, groundTiles.Count);
-                SpawnPickupWeapon(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(3, groundTiles.Count);
+                SpawnPickupWeapon(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
         }
 
@@ -888,33 +878,33 @@ public class MapGeneratorRandom : MapGenerator {
         {
             if (i == 0)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 1)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 2)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 3)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 4)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
             if (i == 5)
             {
-                int num = UnityEngine.Random.Range(4, groundTiles.Count);
-                SpawnPickupAmmo(groundTiles[num].tileIndexX, groundTiles[num].tileIndexY);
+                int tileIndex = UnityEngine.Random.Range(4, groundTiles.Count);
+                SpawnPickupAmmo(groundTiles[tileIndex].tileIndexX, groundTiles[tileIndex].tileIndexY);
             }
         }
 
@@ -1103,36 +1093,28 @@ public class MapGeneratorRandom : MapGenerator {
     /// </summary>
     private void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        GameModeBase gameMode = null;
         switch (GameManager.Instance.gameModeType)
         {
             case GameManager.GameModeType.MSAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.GBAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.USAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.USBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.XTAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.BEAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
             case GameManager.GameModeType.BEBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetTotalCreatedEnemies(totalCreatedEnemies);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetTotalCreatedEnemies(totalCreatedEnemies);
                 break;
         }
     }
@@ -1142,36 +1124,28 @@ public class MapGeneratorRandom : MapGenerator {
     /// </summary>
     private void SetMapCreated(int mapCreated)
     {
-        GameModeBase gameMode = null;
         switch (GameManager.Instance.gameModeType)
         {
             case GameManager.GameModeType.MSAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.GBAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.USAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.USBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.XTAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.BEAdventure:
-                gameMode = GameModeManager.CurrentGameMode as GameModeAdventure;
-                ((GameModeAdventure)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeAdventure).SetMapCreated(mapCreated);
                 break;
             case GameManager.GameModeType.BEBeatYourScore:
-                gameMode = GameModeManager.CurrentGameMode as GameModeBeatYourScore;
-                ((GameModeBeatYourScore)gameMode).SetMapCreated(mapCreated);
+                (GameModeManager.CurrentGameMode as GameModeBeatYourScore).SetMapCreated(mapCreated);
                 break;
         }
     }
