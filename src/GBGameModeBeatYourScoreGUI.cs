@@ -139,8 +139,8 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                 for (int i = 0; i < players.Length; i++)
                 {
                     GameObject.Find("HealthSlider" + i).transform.localScale = new Vector3(1f, 1f, 1f);
-                    GameObject.Find("HealthSlider" + i).GetComponent<Slider>().maxValue = (float)players[i].GetComponent<PlayerController>().maxHealth;
-                    GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = (float)players[i].GetComponent<PlayerController>().health;
+                    GameObject.Find("HealthSlider" + i).GetComponent<Slider>().maxValue = players[i].GetComponent<PlayerController>().maxHealth;
+                    GameObject.Find("HealthSlider" + i).GetComponent<Slider>().value = players[i].GetComponent<PlayerController>().health;
 
                     // Health 3 or lower turns the fill red.
                     if (players[i].GetComponent<PlayerController>().health <= 3)
@@ -156,8 +156,8 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                     GameObject.Find("HudHealthText" + i).GetComponent<Text>().text = players[i].GetComponent<PlayerController>().health + "/" + players[i].GetComponent<PlayerController>().maxHealth;
 
                     GameObject.Find("LevelSlider" + i).transform.localScale = new Vector3(1f, 1f, 1f);
-                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().maxValue = (float)players[i].GetComponent<PlayerController>().nextLevelPoint;
-                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().value = (float)players[i].GetComponent<PlayerController>().currentLevelPoint;
+                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().maxValue = players[i].GetComponent<PlayerController>().nextLevelPoint;
+                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().value = players[i].GetComponent<PlayerController>().currentLevelPoint;
 
                     GameObject.Find("HudLevelText" + i).GetComponent<Text>().text = players[i].GetComponent<PlayerController>().currentLevel.ToString();
                     GameObject.Find("HudSpecialLabel" + i).GetComponent<Text>().text = "Special";
@@ -342,13 +342,13 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                 // matching the single boss widget set.
                 for (int i = 0; i < enemies.Length; i++)
                 {
-                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = (float)enemies[i].GetComponent<EnemyHealth>().maxHP;
+                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = enemies[i].GetComponent<EnemyHealth>().maxHP;
                     GameObject.Find("HudHealthPadImageBoss" + i).GetComponent<Image>().sprite = enemyBossPad;
                     // Scale 1.6875 makes the boss bar larger than player bars, which use 1.
                     GameObject.Find("HealthSliderBoss" + i).transform.localScale = new Vector3(1.6875f, 1.6875f, 1.6875f);
 
-                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = (float)enemies[i].GetComponent<EnemyHealth>().maxHP;
-                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().value = (float)enemies[i].GetComponent<EnemyHealth>().currentHP;
+                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = enemies[i].GetComponent<EnemyHealth>().maxHP;
+                    GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().value = enemies[i].GetComponent<EnemyHealth>().currentHP;
                     GameObject.Find("HudHealthTextBoss" + i).GetComponent<Text>().text = enemies[i].GetComponent<EnemyHealth>().currentHP.ToString();
 
                     break;
