@@ -46,7 +46,7 @@ public class BulletGranadeLauncher : MonoBehaviour {
 		GameObject bulletGO = bullet.gameObject;
 		bulletGO.transform.position = transform.position;
 
-		Bullet bulletScript = bulletGO.transform.gameObject.GetComponent<Bullet>();
+		Bullet bulletScript = bulletGO.GetComponent<Bullet>();
 		// The damage collider counts as a player shot and carries the thrower. The enemy trigger
 		// reads the thrower's position.
 		bulletScript.isEnemyShot = false;

@@ -32,12 +32,12 @@ public class BulletReflection : MonoBehaviour {
 			rigidbod.velocity = newDirection.normalized * bullet.speedBulletVelocity;
 		}
 		// Rotates the bullet
-		Vector2 v = rigidbod.velocity;
+		Vector2 velocity = rigidbod.velocity;
 		// This is the heading of the new velocity. For example, (0,5) gives 90 degrees. The
 		// transform and the body are both set so the sprite faces the way it moves.
-		float a = Mathf.Atan2 (v.y, v.x) * Mathf.Rad2Deg;
-		bullettransform.rotation = Quaternion.AngleAxis (a, Vector3.forward);
-		rigidbod.MoveRotation (a);
+		float angle = Mathf.Atan2 (velocity.y, velocity.x) * Mathf.Rad2Deg;
+		bullettransform.rotation = Quaternion.AngleAxis (angle, Vector3.forward);
+		rigidbod.MoveRotation (angle);
 		circleCollider2D.enabled = true;
 
 	}

@@ -9,7 +9,7 @@ public class BulletRocket : MonoBehaviour {
 
 	private Rigidbody2D rocketRigidbody2D;
 	private float turn = 2.5f;
-	private float lastTurn;
+	private float turnIncrease;
 	#endregion
 	#region awake
 
@@ -33,19 +33,19 @@ public class BulletRocket : MonoBehaviour {
 		if(playerGo!= null){
 
 			//This controls the rotation of the rocket
-			Quaternion forRos = Quaternion.LookRotation (transform.position - playerGo.transform.position, Vector3.forward);
-			forRos.x = 0.0f;
-			forRos.y = 0.0f;
-			transform.rotation = Quaternion.Slerp(transform.rotation, forRos, Time.deltaTime * turn);
+			Quaternion targetRotation = Quaternion.LookRotation (transform.position - playerGo.transform.position, Vector3.forward);
+			targetRotation.x = 0.0f;
+			targetRotation.y = 0.0f;
+			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * turn);
 
 			//This controls the velocity of the rocket so that it maintains moving
 			rocketRigidbody2D.velocity = transform.up * MissileSpeed;
 
-			// The turn rate keeps speeding up until it reaches 40. With a 0.02 s step, lastTurn
+			// The turn rate keeps speeding up until it reaches 40. With a 0.02 s step, turnIncrease
 			// grows by 0.02 each step, so turn rises by 0.02, then 0.04, then 0.06.
 			if(turn < 40){
-				lastTurn += Time.deltaTime * Time.deltaTime *50;
-				turn += lastTurn;
+				turnIncrease += Time.deltaTime * Time.deltaTime *50;
+				turn += turnIncrease;
 			}
 		}
 	}

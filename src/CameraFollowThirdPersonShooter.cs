@@ -11,10 +11,10 @@ public class CameraFollowThirdPersonShooter : CameraFollowMain {
 	void Update () {
 		// This is the same local-player search, run in Update until a match is found.
 		if(playerController == null){
-			GameObject[] go = GameObject.FindGameObjectsWithTag("Player");
-			for(int i = 0; i < go.Length; i++){
-					if(go[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
-					playerController = go[i].GetComponent<PlayerController>();
+			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+			for(int i = 0; i < players.Length; i++){
+					if(players[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
+					playerController = players[i].GetComponent<PlayerController>();
 				}
 			}
 		} else {

@@ -101,10 +101,10 @@ public class CameraFollowTopDown : CameraFollowMain
             newPosition.y = Mathf.SmoothDamp(transform.position.y, currentCenterPositionAllPlayers.y, ref velocity.y, smooth);
         }
 
-        Vector3 hard = new Vector3(newPosition.x, newPosition.y, transform.position.z);
+        Vector3 targetPosition = new Vector3(newPosition.x, newPosition.y, transform.position.z);
         // Slerp clamps t to [0,1], so once Time.time passes 1 the camera lands exactly on the
         // smoothed target.
-        transform.position = Vector3.Slerp(transform.position, hard, Time.time);
+        transform.position = Vector3.Slerp(transform.position, targetPosition, Time.time);
 
 
         //---Calculo del shake camera
@@ -171,33 +171,33 @@ public class CameraFollowTopDown : CameraFollowMain
     /// Average position of the objects, or the origin for null or empty input. Entries must not be
     /// null.
     /// </summary>
-    public Vector3 CenterOfVectors(System.Collections.Generic.List<GameObject> vectors)
+    public Vector3 CenterOfVectors(System.Collections.Generic.List<GameObject> objects)
     {
         Vector3 sum = Vector3.zero;
-        if (vectors == null || vectors.Count == 0)
+        if (objects == null || objects.Count == 0)
         {
             return sum;
         }
 
-        foreach (GameObject vec in vectors)
+        foreach (GameObject go in objects)
         {
-            sum += vec.transform.position;
+            sum += go.transform.position;
         }
-        return sum / vectors.Count;
+        return sum / objects.Count;
     }
 
-    public Vector3 CenterOfVectors(GameObject[] vectors)
+    public Vector3 CenterOfVectors(GameObject[] objects)
     {
         Vector3 sum = Vector3.zero;
-        if (vectors == null || vectors.Length == 0)
+        if (objects == null || objects.Length == 0)
         {
             return sum;
         }
 
-        foreach (GameObject vec in vectors)
+        foreach (GameObject go in objects)
         {
-            sum += vec.transform.position;
+            sum += go.transform.position;
         }
-        return sum / vectors.Length;
+        return sum / objects.Length;
     }
 }

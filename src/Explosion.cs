@@ -45,11 +45,11 @@ public class Explosion : MonoBehaviour
     {
         if (coll.gameObject.CompareTag("Player") && hitPlayer)
         {
-            PlayerController pc = coll.GetComponent<PlayerController>();
-            if (pc != null)
+            PlayerController playerController = coll.GetComponent<PlayerController>();
+            if (playerController != null)
             {
                 // Fixed damage of 7, with no angle passed.
-                pc.DealDamage(7, KilledByManager.KilledBy.HSExplosion);
+                playerController.DealDamage(7, KilledByManager.KilledBy.HSExplosion);
             }
         }
     }
