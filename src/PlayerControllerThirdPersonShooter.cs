@@ -24,17 +24,17 @@ public class PlayerControllerThirdPersonShooter : PlayerController
     [SerializeField] private AudioClip jumpSound;           // the sound played when character leaves the ground.
     [SerializeField] private AudioClip landSound;           // the sound played when character touches back on ground.
 
-    private bool isJumping = false;
+    private bool jumpPressed = false;
     private float rotationY = 0F;
 
-    private Vector2 m_Input;
+    private Vector2 moveInput;
     private CharacterController characterController;
     private CollisionFlags collisionFlags;
     private bool previouslyGrounded;
     private Vector3 originalCameraPosition;
     private float stepCycle;
     private float nextStep;
-    private bool m_Jumping;
+    private bool jumping;
     private AudioSource audioSource;
 
     [SerializeField]
@@ -54,7 +54,7 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         // stepCycle is 0 here, so nextStep is 0 and the first moving tick plays a footstep at
         // once.
         nextStep = stepCycle/2f; // set the next step time to be half the step cycle
-        m_Jumping = false;
+        jumping = false;
         audioSource = GetComponent<AudioSource>();
         // Only the local owner takes the shared hash code and applies difficulty.
         if (photonView.isMine)
@@ -71,22 +71,22 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         {
             angleToShootY = transform.rotation.eulerAngles.y;
             playerWeaponThirdPersonShooter.angleToShootY = transform.rotation.eulerAngles.y;
-            if (!isJumping)
+            if (!jumpPressed)
             {
                 // The press is latched until FixedUpdate consumes it, because WasPressed lasts one
                 // frame and frames and physics steps do not line up one to one.
-                isJumping = playerActions.Jump.WasPressed;
+                jumpPressed = playerActions.Jump.WasPressed;
             }
 
             if (!previouslyGrounded && characterController.isGrounded)
             {
                 PlayLandingSound();
                 movement.y = 0f;
-                m_Jumping = false;
+                jumping = false;
             }
             // Walking off a ledge without jumping starts the fall from zero instead of carrying
             // the downward stick-to-ground speed.
-            if (!characterController.isGrounded && !m_Jumping && previouslyGrounded)
+            if (!characterController.isGrounded && !jumping && previouslyGrounded)
             {
                 movement.y = 0f;
             }
@@ -144,7 +144,7 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         GetInput(out speed);
 
         // always move along the camera forward as it is the direction that it being aimed at
-        Vector3 desiredMove = transform.forward*m_Input.y + transform.right*m_Input.x;
+        Vector3 desiredMove = transform.forward*moveInput.y + transform.right*moveInput.x;
 
         // get a normal for the surface that is being touched to move along it
         RaycastHit hitInfo;
@@ -160,12 +160,12 @@ public class PlayerControllerThirdPersonShooter : PlayerController
             // isGrounded stays true.
             movement.y = -stickToGroundForce;
 
-            if (isJumping)
+            if (jumpPressed)
             {
                 movement.y = jumpSpeed;
                 PlayJumpSound();
-                isJumping = false;
-                m_Jumping = true;
+                jumpPressed = false;
+                jumping = true;
             }
         }
         else
@@ -188,7 +188,7 @@ public class PlayerControllerThirdPersonShooter : PlayerController
 
     private void ProgressStepCycle(float speed)
     {
-        if (characterController.velocity.sqrMagnitude > 0 && (m_Input.x != 0 || m_Input.y != 0))
+        if (characterController.velocity.sqrMagnitude > 0 && (moveInput.x != 0 || moveInput.y != 0))
         {
             // Steps advance with actual speed plus a stride term. Walking at 3 gives 3 + 3*2.5*1 =
             // 10.5 per second, so at 50 physics steps per second a stepInterval of 2 plays a
@@ -214,12 +214,12 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         // Int Random.Range excludes the upper bound, so index 0 is never picked; it holds the last
         // clip played, which stops the same sound playing twice in a row. At least two clips are
         // needed.
-        int n = Random.Range(1, footstepSounds.Length);
-        audioSource.clip = footstepSounds[n];
+        int clipIndex = Random.Range(1, footstepSounds.Length);
+        audioSource.clip = footstepSounds[clipIndex];
         audioSource.PlayOneShot(audioSource.clip);
 
         // Swap the chosen clip into slot 0 so it is skipped on the next step.
-        footstepSounds[n] = footstepSounds[0];
+        footstepSounds[clipIndex] = footstepSounds[0];
         footstepSounds[0] = audioSource.clip;
     }
     private void GetInput(out float speed)
@@ -228,21 +228,21 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         float horizontal = playerActions.Move.X;
         float vertical = playerActions.Move.Y;
 
-        bool waswalking = isWalking;
+        bool wasWalking = isWalking;
 
         // set the desired speed to be walking or running
         speed = isWalking ? walkSpeed : runSpeed;
-        m_Input = new Vector2(horizontal, vertical);
+        moveInput = new Vector2(horizontal, vertical);
 
         // normalize input if it exceeds 1 in combined length:
-        if (m_Input.sqrMagnitude > 1)
+        if (moveInput.sqrMagnitude > 1)
         {
-            m_Input.Normalize();
+            moveInput.Normalize();
         }
 
         // handle speed change to give an fov kick
         // only if the player is going to a run, is running and the fovkick is to be used
-        if (isWalking != waswalking && useFovKick && characterController.velocity.sqrMagnitude > 0)
+        if (isWalking != wasWalking && useFovKick && characterController.velocity.sqrMagnitude > 0)
         {
             // Stops any running kick so up and down do not overlap. This stops every coroutine on
             // this component.
@@ -288,7 +288,6 @@ public class PlayerControllerThirdPersonShooter : PlayerController
         }
         else
         {
-            float oldHealth = health;
             this.health = (int)stream.ReceiveNext();
         }
     }

@@ -113,9 +113,7 @@ public class PlayerControllerTopDown : PlayerController
 			// the player's transform. A pad aims from the weapon head instead.
 			if(playerActions.Device == null) // If no controller is connected, use mouse.
 			{
-				Vector3 mousePos = Input.mousePosition;
-				
-				Vector3 worldPos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				
 				playerCrosshair.MoveByMouse(worldPos.x, worldPos.y);
 
@@ -227,13 +225,13 @@ public class PlayerControllerTopDown : PlayerController
 		return angle;
 	}
 	
-	public void Move(float inputXNeo, float inputYNeo)
+	public void Move(float moveX, float moveY)
 	{
 		if (!isDead)
 		{
 			// This sums the absolute axis values, so a diagonal input of (1,1) gives 2. It is only
 			// a moving or idle test and the animator parameter, not a true magnitude.
-			velocity = Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo);
+			velocity = Mathf.Abs(moveX) + Mathf.Abs(moveY);
 			
 			if (velocity > 0)
 			{
@@ -255,11 +253,11 @@ public class PlayerControllerTopDown : PlayerController
 				{
 					if(PickupItemManager.Instance.moveFaster)
 					{
-						movement = new Vector2((speedX +1) * inputXNeo, (speedX +1) * inputYNeo);
+						movement = new Vector2((speedX +1) * moveX, (speedX +1) * moveY);
 					}
 					else
 					{
-						movement = new Vector2(speedX * inputXNeo, speedX * inputYNeo);
+						movement = new Vector2(speedX * moveX, speedX * moveY);
 					}
 				}
 
@@ -286,9 +284,9 @@ public class PlayerControllerTopDown : PlayerController
 		{
 			carGO.transform.position = transform.position;
 
-			Vector3 vector = new Vector3(playerActions.Move.X, playerActions.Move.Y);
-			Debug.Log("Vector: " + vector);
-			Vector3 vectorDirection = vector.normalized;
+			Vector3 moveInput = new Vector3(playerActions.Move.X, playerActions.Move.Y);
+			Debug.Log("Vector: " + moveInput);
+			Vector3 vectorDirection = moveInput.normalized;
 			Debug.Log("vectorDirection: " + vectorDirection);
 			float angle = Vector3.Angle(vectorDirection, Vector3.right);
 			Debug.Log("angle: " + angle);
@@ -297,7 +295,7 @@ public class PlayerControllerTopDown : PlayerController
 			{
 				// The rotation is built from the raw input vector used as Euler angles, and the
 				// localRotation below overrides it within the same frame.
-				carSpriteGO.transform.rotation = Quaternion.Euler(vector);
+				carSpriteGO.transform.rotation = Quaternion.Euler(moveInput);
 			}
 
 			if(angle > 90 && angle < 270)
