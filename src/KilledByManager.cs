@@ -95,11 +95,9 @@ public class KilledByManager : MonoBehaviour
 		}
 		else
 		{
-			 {
-				if (KilledByManager.Instance != this)
-				{
-					UnityEngine.Object.Destroy(base.gameObject);
-				}
+			if (KilledByManager.Instance != this)
+			{
+				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);

@@ -13,15 +13,15 @@ public class MSCanvasGameOverPC : MonoBehaviour
     public Image imageKilledBy;
 	void Start ()
     {
-        textPlayerDeaths.GetComponent<Text>().text = PlayerStatistics.Instance.GetNumberDeaths().ToString();
-        textCurrentLevelName.GetComponent<Text>().text = LevelManager.Instance.currentLevelName;
+        textPlayerDeaths.text = PlayerStatistics.Instance.GetNumberDeaths().ToString();
+        textCurrentLevelName.text = LevelManager.Instance.currentLevelName;
         // The killed-by image is optional, so layouts without it still work.
         if (imageKilledBy != null)
         {
-            imageKilledBy.GetComponent<Image>().sprite = KilledByManager.Instance.GetKilledBySprite();
+            imageKilledBy.sprite = KilledByManager.Instance.GetKilledBySprite();
         }
         // Reads the total played time three times, once for hours, minutes and seconds, joined as
         // "h : m : s hour(s)".
-        textPlayedTime.GetComponent<Text>().text = Timer.Instance.GetStringHoursStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetStringMinutesStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetSecondsStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " hour(s)";
+        textPlayedTime.text = Timer.Instance.GetStringHoursStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetStringMinutesStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " : " + Timer.Instance.GetSecondsStored(PlayerStatistics.Instance.GetTotalTimePlayed()) + " hour(s)";
     }
 }

@@ -75,8 +75,7 @@ public class PickupItemManager : MonoBehaviour
     public int SorteiaUmItem()
     {
         // The integer Range excludes its upper bound, so this yields 0 to 8, one per item type.
-        int itemTypeRandom = Random.Range(0, 9);
-        return itemTypeRandom;
+        return Random.Range(0, 9);
     }
 
     //Sortear um dos itens na lista de itens e tirá-los da lista para não repetir

@@ -122,9 +122,6 @@ public class PlayerCrosshair : MonoBehaviour {
 
         var direction = position.normalized;
 
-        if (direction == Vector2.zero) {
-        }
-
         UpdateJoystickCursorPosition (startPosX, startPosY, direction);
 
         if (direction != Vector2.zero) {

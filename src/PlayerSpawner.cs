@@ -80,10 +80,6 @@ public class PlayerSpawner : MonoBehaviour {
 				playerController.SetTeam (team);
 				playerController.playerActions = PlayerManager.Instance.players[i].playerActions;
 
-				if (!GameManager.Instance.isMobileVersion) {
-					
-				}
-
 				switch (GameManager.Instance.gameModeCartridge) {
                 case GameManager.GameModeCartridge.MS:
                     playerController.playerWeapon.PickupWeapon(PlayerWeaponMain.WeaponType.MSPickupWeaponRevolver, 40, 0, 0);
