@@ -323,16 +323,16 @@ public class GBGameModeAdventureGUI : MonoBehaviour
                         // length.
                         if (playersGO[i].GetComponentInChildren<PlayerWeaponTopDown>() != null)
                         {
-                            PlayerWeaponTopDown.Weapon auxWeapon = playersGO[i].GetComponentInChildren<PlayerWeaponTopDown>().listWeapons[x];
+                            PlayerWeaponTopDown.Weapon heldWeapon = playersGO[i].GetComponentInChildren<PlayerWeaponTopDown>().listWeapons[x];
 
                             // Types 15, 17 and 22 show "---" instead of an ammo count.
-                            if (auxWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.Axe || auxWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.MaceOne || auxWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne)
+                            if (heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.Axe || heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.MaceOne || heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne)
                             {
                                 GameObject.Find(i + "HudAmmoText" + x).GetComponent<Text>().text = "---";
                             }
                             else
                             {
-                                GameObject.Find(i + "HudAmmoText" + x).GetComponent<Text>().text = auxWeapon.ammoAmount.ToString();
+                                GameObject.Find(i + "HudAmmoText" + x).GetComponent<Text>().text = heldWeapon.ammoAmount.ToString();
                             }
 
                             // Ajusting the color fot the equipped weapon

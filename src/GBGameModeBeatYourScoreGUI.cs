@@ -269,15 +269,15 @@ public class GBGameModeBeatYourScoreGUI : MonoBehaviour
                             // comes from playerWeapon; both are indexed by the same j.
                             if (players[i].GetComponentInChildren<PlayerWeaponTopDown>() != null)
                             {
-                                PlayerWeaponTopDown.Weapon weaponForIcon = players[i].GetComponentInChildren<PlayerWeaponTopDown>().listWeapons[j];
+                                PlayerWeaponTopDown.Weapon heldWeapon = players[i].GetComponentInChildren<PlayerWeaponTopDown>().listWeapons[j];
                                 // Melee weapons show "---" instead of an ammo count.
-                                if (weaponForIcon.weaponType == PlayerWeaponTopDown.Weapon.Type.Axe || weaponForIcon.weaponType == PlayerWeaponTopDown.Weapon.Type.MaceOne || weaponForIcon.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne)
+                                if (heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.Axe || heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.MaceOne || heldWeapon.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne)
                                 {
                                     GameObject.Find(i + "HudAmmoText" + j).GetComponent<Text>().text = "---";
                                 }
                                 else
                                 {
-                                    GameObject.Find(i + "HudAmmoText" + j).GetComponent<Text>().text = weaponForIcon.ammoAmount.ToString();
+                                    GameObject.Find(i + "HudAmmoText" + j).GetComponent<Text>().text = heldWeapon.ammoAmount.ToString();
                                 }
 
                                 // The selected weapon's ammo is green, others white.
