@@ -262,8 +262,8 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
         if (angle != 0)
         {
             // Rotates the left vector by angle about z; with angle 0 no force is added.
-            Vector3 vector3 = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-            rigidBody.AddForce(vector3 * force);
+            Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+            rigidBody.AddForce(knockDirection * force);
         }
     }
 
@@ -273,8 +273,8 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
 
         if (angle != 0)
         {
-            Vector3 vector3 = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-            rigidBody.AddForce(vector3 * force);
+            Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+            rigidBody.AddForce(knockDirection * force);
         }
     }
 

@@ -182,29 +182,29 @@ public class BROEnemyFourFeet : BROEnemyMain {
 
 	public void KnockBack(float angle, int force) {
 		IsGrounded (false);
-		Vector3 vector = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 		rigidBody2D.velocity = Vector2.zero;
-		rigidBody2D.AddForce(vector * force);
+		rigidBody2D.AddForce(knockDirection * force);
 	}
 
 	public void KnockBack100AngleZero() {
 		IsGrounded (false);
-		Vector3 vector = Quaternion.AngleAxis(0.0f, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(0.0f, Vector3.forward) * Vector3.right;
 		rigidBody2D.velocity = Vector2.zero;
-		rigidBody2D.AddForce (vector * 400);
+		rigidBody2D.AddForce (knockDirection * 400);
 	}
 
 	public void KnockBack100Angle180() {
 		IsGrounded (false);
-		Vector3 vector = Quaternion.AngleAxis(180.0f, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(180.0f, Vector3.forward) * Vector3.right;
 		rigidBody2D.velocity = Vector2.zero;
-		rigidBody2D.AddForce (vector * 400);
+		rigidBody2D.AddForce (knockDirection * 400);
 	}
 
 	// for when the enemy is facing left
 	public void KnockBackReverse(float angle, int force) {		
 		// Starting from -x, an angle of 0 pushes left.
-		Vector3 vector = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		rigidBody2D.AddForce(vector * force);
+		Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+		rigidBody2D.AddForce(knockDirection * force);
 	}
 }

@@ -269,33 +269,33 @@ public class BROEnemyRobot : BROEnemyMain
         IsGrounded(false);
         // Rotating the right vector by the angle gives the push direction: 0 pushes right and 180
         // pushes left.
-        Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
         // Velocity is zeroed first so the force is not added to the chase speed.
         rigidBody2D.velocity = Vector3.zero;
-        rigidBody2D.AddForce(knockBackAngle * force);
+        rigidBody2D.AddForce(knockDirection * force);
     }
 
     public void KnockBack100AngleZero()
     {
         IsGrounded(false);
-        Vector3 knockBackAngle = Quaternion.AngleAxis(0, Vector3.forward) * Vector3.right;
+        Vector3 knockDirection = Quaternion.AngleAxis(0, Vector3.forward) * Vector3.right;
         rigidBody2D.velocity = Vector3.zero;
-        rigidBody2D.AddForce(knockBackAngle * 400);
+        rigidBody2D.AddForce(knockDirection * 400);
     }
 
     public void KnockBack100Angle180()
     {
         IsGrounded(false);
-        Vector3 knockBackAngle = Quaternion.AngleAxis(180, Vector3.forward) * Vector3.right;
+        Vector3 knockDirection = Quaternion.AngleAxis(180, Vector3.forward) * Vector3.right;
         rigidBody2D.velocity = Vector3.zero;
-        rigidBody2D.AddForce(knockBackAngle * 400);
+        rigidBody2D.AddForce(knockDirection * 400);
     }
 
     public void KnockBackReverse(float angle, int force)
     {
         // Uses the opposite base vector from KnockBack, and keeps the current velocity.
-        Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-        rigidBody2D.AddForce(knockBackAngle * force);
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+        rigidBody2D.AddForce(knockDirection * force);
     }
 
     #endregion

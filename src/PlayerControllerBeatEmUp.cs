@@ -454,10 +454,10 @@ public class PlayerControllerBeatEmUp : PlayerController
 	void FlipSprite()
 	{
 		facingRight = !facingRight;
-		Vector3 scaley = transform.localScale;
+		Vector3 scale = transform.localScale;
 		// Mirroring by negative X scale also mirrors child objects and colliders.
-		scaley.x *= -1;
-		transform.localScale = scaley;
+		scale.x *= -1;
+		transform.localScale = scale;
 	}
 
 	// Zero speed of character
@@ -998,11 +998,11 @@ public class PlayerControllerBeatEmUp : PlayerController
 		PlayerManager.Instance.playerControllers.Clear();
 		
 		// Destroy only the items with Tag Shadow (Because it isn't destroyed)
-		GameObject[] shadowTag = GameObject.FindGameObjectsWithTag("Shadow");
+		GameObject[] shadows = GameObject.FindGameObjectsWithTag("Shadow");
 		
-		for(int i=0; i<shadowTag.Length; i++)
+		for(int i=0; i<shadows.Length; i++)
 		{
-			Destroy(shadowTag[i]);
+			Destroy(shadows[i]);
 		}
 		
 		GameManager.Instance.playMainMenuMusic = true;
@@ -1057,9 +1057,9 @@ public class PlayerControllerBeatEmUp : PlayerController
 		if(angle != 0)
 		{
 			// Pushes a Rigidbody2D, not playerRigidbody. An angle of 0 applies no push.
-			Vector3 point = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+			Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
 			
-			gameObject.GetComponent<Rigidbody2D>().AddForce((Vector2)(point) * force);
+			gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
 		}
 	}
 
@@ -1070,9 +1070,9 @@ public class PlayerControllerBeatEmUp : PlayerController
 		// Knockback relative to player angle/side
 		if(angle != 0)
 		{
-			Vector3 point = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+			Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 			
-			gameObject.GetComponent<Rigidbody2D>().AddForce((Vector2)(point) * force);
+			gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
 		}
 	}
 }

@@ -490,11 +490,11 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 			{
 				float enemyPosY = broEnemyMain.gameObject.transform.position.y;
 				float playerPosY = gameObject.transform.position.y;
-				float distance = Mathf.Abs(enemyPosY - playerPosY);
+				float verticalDistance = Mathf.Abs(enemyPosY - playerPosY);
 
 				// A punch lands only within 0.8 units vertically, so enemies on other depth lanes
 				// miss.
-				if (distance < 0.8) 
+				if (verticalDistance < 0.8) 
 				{
 					this.DealDamage(broEnemyMain.damagePunch, broEnemyMain.killedBy, broEnemyMain.facingRight);
 				}
@@ -698,33 +698,33 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 		IsGrounded(false);
 		// Rotates the unit right vector by angle about z, so 0 gives (1,0) and 180 gives (-1,0).
 		// Velocity is zeroed first so the force starts from rest.
-		Vector3 bbb = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 		this.playerRigidbody2D.velocity = Vector3.zero;
-		this.playerRigidbody2D.AddForce(bbb * force);
+		this.playerRigidbody2D.AddForce(knockDirection * force);
 	}
 
 	public void KnockBack100AngleZero()
 	{
 		IsGrounded(false);
-		Vector3 bbb = Quaternion.AngleAxis(0.0f, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(0.0f, Vector3.forward) * Vector3.right;
 		this.playerRigidbody2D.velocity = Vector3.zero;
-		this.playerRigidbody2D.AddForce(bbb * 400);
+		this.playerRigidbody2D.AddForce(knockDirection * 400);
 	}
 	
 	public void KnockBack100Angle180()
 	{
 		IsGrounded(false);
-		Vector3 bbb = Quaternion.AngleAxis(180.0f, Vector3.forward) * Vector3.right;
+		Vector3 knockDirection = Quaternion.AngleAxis(180.0f, Vector3.forward) * Vector3.right;
 		this.playerRigidbody2D.velocity = Vector3.zero;
-		this.playerRigidbody2D.AddForce(bbb * 400);
+		this.playerRigidbody2D.AddForce(knockDirection * 400);
 	}
 
 	public override void KnockBackReverse(float angle, int force)
 	{
 		// Uses -right, so angle 0 pushes left. Velocity is not cleared, so the force adds to the
 		// current motion.
-		Vector3 bbb = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		this.playerRigidbody2D.AddForce(bbb * force);
+		Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+		this.playerRigidbody2D.AddForce(knockDirection * force);
 	}
 	#endregion
 }

@@ -700,12 +700,12 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
 
         if(facingRight)
         {
-            Transform e = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
         }
         else
         {
             // Smoke is mirrored when facing left. Needs a pool named PathLogical.
-            Transform e = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0f, 180f, 0f));
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0f, 180f, 0f));
         }
 
         yield return new WaitForSeconds(0.18f);
@@ -751,14 +751,14 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
     {
         // Angle 0 pushes toward -x and 90 toward -y; KnockBackReverse pushes the opposite way.
         // Move assigns velocity every physics step, so the push only lasts about one step.
-        Vector3 projectilePath = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(projectilePath * force);
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
     }
 
     public override void KnockBackReverse(float angle, int force)
     {
-        Vector3 projectilePath = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(projectilePath * force);
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
     }
 
 
