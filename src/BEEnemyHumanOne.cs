@@ -139,8 +139,8 @@ public class BEEnemyHumanOne : BEEnemyMain
                     break;
                 case 1:
                     // Integer Range(-1, 2) yields -1, 0 or 1 on each axis.
-                    inputX = (float)UnityEngine.Random.Range(-1, 2);
-                    inputY = (float)UnityEngine.Random.Range(-1, 2);
+                    inputX = UnityEngine.Random.Range(-1, 2);
+                    inputY = UnityEngine.Random.Range(-1, 2);
                     currentSpeed = maxSpeed;
                     yield return new WaitForSeconds(UnityEngine.Random.Range(.8f, 1.2f));
                     break;

@@ -319,11 +319,11 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
         {
             if (!isDead && !hited && !isInvincible)
             {
-                PlayerControllerBeatEmUp player = coll.gameObject.GetComponentInParent<PlayerControllerBeatEmUp>();
+                PlayerControllerBeatEmUp puncher = coll.gameObject.GetComponentInParent<PlayerControllerBeatEmUp>();
 
-                if (player != null)
+                if (puncher != null)
                 {
-                    if (player.punchStrong || player.attackedInTheAir)
+                    if (puncher.punchStrong || puncher.attackedInTheAir)
                     {
                         // A longer stun after strong or air punches lets the knockback and fall
                         // animation finish before the enemy acts again.
@@ -334,8 +334,8 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
                         hitTimeReset = 0.1f;
                     }
 
-                    HitEnemy(player.punchDamage, player.transform.position.x, player.transform.position.y,
-                        player.punchStrong, player);
+                    HitEnemy(puncher.punchDamage, puncher.transform.position.x, puncher.transform.position.y,
+                        puncher.punchStrong, puncher);
                 }
             }
         }
@@ -424,18 +424,7 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
 
     public bool IsVisible(SpriteRenderer spriteRenderer)
     {
-        bool value = false;
-
-        if (spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main))
-        {
-            value = true;
-        }
-        else
-        {
-            value = false;
-        }
-
-        return value;
+        return spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
     }
 
     /// <summary>
@@ -443,23 +432,23 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
     /// </summary>
     public void SetNearestPlayerTargetIntoMaxDistance(int maxDistance)
     {
-        GameObject[] GoArray = GameObject.FindGameObjectsWithTag("Player");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         float distance = 0;
         float distanceAux = 0;
 
-        if (GoArray.Length > 1)
+        if (players.Length > 1)
         {
-            GameObject nearest = GoArray[0];
-            distance = GetDistance(this.gameObject, GoArray[0]);
+            GameObject nearest = players[0];
+            distance = GetDistance(this.gameObject, players[0]);
 
-            for (int i = 1; i < GoArray.Length; i++)
+            for (int i = 1; i < players.Length; i++)
             {
-                distanceAux = GetDistance(this.gameObject, GoArray[i]);
+                distanceAux = GetDistance(this.gameObject, players[i]);
 
                 if (distanceAux < distance)
                 {
                     distance = distanceAux;
-                    nearest = GoArray[i];
+                    nearest = players[i];
                 }
             }
 
@@ -468,25 +457,25 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
                 player = nearest;
             }
         }
-        else if (GoArray.Length == 1)
+        else if (players.Length == 1)
         {
-            distance = GetDistance(this.gameObject, GoArray[0]);
+            distance = GetDistance(this.gameObject, players[0]);
             if (distance <= maxDistance)
             {
-                player = GoArray[0];
+                player = players[0];
             }
         }
     }
 
-    public float GetDistance(GameObject target, GameObject player)
+    public float GetDistance(GameObject source, GameObject target)
     {
-        if (target == null || player == null)
+        if (source == null || target == null)
         {
             return 0;
         }
 
         // Vector2 drops z, so only x and y count toward the distance.
-        return Vector2.Distance(target.transform.position, player.transform.position);
+        return Vector2.Distance(source.transform.position, target.transform.position);
     }
 
     /// <summary>
@@ -515,11 +504,11 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
             {
                 // Other types take a random item from a pool that shrinks as items drop; an empty
                 // pool drops nothing.
-                GameObject go = PickupItemManager.Instance.ChooseRandomItemAndRemoveFromList();
+                GameObject pickupItemPrefab = PickupItemManager.Instance.ChooseRandomItemAndRemoveFromList();
 
-                if (go != null)
+                if (pickupItemPrefab != null)
                 {
-                    var pickupItemGO = PhotonNetwork.Instantiate(go.name, transform.position, Quaternion.identity, 0);
+                    PhotonNetwork.Instantiate(pickupItemPrefab.name, transform.position, Quaternion.identity, 0);
                 }
             }
         }

@@ -129,8 +129,8 @@ public class BEEnemyOctopus : BEEnemyMain
                     break;
                 case 1:
                     // Yields -1, 0 or 1.
-                    inputX = (float)UnityEngine.Random.Range(-1, 2);
-                    inputY = (float)UnityEngine.Random.Range(-1, 2);
+                    inputX = UnityEngine.Random.Range(-1, 2);
+                    inputY = UnityEngine.Random.Range(-1, 2);
                     currentSpeed = maxSpeed;
                     yield return new WaitForSeconds(UnityEngine.Random.Range(.8f, 1.2f));
                     break;

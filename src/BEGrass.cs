@@ -31,14 +31,6 @@ public class BEGrass : MonoBehaviour {
     }
 
     public bool IsVisible(SpriteRenderer spriteRenderer) {
-        bool visible = false;
-
-        if (spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main)) {
-            visible = true;
-        }
-        else {
-            visible = false;
-        }
-        return visible;
+        return spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
     } 
 }

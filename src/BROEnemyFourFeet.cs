@@ -65,12 +65,12 @@ public class BROEnemyFourFeet : BROEnemyMain {
 		if (canAttackPlayer || Mathf.Abs (transform.position.x - CameraFollowMain.Instance.transform.position.x) <= 10.0f) {
 			if (enemyStateTimer > enemyStateTimerReset) {
 				enemyStateTimer = 0;
-				float distance = GetDistance (player, gameObject);
-				if (distance < 2.0f) {
+				float currentDistance = GetDistance (player, gameObject);
+				if (currentDistance < 2.0f) {
 					// Random.Range with int bounds excludes the upper bound, so under 2 units
 					// gives idle (0) or wander (1), never follow.
 					enemyState = Random.Range (0, 2);
-				} else if (distance >= 2.0f && distance <= 10.0f) {
+				} else if (currentDistance >= 2.0f && currentDistance <= 10.0f) {
 					// From 2 to 10 units any of idle, wander or follow can be picked.
 					enemyState = Random.Range (0, 3);
 				} else {

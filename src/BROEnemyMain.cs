@@ -200,24 +200,16 @@ public abstract class BROEnemyMain : Photon.MonoBehaviour {
 
 	public bool IsVisible(SpriteRenderer spriteRenderer)
 	{
-		bool isVisible = false;
-		if (spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main))
-		{
-			isVisible = true;
-		} else {
-			isVisible = false;
-		}
-
-		return isVisible;
+		return spriteRenderer.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 	}
 
 	private void OnTriggerEnter2D(Collider2D coll) {
 		if (coll.gameObject.CompareTag ("PlayerPunch") && !isDead && !hited) {
-			PlayerController playerCotrollerPunch = coll.gameObject.GetComponentInParent<PlayerController> ();
-			if (playerCotrollerPunch != null) {
+			PlayerController playerControllerPunch = coll.gameObject.GetComponentInParent<PlayerController> ();
+			if (playerControllerPunch != null) {
 				// Hits only count when the puncher is within 0.8 on the vertical axis.
-				if(Mathf.Abs (playerCotrollerPunch.gameObject.transform.position.y - gameObject.transform.position.y) < 0.8) {
-					if (playerCotrollerPunch.punchStrong || playerCotrollerPunch.attackedInTheAir) {
+				if(Mathf.Abs (playerControllerPunch.gameObject.transform.position.y - gameObject.transform.position.y) < 0.8) {
+					if (playerControllerPunch.punchStrong || playerControllerPunch.attackedInTheAir) {
 						// A strong or air punch keeps the enemy un-hittable for 1.2 s instead of
 						// 0.1 s.
 						hitTimeReset = 1.2f;
@@ -227,7 +219,7 @@ public abstract class BROEnemyMain : Photon.MonoBehaviour {
 						hitTimeReset = 0.1f;
 						punchedStrong = false;
 					}
-					HitEnemy (playerCotrollerPunch.punchDamage, playerCotrollerPunch.transform.position.x, playerCotrollerPunch.transform.position.y, punchedStrong);
+					HitEnemy (playerControllerPunch.punchDamage, playerControllerPunch.transform.position.x, playerControllerPunch.transform.position.y, punchedStrong);
 				}
 			}
 		}

@@ -18,7 +18,7 @@ public class BROEnemyRobot : BROEnemyMain
 
         if (isDead)
         {
-            enemyState = (int)EnemyState.EnemyStateStop;
+            enemyState = EnemyState.EnemyStateStop;
         }
         else
         {
@@ -70,7 +70,7 @@ public class BROEnemyRobot : BROEnemyMain
             if (Mathf.Abs(transform.position.x - CameraFollowMain.Instance.transform.position.x) > 10 && enemyStateTimer > enemyStateTimerReset)
             {
                 enemyStateTimer = 0;
-                enemyState = (int)EnemyState.EnemyStateChaseCurrentPlayer;
+                enemyState = EnemyState.EnemyStateChaseCurrentPlayer;
                 currentXRandom = Random.Range(minXRandom, maxXRandom);
                 currentYRandom = Random.Range(minYRandom, maxYRandom);
             }
@@ -88,17 +88,17 @@ public class BROEnemyRobot : BROEnemyMain
                     {
                         // Random.Range with ints excludes the upper bound, so the +1 makes Walk
                         // reachable: under 2 units the robot only idles or walks.
-                        enemyState = Random.Range((int)EnemyState.EnemyStateIdle, (int)EnemyState.EnemyStateWalk + 1);
+                        enemyState = Random.Range(EnemyState.EnemyStateIdle, EnemyState.EnemyStateWalk + 1);
                     }
                     else if (currentDistance >= 2.0f && currentDistance <= 10)
                     {
                         // Between 2 and 10 units every state from Idle through Chase can be
                         // picked, assuming the enum declares them in that order.
-                        enemyState = Random.Range((int)EnemyState.EnemyStateIdle, (int)EnemyState.EnemyStateChaseCurrentPlayer + 1);
+                        enemyState = Random.Range(EnemyState.EnemyStateIdle, EnemyState.EnemyStateChaseCurrentPlayer + 1);
                     }
                     else
                     {
-                        enemyState = (int)EnemyState.EnemyStateChaseCurrentPlayer;
+                        enemyState = EnemyState.EnemyStateChaseCurrentPlayer;
                     }
 
                     currentXRandom = Random.Range(minXRandom, maxXRandom);
@@ -121,10 +121,10 @@ public class BROEnemyRobot : BROEnemyMain
         {
             switch (enemyState)
             {
-                case (int)EnemyState.EnemyStateIdle:
+                case EnemyState.EnemyStateIdle:
                     currentSpeed = 0;
                     break;
-                case (int)EnemyState.EnemyStateWalk:
+                case EnemyState.EnemyStateWalk:
                     if (walkRandomTimer > walkRandomTimerReset)
                     {
                         walkRandomTimer = 0;
@@ -137,7 +137,7 @@ public class BROEnemyRobot : BROEnemyMain
                         rigidBody2D.velocity = new Vector3(inputX * currentSpeed, inputY * currentSpeed);
                     }
                     break;
-                case (int)EnemyState.EnemyStateChaseCurrentPlayer:
+                case EnemyState.EnemyStateChaseCurrentPlayer:
                     currentSpeed = maxSpeed;
                     break;
             }
@@ -167,7 +167,7 @@ public class BROEnemyRobot : BROEnemyMain
 
             // The random offsets bend the approach; for example a direction of (1,0) with offsets
             // (0.5,-0.5) at speed 2 gives velocity (3,-1). A moving walk keeps its wander velocity.
-            if (enemyState != (int)EnemyState.EnemyStateWalk || currentSpeed == 0)
+            if (enemyState != EnemyState.EnemyStateWalk || currentSpeed == 0)
             {
                 rigidBody2D.velocity = new Vector3((direction.x + currentXRandom) * currentSpeed, (direction.y + currentYRandom) * currentSpeed);
             }
