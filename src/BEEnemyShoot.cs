@@ -93,7 +93,7 @@ public class BEEnemyShoot : MonoBehaviour {
 				bulletGODuplicate.transform.localScale = new Vector3(-1, 1, 1);
 			}
 
-            Bullet bullet = bulletGODuplicate.transform.gameObject.GetComponent<Bullet>();
+            Bullet bullet = bulletGODuplicate.GetComponent<Bullet>();
 
             bullet.weaponHead = this.weaponHead;
 

@@ -133,7 +133,7 @@ public class BESpawnerEnemy : MonoBehaviour {
 
     public void SpawnEnemies() {
 
-        bool spawnLeft = Random.Range(0, 2) == 0 ? true : false;
+        bool spawnLeft = Random.Range(0, 2) == 0;
         Vector3 posOfSpawn = new Vector3();
         posOfSpawn.z = Random.Range(minPosZ, maxPosZ);
 
@@ -145,7 +145,7 @@ public class BESpawnerEnemy : MonoBehaviour {
         }
 
         int randomEnemyNumber = Random.Range(0, enemyGO.Length);
-        GameObject enemyGODuplicate = (GameObject)PhotonNetwork.InstantiateSceneObject(enemyGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
+        PhotonNetwork.InstantiateSceneObject(enemyGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
 
         currentEnemiesSpawned++;
 

@@ -52,7 +52,7 @@ public class BESpawnerEnemyBeatScore : MonoBehaviour {
         leftBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, distance)).x;
         rightBorder = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, distance)).x;
 
-        bool spawnLeft = Random.Range(0, 2) == 0 ? true : false;
+        bool spawnLeft = Random.Range(0, 2) == 0;
         Vector3 posOfSpawn = new Vector3();
         posOfSpawn.z = Random.Range(minPosZ, maxPosZ);
 
@@ -72,14 +72,14 @@ public class BESpawnerEnemyBeatScore : MonoBehaviour {
             GameManager.Instance.canSpawnBigEnemy = false;
 
             int randomEnemyNumber = Random.Range(0, enemyBossGO.Length);
-            GameObject enemyGODuplicate = (GameObject)PhotonNetwork.InstantiateSceneObject(enemyBossGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
+            PhotonNetwork.InstantiateSceneObject(enemyBossGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
 
 
 
         } else {
 
             int randomEnemyNumber = Random.Range(0, enemyGO.Length);
-            GameObject enemyGODuplicate = (GameObject)PhotonNetwork.InstantiateSceneObject(enemyGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
+            PhotonNetwork.InstantiateSceneObject(enemyGO[randomEnemyNumber].name, posOfSpawn, Quaternion.identity, 0, null);
 
 
 

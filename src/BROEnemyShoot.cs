@@ -69,15 +69,14 @@ public class BROEnemyShoot : MonoBehaviour
 
             // The prefab is loaded by name from Resources and spawned from the pool; the Bullet
             // component must be on its root.
-            Transform dropRate = PoolManager.Pools["PathLogical"].Spawn((Resources.Load(bulletName) as GameObject).transform,
+            Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load(bulletName) as GameObject).transform,
                                                                          weaponHead, Quaternion.Euler(0, 0, angleToShoot));
 
-            GameObject bullet = dropRate.gameObject;
+            GameObject bulletGODuplicate = bulletTransform.gameObject;
 
-            GameObject objBullet = ((Transform)bullet.transform).gameObject;
-            Bullet _bullet = objBullet.GetComponent<Bullet>();
-            _bullet.SetVelocity(angleToShoot);
-            _bullet.weaponHead = this.weaponHead;
+            Bullet bullet = bulletGODuplicate.GetComponent<Bullet>();
+            bullet.SetVelocity(angleToShoot);
+            bullet.weaponHead = this.weaponHead;
 
             AudioManager.Instance.EnemyBigEyeShoot();
         }

@@ -43,13 +43,13 @@ public class BROSpawnerEnemyBeatScore : MonoBehaviour
         leftBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, distance)).x;
         rightBorder = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, distance)).x;
 
-		bool leftOrRight = Random.Range(0, 2) == 0 ? true : false;
+		bool spawnLeft = Random.Range(0, 2) == 0;
 
 		Vector2 randomPosition = new Vector2();
 		// Random.Range accepts min greater than max, so -1.2 to -4.7 still gives a y in that band.
 		randomPosition.y = Random.Range(minPosY, maxPosY);
 
-		if(leftOrRight)
+		if(spawnLeft)
 		{
 			// A margin of 6 units keeps the spawn outside the view on the chosen side.
 			randomPosition = new Vector2(leftBorder - 6, randomPosition.y);
@@ -59,10 +59,10 @@ public class BROSpawnerEnemyBeatScore : MonoBehaviour
 			randomPosition = new Vector2(rightBorder + 6, randomPosition.y);
 		}
 
-		int random = Random.Range(0, enemyGO.Length);
+		int randomEnemyNumber = Random.Range(0, enemyGO.Length);
 		// Scene objects are owned by the room rather than a player, so the enemy outlives the
 		// client that spawned it.
-		GameObject enemy = (GameObject)PhotonNetwork.InstantiateSceneObject(enemyGO[random].name, 
+		PhotonNetwork.InstantiateSceneObject(enemyGO[randomEnemyNumber].name, 
 			                                                                randomPosition, 
 			                                                                Quaternion.identity, 
 			                                                                0, 

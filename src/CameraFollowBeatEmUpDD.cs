@@ -13,10 +13,10 @@ public class CameraFollowBeatEmUpDD : CameraFollowMain {
 		// Until the local player is found, every Player-tagged object is searched on each step.
 		// Each of them must have a PlayerController.
 		if(playerController == null){
-			GameObject[] go = GameObject.FindGameObjectsWithTag("Player");
-			for(int i = 0; i < go.Length; i++){
-				if(go[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
-					playerController = go[i].GetComponent<PlayerController>();
+			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+			for(int i = 0; i < players.Length; i++){
+				if(players[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
+					playerController = players[i].GetComponent<PlayerController>();
 				}
 			}
 		} else {

@@ -20,11 +20,11 @@ public class CameraFollowBeatEmUpThreeD : CameraFollowMain {
 			}
 
 		} else {
-			GameObject[] go = GameObject.FindGameObjectsWithTag("Player");
-			for(int i = 0; i < go.Length; i++){
-				if(go[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
-					playerController = go[i].GetComponent<PlayerController>();
-					currentCenterPositionAllPlayers = go[i].transform.position;
+			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+			for(int i = 0; i < players.Length; i++){
+				if(players[i].GetComponent<PlayerController>().hashCode == GameManager.Instance.hashCode){
+					playerController = players[i].GetComponent<PlayerController>();
+					currentCenterPositionAllPlayers = players[i].transform.position;
 				}
 			}
 		} 

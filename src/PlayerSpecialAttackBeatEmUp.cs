@@ -84,8 +84,8 @@ public abstract class PlayerSpecialAttackBeatEmUp : Photon.MonoBehaviour {
 
 	private void DrawScoreHUD()
 	{
-		GameObject[] playerControllerBeatEmUp = GameObject.FindGameObjectsWithTag("Player"); 
-		for (int i = 0; i < playerControllerBeatEmUp.Length; i++)
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player"); 
+		for (int i = 0; i < players.Length; i++)
 		{
 			if(GameObject.Find("SpecialAttackSlider"+i) != null)
 			{
@@ -96,7 +96,7 @@ public abstract class PlayerSpecialAttackBeatEmUp : Photon.MonoBehaviour {
 		}
 
 		// Hides sliders and labels for slots with no tagged player, up to four slots.
-		for (int i = playerControllerBeatEmUp.Length; i < 4; i++)
+		for (int i = players.Length; i < 4; i++)
 		{
 			if(GameObject.Find("SpecialAttackSlider"+i) != null)
 			{

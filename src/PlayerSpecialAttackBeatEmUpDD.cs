@@ -65,7 +65,7 @@ public abstract class PlayerSpecialAttackBeatEmUpDD : Photon.MonoBehaviour
 
 	private void DrawScoreHUD()
 	{
-		GameObject[] playersTemp = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
 		if (SettingsManager.Instance.StatusPadCharacter == 0)
 		{
@@ -78,7 +78,7 @@ public abstract class PlayerSpecialAttackBeatEmUpDD : Photon.MonoBehaviour
 		}
 		else
 		{
-			for (int v = 0; v < playersTemp.Length; v++)
+			for (int v = 0; v < players.Length; v++)
 			{
 				if (GameObject.Find("SpecialAttackSlider" + v))
 				{
@@ -90,7 +90,7 @@ public abstract class PlayerSpecialAttackBeatEmUpDD : Photon.MonoBehaviour
 		}
 
 		// Slots numbered at or above the player count are hidden. There are at most four slots.
-		for (int v = playersTemp.Length; v < 4; v++)
+		for (int v = players.Length; v < 4; v++)
 		{
 			if (GameObject.Find("SpecialAttackSlider" + v))
 			{

@@ -67,13 +67,13 @@ public class PlayerSpecialAttackLaserBeatEmUp : PlayerSpecialAttackBeatEmUp {
 				bulletPlayerGO.transform.localScale = new Vector3(-1,1,1);
 			}
 
-			Bullet bulletController = bulletPlayerGO.transform.gameObject.GetComponent<Bullet>();
+			Bullet bulletController = bulletPlayerGO.GetComponent<Bullet>();
 			bulletController.weaponHead = this.weaponHead;
 			bulletController.isEnemyShot = false;
 			bulletController.playerController = this.playerControllerBeatEmUp;
 			bulletController.Damage = 2;
 			
-			SpriteRenderer bulletSpriteRenderer = bulletPlayerGO.transform.gameObject.GetComponentInChildren<SpriteRenderer>();
+			SpriteRenderer bulletSpriteRenderer = bulletPlayerGO.GetComponentInChildren<SpriteRenderer>();
 			bulletSpriteRenderer.color = this.playerControllerBeatEmUp.spriteRenderer.color;
 			
 			AudioManager.Instance.EnemyBigEyeShoot();

@@ -10,16 +10,16 @@ public class ShadowEffect : MonoBehaviour
     public SpriteRenderer spriteRendererCharacterShadow;
     public Transform playerTransform;
     public PlayerControllerBeatEmUp playerControllerBeatEmUp;
-    float shadowYOffSet01;
-    float shadowYOffSet02;
+    float groundedShadowY;
+    float airborneShadowY;
   
     void Start ()
     {
         // Both heights are fixed at Start. Grounded uses the player's starting y, airborne uses
         // the shadow's own starting y, each plus shadowYOffSet. Later vertical movement never
         // moves the shadow.
-        shadowYOffSet01 = playerTransform.position.y + playerControllerBeatEmUp.shadowYOffSet;
-        shadowYOffSet02 = transform.position.y + playerControllerBeatEmUp.shadowYOffSet;
+        groundedShadowY = playerTransform.position.y + playerControllerBeatEmUp.shadowYOffSet;
+        airborneShadowY = transform.position.y + playerControllerBeatEmUp.shadowYOffSet;
     }
     void Update()
     {
@@ -30,10 +30,10 @@ public class ShadowEffect : MonoBehaviour
             // ** Set Position
             if (playerTransform != null) {           
                 if (playerControllerBeatEmUp.isGrounded) {
-                    transform.position = new Vector3(playerTransform.position.x, shadowYOffSet01, playerTransform.position.z);
+                    transform.position = new Vector3(playerTransform.position.x, groundedShadowY, playerTransform.position.z);
                 }
                 else {
-                    transform.position = new Vector3(playerTransform.position.x, shadowYOffSet02, playerTransform.position.z);
+                    transform.position = new Vector3(playerTransform.position.x, airborneShadowY, playerTransform.position.z);
                 }
 
                 // ** Set Direction

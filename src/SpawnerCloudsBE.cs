@@ -34,7 +34,7 @@ public class SpawnerCloudsBE : MonoBehaviour
         // The exclusive upper bound keeps the index in range. At least one position is required.
         int randomPos = Random.RandomRange(0, positions.Length);
         // ** Instantiate Cloud
-        GameObject cloudGOInstantiate = (GameObject) Instantiate(cloudsGO, new Vector3(positions[randomPos].position.x,-4f, positions[randomPos].position.z + Random.Range(-offsetPos, offsetPos)), Quaternion.identity);
+        Instantiate(cloudsGO, new Vector3(positions[randomPos].position.x,-4f, positions[randomPos].position.z + Random.Range(-offsetPos, offsetPos)), Quaternion.identity);
         timeToSpawnRandom = Random.Range(timeToStartSpawnMin, timeToStartSpawnMax);
     }
 }

@@ -10,7 +10,7 @@ public class Water : MonoBehaviour {
             WaterFoot waterFootScript = coll.GetComponentInParent<WaterFoot>();
             // ** Instantiate Foot Steps on Water
             if (waterFootScript != null) {
-                coll.GetComponentInParent<WaterFoot>().instantiateFootSteps = true;
+                waterFootScript.instantiateFootSteps = true;
             }
         }
     }
