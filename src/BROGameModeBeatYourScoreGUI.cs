@@ -158,7 +158,7 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                     //----------------------------
                     GameObject.Find("LevelSlider" + i).transform.localScale = new Vector3(1f, 1f, 1f);
                     GameObject.Find("LevelSlider" + i).GetComponent<Slider>().maxValue = players[i].GetComponent<PlayerController>().nextLevelPoint;
-                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().value = (float)players[i].GetComponent<PlayerController>().currentLevelPoint;
+                    GameObject.Find("LevelSlider" + i).GetComponent<Slider>().value = players[i].GetComponent<PlayerController>().currentLevelPoint;
                     GameObject.Find("HudLevelText" + i).GetComponent<Text>().text = players[i].GetComponent<PlayerController>().currentLevel.ToString();
                     GameObject.Find("HudSpecialLabel" + i).GetComponent<Text>().text = "Special";
 
@@ -172,67 +172,67 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
                             // pad showing whatever sprite it had before.
                             switch (players[i].GetComponent<PlayerController>().playerWeapon.listWeapons[j].weaponType)
                             {
-                                case 0:
+                                case PlayerWeaponTopDown.Weapon.Type.Disarmed:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteDisarmed;
                                     break;
-                                case 1:
+                                case PlayerWeaponTopDown.Weapon.Type.Revolver:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteRevolverGUIStatusPad;
                                     break;
-                                case 2:
+                                case PlayerWeaponTopDown.Weapon.Type.MachineGun:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteMachineGunGUIStatusPad;
                                     break;
-                                case 3:
+                                case PlayerWeaponTopDown.Weapon.Type.Bazooka:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteBazookaGUIStatusPad;
                                     break;
-                                case 4:
+                                case PlayerWeaponTopDown.Weapon.Type.BouncingBall:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteBouncingBallGUIStatusPad;
                                     break;
-                                case 5:
+                                case PlayerWeaponTopDown.Weapon.Type.MachineGunTwo:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteMachineGunTwoGUIStatusPad;
                                     break;
-                                case 7:
+                                case PlayerWeaponTopDown.Weapon.Type.ShotGun:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteShotGunGUIStatusPad;
                                     break;
-                                case 8:
+                                case PlayerWeaponTopDown.Weapon.Type.AssaultRiffle:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteAssaultRiffleGUIStatusPad;
                                     break;
-                                case 10:
+                                case PlayerWeaponTopDown.Weapon.Type.GranadeLauncher:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteGranadeLauncherGUIStatusPad;
                                     break;
-                                case 13:
+                                case PlayerWeaponTopDown.Weapon.Type.RevolverTwo:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteRevolverTwoGUIStatusPad;
                                     break;
-                                case 14:
+                                case PlayerWeaponTopDown.Weapon.Type.BowArrow:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteArrowBowGUIStatusPad;
                                     break;
-                                case 15:
+                                case PlayerWeaponTopDown.Weapon.Type.Axe:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteAxeGUIStatusPad;
                                     break;
-                                case 16:
+                                case PlayerWeaponTopDown.Weapon.Type.DevilFork:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteDevilForkGUIStatusPad;
                                     break;
-                                case 17:
+                                case PlayerWeaponTopDown.Weapon.Type.MaceOne:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteMaceOneGUIStatusPad;
                                     break;
-                                case 18:
+                                case PlayerWeaponTopDown.Weapon.Type.HSRifle:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteHSRifleGUIStatusPad;
                                     break;
-                                case 19:
+                                case PlayerWeaponTopDown.Weapon.Type.HSRifleReflect:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteHSRiffleReflectGUIStatusPad;
                                     break;
-                                case 20:
+                                case PlayerWeaponTopDown.Weapon.Type.HSRevolverReflect:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteHSRevolverReflectGUIStatusPad;
                                     break;
-                                case 21:
+                                case PlayerWeaponTopDown.Weapon.Type.HSLaserOne:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteHSLaserOneGUIStatusPad;
                                     break;
-                                case 23:
+                                case PlayerWeaponTopDown.Weapon.Type.GBLaserOne:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteGBLaserOneGUIStatusPad;
                                     break;
-                                case 22:
+                                case PlayerWeaponTopDown.Weapon.Type.SwordOne:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteUSSwordOneGUIStatusPad;
                                     break;
-                                case 24:
+                                case PlayerWeaponTopDown.Weapon.Type.USMagicWandOne:
                                     GameObject.Find(i + "HudWeaponPadImage" + j).GetComponent<Image>().sprite = PlayerWeaponManager.Instance.weaponSpriteUSMagicWandOneGUIStatusPad;
                                     break;
                             }
@@ -246,7 +246,7 @@ public class BROGameModeBeatYourScoreGUI : MonoBehaviour
 
                                 // Types 15, 17 and 22 (the axe, mace and sword sprites above) show
                                 // "---" in place of a count.
-                                if (weaponPlayer.weaponType == 15 || weaponPlayer.weaponType == 17 || weaponPlayer.weaponType == 22)
+                                if (weaponPlayer.weaponType == PlayerWeaponTopDown.Weapon.Type.Axe || weaponPlayer.weaponType == PlayerWeaponTopDown.Weapon.Type.MaceOne || weaponPlayer.weaponType == PlayerWeaponTopDown.Weapon.Type.SwordOne)
                                 {
                                     GameObject.Find(i + "HudAmmoText" + j).GetComponent<Text>().text = "---";
                                 }
