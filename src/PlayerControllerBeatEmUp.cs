@@ -421,12 +421,12 @@ public class PlayerControllerBeatEmUp : PlayerController
 	}
 	
 	// Movement
-	public void Move(float inputXNeo, float inputYNeo)
+	public void Move(float moveX, float moveY)
 	{
 		if(isDead == false && hited == false)
 		{
-			this.movement.x = inputXNeo;
-			this.movement.y = inputYNeo;
+			this.movement.x = moveX;
+			this.movement.y = moveY;
 
 			// Vertical velocity is kept so gravity and jumps still work. Input Y drives depth
 			// along Z, not height.

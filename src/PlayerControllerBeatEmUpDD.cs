@@ -196,7 +196,7 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 		}
 	}
 
-	public void Move(float inputXNeo, float inputYNeo)
+	public void Move(float moveX, float moveY)
 	{
 		// Returns early only when the player is dead and the body is also static.
 		if(this.isDead && this.playerRigidbody2D.bodyType == RigidbodyType2D.Static)
@@ -205,8 +205,8 @@ public class PlayerControllerBeatEmUpDD : PlayerController {
 		}
 		else
 		{
-			movement.x = inputXNeo;
-			movement.y = inputYNeo;
+			movement.x = moveX;
+			movement.y = moveY;
 			
 			// Velocity is overwritten every physics step. For example, input (0.5,-1) with speeds
 			// (4,2) gives (2,-2).

@@ -399,10 +399,10 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
         isJumpingAndPunching = false;
     }
 
-    public void Move(float inputXNeo, float inputYNeo)
+    public void Move(float moveX, float moveY)
     {   
-        inputX = inputXNeo;
-        inputY = inputYNeo;
+        inputX = moveX;
+        inputY = moveY;
 
         // canWalk stays false for 0.15 s after isPunching clears, so the player stays still a
         // little past the punch.
@@ -410,7 +410,7 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
         {
             // Sum of absolute axes, not vector length: a full diagonal (1, 1) gives 2, and a half
             // push right gives 0.5.
-            velocity = (Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo));
+            velocity = (Mathf.Abs(moveX) + Mathf.Abs(moveY));
             if (velocity > 0)
             {
 
@@ -421,14 +421,14 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
 
                 // Zero horizontal input keeps the last facing. The 180° yaw mirrors the whole
                 // object including children, and angleToShoot follows it for the special attack.
-                if (inputXNeo > 0)
+                if (moveX > 0)
                 {
                     angleToShoot = 0;
                     facingRight = true;
                     transform.eulerAngles = new Vector2(0, 0);
                 }
 
-                if (inputXNeo < 0)
+                if (moveX < 0)
                 {
                     angleToShoot = 180;
                     facingRight = false;
@@ -452,11 +452,11 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
                 {
                     if (PickupItemManager.Instance.moveFaster == true)
                     {
-                        movement = new Vector2((speedX + 1f) * inputXNeo, (speedX + 1f) * inputYNeo);
+                        movement = new Vector2((speedX + 1f) * moveX, (speedX + 1f) * moveY);
                     }
                     else
                     {
-                        movement = new Vector2(speedX * inputXNeo, speedX * inputYNeo);
+                        movement = new Vector2(speedX * moveX, speedX * moveY);
                     }
                 }
            
