@@ -433,34 +433,34 @@ public abstract class BEEnemyMain : Photon.MonoBehaviour
     public void SetNearestPlayerTargetIntoMaxDistance(int maxDistance)
     {
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
-        float distance = 0;
-        float distanceAux = 0;
+        float nearestDistance = 0;
+        float otherDistance = 0;
 
         if (players.Length > 1)
         {
             GameObject nearest = players[0];
-            distance = GetDistance(this.gameObject, players[0]);
+            nearestDistance = GetDistance(this.gameObject, players[0]);
 
             for (int i = 1; i < players.Length; i++)
             {
-                distanceAux = GetDistance(this.gameObject, players[i]);
+                otherDistance = GetDistance(this.gameObject, players[i]);
 
-                if (distanceAux < distance)
+                if (otherDistance < nearestDistance)
                 {
-                    distance = distanceAux;
+                    nearestDistance = otherDistance;
                     nearest = players[i];
                 }
             }
 
-            if (distance <= maxDistance)
+            if (nearestDistance <= maxDistance)
             {
                 player = nearest;
             }
         }
         else if (players.Length == 1)
         {
-            distance = GetDistance(this.gameObject, players[0]);
-            if (distance <= maxDistance)
+            nearestDistance = GetDistance(this.gameObject, players[0]);
+            if (nearestDistance <= maxDistance)
             {
                 player = players[0];
             }
