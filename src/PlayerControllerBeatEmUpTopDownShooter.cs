@@ -399,10 +399,10 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
         isJumpingAndPunching = false;
     }
 
-    public void Move(float inputXNeo, float inputYNeo)
+    public void Move(float moveX, float moveY)
     {   
-        inputX = inputXNeo;
-        inputY = inputYNeo;
+        inputX = moveX;
+        inputY = moveY;
 
         // canWalk stays false for 0.15 s after isPunching clears, so the player stays still a
         // little past the punch.
@@ -410,7 +410,7 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
         {
             // Sum of absolute axes, not vector length: a full diagonal (1, 1) gives 2, and a half
             // push right gives 0.5.
-            velocity = (Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo));
+            velocity = (Mathf.Abs(moveX) + Mathf.Abs(moveY));
             if (velocity > 0)
             {
 
@@ -421,14 +421,14 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
 
                 // Zero horizontal input keeps the last facing. The 180° yaw mirrors the whole
                 // object including children, and angleToShoot follows it for the special attack.
-                if (inputXNeo > 0)
+                if (moveX > 0)
                 {
                     angleToShoot = 0;
                     facingRight = true;
                     transform.eulerAngles = new Vector2(0, 0);
                 }
 
-                if (inputXNeo < 0)
+                if (moveX < 0)
                 {
                     angleToShoot = 180;
                     facingRight = false;
@@ -452,11 +452,11 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
                 {
                     if (PickupItemManager.Instance.moveFaster == true)
                     {
-                        movement = new Vector2((speedX + 1f) * inputXNeo, (speedX + 1f) * inputYNeo);
+                        movement = new Vector2((speedX + 1f) * moveX, (speedX + 1f) * moveY);
                     }
                     else
                     {
-                        movement = new Vector2(speedX * inputXNeo, speedX * inputYNeo);
+                        movement = new Vector2(speedX * moveX, speedX * moveY);
                     }
                 }
            
@@ -700,12 +700,12 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
 
         if(facingRight)
         {
-            Transform e = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.identity);
         }
         else
         {
             // Smoke is mirrored when facing left. Needs a pool named PathLogical.
-            Transform e = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0f, 180f, 0f));
+            PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("XTFootSmoke")).transform, footSmokePos.position, Quaternion.Euler(0f, 180f, 0f));
         }
 
         yield return new WaitForSeconds(0.18f);
@@ -751,14 +751,14 @@ public class PlayerControllerBeatEmUpTopDownShooter : PlayerController
     {
         // Angle 0 pushes toward -x and 90 toward -y; KnockBackReverse pushes the opposite way.
         // Move assigns velocity every physics step, so the push only lasts about one step.
-        Vector3 projectilePath = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(projectilePath * force);
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
     }
 
     public override void KnockBackReverse(float angle, int force)
     {
-        Vector3 projectilePath = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(projectilePath * force);
+        Vector3 knockDirection = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(knockDirection * force);
     }
 
 
