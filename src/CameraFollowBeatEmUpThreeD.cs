@@ -137,15 +137,15 @@ public class CameraFollowBeatEmUpThreeD : CameraFollowMain {
 	/// <summary>
 	/// Same as above, using the objects' positions.
 	/// </summary>
-	public Vector3 CenterOfVectors(List<GameObject> vectors) {
+	public Vector3 CenterOfVectors(List<GameObject> objects) {
 		Vector3 sum = Vector3.zero;
-		if (vectors == null || vectors.Count == 0)	{
+		if (objects == null || objects.Count == 0)	{
 			return sum;
 		}
 		
-		foreach (GameObject vec in vectors)		{
-			sum += vec.transform.position;
+		foreach (GameObject go in objects)		{
+			sum += go.transform.position;
 		}
-		return sum / vectors.Count;
+		return sum / objects.Count;
 	}
 }
