@@ -228,15 +228,15 @@ public class PlayerControllerPlatform : PlayerController
         animator.SetTrigger("Jump");
     }
 
-    public void Move(float inputXNeo, float inputYNeo)
+    public void Move(float moveX, float moveY)
     {
-        inputX = inputXNeo;
-        inputY = inputYNeo;
+        inputX = moveX;
+        inputY = moveY;
 
         if (!isDead)
         {
             // Velocity for animator
-            velocity = Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo);
+            velocity = Mathf.Abs(moveX) + Mathf.Abs(moveY);
 
             // Moving foot steps
             if (velocity > 0f && !isMovingFootSteps && isGrounded)
@@ -245,24 +245,24 @@ public class PlayerControllerPlatform : PlayerController
             }
 
             // Player X movement
-            if (inputXNeo > 0)
+            if (moveX > 0)
             {
                 angleToShoot = 0;
                 playerWeaponPlatform.angleToShoot = 0;
                 facingRight = true;
                 transform.eulerAngles = new Vector2(0, 0);
                 // Keeps the vertical velocity, so gravity and jumps are not cancelled by running.
-                movement = new Vector2(speedX * inputXNeo, playerRigidbody2D.velocity.y);
+                movement = new Vector2(speedX * moveX, playerRigidbody2D.velocity.y);
             }
-            if (inputXNeo < 0)
+            if (moveX < 0)
             {
                 angleToShoot = 180;
                 playerWeaponPlatform.angleToShoot = 180;
                 facingRight = false;
                 transform.eulerAngles = new Vector2(0, 180);
-                movement = new Vector2(speedX * inputXNeo, playerRigidbody2D.velocity.y);
+                movement = new Vector2(speedX * moveX, playerRigidbody2D.velocity.y);
             }
-            if (inputXNeo == 0)
+            if (moveX == 0)
             {
                 // Don´t slip platforms
                 movement = new Vector2(0, playerRigidbody2D.velocity.y);
@@ -270,39 +270,39 @@ public class PlayerControllerPlatform : PlayerController
             }
 
             // Player Y movement
-            if (inputYNeo > 0 && isLaddering)
+            if (moveY > 0 && isLaddering)
             {
-                movement = new Vector2(speedX * inputXNeo, speedY * 2 * inputYNeo);
+                movement = new Vector2(speedX * moveX, speedY * 2 * moveY);
                 // Move in target position
-                if (!(inputYNeo > 0.95f && inputYNeo < 1f))
+                if (!(moveY > 0.95f && moveY < 1f))
                 {
                     transform.position = new Vector2(ladderPosX, transform.position.y);
                 }
             }
 
-			if (inputYNeo < 0 && isLaddering)
+			if (moveY < 0 && isLaddering)
             {
                 // Player on the ground
                 if (isGrounded)
                 {
-                    movement = new Vector2(speedX * inputXNeo, speedY * 2 * inputYNeo);
+                    movement = new Vector2(speedX * moveX, speedY * 2 * moveY);
                 }
                 // Player on air
                 else
                 {
-                    movement = new Vector2(speedX * inputXNeo, speedY * 2 * inputYNeo);
+                    movement = new Vector2(speedX * moveX, speedY * 2 * moveY);
                     // Move in target position
-                    if (!(inputYNeo > -0.6f && inputYNeo < 1f))
+                    if (!(moveY > -0.6f && moveY < 1f))
                     {
                         transform.position = new Vector2(ladderPosX, transform.position.y);
                     }
                 }
             }
 
-            if (inputYNeo == 0 && isLaddering)
+            if (moveY == 0 && isLaddering)
             {
                 // Player slide in the fucking ladder bug :D :D :D
-                movement = new Vector2(speedX * inputXNeo, 0f);
+                movement = new Vector2(speedX * moveX, 0f);
             }
 
             playerRigidbody2D.velocity = movement;
