@@ -139,7 +139,7 @@ public class EnemySkulls : Enemy
 		if (!isDead && player != null)
 		{
 			vectorToTarget = player.transform.position - base.transform.position;
-			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * 57.29578f;
+			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 			FaceRight();
 			// The dash input is the raw offset to the target, not normalised, so speed grows with
 			// distance: a target 4 units right with velocity.x 2 gives 4 units/s while dashing and
@@ -167,28 +167,28 @@ public class EnemySkulls : Enemy
 
 	public void ChoosePlayerTarget()
 	{
-		float num = 0f;
-		float num2 = 0f;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
+		float nearestDistance = 0f;
+		float distance = 0f;
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		// Keeps the nearest player by 2D distance; when no player is tagged, the previous target
 		// stays.
-		if (array.Length > 1)
+		if (players.Length > 1)
 		{
-			player = array[0];
-			num = GetDistance(base.gameObject, array[0]);
-			for (int i = 1; i < array.Length; i++)
+			player = players[0];
+			nearestDistance = GetDistance(base.gameObject, players[0]);
+			for (int i = 1; i < players.Length; i++)
 			{
-				num2 = GetDistance(base.gameObject, array[i]);
-				if (num2 < num)
+				distance = GetDistance(base.gameObject, players[i]);
+				if (distance < nearestDistance)
 				{
-					num = num2;
-					player = array[i];
+					nearestDistance = distance;
+					player = players[i];
 				}
 			}
 		}
-		else if (array.Length == 1)
+		else if (players.Length == 1)
 		{
-			player = array[0];
+			player = players[0];
 		}
 	}
 
@@ -242,8 +242,8 @@ public class EnemySkulls : Enemy
 			{
 				currentState = 0;
 			}
-			float inputXLol;
-			float inputYLol;
+			float dashInputX;
+			float dashInputY;
 			float dashDuration;
 			switch (currentState)
 			{
@@ -260,16 +260,16 @@ public class EnemySkulls : Enemy
 				}
 				// The direction is fixed on the host and passed along, so every client dashes the
 				// same way; PhotonTargets.All includes the host itself.
-				inputXLol = vectorToTarget.x;
-				inputYLol = vectorToTarget.y;
+				dashInputX = vectorToTarget.x;
+				dashInputY = vectorToTarget.y;
 				dashDuration = Random.Range(1.5f, 2f);
 				if (PhotonNetwork.offlineMode)
 				{
-					StartCoroutine(Dash(inputXLol, inputYLol, dashDuration));
+					StartCoroutine(Dash(dashInputX, dashInputY, dashDuration));
 				}
 				else
 				{
-					photonView.RPC("Dash", PhotonTargets.All, inputXLol, inputYLol, dashDuration);
+					photonView.RPC("Dash", PhotonTargets.All, dashInputX, dashInputY, dashDuration);
 				}
 				yield return new WaitForSeconds(dashDuration);
 				break;
@@ -279,16 +279,16 @@ public class EnemySkulls : Enemy
 				{
 					vectorToTarget = player.transform.position - base.transform.position;
 				}
-				inputXLol = vectorToTarget.x;
-				inputYLol = vectorToTarget.y;
+				dashInputX = vectorToTarget.x;
+				dashInputY = vectorToTarget.y;
 				dashDuration = Random.Range(1.5f, 2f);
 				if (PhotonNetwork.offlineMode)
 				{
-					StartCoroutine(Dash(inputXLol, inputYLol, dashDuration));
+					StartCoroutine(Dash(dashInputX, dashInputY, dashDuration));
 				}
 				else
 				{
-					photonView.RPC("Dash", PhotonTargets.All, inputXLol, inputYLol, dashDuration);
+					photonView.RPC("Dash", PhotonTargets.All, dashInputX, dashInputY, dashDuration);
 				}
 				yield return new WaitForSeconds(dashDuration);
 				break;
@@ -298,16 +298,16 @@ public class EnemySkulls : Enemy
 				{
 					vectorToTarget = player.transform.position - base.transform.position;
 				}
-				inputXLol = vectorToTarget.x;
-				inputYLol = vectorToTarget.y;
+				dashInputX = vectorToTarget.x;
+				dashInputY = vectorToTarget.y;
 				dashDuration = Random.Range(1.5f, 2f);
 				if (PhotonNetwork.offlineMode)
 				{
-					StartCoroutine(Dash(inputXLol, inputYLol, dashDuration));
+					StartCoroutine(Dash(dashInputX, dashInputY, dashDuration));
 				}
 				else
 				{
-					photonView.RPC("Dash", PhotonTargets.All, inputXLol, inputYLol, dashDuration);
+					photonView.RPC("Dash", PhotonTargets.All, dashInputX, dashInputY, dashDuration);
 				}
 				yield return new WaitForSeconds(dashDuration);
 				break;
@@ -390,13 +390,8 @@ public class EnemySkulls : Enemy
 
 	public void ExplosionOrBlood()
 	{
-		bool flag = false;
 		// Explosion or blood, each with an even chance.
 		if (Random.Range(0, 2) == 0)
-		{
-			flag = true;
-		}
-		if (flag)
 		{
 			AudioManager.Instance.Explosion();
 			PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("MSExplosion")).transform, base.transform.position, Quaternion.identity);
@@ -419,17 +414,16 @@ public class EnemySkulls : Enemy
 	{
 		// Each tagged player is checked on their own, so two players low on ammo produce two ammo
 		// pickups.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		foreach (GameObject player in players)
 		{
-			PlayerWeaponTopDown componentInChildren = gameObject.GetComponentInChildren<PlayerWeaponTopDown>();
-			if (componentInChildren != null && componentInChildren.CurrentAmmo <= 3 && componentInChildren.weaponType != 0)
+			PlayerWeaponTopDown playerWeapon = player.GetComponentInChildren<PlayerWeaponTopDown>();
+			if (playerWeapon != null && playerWeapon.CurrentAmmo <= 3 && playerWeapon.weaponType != PlayerWeaponTopDown.WeaponType.Disarmed)
 			{
 				DropPickupAmmo();
 			}
-			PlayerController component = gameObject.GetComponent<PlayerController>();
-			if (component != null && component.Health <= 1)
+			PlayerController playerController = player.GetComponent<PlayerController>();
+			if (playerController != null && playerController.Health <= 1)
 			{
 				DropHealth();
 			}
@@ -443,28 +437,28 @@ public class EnemySkulls : Enemy
 
 	private void DropWeapon()
 	{
-		GameObject gameObject = null;
-		int num = Random.Range(0, 4);
-		if (num == 0)
+		GameObject pickupWeapon = null;
+		int randomWeapon = Random.Range(0, 4);
+		if (randomWeapon == 0)
 		{
-			gameObject = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
 		}
-		if (num == 1)
+		if (randomWeapon == 1)
 		{
-			gameObject = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
 		}
-		if (num == 2)
+		if (randomWeapon == 2)
 		{
-			gameObject = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
 		}
-		if (num == 3)
+		if (randomWeapon == 3)
 		{
-			gameObject = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(base.transform.position.x, base.transform.position.y, 0f), Quaternion.identity, 0);
 		}
-		PickupWeapon component = gameObject.GetComponent<PickupWeapon>();
-		if (component != null)
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
+		if (pickupWeaponScript != null)
 		{
-			component.KnockBackReversi(gameObject, angle, 200);
+			pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
 		}
 	}
 
@@ -477,14 +471,14 @@ public class EnemySkulls : Enemy
 	{
 		// angle points toward the player; rotating -right by it pushes the body directly away from
 		// that player.
-		Vector3 vector = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		base.gameObject.GetComponent<Rigidbody2D>().AddForce(vector * force);
+		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+		base.gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
 	}
 
 	public void KnockBackReversi(float angle, int force)
 	{
-		Vector3 vector = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-		base.gameObject.GetComponent<Rigidbody2D>().AddForce(vector * force);
+		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+		base.gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
 	}
 
 	public void FaceRight()
