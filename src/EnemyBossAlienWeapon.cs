@@ -67,12 +67,12 @@ public class EnemyBossAlienWeapon : MonoBehaviour
 		Transform toSpawn = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn((Resources.Load(bulletName) as GameObject).transform,
 		                new Vector2(transform.position.x, transform.position.y), 
 		                 Quaternion.Euler(0,0, angleToShoot));
-		var myPrefabInstance = toSpawn.gameObject;
+		GameObject bulletGO = toSpawn.gameObject;
 		// Pooled instances keep old transforms, so position and rotation are set again after
 		// Spawn.
-		myPrefabInstance.transform.position = new Vector2(transform.position.x, transform.position.y);
-		myPrefabInstance.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
-		Bullet bullet = myPrefabInstance.transform.gameObject.GetComponent<Bullet>();
+		bulletGO.transform.position = new Vector2(transform.position.x, transform.position.y);
+		bulletGO.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
+		Bullet bullet = bulletGO.GetComponent<Bullet>();
 		bullet.isEnemyShot = true;
 		bullet.SetVelocity (angleToShoot);
 		bullet.killedBy = KilledByManager.KilledBy.MSBossTwo;

@@ -54,14 +54,14 @@ public class EnemyBossOneMachineGun : MonoBehaviour {
     public void InstantiateBullet(string bulletName, float angleToShoot) {
         // Spawn and then set position and angle again, because a reused pooled bullet may keep its
         // old transform.
-        Transform obj = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load(bulletName)).transform, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
-        GameObject target = (obj).gameObject;
-        target.transform.position = new Vector2(transform.position.x, transform.position.y);
-        target.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
-        Bullet go = ((Transform)target.transform).gameObject.GetComponent<Bullet>();
-        go.isEnemyShot = true;
-        go.SetVelocity(angleToShoot);
-        go.killedBy = KilledByManager.KilledBy.MSBossOne;
+        Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load(bulletName)).transform, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bullet = bulletTransform.gameObject;
+        bullet.transform.position = new Vector2(transform.position.x, transform.position.y);
+        bullet.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
+        Bullet bulletScript = bullet.GetComponent<Bullet>();
+        bulletScript.isEnemyShot = true;
+        bulletScript.SetVelocity(angleToShoot);
+        bulletScript.killedBy = KilledByManager.KilledBy.MSBossOne;
         AudioManager.Instance.BulletMachineGunTwo();
     }
 }

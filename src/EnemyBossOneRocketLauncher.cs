@@ -50,20 +50,20 @@ public class EnemyBossOneRocketLauncher : MonoBehaviour {
     }
 
     public void InstantiateBullet(string bulletName, float angleToShoot) {
-        Transform obj = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load(bulletName)).transform, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
-        GameObject go = (obj).gameObject;
-        go.transform.position = new Vector2(transform.position.x, transform.position.y);
-        go.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
+        Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load(bulletName)).transform, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
+        GameObject rocket = bulletTransform.gameObject;
+        rocket.transform.position = new Vector2(transform.position.x, transform.position.y);
+        rocket.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
         // The pool normally returns an active object; this call makes sure the rocket is visible
         // before it is given a target.
-        go.SetActive(true);
-        Bullet bu = ((Transform)go.transform).gameObject.GetComponent<Bullet>();
-        bu.isEnemyShot = true;
-        bu.killedBy = KilledByManager.KilledBy.MSBossOne;
-        BulletRocket component = go.GetComponent<BulletRocket>();
-        component.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
+        rocket.SetActive(true);
+        Bullet bulletScript = rocket.GetComponent<Bullet>();
+        bulletScript.isEnemyShot = true;
+        bulletScript.killedBy = KilledByManager.KilledBy.MSBossOne;
+        BulletRocket bulletRocket = rocket.GetComponent<BulletRocket>();
+        bulletRocket.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
         // The rocket gets the targeted player object, presumably so it can steer toward it.
-        component.playerGo = playerGo;
+        bulletRocket.playerGo = playerGo;
         AudioManager.Instance.BulletEnemyBoss01Rocket();
     }
 

@@ -58,9 +58,9 @@ public class EnemyGhostForestWeapon : Photon.MonoBehaviour {
 			// 45 degrees, and (-1, 0) gives 180.
 			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 			
-			Vector3 q = new Vector3 (0, 0, angle);
+			Vector3 eulerAngles = new Vector3 (0, 0, angle);
 			
-			this.transform.rotation = Quaternion.Euler(q);
+			this.transform.rotation = Quaternion.Euler(eulerAngles);
 
 		}
 

@@ -364,35 +364,35 @@ public class EnemyGhostHumanShoot : MonoBehaviour
 
         // The prefab is loaded from Resources on every shot and spawned from the "PathLogical"
         // pool, which must exist in PoolManager.Pools.
-        Transform tmpBullet = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("MSEnemyGhostHumanBullet")).transform, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
+        Transform bulletTransform = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("MSEnemyGhostHumanBullet")).transform, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
 
-        GameObject t = tmpBullet.gameObject;
+        GameObject bulletGO = bulletTransform.gameObject;
         // Position and rotation are set again because a pooled instance may keep state from its
         // previous use.
-        t.transform.position = weaponHead;
-        t.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
+        bulletGO.transform.position = weaponHead;
+        bulletGO.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
 
-        t.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0f, facingRotation);
+        bulletGO.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0f, facingRotation);
 
-        Bullet tmpBul = t.transform.gameObject.GetComponent<Bullet>();
+        Bullet bulletScript = bulletGO.GetComponent<Bullet>();
         // The bullet is reused from the pool, so ownership and killedBy are assigned on every
         // spawn.
-        tmpBul.isEnemyShot = true;
+        bulletScript.isEnemyShot = true;
         // killedBy values other than these two leave whatever the pooled bullet held before.
         switch (enemyMain.killedBy)
         {
             case KilledByManager.KilledBy.MSGhostHuman:
 
-                tmpBul.killedBy = KilledByManager.KilledBy.MSGhostHuman;
+                bulletScript.killedBy = KilledByManager.KilledBy.MSGhostHuman;
 
             break;
             case KilledByManager.KilledBy.MSGhostHumanSpecial:
 
-                tmpBul.killedBy = KilledByManager.KilledBy.MSGhostHumanSpecial;
+                bulletScript.killedBy = KilledByManager.KilledBy.MSGhostHumanSpecial;
 
             break;
         }
-        tmpBul.SetVelocity(angleToShoot);
+        bulletScript.SetVelocity(angleToShoot);
 
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
     }

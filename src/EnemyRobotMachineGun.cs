@@ -48,8 +48,8 @@ public class EnemyRobotMachineGun : Photon.MonoBehaviour
 		else
 		{
 			vectorToTarget = playerPosition - base.transform.position;
-			// 57.29578 is 180/π, turning radians into degrees; Atan2 gives a z angle in -180..180.
-			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * 57.29578f;
+			// Rad2Deg is 180/π, turning radians into degrees; Atan2 gives a z angle in -180..180.
+			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 			Vector3 eulerAngles = new Vector3(0f, 0f, angle);
 			base.transform.rotation = Quaternion.Euler(eulerAngles);
 		}
@@ -69,18 +69,18 @@ public class EnemyRobotMachineGun : Photon.MonoBehaviour
 	{
 		// inaccuracy is a whole-degree offset added to the current z angle, e.g. z 30 with
 		// inaccuracy -5 fires at 25°.
-		InstantiateBullet("MSEnemyRobotBulletMachineGun", base.transform.localEulerAngles.z + (float)inaccuracy);
+		InstantiateBullet("MSEnemyRobotBulletMachineGun", base.transform.localEulerAngles.z + inaccuracy);
 	}
 
 	public void InstantiateBullet(string bulletName, float angleToShoot)
 	{
-		GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0f, 0f, angleToShoot)));
-		Bullet component = gameObject.transform.gameObject.GetComponent<Bullet>();
-		component.isEnemyShot = true;
-		component.SetVelocity(angleToShoot);
-		component.killedBy = KilledByManager.KilledBy.MSRobot;
+		GameObject bullet = (GameObject)Object.Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0f, 0f, angleToShoot)));
+		Bullet bulletScript = bullet.GetComponent<Bullet>();
+		bulletScript.isEnemyShot = true;
+		bulletScript.SetVelocity(angleToShoot);
+		bulletScript.killedBy = KilledByManager.KilledBy.MSRobot;
 		AudioManager.Instance.BulletMachineGunTwo();
 		// Bullets last at most 1.5 s whether or not they hit.
-		Object.Destroy(gameObject, 1.5f);
+		Object.Destroy(bullet, 1.5f);
 	}
 }

@@ -347,10 +347,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
     /// </summary>
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {
-        // The local named transform hides the component's own transform; inside this method it
-        // refers to the bullet.
-        Transform transform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyAngelBullet") as GameObject).transform, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
-        GameObject bullet = transform.gameObject;
+        Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyAngelBullet") as GameObject).transform, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bullet = bulletTransform.gameObject;
         Bullet bulletScript = bullet.transform.gameObject.GetComponent<Bullet>();
         bulletScript.isEnemyShot = true;
 

@@ -122,8 +122,8 @@ public class GBEnemyBossOneWeapon : MonoBehaviour
     public void InstantiateBullet(string bulletName, float angleToShoot)
     {
         // The bulletName argument is ignored; this prefab is always loaded.
-        Transform transform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyBoss01BulletWeapon") as GameObject).transform, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
-        GameObject bullet = transform.gameObject;
+        Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyBoss01BulletWeapon") as GameObject).transform, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bullet = bulletTransform.gameObject;
         bullet.transform.position = new Vector2(this.transform.position.x, this.transform.position.y);
         bullet.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
         Bullet bulletScript = bullet.transform.gameObject.GetComponent<Bullet>();
