@@ -225,28 +225,28 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 		float otherDistance = 0f;
 
 		//Pegando o player mais proximo na cena
-		GameObject[] ts = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-		if (ts.Length > 1)
+		if (players.Length > 1)
 		{
-			player = ts [0];
-			distance = GetDistance(gameObject, ts [0]);
+			player = players[0];
+			distance = GetDistance(gameObject, players[0]);
 			
-			for (int i = 1; i < ts.Length; i++)
+			for (int i = 1; i < players.Length; i++)
 			{
-				otherDistance = GetDistance(gameObject, ts [i]);
+				otherDistance = GetDistance(gameObject, players[i]);
 				
 				// Strict less-than, so on a tie the earlier player in the array keeps the target.
 				if (otherDistance < distance)
 				{
 					distance = otherDistance;
-					player = ts [i];
+					player = players[i];
 				}
 			}
 		}
-		else if (ts.Length == 1)
+		else if (players.Length == 1)
 		{
-			player =  ts[0];
+			player =  players[0];
 		}
 	}
 
@@ -256,21 +256,21 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 		float otherDistance = 0f;
 
 		//Pegando o player mais proximo na cena
-		GameObject[] ts = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-		if (ts.Length > 1)
+		if (players.Length > 1)
 		{
-			GameObject nearest = ts [0];
-			distance = GetDistance(gameObject, ts [0]);
+			GameObject nearest = players[0];
+			distance = GetDistance(gameObject, players[0]);
 
-			for (int i = 1; i < ts.Length; i++)
+			for (int i = 1; i < players.Length; i++)
 			{
-				otherDistance = GetDistance(gameObject, ts [i]);
+				otherDistance = GetDistance(gameObject, players[i]);
 				
 				if (otherDistance < distance)
 				{
 					distance = otherDistance;
-					nearest = ts [i];
+					nearest = players[i];
 				}
 			}
 
@@ -279,13 +279,13 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 				player = nearest;
 			}
 		}
-		else if (ts.Length == 1)
+		else if (players.Length == 1)
 		{
-			distance = GetDistance(gameObject, ts [0]);
+			distance = GetDistance(gameObject, players[0]);
 
 			if(distance <= maxDistance)
 			{
-				player =  ts[0];
+				player =  players[0];
 			}
 		}
 	}
@@ -553,7 +553,7 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 				{
 					if (hitDamage)	
 					{
-						PlayerController playerController = (PlayerController)coll.GetComponent<PlayerController>();
+						PlayerController playerController = coll.GetComponent<PlayerController>();
 
 						if (playerController != null)
 						{
@@ -691,8 +691,8 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 		switch (SettingsManager.Instance.DifficultyLevels)
 		{
 		case 0:
-			enemyHealth.maxHP = (int)(enemyHealth.maxHP / 2);
-			enemyHealth.SetHealth((int)(enemyHealth.currentHP / 2));
+			enemyHealth.maxHP = enemyHealth.maxHP / 2;
+			enemyHealth.SetHealth(enemyHealth.currentHP / 2);
 			Damage = (int)(Damage * 0.5f);
 			break;
 		case 2:

@@ -307,9 +307,9 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		if (!isDead && player != null)
 		{
 			vectorToTarget = player.transform.position - transform.position;
-			// 57.29578 converts radians to degrees, so angle runs from -180 to 180 with 0 pointing
+			// Rad2Deg converts radians to degrees, so angle runs from -180 to 180 with 0 pointing
 			// right; for example a target straight above gives 90.
-			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * 57.29578f;
+			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 		}
 
 		if(IsVisible() && isFirstApparition == true)
@@ -349,7 +349,7 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	/// </summary>
 	public void ChooseNearestPlayerTarget()
 	{
-		float distanceTemp = 0;
+		float nearestDistance = 0;
 		float distance = 0;
 		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		
@@ -358,15 +358,15 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		if(players.Length > 1)
 		{
 			player = players[0];
-			distanceTemp = GetDistance(gameObject, players[0]);
+			nearestDistance = GetDistance(gameObject, players[0]);
 			
 			for (int i = 1; i < players.Length; i++)
 			{
 				distance = GetDistance(gameObject, players[i]);
 
-				if (distance < distanceTemp)
+				if (distance < nearestDistance)
 				{
-					distanceTemp = distance;
+					nearestDistance = distance;
 					player = players[i];
 				}
 			}
@@ -384,37 +384,37 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	/// <param name="maxDistance">Max distance.</param>
 	public void SetNearestPlayerTargetIntoMaxDistance(int maxDistance)
 	{
-		float distanceTemp = 0;
+		float nearestDistance = 0;
 		float distance = 0;
 		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		
 		if(players.Length > 1)
 		{
 			GameObject nearest = players[0];
-			distanceTemp = GetDistance(gameObject, players[0]);
+			nearestDistance = GetDistance(gameObject, players[0]);
 
 			for (int i = 1; i < players.Length; i++)
 			{
 				distance = GetDistance(gameObject, players[i]);
 				
-				if (distance < distanceTemp)
+				if (distance < nearestDistance)
 				{
-					distanceTemp = distance;
+					nearestDistance = distance;
 					nearest = players[i];
 				}
 			}
 
 			// The nearest player is taken only within maxDistance, as with a single player.
-			if(distanceTemp <= maxDistance)
+			if(nearestDistance <= maxDistance)
 			{
 				player = nearest;
 			}
 		}
 		else if(players.Length == 1)
 		{
-			distanceTemp = GetDistance(gameObject, players[0]);
+			nearestDistance = GetDistance(gameObject, players[0]);
 
-			if(distanceTemp <= maxDistance)
+			if(nearestDistance <= maxDistance)
 			{
 				player = players[0];
 			}
@@ -466,8 +466,8 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		{
 			// Rotating -right by the angle pushes the body opposite to that direction;
 			// KnockBackReverse pushes along it instead.
-			Vector3 pos = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-			GetComponent<Rigidbody2D>().AddForce(pos * force);
+			Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+			GetComponent<Rigidbody2D>().AddForce(direction * force);
 		}
 	}
 
@@ -480,8 +480,8 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	{
 		if (angle != 0)
 		{
-			Vector3 pos = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-			GetComponent<Rigidbody2D>().AddForce(pos * force);
+			Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+			GetComponent<Rigidbody2D>().AddForce(direction * force);
 		}
 	}
 
@@ -784,7 +784,7 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	public void HitEnemy(int damage, float bulletAngle)
 	{		
 		// Damage
-		int damagetTemp = damage;
+		int newDamage = damage;
 
 		// This overload always applies knockback and skips the isInvincible check, so invincible
 		// enemies still take these hits.
@@ -793,12 +793,12 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		// Double damage
 		if(PickupItemManager.Instance.doubleDamage && Random.Range (0, 100) < 30)
 		{
-			damagetTemp = damagetTemp * 2;
-			Hit(damagetTemp, bulletAngle);
+			newDamage = newDamage * 2;
+			Hit(newDamage, bulletAngle);
 		}
 		else
 		{
-			Hit(damagetTemp, bulletAngle);
+			Hit(newDamage, bulletAngle);
 		}
 
 		// Enemy is dead. HP <= 0
@@ -824,7 +824,7 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	public void HitEnemy(int damage, float bulletAngle, PlayerController playerController)
 	{		
 		// Damage
-		int damagetTemp = damage;
+		int newDamage = damage;
 		
 		if(bulletAngle != 0)
 		{
@@ -843,18 +843,18 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 		// Double damage
 		if(PickupItemManager.Instance.doubleDamage && Random.Range (0, 100) < 30)
 		{
-			damagetTemp = damagetTemp * 2;
+			newDamage = newDamage * 2;
 
 			if(!isInvincible)
 			{
-				Hit(damagetTemp, bulletAngle, playerController);
+				Hit(newDamage, bulletAngle, playerController);
 			}
 		}
 		else
 		{
 			if(!isInvincible)
 			{
-				Hit(damagetTemp, bulletAngle, playerController);
+				Hit(newDamage, bulletAngle, playerController);
 			}
 		}
 		
