@@ -294,21 +294,21 @@ public class EnemyAlienGround : Enemy
           if (player != null)
             vectorToTarget = player.transform.position - transform.position;
 
-          float inputXX = vectorToTarget.x;
-          float inputYY = vectorToTarget.y;
+          float dashInputX = vectorToTarget.x;
+          float dashInputY = vectorToTarget.y;
           // The same duration is sent to every client and also awaited here, so the next state
           // starts when the dash ends.
           float dashDuration = Random.Range(1.5f, 2);
 
           if (PhotonNetwork.offlineMode)
           {
-            StartCoroutine(Dash(inputXX, inputYY, dashDuration));
+            StartCoroutine(Dash(dashInputX, dashInputY, dashDuration));
           }
           else
           {
             // Sent to all clients including this one, so each runs the ghost effect and the dash
             // flag locally.
-            photonView.RPC("Dash", PhotonTargets.All, inputXX, inputYY, dashDuration);
+            photonView.RPC("Dash", PhotonTargets.All, dashInputX, dashInputY, dashDuration);
           }
 
           yield return new WaitForSeconds(dashDuration);
@@ -476,7 +476,7 @@ public class EnemyAlienGround : Enemy
 
   private void DropPickupAmmo()
   {
-    GameObject pickupAmmo = PhotonNetwork.Instantiate("MSPickupAmmo", new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity, 0) as GameObject;
+    PhotonNetwork.Instantiate("MSPickupAmmo", new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity, 0);
   }
 
   private void DropWeapon()
@@ -488,19 +488,19 @@ public class EnemyAlienGround : Enemy
 
     if (random == 0)
     {
-      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0) as GameObject;
+      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
     }
     if (random == 1)
     {
-      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0) as GameObject;
+      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
     }
     if (random == 2)
     {
-      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0) as GameObject;
+      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
     }
     if (random == 3)
     {
-      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0) as GameObject;
+      pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
     }
 
     PickupWeapon pickupWeaponKnockBack = pickupWeapon.GetComponent<PickupWeapon>();
@@ -512,7 +512,7 @@ public class EnemyAlienGround : Enemy
 
   private void DropHealth()
   {
-    var DropItem = PhotonNetwork.Instantiate("MSPickupFirstAid", transform.position, Quaternion.identity, 0);
+    PhotonNetwork.Instantiate("MSPickupFirstAid", transform.position, Quaternion.identity, 0);
   }
 
   public void KnockBack(float angle, int force)
@@ -520,14 +520,14 @@ public class EnemyAlienGround : Enemy
     // angle points from the enemy to the player, so rotating -right by it pushes the body away
     // from the player.
     Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-    gameObject.GetComponent<Rigidbody2D>().AddForce(direction * (float)force);
+    gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
   }
 
   public void KnockBackReversi(float angle, int force)
   {
     // Same as KnockBack but pushes toward the player.
     Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * (Vector3.right);
-    gameObject.GetComponent<Rigidbody2D>().AddForce(direction * (float)force);
+    gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
   }
   #region JustFacingRight
 
@@ -576,13 +576,13 @@ public class EnemyAlienGround : Enemy
   [PunRPC]
   public void InstantiateBlood()
   {
-    GameObject go = Instantiate(Resources.Load("MSBloodGreen"), transform.position, Quaternion.identity) as GameObject;
+    Instantiate(Resources.Load("MSBloodGreen"), transform.position, Quaternion.identity);
   }
 
   [PunRPC]
   public void InstantiateExplosionHole()
   {
-    GameObject hole = Instantiate(Resources.Load("MSExplosionHole"), transform.position, Quaternion.identity) as GameObject;
+    Instantiate(Resources.Load("MSExplosionHole"), transform.position, Quaternion.identity);
   }
   #endregion
 }

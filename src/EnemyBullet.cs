@@ -22,25 +22,25 @@ public class EnemyBullet : Bullet{
 
     void OnTriggerEnter2D(Collider2D coll) {
         if (coll.tag.Equals("Bullet")) {
-            Bullet go = coll.gameObject.GetComponent<Bullet>();
+            Bullet bullet = coll.gameObject.GetComponent<Bullet>();
 			// Other enemy bullets are ignored; only shots from players count.
-			if (!go.isEnemyShot){
+			if (!bullet.isEnemyShot){
 				// A destroyable bullet takes the player bullet's damage; the listed ranged weapons
 				// lose their bullet on impact, and others pass through.
 				if(canBeDestroyed){
-					Hit(go.damage);
-					switch (go.weaponType) {
+					Hit(bullet.damage);
+					switch (bullet.weaponType) {
 						case PlayerWeaponMain.WeaponType.MSPickupWeaponRevolver:
-							go.Destroy();
+							bullet.Destroy();
 						break;
 						case PlayerWeaponMain.WeaponType.MSPickupWeaponMachineGun:
-							go.Destroy();
+							bullet.Destroy();
 						break;
 						case PlayerWeaponMain.WeaponType.GBPickupWeaponBazooka:
-							go.Destroy();
+							bullet.Destroy();
 						break;
 						case PlayerWeaponMain.WeaponType.MSPickupWeaponBouncingBall:
-							go.Destroy();
+							bullet.Destroy();
 						break;
 						default:
 						break;
@@ -49,7 +49,7 @@ public class EnemyBullet : Bullet{
 				else{
 					// Bullets that cannot be destroyed can still be cut by melee weapons, which
 					// deal 1000 damage.
-					switch (go.weaponType) {
+					switch (bullet.weaponType) {
 						case PlayerWeaponMain.WeaponType.GBPickupWeaponAxe:
 							AudioManager.Instance.AxeHitted();
 							Hit(1000);
@@ -70,8 +70,7 @@ public class EnemyBullet : Bullet{
         if (withFlashSprite) {
             FlashingObject.Instance.MakeObjectFlashSprite(spriteRenderer);
         }
-        EnemyHealth enemyHealth;
-        enemyHealth = GetComponentInParent<EnemyHealth>();
+        EnemyHealth enemyHealth = GetComponentInParent<EnemyHealth>();
         if (enemyHealth != null) {
             enemyHealth.Damage(damage);
         }

@@ -117,7 +117,6 @@ public class EnemyPig : EnemyMainTD {
 	/// </summary>
 	public void InstantiateExplosion ()
 	{
-		GameObject poolBlood = 
-			PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn (((GameObject)Resources.Load ("USExplosionKiller")).transform, transform.position, Quaternion.identity).gameObject;
+		PathologicalGames.PoolManager.Pools ["PathLogical"].Spawn (((GameObject)Resources.Load ("USExplosionKiller")).transform, transform.position, Quaternion.identity);
 	}
 }

@@ -518,29 +518,29 @@ public class EnemyVertebralSkull : Enemy
 	
 	private void DropPickupAmmo()
 	{
-		GameObject pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("MSPickupAmmo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+		PhotonNetwork.Instantiate ("MSPickupAmmo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 	}
 	
 	private void DropWeapon()
 	{
         GameObject pickupWeapon = null;
 		// Range(0,2) gives 0 or 1, so only the first two branches can run.
-		int amount = UnityEngine.Random.Range (0,2);
-		if(amount == 0)
+		int randomWeapon = UnityEngine.Random.Range (0,2);
+		if(randomWeapon == 0)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 1)
+		if(randomWeapon == 1)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponMachineGun", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponMachineGun", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 2)
+		if(randomWeapon == 2)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponBouncingBall", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponBouncingBall", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 3)
+		if(randomWeapon == 3)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponMachineGunTwo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponMachineGunTwo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
 		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		if(pickupWeaponScript != null)
