@@ -485,10 +485,10 @@ public class EnemyGhostForest : Enemy
             pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
 
-        PickupWeapon _pickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
-        if (_pickupWeapon != null)
+        PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
+        if (pickupWeaponScript != null)
         {
-            _pickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+            pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
         }
     }
 
@@ -501,21 +501,21 @@ public class EnemyGhostForest : Enemy
 	public void KnockBack(float angle, int force)
 	{
 		// The force points opposite the aim angle, pushing the body away from the player.
-		Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+		gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public void KnockBackReversi(float angle, int force)
     {
-        Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+        Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public void FaceRight()
     {
         if (player != null)
         {
-            bool c1facingRight = facingRight;
+            bool wasFacingRight = facingRight;
 
             // Exactly 0, 90, 180, -90 and the -1..0 band match no case, so the old facing is kept
             // there.
@@ -545,7 +545,7 @@ public class EnemyGhostForest : Enemy
                 transform.eulerAngles = new Vector2(0, 180);
             }
 
-            if (c1facingRight != facingRight)
+            if (wasFacingRight != facingRight)
             {
                 // Changing facing resets the weapon's flip timer.
                 enemyGhostForestWeapon.elapsedTimeToFlip = 0;

@@ -324,8 +324,8 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 		if (angle != 0)
 		{
 			// Pushes opposite the given angle. At 90 the force points down.
-			Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-			gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+			Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+			gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
 		}
 
 	}
@@ -336,8 +336,8 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 		{
 			// Pushes along the given angle, the way the bullet travelled. At 90 the force points
 			// up.
-			Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-			gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+			Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+			gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
 		}
 
 	}

@@ -177,7 +177,7 @@ public class EnemyOctopus : Enemy
 	{	
 		// If no object is tagged Player, the current target is kept, and it may be null.
 		float closestDistance = 0;		
-		float finalDistance = 0;
+		float distance = 0;
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");
 		
 		if (targets.Length > 1)
@@ -187,11 +187,11 @@ public class EnemyOctopus : Enemy
 			
 			for (int i = 1; i < targets.Length; i++)
 			{
-				finalDistance = GetDistance(gameObject, targets[i]);
+				distance = GetDistance(gameObject, targets[i]);
 				
-				if (finalDistance < closestDistance)
+				if (distance < closestDistance)
 				{					
-					closestDistance = finalDistance;
+					closestDistance = distance;
 					player = targets[i];
 				}
 			}			

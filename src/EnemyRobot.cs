@@ -251,7 +251,7 @@ public class EnemyRobot : Enemy
 	public void ChoosePlayerTarget()
 	{	
 		float closestDistance = 0;		
-		float finalDistance = 0;
+		float distance = 0;
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");
 		
 		if (targets.Length > 1)
@@ -261,11 +261,11 @@ public class EnemyRobot : Enemy
 			
 			for (int i = 1; i < targets.Length; i++)
 			{
-				finalDistance = GetDistance(gameObject, targets[i]);
+				distance = GetDistance(gameObject, targets[i]);
 				
-				if (finalDistance < closestDistance)
+				if (distance < closestDistance)
 				{					
-					closestDistance = finalDistance;
+					closestDistance = distance;
 					player = targets[i];
 				}
 			}			
@@ -618,7 +618,7 @@ public class EnemyRobot : Enemy
 	{
 		if (player != null)
 		{
-			bool facingRightTmp = facingRight;
+			bool wasFacingRight = facingRight;
 			
 			if (angle > 0 && angle < 90)
 			{
@@ -647,7 +647,7 @@ public class EnemyRobot : Enemy
 			}
 			
 			// Resets the gun's flip timer only when facing actually changes.
-			if (facingRightTmp != facingRight)
+			if (wasFacingRight != facingRight)
 			{
 				enemyRobotMachineGun01.elapsedTimeToFlip = 0;
 			}	
