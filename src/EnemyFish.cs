@@ -112,10 +112,10 @@ public class EnemyFish : EnemyMainTD
 
 	public void DropItem(int typeOfItem)
 	{
-		DropPickupAmmo (typeOfItem);
+		DropPickupItem (typeOfItem);
 	}
 
-	private void DropPickupAmmo(int typeOfItem)
+	private void DropPickupItem(int typeOfItem)
     {
 		// Spawning is master-only even offline, where offline mode is expected to report this
 		// client as master.

@@ -127,10 +127,10 @@ public class EnemyGhostHuman : EnemyMainTD
 
     public void DropItem(int typeOfItem)
     {
-        DropPickupAmmo(typeOfItem);
+        DropPickupItem(typeOfItem);
     }
 
-    private void DropPickupAmmo(int typeOfItem)
+    private void DropPickupItem(int typeOfItem)
     {
         // PhotonNetwork.Instantiate replicates the pickup to all clients, so it is gated to a
         // single caller.

@@ -101,10 +101,10 @@ public class EnemyMiniDragon : EnemyMainTD {
 	}
 
 	public void DropItem(int typeOfItem) {
-		DropPickupAmmo(typeOfItem);
+		DropPickupItem(typeOfItem);
 	}
 
-	private void DropPickupAmmo(int typeOfItem) {
+	private void DropPickupItem(int typeOfItem) {
 		// PhotonNetwork.Instantiate creates the pickup for all clients, so this is gated to a
 		// single spawner.
 		if(PhotonNetwork.isMasterClient) {

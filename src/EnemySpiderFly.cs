@@ -109,10 +109,10 @@ public class EnemySpiderFly : EnemyMainTD {
 	}
 
 	public void DropItem(int typeOfItem) {
-		DropPickupAmmo(typeOfItem);
+		DropPickupItem(typeOfItem);
 	}
 
-	private void DropPickupAmmo(int typeOfItem) {
+	private void DropPickupItem(int typeOfItem) {
 		// This is a networked spawn, so only the master creates it, avoiding one pickup per
 		// client.
 		if(PhotonNetwork.isMasterClient) {

@@ -105,10 +105,10 @@ public class EnemyYellowOrRedCube : EnemyMainTD {
 	}
 
 	public void DropItem(int typeOfItem) {
-		DropPickupAmmo(typeOfItem);
+		DropPickupItem(typeOfItem);
 	}
 
-	private void DropPickupAmmo(int typeOfItem) {
+	private void DropPickupItem(int typeOfItem) {
 		// The pickup is a networked instantiate, so it is gated to the master to avoid duplicates.
 		if(PhotonNetwork.isMasterClient) {
 			if(typeOfItem == 0){
