@@ -416,14 +416,7 @@ public class EnemyAlienGround : Enemy
 
   public void ExplosionOrBlood()
   {
-    bool isExplosion = false;
-
     if (Random.Range(0, 2) == 0)
-    {
-      isExplosion = true;
-    }
-
-    if (isExplosion)
     {
       // Instantiate Explosion
       AudioManager.Instance.Explosion();

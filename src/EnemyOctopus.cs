@@ -434,16 +434,7 @@ public class EnemyOctopus : Enemy
 	/// </summary>
 	public void ExplosionOrBlood()
 	{
-		bool explosion = false;
-		
-		int  randomProbe = Random.Range(0, 2);
-		
-		if (randomProbe == 0)
-		{
-			explosion = true; 
-		}
-			
-		if (explosion == true)
+		if (Random.Range(0, 2) == 0)
 		{
 			//Sound
 			AudioManager.Instance.Explosion();

@@ -459,13 +459,7 @@ public class EnemyVertebralSkull : Enemy
 	public void ExplosionOrBlood()
 	{
 
-		bool instantiateExplosive = false;
 		if(UnityEngine.Random.Range(0, 2) == 0)
-		{
-			instantiateExplosive = true;
-		}
-
-		if(instantiateExplosive)
 		{
 			AudioManager.Instance.Explosion();  
 				
