@@ -487,27 +487,27 @@ public class EnemyBossAlien : Enemy
 		}
 	}	
 	private void DropWeapon (){
-		GameObject go = null;
-		var rnd = Random.Range (0,2);
-		if (rnd == 0) {			
-			go = PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), 
+		GameObject pickupWeapon = null;
+		var randomWeapon = Random.Range (0,2);
+		if (randomWeapon == 0) {			
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), 
 			                                    Quaternion.identity, 0);
 		}
-        if (rnd == 1) {
-            go = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0),
+        if (randomWeapon == 1) {
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0),
                                                 Quaternion.identity, 0);
         }
-        if (rnd == 2) {
-            go = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0),
+        if (randomWeapon == 2) {
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0),
                                                 Quaternion.identity, 0);
         }
-		if (rnd == 3) {
-		go = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0),
+		if (randomWeapon == 3) {
+		pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0),
 		                                    Quaternion.identity, 0);
 		}
-		PickupWeapon pickupWeapon = go.GetComponent<PickupWeapon> ();
-		if (pickupWeapon != null) {
-			pickupWeapon.KnockBackReversi (go, angle, 200);
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon> ();
+		if (pickupWeaponScript != null) {
+			pickupWeaponScript.KnockBackReversi (pickupWeapon, angle, 200);
 		}
     }
     private void DropAmmo(Vector2 position) {
@@ -519,11 +519,11 @@ public class EnemyBossAlien : Enemy
 
 	public void KnockBack(float angle, int force){
 		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		gameObject.GetComponent<Rigidbody2D>().AddForce((Vector2)direction * force);
+		gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
 	}
     public void KnockBackReversi(float angle, int force) {
         Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce((Vector2)direction * force);
+        gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 	public void FaceRight ()
 	{

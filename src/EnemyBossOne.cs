@@ -470,26 +470,26 @@ public class EnemyBossOne : Enemy {
     }
 
     private void DropWeapon() {
-        GameObject go = null;
+        GameObject pickupWeapon = null;
 
         int randomNumber = Random.Range(0, 2);
 
         if (randomNumber == 0) {
-            go = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
         if (randomNumber == 1) {
-            go = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
         if (randomNumber == 2) {
-            go = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
         if (randomNumber == 3) {
-            go = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+            pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
 
-        PickupWeapon component = go.GetComponent<PickupWeapon>();
-        if (component != null) {
-            component.KnockBackReversi(go, angle, 200);
+        PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
+        if (pickupWeaponScript != null) {
+            pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
         }
     }
 

@@ -79,29 +79,29 @@ public class EnemyColdWeapon : Photon.MonoBehaviour
 
 	public void Attack(float angleToShoot)
 	{
-		float x = 0f;
+		float bulletPositionX = 0f;
 		//Se o angulo esta no quadrante OK, instancia a bala normalmente
 		if ((angleToShoot >= 0f && (angleToShoot <= 90)) ||
 		    (angleToShoot >= -90f && angleToShoot <= 0f))
 		{
-			x = weaponHead.transform.position.x + 0.4f;
+			bulletPositionX = weaponHead.transform.position.x + 0.4f;
 		}
 		//Senao altera a posicao de spawn da bala
 		else
 		{
-			x = weaponHead.transform.position.x - 0.4f;
+			bulletPositionX = weaponHead.transform.position.x - 0.4f;
 		}
 
 		//Instacia a bala
 		if (PhotonNetwork.offlineMode)
 		{
-			InstantiateBullet("GBBulletAxe", angleToShoot + Random.Range(-0.1f, 0.1f), x, weaponHead.transform.position.y);
+			InstantiateBullet("GBBulletAxe", angleToShoot + Random.Range(-0.1f, 0.1f), bulletPositionX, weaponHead.transform.position.y);
 		}
 		else
 		{
 			// PhotonTargets.All includes the sender, so the master spawns its own copy through the
 			// RPC. Offline mode calls the method directly instead.
-			photonView.RPC("InstantiateBullet", PhotonTargets.All, "GBBulletAxe", angleToShoot + Random.Range(-0.1f, 0.1f), x, weaponHead.transform.position.y);
+			photonView.RPC("InstantiateBullet", PhotonTargets.All, "GBBulletAxe", angleToShoot + Random.Range(-0.1f, 0.1f), bulletPositionX, weaponHead.transform.position.y);
 		}
 	}
 
@@ -112,10 +112,10 @@ public class EnemyColdWeapon : Photon.MonoBehaviour
 		GameObject bullet = null;
 
 		//Instacia a bala atraves do Pool
-		Transform instantiateBullet = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USBulletAxe")).transform, 
+		Transform bulletTransform = PathologicalGames.PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load("USBulletAxe")).transform, 
 		                                                                                       new Vector2(weaponHeadPositionX, weaponHeadPositionY),
 		                                                                                       Quaternion.Euler(0, 0, angleToShoot));
-		bullet = instantiateBullet.gameObject;
+		bullet = bulletTransform.gameObject;
 		AudioManager.Instance.AxeSwosh();
 		// This runs on every client that receives the RPC, so each client flips its own swing
 		// pose.

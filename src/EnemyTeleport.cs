@@ -71,9 +71,9 @@ public class EnemyTeleport : MonoBehaviour
 	/// </summary>
 	IEnumerator Teleport()
 	{
-		int numberSelected = Random.Range (0, grounds.Length);
+		int groundIndex = Random.Range (0, grounds.Length);
 
-		groundSelected = grounds [numberSelected];
+		groundSelected = grounds [groundIndex];
 
 		enemyMain.isInvincible = true;
 
