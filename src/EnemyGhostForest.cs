@@ -173,7 +173,7 @@ public class EnemyGhostForest : Enemy
 
                 FaceRight();
 
-                if (currentState == (int)EnemyState.MSHumanEnemyChase)
+                if (currentState == EnemyState.MSHumanEnemyChase)
                 {
                     ChasePlayer();
                     movement = Vector2.zero;
@@ -352,21 +352,21 @@ public class EnemyGhostForest : Enemy
             }
             switch (currentState)
             {
-                case (int)EnemyState.MSHumanEnemyIdle:
+                case EnemyState.MSHumanEnemyIdle:
 					inputX = 0;
 					inputY = 0;
                     animator.SetTrigger("Idle");
 					ChoosePlayerTarget();
 					yield return new WaitForSeconds(Random.Range(0.2f, 1f));
 					break;
-                case (int)EnemyState.MSHumanEnemyWalk:
+                case EnemyState.MSHumanEnemyWalk:
 					inputX = Random.Range(-1f, 1f);
 					inputY = Random.Range(-1f, 1f);
                     animator.SetTrigger("Walking");
 					ChoosePlayerTarget();
 					yield return new WaitForSeconds(Random.Range(1f, 3f));
 					break;
-                case (int)EnemyState.MSHumanEnemyChase:
+                case EnemyState.MSHumanEnemyChase:
 					ChoosePlayerTarget();
                     animator.SetTrigger("Walking");
                     yield return new WaitForSeconds(Random.Range(3f, 5f));

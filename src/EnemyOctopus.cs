@@ -153,7 +153,7 @@ public class EnemyOctopus : Enemy
 			
 			// State 2 moves the transform directly toward the player, so the rigidbody is given no
 			// movement of its own.
-			if (currentState == 2)
+			if (currentState == EnemyState.MSHumanEnemyChase)
 			{	
 				ChasePlayer();
 				movement = Vector2.zero;
@@ -263,11 +263,11 @@ public class EnemyOctopus : Enemy
 			// is possible, and 0..1 far away.
 			if (GetDistance(gameObject, player) <= 9)
 			{
-				currentState = Random.Range(0, 3);		
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);		
 			}
 			else
 			{
-				currentState = Random.Range(0, 2);
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 
 			// Wander 'n' run only when near the player, far away it just wander
@@ -275,7 +275,7 @@ public class EnemyOctopus : Enemy
 			{
 			
 			// Idle
-			case 0:		
+			case EnemyState.MSHumanEnemyIdle:		
 			
 				inputX = 0;
 				inputY = 0;
@@ -289,7 +289,7 @@ public class EnemyOctopus : Enemy
 				break;
 			
 			// Wander	
-			case 1:				
+			case EnemyState.MSHumanEnemyWalk:				
 				
 				inputX = Random.Range(-1f, 1f);
 				inputY = Random.Range(-1f, 1f);
@@ -304,7 +304,7 @@ public class EnemyOctopus : Enemy
 				break;
 			
 			// Run
-			case 2:		
+			case EnemyState.MSHumanEnemyChase:		
 					
 				ChoosePlayerTarget();
 				

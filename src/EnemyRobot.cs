@@ -165,7 +165,7 @@ public class EnemyRobot : Enemy
 			// Faces left or right
 			FaceRight();
 			
-			if (currentState == 2)
+			if (currentState == EnemyState.MSHumanEnemyChase)
 			{	
 				ChasePlayer();
 				movement = Vector2.zero;
@@ -332,11 +332,11 @@ public class EnemyRobot : Enemy
 		{	
 			if (GetDistance(gameObject, player) <= 9)
 			{
-				currentState = Random.Range(0, 3);		
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);		
 			}
 			else
 			{
-				currentState = Random.Range(0, 2);
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 			
 			// Wander 'n' run only when near the player, far away it just wander
@@ -344,7 +344,7 @@ public class EnemyRobot : Enemy
 			{
 			
 			// Idle
-			case 0:		
+			case EnemyState.MSHumanEnemyIdle:		
 			
 				inputX = 0;
 				inputY = 0;
@@ -358,7 +358,7 @@ public class EnemyRobot : Enemy
 				break;
 			
 			// Wander	
-			case 1:				
+			case EnemyState.MSHumanEnemyWalk:				
 				
 				inputX = Random.Range(-1f, 1f);
 				inputY = Random.Range(-1f, 1f);
@@ -371,7 +371,7 @@ public class EnemyRobot : Enemy
 				break;
 			
 			// Run
-			case 2:	
+			case EnemyState.MSHumanEnemyChase:	
 				
 				// Toggle the animation
 				animator.SetTrigger("Walking");	

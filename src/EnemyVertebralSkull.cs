@@ -171,7 +171,7 @@ public class EnemyVertebralSkull : Enemy
 				angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 				FaceRight();
 
-				if(currentState == 2)
+				if(currentState == EnemyState.MSHumanEnemyChase)
 				{
 					ChasePlayer();
 					movement = Vector2.zero;
@@ -336,29 +336,29 @@ public class EnemyVertebralSkull : Enemy
 			// wander.
 			if(GetDistance(this.gameObject, player) <= 9)
 			{
-				currentState = UnityEngine.Random.Range(0, 3);
+				currentState = UnityEngine.Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);
 			}
 			else
 			{
-				currentState = UnityEngine.Random.Range(0, 2);
+				currentState = UnityEngine.Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 			switch(currentState)
 			{
-			case 0:
+			case EnemyState.MSHumanEnemyIdle:
 				inputX = 0;
 				inputY = 0;
 				animator.SetTrigger("Idle");
 				ChoosePlayerTarget();
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0.2f, 1));
 				break;
-			case 1:
+			case EnemyState.MSHumanEnemyWalk:
 				inputX = UnityEngine.Random.Range(-1f, 1f);
 				inputY = UnityEngine.Random.Range(-1f, 1f); 
 				animator.SetTrigger("Walking");
 				ChoosePlayerTarget();
 				yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 3f));
 				break;
-			case 2:
+			case EnemyState.MSHumanEnemyChase:
 				ChoosePlayerTarget();
 				animator.SetTrigger("Walking");
 				yield return new WaitForSeconds(UnityEngine.Random.Range(3f, 5f));
