@@ -348,10 +348,10 @@ public class EnemyBossAlien : Enemy
 	}
 		
 	[PunRPC]
-	IEnumerator WeaponAttackPlayer (int maxBulletsPerAttackTmp){
+	IEnumerator WeaponAttackPlayer (int maxBulletsPerAttack){
 			// After death the loop goes on without waiting, so the remaining passes finish in the
 			// same frame and fire nothing.
-			for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+			for (int i = 0; i < maxBulletsPerAttack; i++) {
 				if (!isDead){
 				enemyBossAlienWeapon.AttackAnglePlayer ();
 				yield return new WaitForSeconds(0.5f);

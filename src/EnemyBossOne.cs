@@ -327,8 +327,8 @@ public class EnemyBossOne : Enemy {
 
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGunLeft(int maxBulletsPerAttackTmp) {
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+    IEnumerator AttackAngleMachineGunLeft(int maxBulletsPerAttack) {
+        for (int i = 0; i < maxBulletsPerAttack; i++) {
             if (!isDead) {
                 enemyBossOneMachineGun01.Attack();
                 yield return new WaitForSeconds(0.2f);
@@ -337,8 +337,8 @@ public class EnemyBossOne : Enemy {
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGunRight(int maxBulletsPerAttackTmp) {
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+    IEnumerator AttackAngleMachineGunRight(int maxBulletsPerAttack) {
+        for (int i = 0; i < maxBulletsPerAttack; i++) {
             if (!isDead) {
                 enemyBossOneMachineGun02.Attack();
                 yield return new WaitForSeconds(0.2f);
@@ -350,8 +350,8 @@ public class EnemyBossOne : Enemy {
     IEnumerator AttackRocketLauncherLeft() {
         // Each client rolls its own rocket count from 1 to 3, so counts can differ between
         // clients.
-        int maxBulletsPerAttackTmp = Random.Range(1, 4);
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+        int maxBulletsPerAttack = Random.Range(1, 4);
+        for (int i = 0; i < maxBulletsPerAttack; i++) {
             if (!isDead) {
                 enemyBossOneRocketLauncher01.Attack();
                 yield return new WaitForSeconds(1f);
@@ -361,8 +361,8 @@ public class EnemyBossOne : Enemy {
 
     [PunRPC]
     IEnumerator AttackRocketLauncherRight() {
-        int maxBulletsPerAttackTmp = Random.Range(1, 4);
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+        int maxBulletsPerAttack = Random.Range(1, 4);
+        for (int i = 0; i < maxBulletsPerAttack; i++) {
             if (!isDead) {
                 enemyBossOneRocketLauncher02.Attack();
                 yield return new WaitForSeconds(1f);

@@ -256,11 +256,11 @@ public class EnemyGhostForest : Enemy
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp)
+    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack)
     {
         // Fires one bullet every 0.4 s; after death the loop skips the shot and the wait, so it
         // ends at once.
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < maxBulletsPerAttack; i++)
         {
             if (!isDead)
             {
@@ -586,7 +586,7 @@ public class EnemyGhostForest : Enemy
 
 	public bool RaycastingCurrentPlayer()
 	{
-		bool valueReturn = false;
+		bool isPlayerVisible = false;
 		// The line starts 0.4 units above the feet of both and uses layer mask 9 (a bit mask, not
 		// a layer index); it is clear only if the first hit is tagged Player.
 		RaycastHit2D hit = Physics2D.Linecast(new Vector2(transform.position.x, transform.position.y + 0.4f), 
@@ -595,17 +595,17 @@ public class EnemyGhostForest : Enemy
 		{
 			if(hit.collider.gameObject.tag.Equals("Player"))
 			{
-				valueReturn = true;
+				isPlayerVisible = true;
 			}
 			else
 			{
-				valueReturn = false;
+				isPlayerVisible = false;
 			}
 		}
 		else
 		{
-			valueReturn = false;
+			isPlayerVisible = false;
 		}
-		return valueReturn;
+		return isPlayerVisible;
 	}
 }

@@ -203,19 +203,19 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 	//Verifica se o inimigo esta visivel na camera
 	public bool IsVisible()
 	{
-		bool returnValue = false;
+		bool isVisible = false;
 
 		//Inimigo visivel apenas pela layer
 		if (RendererExtensions.IsVisibleFrom(sprite.GetComponent<Renderer>(), Camera.main))
 		{
-			returnValue = true;
+			isVisible = true;
 		}
 		else
 		{
-			returnValue = false;
+			isVisible = false;
 		}
 
-		return returnValue;
+		return isVisible;
 	}
 
 	//Melhorando o target

@@ -230,13 +230,13 @@ public class EnemyRobot : Enemy
 	/// remaining shots.
 	/// </summary>
 	[PunRPC]
-	IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed)
+	IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack, string seed)
 	{
 		// string.GetHashCode is not guaranteed to match across runtimes. Identical spreads depend
 		// on all clients producing the same hash.
 		System.Random pseudoRandom = new System.Random(seed.GetHashCode());
 		
-		for (var i = 0; i < maxBulletsPerAttackTmp; i++)
+		for (var i = 0; i < maxBulletsPerAttack; i++)
 		{
 			if (!isDead)
 			{
@@ -692,7 +692,7 @@ public class EnemyRobot : Enemy
 	
 	public bool RaycastingCurrentPlayer()
 	{
-		bool isPlayerFacing = false;
+		bool isPlayerVisible = false;
 		
 		Vector2 enemyPosition = new Vector2(transform.position.x, transform.position.y + 0.4f);
 		
@@ -707,18 +707,18 @@ public class EnemyRobot : Enemy
 			
 			if (hit.collider.gameObject.tag.Equals("Player"))
 			{
-				isPlayerFacing = true;
+				isPlayerVisible = true;
 			}
 			else
 			{
-				isPlayerFacing = false;
+				isPlayerVisible = false;
 			}
 		}
 		else
 		{							
-			isPlayerFacing = false;
+			isPlayerVisible = false;
 		}
 		
-		return isPlayerFacing;
+		return isPlayerVisible;
 	}
 }

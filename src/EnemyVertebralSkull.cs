@@ -233,13 +233,13 @@ public class EnemyVertebralSkull : Enemy
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed)
+    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack, string seed)
     {
         // string.GetHashCode is the same on every client only while they share one runtime's hash
         // algorithm.
         System.Random pseudoRandom = new System.Random(seed.GetHashCode());
         
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < maxBulletsPerAttack; i++)
         {
             if(isDead == false)
             {

@@ -60,11 +60,11 @@ public class GBEnemyBossOneWeapon : MonoBehaviour
         }
     }
 
-    IEnumerator WeaponAttackPlayer(int maxBulletsPerAttackTmp)
+    IEnumerator WeaponAttackPlayer(int maxBulletsPerAttack)
     {
         // Once the boss is dead no shots fire and no waits happen, so the remaining iterations
         // finish in the same frame.
-        for (int j = 0; j < maxBulletsPerAttackTmp; j++)
+        for (int j = 0; j < maxBulletsPerAttack; j++)
         {
             if (enemyMain.isDead == false)
             {
