@@ -458,9 +458,9 @@ public class EnemyAlienGround : Enemy
       }
 
       // Health Drops
-      PlayerController playerHealth = player.GetComponent<PlayerController>();
+      PlayerController playerController = player.GetComponent<PlayerController>();
       // Health of one or less counts as low enough for first aid.
-      if (playerHealth != null && playerHealth.Health <= 1)
+      if (playerController != null && playerController.Health <= 1)
       {
         DropHealth();
       }

@@ -521,13 +521,13 @@ public class EnemyOctopus : Enemy
 				Quaternion.identity, 0);	
 		}	
 		
-		PickupWeapon sPickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		
-		if (sPickupWeapon != null)
+		if (pickupWeaponScript != null)
 		{
 			
 			//Knock back
-			sPickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+			pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
 		}		
 	}
 	

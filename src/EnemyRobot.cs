@@ -520,16 +520,16 @@ public class EnemyRobot : Enemy
 		
 		foreach (GameObject player in players)
 		{			
-			PlayerWeaponTopDown sPlayerWeaponTopDown = player.GetComponentInChildren<PlayerWeaponTopDown>();
+			PlayerWeaponTopDown playerWeapon = player.GetComponentInChildren<PlayerWeaponTopDown>();
 			
-			if (sPlayerWeaponTopDown != null && sPlayerWeaponTopDown.CurrentAmmo <= 3 && sPlayerWeaponTopDown.weaponType != PlayerWeaponTopDown.WeaponType.MachineGun)
+			if (playerWeapon != null && playerWeapon.CurrentAmmo <= 3 && playerWeapon.weaponType != PlayerWeaponTopDown.WeaponType.MachineGun)
 			{
 				DropPickupAmmo();
 			}
 			
-			PlayerController sPlayerController = player.GetComponent<PlayerController>();
+			PlayerController playerController = player.GetComponent<PlayerController>();
 			
-			if (sPlayerController != null && sPlayerController.Health <= 1)	
+			if (playerController != null && playerController.Health <= 1)	
 			{
 				DropHealth();
 			}
@@ -581,13 +581,13 @@ public class EnemyRobot : Enemy
 				Quaternion.identity, 0);	
 		}	
 		
-		PickupWeapon sPickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		
-		if (sPickupWeapon != null)
+		if (pickupWeaponScript != null)
 		{
 			
 			//Knock back
-			sPickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+			pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
 		}		
 	}
 	
