@@ -173,7 +173,7 @@ public class EnemyGhostForest : Enemy
 
                 FaceRight();
 
-                if (currentState == (int)EnemyState.MSHumanEnemyChase)
+                if (currentState == EnemyState.MSHumanEnemyChase)
                 {
                     ChasePlayer();
                     movement = Vector2.zero;
@@ -256,11 +256,11 @@ public class EnemyGhostForest : Enemy
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp)
+    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack)
     {
         // Fires one bullet every 0.4 s; after death the loop skips the shot and the wait, so it
         // ends at once.
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < maxBulletsPerAttack; i++)
         {
             if (!isDead)
             {
@@ -352,21 +352,21 @@ public class EnemyGhostForest : Enemy
             }
             switch (currentState)
             {
-                case (int)EnemyState.MSHumanEnemyIdle:
+                case EnemyState.MSHumanEnemyIdle:
 					inputX = 0;
 					inputY = 0;
                     animator.SetTrigger("Idle");
 					ChoosePlayerTarget();
 					yield return new WaitForSeconds(Random.Range(0.2f, 1f));
 					break;
-                case (int)EnemyState.MSHumanEnemyWalk:
+                case EnemyState.MSHumanEnemyWalk:
 					inputX = Random.Range(-1f, 1f);
 					inputY = Random.Range(-1f, 1f);
                     animator.SetTrigger("Walking");
 					ChoosePlayerTarget();
 					yield return new WaitForSeconds(Random.Range(1f, 3f));
 					break;
-                case (int)EnemyState.MSHumanEnemyChase:
+                case EnemyState.MSHumanEnemyChase:
 					ChoosePlayerTarget();
                     animator.SetTrigger("Walking");
                     yield return new WaitForSeconds(Random.Range(3f, 5f));
@@ -485,10 +485,10 @@ public class EnemyGhostForest : Enemy
             pickupWeapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
 
-        PickupWeapon _pickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
-        if (_pickupWeapon != null)
+        PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
+        if (pickupWeaponScript != null)
         {
-            _pickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+            pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
         }
     }
 
@@ -501,21 +501,21 @@ public class EnemyGhostForest : Enemy
 	public void KnockBack(float angle, int force)
 	{
 		// The force points opposite the aim angle, pushing the body away from the player.
-		Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
-		gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * -Vector3.right;
+		gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public void KnockBackReversi(float angle, int force)
     {
-        Vector3 knockBackAngle = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
-        gameObject.GetComponent<Rigidbody2D>().AddForce(knockBackAngle * force);
+        Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public void FaceRight()
     {
         if (player != null)
         {
-            bool c1facingRight = facingRight;
+            bool wasFacingRight = facingRight;
 
             // Exactly 0, 90, 180, -90 and the -1..0 band match no case, so the old facing is kept
             // there.
@@ -545,7 +545,7 @@ public class EnemyGhostForest : Enemy
                 transform.eulerAngles = new Vector2(0, 180);
             }
 
-            if (c1facingRight != facingRight)
+            if (wasFacingRight != facingRight)
             {
                 // Changing facing resets the weapon's flip timer.
                 enemyGhostForestWeapon.elapsedTimeToFlip = 0;
@@ -586,7 +586,7 @@ public class EnemyGhostForest : Enemy
 
 	public bool RaycastingCurrentPlayer()
 	{
-		bool valueReturn = false;
+		bool isPlayerVisible = false;
 		// The line starts 0.4 units above the feet of both and uses layer mask 9 (a bit mask, not
 		// a layer index); it is clear only if the first hit is tagged Player.
 		RaycastHit2D hit = Physics2D.Linecast(new Vector2(transform.position.x, transform.position.y + 0.4f), 
@@ -595,17 +595,17 @@ public class EnemyGhostForest : Enemy
 		{
 			if(hit.collider.gameObject.tag.Equals("Player"))
 			{
-				valueReturn = true;
+				isPlayerVisible = true;
 			}
 			else
 			{
-				valueReturn = false;
+				isPlayerVisible = false;
 			}
 		}
 		else
 		{
-			valueReturn = false;
+			isPlayerVisible = false;
 		}
-		return valueReturn;
+		return isPlayerVisible;
 	}
 }

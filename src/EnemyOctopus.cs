@@ -153,7 +153,7 @@ public class EnemyOctopus : Enemy
 			
 			// State 2 moves the transform directly toward the player, so the rigidbody is given no
 			// movement of its own.
-			if (currentState == 2)
+			if (currentState == EnemyState.MSHumanEnemyChase)
 			{	
 				ChasePlayer();
 				movement = Vector2.zero;
@@ -177,7 +177,7 @@ public class EnemyOctopus : Enemy
 	{	
 		// If no object is tagged Player, the current target is kept, and it may be null.
 		float closestDistance = 0;		
-		float finalDistance = 0;
+		float distance = 0;
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");
 		
 		if (targets.Length > 1)
@@ -187,11 +187,11 @@ public class EnemyOctopus : Enemy
 			
 			for (int i = 1; i < targets.Length; i++)
 			{
-				finalDistance = GetDistance(gameObject, targets[i]);
+				distance = GetDistance(gameObject, targets[i]);
 				
-				if (finalDistance < closestDistance)
+				if (distance < closestDistance)
 				{					
-					closestDistance = finalDistance;
+					closestDistance = distance;
 					player = targets[i];
 				}
 			}			
@@ -263,11 +263,11 @@ public class EnemyOctopus : Enemy
 			// is possible, and 0..1 far away.
 			if (GetDistance(gameObject, player) <= 9)
 			{
-				currentState = Random.Range(0, 3);		
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);		
 			}
 			else
 			{
-				currentState = Random.Range(0, 2);
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 
 			// Wander 'n' run only when near the player, far away it just wander
@@ -275,7 +275,7 @@ public class EnemyOctopus : Enemy
 			{
 			
 			// Idle
-			case 0:		
+			case EnemyState.MSHumanEnemyIdle:		
 			
 				inputX = 0;
 				inputY = 0;
@@ -289,7 +289,7 @@ public class EnemyOctopus : Enemy
 				break;
 			
 			// Wander	
-			case 1:				
+			case EnemyState.MSHumanEnemyWalk:				
 				
 				inputX = Random.Range(-1f, 1f);
 				inputY = Random.Range(-1f, 1f);
@@ -304,7 +304,7 @@ public class EnemyOctopus : Enemy
 				break;
 			
 			// Run
-			case 2:		
+			case EnemyState.MSHumanEnemyChase:		
 					
 				ChoosePlayerTarget();
 				
@@ -434,16 +434,7 @@ public class EnemyOctopus : Enemy
 	/// </summary>
 	public void ExplosionOrBlood()
 	{
-		bool explosion = false;
-		
-		int  randomProbe = Random.Range(0, 2);
-		
-		if (randomProbe == 0)
-		{
-			explosion = true; 
-		}
-			
-		if (explosion == true)
+		if (Random.Range(0, 2) == 0)
 		{
 			//Sound
 			AudioManager.Instance.Explosion();
@@ -530,13 +521,13 @@ public class EnemyOctopus : Enemy
 				Quaternion.identity, 0);	
 		}	
 		
-		PickupWeapon sPickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		
-		if (sPickupWeapon != null)
+		if (pickupWeaponScript != null)
 		{
 			
 			//Knock back
-			sPickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+			pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
 		}		
 	}
 	

@@ -165,7 +165,7 @@ public class EnemyRobot : Enemy
 			// Faces left or right
 			FaceRight();
 			
-			if (currentState == 2)
+			if (currentState == EnemyState.MSHumanEnemyChase)
 			{	
 				ChasePlayer();
 				movement = Vector2.zero;
@@ -230,13 +230,13 @@ public class EnemyRobot : Enemy
 	/// remaining shots.
 	/// </summary>
 	[PunRPC]
-	IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed)
+	IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack, string seed)
 	{
 		// string.GetHashCode is not guaranteed to match across runtimes. Identical spreads depend
 		// on all clients producing the same hash.
 		System.Random pseudoRandom = new System.Random(seed.GetHashCode());
 		
-		for (var i = 0; i < maxBulletsPerAttackTmp; i++)
+		for (var i = 0; i < maxBulletsPerAttack; i++)
 		{
 			if (!isDead)
 			{
@@ -251,7 +251,7 @@ public class EnemyRobot : Enemy
 	public void ChoosePlayerTarget()
 	{	
 		float closestDistance = 0;		
-		float finalDistance = 0;
+		float distance = 0;
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");
 		
 		if (targets.Length > 1)
@@ -261,11 +261,11 @@ public class EnemyRobot : Enemy
 			
 			for (int i = 1; i < targets.Length; i++)
 			{
-				finalDistance = GetDistance(gameObject, targets[i]);
+				distance = GetDistance(gameObject, targets[i]);
 				
-				if (finalDistance < closestDistance)
+				if (distance < closestDistance)
 				{					
-					closestDistance = finalDistance;
+					closestDistance = distance;
 					player = targets[i];
 				}
 			}			
@@ -332,11 +332,11 @@ public class EnemyRobot : Enemy
 		{	
 			if (GetDistance(gameObject, player) <= 9)
 			{
-				currentState = Random.Range(0, 3);		
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);		
 			}
 			else
 			{
-				currentState = Random.Range(0, 2);
+				currentState = Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 			
 			// Wander 'n' run only when near the player, far away it just wander
@@ -344,7 +344,7 @@ public class EnemyRobot : Enemy
 			{
 			
 			// Idle
-			case 0:		
+			case EnemyState.MSHumanEnemyIdle:		
 			
 				inputX = 0;
 				inputY = 0;
@@ -358,7 +358,7 @@ public class EnemyRobot : Enemy
 				break;
 			
 			// Wander	
-			case 1:				
+			case EnemyState.MSHumanEnemyWalk:				
 				
 				inputX = Random.Range(-1f, 1f);
 				inputY = Random.Range(-1f, 1f);
@@ -371,7 +371,7 @@ public class EnemyRobot : Enemy
 				break;
 			
 			// Run
-			case 2:	
+			case EnemyState.MSHumanEnemyChase:	
 				
 				// Toggle the animation
 				animator.SetTrigger("Walking");	
@@ -520,16 +520,16 @@ public class EnemyRobot : Enemy
 		
 		foreach (GameObject player in players)
 		{			
-			PlayerWeaponTopDown sPlayerWeaponTopDown = player.GetComponentInChildren<PlayerWeaponTopDown>();
+			PlayerWeaponTopDown playerWeapon = player.GetComponentInChildren<PlayerWeaponTopDown>();
 			
-			if (sPlayerWeaponTopDown != null && sPlayerWeaponTopDown.CurrentAmmo <= 3 && sPlayerWeaponTopDown.weaponType != PlayerWeaponTopDown.WeaponType.MachineGun)
+			if (playerWeapon != null && playerWeapon.CurrentAmmo <= 3 && playerWeapon.weaponType != PlayerWeaponTopDown.WeaponType.MachineGun)
 			{
 				DropPickupAmmo();
 			}
 			
-			PlayerController sPlayerController = player.GetComponent<PlayerController>();
+			PlayerController playerController = player.GetComponent<PlayerController>();
 			
-			if (sPlayerController != null && sPlayerController.Health <= 1)	
+			if (playerController != null && playerController.Health <= 1)	
 			{
 				DropHealth();
 			}
@@ -581,13 +581,13 @@ public class EnemyRobot : Enemy
 				Quaternion.identity, 0);	
 		}	
 		
-		PickupWeapon sPickupWeapon = pickupWeapon.GetComponent<PickupWeapon>();
+		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		
-		if (sPickupWeapon != null)
+		if (pickupWeaponScript != null)
 		{
 			
 			//Knock back
-			sPickupWeapon.KnockBackReversi(pickupWeapon, angle, 200);
+			pickupWeaponScript.KnockBackReversi(pickupWeapon, angle, 200);
 		}		
 	}
 	
@@ -618,7 +618,7 @@ public class EnemyRobot : Enemy
 	{
 		if (player != null)
 		{
-			bool facingRightTmp = facingRight;
+			bool wasFacingRight = facingRight;
 			
 			if (angle > 0 && angle < 90)
 			{
@@ -647,7 +647,7 @@ public class EnemyRobot : Enemy
 			}
 			
 			// Resets the gun's flip timer only when facing actually changes.
-			if (facingRightTmp != facingRight)
+			if (wasFacingRight != facingRight)
 			{
 				enemyRobotMachineGun01.elapsedTimeToFlip = 0;
 			}	
@@ -692,7 +692,7 @@ public class EnemyRobot : Enemy
 	
 	public bool RaycastingCurrentPlayer()
 	{
-		bool isPlayerFacing = false;
+		bool isPlayerVisible = false;
 		
 		Vector2 enemyPosition = new Vector2(transform.position.x, transform.position.y + 0.4f);
 		
@@ -707,18 +707,18 @@ public class EnemyRobot : Enemy
 			
 			if (hit.collider.gameObject.tag.Equals("Player"))
 			{
-				isPlayerFacing = true;
+				isPlayerVisible = true;
 			}
 			else
 			{
-				isPlayerFacing = false;
+				isPlayerVisible = false;
 			}
 		}
 		else
 		{							
-			isPlayerFacing = false;
+			isPlayerVisible = false;
 		}
 		
-		return isPlayerFacing;
+		return isPlayerVisible;
 	}
 }

@@ -171,7 +171,7 @@ public class EnemyVertebralSkull : Enemy
 				angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 				FaceRight();
 
-				if(currentState == 2)
+				if(currentState == EnemyState.MSHumanEnemyChase)
 				{
 					ChasePlayer();
 					movement = Vector2.zero;
@@ -233,13 +233,13 @@ public class EnemyVertebralSkull : Enemy
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed)
+    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttack, string seed)
     {
         // string.GetHashCode is the same on every client only while they share one runtime's hash
         // algorithm.
         System.Random pseudoRandom = new System.Random(seed.GetHashCode());
         
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < maxBulletsPerAttack; i++)
         {
             if(isDead == false)
             {
@@ -336,29 +336,29 @@ public class EnemyVertebralSkull : Enemy
 			// wander.
 			if(GetDistance(this.gameObject, player) <= 9)
 			{
-				currentState = UnityEngine.Random.Range(0, 3);
+				currentState = UnityEngine.Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyChase + 1);
 			}
 			else
 			{
-				currentState = UnityEngine.Random.Range(0, 2);
+				currentState = UnityEngine.Random.Range(EnemyState.MSHumanEnemyIdle, EnemyState.MSHumanEnemyWalk + 1);
 			}
 			switch(currentState)
 			{
-			case 0:
+			case EnemyState.MSHumanEnemyIdle:
 				inputX = 0;
 				inputY = 0;
 				animator.SetTrigger("Idle");
 				ChoosePlayerTarget();
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0.2f, 1));
 				break;
-			case 1:
+			case EnemyState.MSHumanEnemyWalk:
 				inputX = UnityEngine.Random.Range(-1f, 1f);
 				inputY = UnityEngine.Random.Range(-1f, 1f); 
 				animator.SetTrigger("Walking");
 				ChoosePlayerTarget();
 				yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 3f));
 				break;
-			case 2:
+			case EnemyState.MSHumanEnemyChase:
 				ChoosePlayerTarget();
 				animator.SetTrigger("Walking");
 				yield return new WaitForSeconds(UnityEngine.Random.Range(3f, 5f));
@@ -459,13 +459,7 @@ public class EnemyVertebralSkull : Enemy
 	public void ExplosionOrBlood()
 	{
 
-		bool instantiateExplosive = false;
 		if(UnityEngine.Random.Range(0, 2) == 0)
-		{
-			instantiateExplosive = true;
-		}
-
-		if(instantiateExplosive)
 		{
 			AudioManager.Instance.Explosion();  
 				
@@ -518,29 +512,29 @@ public class EnemyVertebralSkull : Enemy
 	
 	private void DropPickupAmmo()
 	{
-		GameObject pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("MSPickupAmmo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+		PhotonNetwork.Instantiate ("MSPickupAmmo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 	}
 	
 	private void DropWeapon()
 	{
         GameObject pickupWeapon = null;
 		// Range(0,2) gives 0 or 1, so only the first two branches can run.
-		int amount = UnityEngine.Random.Range (0,2);
-		if(amount == 0)
+		int randomWeapon = UnityEngine.Random.Range (0,2);
+		if(randomWeapon == 0)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponRevolver", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 1)
+		if(randomWeapon == 1)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponMachineGun", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponMachineGun", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 2)
+		if(randomWeapon == 2)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponBouncingBall", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponBouncingBall", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		if(amount == 3)
+		if(randomWeapon == 3)
 		{
-			pickupWeapon = (GameObject)PhotonNetwork.Instantiate ("PickupWeaponMachineGunTwo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			pickupWeapon = PhotonNetwork.Instantiate ("PickupWeaponMachineGunTwo", new Vector3 (transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
 		PickupWeapon pickupWeaponScript = pickupWeapon.GetComponent<PickupWeapon>();
 		if(pickupWeaponScript != null)
