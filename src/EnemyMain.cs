@@ -203,19 +203,8 @@ public abstract class EnemyMain : Photon.MonoBehaviour
 	//Verifica se o inimigo esta visivel na camera
 	public bool IsVisible()
 	{
-		bool isVisible = false;
-
 		//Inimigo visivel apenas pela layer
-		if (RendererExtensions.IsVisibleFrom(sprite.GetComponent<Renderer>(), Camera.main))
-		{
-			isVisible = true;
-		}
-		else
-		{
-			isVisible = false;
-		}
-
-		return isVisible;
+		return RendererExtensions.IsVisibleFrom(sprite.GetComponent<Renderer>(), Camera.main);
 	}
 
 	//Melhorando o target

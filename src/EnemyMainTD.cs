@@ -328,20 +328,8 @@ public abstract class EnemyMainTD : Photon.MonoBehaviour
 	/// <returns><c>true</c>, if visible, <c>false</c> otherwise.</returns>
 	public bool IsVisible()
 	{
-		// Is visible
-		bool isVisible = false;
-		
 		// If it's visible from MainCamera
-		if (sprite.GetComponent<Renderer>().IsVisibleFrom(Camera.main))
-		{
-			isVisible = true;
-		}
-		else
-		{
-			isVisible = false;
-		}
-		
-		return isVisible;
+		return sprite.GetComponent<Renderer>().IsVisibleFrom(Camera.main);
 	}
 
 	/// <summary>
