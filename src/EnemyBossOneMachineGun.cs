@@ -55,10 +55,10 @@ public class EnemyBossOneMachineGun : MonoBehaviour {
         // Spawn and then set position and angle again, because a reused pooled bullet may keep its
         // old transform.
         Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn(((GameObject)Resources.Load(bulletName)).transform, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
-        GameObject bullet = bulletTransform.gameObject;
-        bullet.transform.position = new Vector2(transform.position.x, transform.position.y);
-        bullet.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
-        Bullet bulletScript = bullet.GetComponent<Bullet>();
+        GameObject bulletGO = bulletTransform.gameObject;
+        bulletGO.transform.position = new Vector2(transform.position.x, transform.position.y);
+        bulletGO.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
+        Bullet bulletScript = bulletGO.GetComponent<Bullet>();
         bulletScript.isEnemyShot = true;
         bulletScript.SetVelocity(angleToShoot);
         bulletScript.killedBy = KilledByManager.KilledBy.MSBossOne;

@@ -348,8 +348,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {
         Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyAngelBullet") as GameObject).transform, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
-        GameObject bullet = bulletTransform.gameObject;
-        Bullet bulletScript = bullet.transform.gameObject.GetComponent<Bullet>();
+        GameObject bulletGO = bulletTransform.gameObject;
+        Bullet bulletScript = bulletGO.GetComponent<Bullet>();
         bulletScript.isEnemyShot = true;
 
         // Tags the bullet with the shooter type so a kill is credited to it; other enemy types
@@ -366,8 +366,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour
 
         // Position and rotation are set again after Spawn so a reused pooled bullet starts from
         // this shot's values.
-        bullet.transform.position = weaponHead;
-        bullet.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
+        bulletGO.transform.position = weaponHead;
+        bulletGO.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
         bulletScript.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
     }

@@ -123,10 +123,10 @@ public class GBEnemyBossOneWeapon : MonoBehaviour
     {
         // The bulletName argument is ignored; this prefab is always loaded.
         Transform bulletTransform = PoolManager.Pools["PathLogical"].Spawn((Resources.Load("GBEnemyBoss01BulletWeapon") as GameObject).transform, new Vector2(this.transform.position.x, this.transform.position.y), Quaternion.Euler(0, 0, angleToShoot));
-        GameObject bullet = bulletTransform.gameObject;
-        bullet.transform.position = new Vector2(this.transform.position.x, this.transform.position.y);
-        bullet.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
-        Bullet bulletScript = bullet.transform.gameObject.GetComponent<Bullet>();
+        GameObject bulletGO = bulletTransform.gameObject;
+        bulletGO.transform.position = new Vector2(this.transform.position.x, this.transform.position.y);
+        bulletGO.transform.eulerAngles = new Vector3(0, 0, angleToShoot);
+        Bullet bulletScript = bulletGO.GetComponent<Bullet>();
         bulletScript.isEnemyShot = true;
         bulletScript.SetVelocity(angleToShoot);
         bulletScript.killedBy = KilledByManager.KilledBy.GBBossOne;
